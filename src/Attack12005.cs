@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// Attack behaviour for a creature that throws hammers and heals itself by half of the roll.
+/// </summary>
+public class Attack12005 : MonsterAttackBase
+{
+	public GameObject hammer;
+
+	public Transform atk1Pos;
+
+	public override void Start()
+	{
+		PoolManager.instance.CreatePool(hammer, 10, monster.selfTransform.parent);
+	}
+
+	public override void Attack1()
+	{
+		if (!(monster.target != null) || (!(monster.soldierBase != null) && !(monster.monsterBase != null)))
+		{
+			return;
+		}
+		// The integer roll excludes atkMax.
+		int num = Random.Range(monster.atkMin, monster.atkMax);
+		if ((monster.soldierBase != null && !monster.soldierBase.isTower) || (monster.monsterBase != null && !monster.monsterBase.isTower))
+		{
+			// Integer division rounds down, so a roll of 7 heals 3, and only when the target is
+			// not a tower.
+			GameManager.Instance.CreateTextHP(monster.centerPoint, num / 2);
+			monster.iHealth.AdditionHealth(num / 2);
+		}
+		GameObject gameObject = PoolManager.instance.ReuseObject(hammer, atk1Pos.position, Quaternion.identity);
+		BulletBase component = gameObject.GetComponent<BulletBase>();
+		// The hammer deals the full roll, not the halved heal amount.
+		component.damage = num;
+		component.isHypnotize = monster.isHypnotize;
+		if (!monster.isHypnotize && monster.soldierBase != null)
+		{
+			// This curve uses 6f as its last value, while the spear uses 5f.
+			component.CurveLaunch(monster.centerPoint, monster.soldierBase.centerPoint, 2.5f, 6f);
+		}
+		else if (monster.monsterBase != null)
+		{
+			component.CurveLaunch(monster.centerPoint, monster.monsterBase.centerPoint, 2.5f, 6f);
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Boss attack that deals melee splash damage or, on a special attack, summons either three
+/// monsters or eight skeletons, each with equal odds.
+/// </summary>
+public class Attack20002 : MonsterAttackBase
+{
+    public GameObject skeletonPrefab;
+    BossController boss;
+
+    public override void Start()
+    {
+        boss = GetComponent<BossController>();
+        // The pool holds ten skeletons, which is more than one eight-skeleton summon needs.
+        PoolManager.instance.CreatePool(skeletonPrefab, 10, boss.selfTransform.parent);
+    }
+
+    public override void Attack1()
+    {
+        if (boss.target != null
+            && boss.soldierBase != null)
+        {
+            if (!boss.isSpecialAtk)
+            {
+                int damage = Random.Range(boss.atkMin, boss.atkMax);
+                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
+            }
+            else
+            {
+                if (Random.Range(0, 100) < 50)
+                {
+                    boss.gameManager.BossSpawnThreeMonster(boss.selfTransform.position);
+                }
+                else
+                {
+                    for (int i = 0; i < 8; )
+                    {
+                        // Each try picks a point within one unit of the boss, and only a point the
+                        // nav map accepts counts toward the eight skeletons. When no nearby point
+                        // is valid, the loop keeps going with no limit.
+                        Vector3 randomPos = boss.selfTransform.position + (Vector3)Random.insideUnitCircle;
+                        if (boss.navAgent.map.PointIsValid(randomPos))
+                        {
+                            GameManager.Instance.PoolSpawnMonster(skeletonPrefab, randomPos, Quaternion.identity);
+                            i++;
+                        }
+                    }
+                }
+
+            }
+        }
+    }
+}

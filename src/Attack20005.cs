@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Boss attack that deals melee splash damage, with a skill that lays one egg nearby.
+/// </summary>
+public class Attack20005 : MonsterAttackBase
+{
+    public GameObject eggPrefab;
+
+    BossController boss;
+    public override void Start()
+    {
+        boss = GetComponent<BossController>();
+        PoolManager.instance.CreatePool(eggPrefab, 5, boss.selfTransform.parent);
+
+    }
+
+    public override void Attack1()
+    {
+        if (boss.target != null
+            && boss.soldierBase != null)
+        {
+            int damage = Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
+        }
+    }
+
+    public override void Skill1()
+    {
+        // The loop ends only when the nav map accepts a point within one unit. Otherwise it spins
+        // for ever.
+        while (true)
+        {
+            Vector3 randomPos = monster.selfTransform.position + (Vector3)Random.insideUnitCircle;
+            if (monster.navAgent.map.PointIsValid(randomPos))
+            {
+                GameManager.Instance.PoolSpawnMonster(eggPrefab, randomPos, Quaternion.identity);
+                break;
+            }
+        }
+    }
+
+}

@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+
+public class Attack53004 : SoldierAttackBase
+{
+    public Attack53004()
+    {
+    }
+
+    public override void Attack1()
+    {
+        if (soldier.target != null && soldier.monsterBase != null)
+        {
+            float damage = UnityEngine.Random.Range(soldier.atkMin, soldier.atkMax);
+            soldier.monsterBase.iHealth.ApplyDamage(damage);
+        }
+
+    }
+
+    public override void Attack2()
+    {
+        if (soldier.target != null && soldier.monsterBase != null)
+        {
+            float damage = UnityEngine.Random.Range(soldier.atkMin, soldier.atkMax);
+            // Same roll as Attack1, but sent through the neighbour variant with 0.1 for nearby
+            // enemies.
+            soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
+        }
+    }
+}

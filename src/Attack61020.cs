@@ -1,0 +1,35 @@
+using UnityEngine;
+public class Attack61020 : SoldierAttackBase
+{
+    public override void Start()
+    {
+        // Timed summon: it dies 15 seconds after Start, whatever its health.
+        StartCoroutine(CoroutineUtils.WaitSeconds(15.0f, () => 
+        { 
+            soldier.Dead(); 
+            return;
+        }));
+    }
+    public override void Attack1()
+    {
+
+        if (GameStatic.isPVPMode)
+        {
+            if (soldier.target != null && soldier._soldierBase != null)
+            {
+                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+                // Uses the ApplyDamage overload without an id.
+                soldier._soldierBase.iHealth.ApplyDamage(dame);
+            }
+        }
+        else
+        {
+            if (soldier.target != null && soldier.monsterBase != null)
+            {
+                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+                soldier.monsterBase.iHealth.ApplyDamage(dame);
+            }
+        }
+    }
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+public class Attack62006 : SoldierAttackBase {
+	#region Attack1
+	/// <summary>
+	/// Single-target melee that uses the ApplyDamage overload without an attacker ID.
+	/// </summary>
+	public override void Attack1() {
+		if (GameStatic.isPVPMode) {
+			if (soldier.target != null && soldier._soldierBase != null) {
+				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamage (atk);
+			}
+		} else {
+			if (soldier.target != null && soldier.monsterBase != null) {
+				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamage (atk);
+			}
+		}
+	}
+	#endregion
+}

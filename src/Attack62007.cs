@@ -1,0 +1,34 @@
+using UnityEngine;
+public class Attack62007 : SoldierAttackBase {
+	public GameObject prefab62003;
+	#region Start
+	public override void Start () {
+		base.Start ();
+	}
+	#endregion
+	#region Attack1
+	public override void Attack1() {
+		if (GameStatic.isPVPMode) {
+			if (soldier.target != null && soldier._soldierBase != null) {
+				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+			}
+		} else {
+			if (soldier.target != null && soldier.monsterBase != null) {
+				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+			}
+		}
+	}
+	#endregion
+	#region Skill1
+	/// <summary>
+	/// Spawns prefab62003 at this unit's position with this soldier as owner, then kills this unit.
+	/// The spawn comes first so the position is read while the unit is still alive.
+	/// </summary>
+	public override void Skill1() {
+		GameObject _62003 = GameManager.Instance.PoolSpawnSoldier (prefab62003, soldier.selfTransform.position, Quaternion.identity,soldier);
+		soldier.Dead ();
+	}
+	#endregion
+}

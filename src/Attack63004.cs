@@ -1,0 +1,54 @@
+using UnityEngine;
+/// <summary>
+/// Skin with splash melee, a pooled bullet and a summoned fire effect.
+/// </summary>
+public class Attack63004 : SoldierAttackBase {
+	public GameObject fireObject;
+	public GameObject bullPrefab;
+	public Transform bullPosition;
+
+	#region Attack1
+	/// <summary>
+	/// Unlike most skins here, Attack1 is splash with 0.1.
+	/// </summary>
+	public override void Attack1() {
+		if (GameStatic.isPVPMode) {
+			if (soldier.target != null && soldier._soldierBase != null) {
+				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, atk, 0.1f);
+			}
+		} else {
+			if (soldier.target != null && soldier.monsterBase != null) {
+				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, atk, 0.1f);
+			} 
+		}
+	}
+	#endregion
+	#region Attack2
+	public override void Attack2() {
+		if (GameStatic.isPVPMode) {
+			if (soldier.target != null && soldier._soldierBase != null) {
+				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
+				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
+				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier._soldierBase.centerPoint);
+				// Only the PVP branch sets targetTag, copied from the target's own tag.
+				bull.GetComponent<BulletLauncher>().targetTag = soldier._soldierBase.tag;
+			}
+		} else {
+			if (soldier.target != null && soldier.monsterBase != null) {
+				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
+				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
+				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
+			} 
+		}
+	}
+	#endregion
+	#region Skill1
+	public override void Skill1() {
+		// One fire effect within one unit of this unit. The z value is 0 after the Vector2 cast.
+		Vector3 random = (Vector3)((Vector2)transform.position + Random.insideUnitCircle);
+		GameManager.Instance.PoolSpawnSoldier (fireObject, random, Quaternion.identity, soldier);
+	}
+	#endregion
+}

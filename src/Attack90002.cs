@@ -1,0 +1,153 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Attack90002 : PlayerAttackBase {
+
+    [SerializeField]
+    GameObject arrowAtk1;
+    [SerializeField]
+    Transform posAtk1;
+    [SerializeField]
+    GameObject arrowSkill1;
+    [SerializeField]
+    Transform posSkill1;
+
+    [SerializeField]
+    GameObject skill2Prefab;
+    [SerializeField]
+    GameObject skill3Prefab;
+    [SerializeField]
+    GameObject skill4Prefab;
+
+    public override void Start () {
+        PoolManager.instance.CreatePool (arrowAtk1, 10);
+        PoolManager.instance.CreatePool (arrowSkill1, 20);
+        PoolManager.instance.CreatePool (skill2Prefab, 3, player.selfTransform);
+        PoolManager.instance.CreatePool (skill3Prefab, 3);
+        PoolManager.instance.CreatePool (skill4Prefab, 5);
+    }
+
+    public override void Attack1 () {
+        if (player.target != null && player.RaycastChecking()) {
+            GameObject go = PoolManager.instance.ReuseObject (arrowAtk1, posAtk1.position, Quaternion.identity);
+            BulletBase _bullet = go.GetComponent<BulletBase> ();
+            // An enemy-side hero's arrows look for "Soldier" and the player's look for "Enemy".
+            _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Enemy";
+            _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
+            _bullet.id = (int) player.selfID;
+            _bullet.damage = Random.Range(player.atkMin, player.atkMax);
+            _bullet.CurveLaunchObject (posAtk1.position, player.target, 2.5f);
+            SoundManager.Play("ArrowAttackSFX");
+        }
+    }
+
+    public override void Attack2(){
+        if(GameStatic.isPVPMode){
+            if((player.target != null) && player._soldierBase != null && player.RaycastChecking()){
+                float realDamage = Random.Range (player.atkMin, player.atkMax);
+                player._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, realDamage, 0.1f);
+            }
+        }
+        else{
+            if(player.target != null && player.monsterBase != null && player.RaycastChecking()){
+                float realDamage = Random.Range (player.atkMin, player.atkMax);
+                player.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, realDamage, 0.1f);
+            }
+        }
+    }
+
+    public override void Skill1 () {
+        SoundManager.Play ("90002Skill1SFX");
+        // Fires at most 7 arrows, one per collider found within atkRange, in the order the overlap
+        // returns them. Colliders past the seventh get none, and an empty area fires nothing.
+        Collider2D[] ts = Physics2D.OverlapCircleAll (player.centerPivot.position, player.atkRange, player.targetLayerMask);
+        for (int i = 0; i < ts.Length; ++i) {
+            if (i < 7) {
+                GameObject go = PoolManager.instance.ReuseObject (arrowSkill1, posSkill1.position, Quaternion.identity);
+                BulletBase _bullet = go.GetComponent<BulletBase> ();
+                _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Enemy";
+                _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
+                _bullet.id = (int) player.selfID;
+                _bullet.damage = player.atk;
+                // Each arrow gets a random value between 1 and 2, so a volley does not land as
+                // one.
+                _bullet.CurveLaunchObject (posSkill1.position, ts[i].gameObject, Random.Range (1.0f, 2.0f));
+            }
+        }
+    }
+
+    IEnumerator RainBow (GameObject target) {
+        yield return new WaitForSeconds (Random.Range (0.0f, 0.25f));
+        Vector3 pos = target.transform.position + (Vector3) Random.insideUnitCircle * 0.15f;
+        GameObject go = PoolManager.instance.ReuseObject (arrowSkill1, posSkill1.position, Quaternion.identity);
+        BulletBase _bullet = go.GetComponent<BulletBase> ();
+        _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Enemy";
+            _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
+        _bullet.damage = Random.Range(player.atkMin, player.atkMin) * 2.5f;
+        _bullet.CurveLaunch (posSkill1.position, pos, Random.Range (1.0f, 2.0f), Random.Range (9.81f, 9.81f * 2));
+
+    }
+
+    public override void Skill2 () {
+        SoundManager.Play ("90002Skill2SFX");
+        PoolManager.instance.ReuseObject (skill2Prefab, player.selfTransform.position, Quaternion.identity);
+        // Doubles animation speed, look-ahead and move speed and halves atkSpeed for 8 seconds,
+        // then undoes it by the inverse step. Because it multiplies, overlapping casts stack (x4),
+        // and each timer removes only its own factor.
+        player.animator.speed *= 2;
+        player.navAgent.lookAheadDistance *= 2;
+        player.navAgent.maxSpeed *= 2;
+        player.atkSpeed /= 2;
+        StartCoroutine (CoroutineUtils.WaitSeconds (8.0f, () => {
+            player.animator.speed /= 2;
+            player.navAgent.lookAheadDistance /= 2;
+            player.navAgent.maxSpeed /= 2;
+            player.atkSpeed *= 2;
+        }));
+    }
+
+    public override void Skill3 () {
+        if (player.target != null) {
+            SoundManager.Play ("90002Skill3SFX");
+            GameObject go = PoolManager.instance.ReuseObject (skill3Prefab, player.target.transform.position, Quaternion.identity);
+            BulletBaseClass _bullet = go.GetComponent<BulletBaseClass> ();
+            // In PVP the blast's layer mask and tag point at the other side. Outside PVP the
+            // prefab's own settings are kept.
+            if (GameStatic.isPVPMode){
+                if(player.isEnemy){
+                    _bullet.GetComponent<Skill3__90002>().targetLayerMask = 1 << LayerMask.NameToLayer("Soldier_Layer");
+                    
+                }
+                else{
+                    _bullet.GetComponent<Skill3__90002>().targetLayerMask = 1 << LayerMask.NameToLayer("Enemy_Layer");
+                }
+                _bullet.GetComponent<Skill3__90002>().targetTag = player.isEnemy ? "Soldier" : "Enemy";
+            } 
+            // Mirrors the effect on x to match the hero's facing.
+            go.transform.localScale = new Vector3 ((player.isFacing ? -1 : 1), 1, 1);
+            _bullet.id = (int) player.selfID;
+            _bullet.damage = player.atk * 2;
+        }
+    }
+
+    public override void Skill4 () {
+        
+        SoundManager.Play ("90002Skill4SFX");
+        // Places at most two effects. j runs from -2 to 9, giving offsets of -1.0 to 4.5 above the
+        // hero in steps of 0.5, and an effect spawns at each of the first two valid map points. If
+        // none is valid, nothing spawns.
+        for (int i = 2, j = -2; j < 10 && i > 0; j++) {
+            Vector3 pos = player.selfTransform.position + new Vector3 (0, j * 0.5f, 0);
+            if (player.navAgent.map.PointIsValid (pos)) {
+                GameObject go = PoolManager.instance.ReuseObject (skill4Prefab, pos, Quaternion.identity);
+                go.GetComponent<Controller__91002>().targetLayerMask = player.targetLayerMask;
+                go.GetComponent<Controller__91002>()._player = player;
+                i--;
+            }
+        }
+        // After placing, the hero steps 0.5 back on x.
+        player.selfTransform.position -= new Vector3 (0.5f, 0, 0);
+    }
+
+}

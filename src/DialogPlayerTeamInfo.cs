@@ -1,0 +1,321 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DialogPlayerTeamInfo : MonoBehaviour
+{
+	 public GameObject _heroInfo;
+    public GameObject _soldierInfo;
+    public Transform _heroListPos;
+    public Transform _soldierListPos;
+    public GameObject _heroSelectionDialog;
+    public GameObject _soldierSelectionDialog;
+
+    public Dialog_PVP _dialogPVP;
+
+    TeamFormation teamFormation;
+
+    public static HeroFormation[] heroFormation;
+
+    public static SoldierFormation[] soldierFormation;
+
+    int power;
+
+    public Text powerTXT;
+
+    public Text nameTxt;
+
+    public HeroItemBase[] datableHeroes;
+
+    public SoldierItemBase[] datableSoldieres;
+
+    public void MakeContentDialog(PlayerInfomation _playerInfo)
+    {
+        foreach (Transform child in _heroListPos)
+        {
+            Destroy(child.gameObject);
+        }
+
+        foreach (Transform child in _soldierListPos)
+        {
+            Destroy(child.gameObject);
+        }
+
+        teamFormation = JsonUtility.FromJson<TeamFormation>(_playerInfo.teamFormation);
+ 
+        var tmpHeroes = new System.Collections.Generic.List<HeroFormation>();
+        var tmpSoldiers = new System.Collections.Generic.List<SoldierFormation>();
+
+        for (int i = 0; i < teamFormation.heroFormation.Length; i++)
+        {
+            tmpHeroes.Add(new HeroFormation(teamFormation.heroFormation[i].m_ID));
+
+            var heroItem = (GameObject)Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
+            heroItem.transform.parent = _heroListPos;
+            heroItem.transform.localScale = Vector3.one;
+            heroItem.GetComponent<HeroPVPItemShow>().SettingHeroItem(GameStatic.getHeroPref(teamFormation.heroFormation[i].m_ID));
+        }
+
+        for (int i = 0; i < teamFormation.soldierFormation.Length; i++)
+        {
+            tmpSoldiers.Add(new SoldierFormation(teamFormation.soldierFormation[i].m_ID));
+
+            var soldierItem = (GameObject)Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
+            soldierItem.transform.parent = _soldierListPos;
+            soldierItem.transform.localScale = Vector3.one;
+            soldierItem.GetComponent<SoldierPVPItemShow>().SettingHeroItem(GameStatic.getSoldierPref(teamFormation.soldierFormation[i].m_ID));
+        }
+
+        heroFormation = tmpHeroes.ToArray();
+        soldierFormation = tmpSoldiers.ToArray();
+
+        SetTextPlayer();
+    }
+
+    void SetTextPlayer()
+    {
+        int power = 0;
+        for (int i = 0; i < heroFormation.Length; i++)
+        {
+            HeroItemBase tmp = null;
+            for (int j = 0; j < datableHeroes.Length; j++)
+            {
+                if(heroFormation[i].m_ID == datableHeroes[j].id)
+                {
+                    tmp = datableHeroes[j];
+                    break;
+                }
+            }
+
+            int totalHp = Formula.CalcHpHero(tmp.baseHp,
+                   tmp.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+
+            int totalArmor = Formula.CalcArmorHero(tmp.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkHero(tmp.baseAtk, tmp.baseAtkRatio,
+                GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+
+            var _seedPref = GameStatic.GetSeedPrefSelected();
+
+            if (_seedPref != null)
+            {
+                switch (_seedPref.type)
+                {
+                    case 0:
+                        totalAtk += _seedPref.level * 2;
+                        break;
+                    case 1:
+                        totalArmor += _seedPref.level;
+                        break;
+                    case 2:
+                        totalHp += _seedPref.level * 24;
+                        break;
+                }
+            }
+
+            power += totalHp;
+            power += (totalArmor * 22);
+            power += (totalAtk * 8);
+        }
+        for (int i = 0; i < soldierFormation.Length; i++)
+        {
+            SoldierItemBase tmp = null;
+            for (int j = 0; j < datableSoldieres.Length; j++)
+            {
+                if (soldierFormation[i].m_ID == datableSoldieres[j].id)
+                {
+                    tmp = datableSoldieres[j];
+                    break;
+                }
+            }
+            int totalHp = Formula.CalcHpSoldier(tmp.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkSoldier(tmp.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalArmor = Formula.CalcArmorSoldier(tmp.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+
+            var _seedPref = GameStatic.GetSeedPrefSelected();
+
+            if (_seedPref != null)
+            {
+                switch (_seedPref.type)
+                {
+
+                    case 0:
+                        totalAtk += _seedPref.level * 2;
+                        break;
+                    case 1:
+                        totalArmor += _seedPref.level;
+                        break;
+                    case 2:
+                        totalHp += _seedPref.level * 24;
+                        break;
+                }
+            }
+
+            power += totalHp;
+            power += (totalArmor * 22);
+            power += (totalAtk * 8);
+        }
+
+        this.powerTXT.text = power + "";
+
+        nameTxt.text = Dialog_PVP._playerInfoPVP.name;
+    }
+
+    public void RefreshData()
+    {
+        foreach (Transform child in _heroListPos)
+        {
+            Destroy(child.gameObject);
+        }
+
+        foreach (Transform child in _soldierListPos)
+        {
+            Destroy(child.gameObject);
+        }
+
+        for (int i = 0; i < heroFormation.Length; i++)
+        {
+            var heroItem = (GameObject)Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
+            heroItem.transform.parent = _heroListPos;
+            heroItem.transform.localScale = Vector3.one;
+            heroItem.GetComponent<HeroPVPItemShow>().SettingHeroItem(GameStatic.getHeroPref(heroFormation[i].m_ID));
+        }
+
+        for (int i = 0; i < soldierFormation.Length; i++)
+        {
+
+            var soldierItem = (GameObject)Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
+            soldierItem.transform.parent = _soldierListPos;
+            soldierItem.transform.localScale = Vector3.one;
+            soldierItem.GetComponent<SoldierPVPItemShow>().SettingHeroItem(GameStatic.getSoldierPref(soldierFormation[i].m_ID));
+        }
+
+        SetTextPlayer();
+    }
+
+    public void OpenHeroSelection()
+    {
+        SoundManager.Play("ButtonClickSFX");
+        _heroSelectionDialog.GetComponent<DialogHeroSelectPVPController>()._team = teamFormation;
+        _heroSelectionDialog.SetActive(true);
+        this.gameObject.SetActive(false);
+    }
+
+    public void OpenSoldierSelection()
+    {
+        SoundManager.Play("ButtonClickSFX");
+        _soldierSelectionDialog.GetComponent<DialogSoldierSelectPVPController>()._team = teamFormation;
+        _soldierSelectionDialog.SetActive(true);
+        this.gameObject.SetActive(false);
+    }
+
+    public void CloseDialog()
+    {
+        SoundManager.Play("ButtonClickSFX");
+        gameObject.SetActive(false);
+        _dialogPVP.gameObject.SetActive(true);
+    }
+
+
+    private void OnEnable()
+    {
+        if (heroFormation != null) UploadTeamInfo();
+    }
+
+    public void UploadTeamInfo()
+    {
+        var teamFormation = new TeamFormation();
+
+        teamFormation.heroFormation = heroFormation;
+
+        teamFormation.soldierFormation = soldierFormation;
+
+        Dialog_PVP._myTeamFormation = this.teamFormation;
+
+        power = 0;
+        for (int i = 0; i < heroFormation.Length; i++)
+        {
+            HeroItemBase tmp = null;
+            for (int j = 0; j < datableHeroes.Length; j++)
+            {
+                if (heroFormation[i].m_ID == datableHeroes[j].id)
+                {
+                    tmp = datableHeroes[j];
+                    break;
+                }
+            }
+
+            int totalHp = Formula.CalcHpHero(tmp.baseHp,
+                   tmp.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+
+            int totalArmor = Formula.CalcArmorHero(tmp.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkHero(tmp.baseAtk, tmp.baseAtkRatio,
+                GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+
+            var _seedPref = GameStatic.GetSeedPrefSelected();
+
+            if (_seedPref != null)
+            {
+                switch (_seedPref.type)
+                {
+                    case 0:
+                        totalAtk += _seedPref.level * 2;
+                        break;
+                    case 1:
+                        totalArmor += _seedPref.level;
+                        break;
+                    case 2:
+                        totalHp += _seedPref.level * 24;
+                        break;
+                }
+            }
+
+            power += totalHp;
+            power += (totalArmor * 22);
+            power += (totalAtk * 8);
+        }
+        for (int i = 0; i < soldierFormation.Length; i++)
+        {
+            SoldierItemBase tmp = null;
+            for (int j = 0; j < datableSoldieres.Length; j++)
+            {
+                if (soldierFormation[i].m_ID == datableSoldieres[j].id)
+                {
+                    tmp = datableSoldieres[j];
+                    break;
+                }
+            }
+            int totalHp = Formula.CalcHpSoldier(tmp.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkSoldier(tmp.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalArmor = Formula.CalcArmorSoldier(tmp.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+
+
+            var _seedPref = GameStatic.GetSeedPrefSelected();
+
+            if (_seedPref != null)
+            {
+                switch (_seedPref.type)
+                {
+
+                    case 0:
+                        totalAtk += _seedPref.level * 2;
+                        break;
+                    case 1:
+                        totalArmor += _seedPref.level;
+                        break;
+                    case 2:
+                        totalHp += _seedPref.level * 24;
+                        break;
+                }
+            }
+
+            power += totalHp;
+            power += (totalArmor * 22);
+            power += (totalAtk * 8);
+        }
+
+        this.powerTXT.text = power + "";
+        if (FindObjectOfType<DataManager>() != null)
+            FindObjectOfType<DataManager>().GetComponent<DataManager>().SetFormationTeam(JsonUtility.ToJson(teamFormation), power, SocialLoginController._myFile, Application.version);
+
+    }
+
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class Dialog_PVPInfoHero : MonoBehaviour
+{
+    public GameObject _heroInfo;
+    public GameObject _soldierInfo;
+
+    public Transform _heroListPos;
+    public Transform _soldierListPos;
+
+    /// <summary>
+    /// Runs on every enable, so the fixed sample team is sent again each time the screen opens.
+    /// </summary>
+    private void OnEnable()
+    {
+        TeamFormation team = new TeamFormation();
+        HeroFormation[] heroD = new HeroFormation[3]
+        {
+            new HeroFormation("90001"),
+            new HeroFormation("90003"),
+            new HeroFormation("90004"),
+        }; team.heroFormation = heroD;
+
+        SoldierFormation[] soldierD = new SoldierFormation[4]
+        {
+            new SoldierFormation("62004"),
+            new SoldierFormation("62003"),
+            new SoldierFormation("62002"),
+            new SoldierFormation("63001"),
+        }; team.soldierFormation = soldierD;
+
+        // Without a DataManager in the scene the team is built but never sent.
+        if (GameObject.FindObjectOfType<DataManager>() != null)
+        {
+            var _sendData = GameObject.FindObjectOfType<DataManager>().GetComponent<DataManager>();
+            _sendData.SetFormationTeam(JsonUtility.ToJson(team), SocialLoginController._myFile, Application.version);
+        }
+    }
+
+}

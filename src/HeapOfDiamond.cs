@@ -1,0 +1,61 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HeapOfDiamond : MonoBehaviour, IReusable
+{
+	[SerializeField]
+	private Transform diamond;
+
+	[SerializeField]
+	private Transform shadow;
+
+	[SerializeField]
+	private Text txtGold;
+
+	private ObscuredInt _value;
+
+	private Tweener _tweener1;
+
+	private Tweener _tweener2;
+
+	public void Destroy()
+	{
+		base.gameObject.SetActive(value: false);
+		txtGold.gameObject.SetActive(value: false);
+		txtGold.transform.localScale = Vector3.one;
+	}
+
+	/// <summary>
+	/// Both loops run forever in yoyo mode, so they must be killed on pick; the diamond bobs 8
+	/// units up and back every 1.5 seconds while the shadow scales to 0.7.
+	/// </summary>
+	public void OnObjectReuse()
+	{
+		_tweener1 = diamond.DOLocalMoveY(diamond.localPosition.y + 8f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+		_tweener2 = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+	}
+
+	public void SetGoldToText(ObscuredInt value)
+	{
+		_value = value;
+		txtGold.text = "+" + value;
+	}
+
+	public void OnClickPick()
+	{
+		SoundManager.Play("DiamondDropSFX");
+		_tweener1.Kill();
+		_tweener2.Kill();
+		// Adds the stored value once per tap; the looping tweens are already killed, but nothing
+		// here blocks a second tap within the 0.5 seconds before Destroy.
+		GameStatic.Diamond = (int)GameStatic.Diamond + (int)_value;
+		shadow.gameObject.SetActive(value: false);
+		txtGold.gameObject.SetActive(value: true);
+		txtGold.transform.DOScale(0.2f, 0.25f).From().SetEase(Ease.Linear);
+		diamond.DOLocalMoveY(diamond.localPosition.y + 25f, 0.25f).SetEase(Ease.Linear);
+		// Delay lets the 0.25-second pop animations finish before the object is hidden for reuse.
+		Invoke("Destroy", 0.5f);
+	}
+}

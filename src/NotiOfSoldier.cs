@@ -1,0 +1,77 @@
+using UnityEngine;
+public class NotiOfSoldier : MonoBehaviour
+{
+    /*------------------------------------------------------------------*/
+    #region FIELDS
+
+    [SerializeField] private Dialog_Soldiers dialogSoldier;
+    [SerializeField] private GameObject notiObject;
+
+	#endregion
+
+	/*------------------------------------------------------------------*/
+	#region CONCRETE METHODS - MONOBEHAVIOUR.
+	#endregion
+
+	/*------------------------------------------------------------------*/
+	#region CONCRETE METHODS - PUBLIC METHODS
+
+
+
+	/*------------------------------------------------------------------*/
+	#endregion
+
+	/*------------------------------------------------------------------*/
+	#region CONCRETE METHODS - PRIVATE METHODS
+
+	/*------------------------------------------------------------------*/
+	#endregion
+
+	/*------------------------------------------------------------------*/
+	#region CONCRETE METHODS - EVENT
+    private void OnEnable()
+    {
+        // Diamond changes trigger a recheck, as in the hero badge.
+        EventManager.RegisterListener(EventID.Currency.diamond, UpdateDiamond);
+        EventManager.RegisterListener(EventID.Notification.Soldier, OnSoldierNotificaton);
+    }
+
+    /// <summary>
+    /// The removals mirror OnEnable, so a disabled badge gets no callbacks.
+    /// </summary>
+    private void OnDisable()
+    {
+        EventManager.RemoveListener(EventID.Currency.diamond, UpdateDiamond);
+        EventManager.RemoveListener(EventID.Notification.Soldier, OnSoldierNotificaton);
+    }
+
+    private void UpdateDiamond(EventParam param)
+    {
+        DetectNotification();
+    }
+    private void OnSoldierNotificaton(EventParam arg0)
+    {
+        DetectNotification();
+    }
+    #endregion
+
+    private void Start()
+    {
+        DetectNotification();
+    }
+
+    /// <summary>
+    /// The badge is shown only while the soldier dialog reports a notification.
+    /// </summary>
+    private void DetectNotification()
+    {
+        if (dialogSoldier.OnNofitication())
+        {
+            notiObject.SetActive(true);
+        }
+        else
+        {
+            notiObject.SetActive(false);
+        }
+    }
+}

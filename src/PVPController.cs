@@ -1,0 +1,78 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Sets up a PVP match. It spawns the opponent's heroes and soldiers from the PVP info and drives
+/// both sides' health bars.
+/// </summary>
+public class PVPController : MonoBehaviour 
+{
+    public static bool isStart = false;
+    public GameObject[] soldierPVP;
+    public GameObject[] playerPVP;
+    public GameManager _gameManager;
+    public Image _enemyHealthBar;
+    public Image _playerHealthBar;
+    public float healthEnemy;
+    public float healthPlayer;
+    public float healthCurrentEnemy;
+    public float healthCurrentPlayer;
+
+    public string[] arrIDHero = {"90001","90002","90003","90004","90005","90006","90007"};
+    public string[] arrIDSoldier = {"60001","60001","60001","60001","60001","60001","60001"};
+
+
+    /// <summary>
+    /// PVP mode is set before the opponent's units are spawned, and isStart is raised 5 seconds
+    /// later.
+    /// </summary>
+    void Awake(){
+        GameStatic.isPVPMode = true;
+        Invoke("StartGame", 5.0f);
+        PrepareForBattle();
+    }
+
+    public void StartGame(){
+        isStart = true;
+    }
+
+    public void MakeDamageEnemy(float damage){
+        // Damage is taken only while health is above zero, so the last hit can push it below zero.
+        // Image clamps fillAmount to 0..1, so 250 left of 1000 shows 0.25.
+        if(healthCurrentEnemy > 0)
+            healthCurrentEnemy -= damage;
+
+        _enemyHealthBar.fillAmount = healthCurrentEnemy / healthEnemy;
+    }
+
+    public void MakeDamagePlayer(float damage){
+        if(healthCurrentPlayer > 0)
+            healthCurrentPlayer -= damage;
+
+        _playerHealthBar.fillAmount = healthCurrentPlayer / healthPlayer;
+    }
+
+    public void PrepareForBattle(){
+        // Each hero prefab is found by the position of its id in arrIDHero, so id 90003 picks
+        // playerPVP[2]. An id that is not listed gives -1, and the array access throws.
+        for(int i = 0; i < Dialog_PVPInfo._playerInfoPVP.infoPlayer.HeroPrefs.Length; i++){
+            GameObject go = Instantiate(playerPVP[System.Array.IndexOf(arrIDHero, Dialog_PVPInfo._playerInfoPVP.infoPlayer.HeroPrefs[i].m_id.ToString())], Vector3.zero, transform.rotation);
+            go.GetComponent<PlayerController>().levelPVP = Dialog_PVPInfo._playerInfoPVP.infoPlayer.HeroPrefs[i].m_level;
+            go.GetComponent<PlayerController>().isEnemy = true;
+            go.GetComponent<PlayerController>().gameManager = _gameManager;
+            go.GetComponent<PlayerController>()._pvpController = this;
+            // Every spawned unit starts at x = 3 and is kept in listPVPEnemy.
+            go.transform.position = Vector3.right*3f;
+            _gameManager.listPVPEnemy.Add(go);
+        }
+        for(int i = 0; i < Dialog_PVPInfo._playerInfoPVP.infoPlayer.SoldierPrefs.Length; i++){
+            GameObject go = Instantiate(soldierPVP[System.Array.IndexOf(arrIDHero, Dialog_PVPInfo._playerInfoPVP.infoPlayer.SoldierPrefs[i].m_id.ToString())], Vector3.zero, transform.rotation);
+            go.GetComponent<SoldierController>().levelPVP = Dialog_PVPInfo._playerInfoPVP.infoPlayer.SoldierPrefs[i].m_level;
+            go.GetComponent<SoldierController>().isEnemy = true;
+            go.GetComponent<SoldierController>().gameManager = _gameManager;
+            go.GetComponent<SoldierController>()._pvpController = this;
+            go.transform.position = Vector3.right*3f;
+            _gameManager.listPVPEnemy.Add(go);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+public class Skill1__63003 : MonoBehaviour {
+	[HideInInspector]
+	public SoldierController soldier;
+	public void DestroyObject () {
+		Destroy (this.gameObject);
+	}
+	/// <summary>
+	/// Damages every matching collider that enters the trigger, once per entry.
+	/// </summary>
+	void OnTriggerEnter2D(Collider2D collision) {
+		// PVP deals triple damage (a roll of 10 becomes 30), and both branches require a
+		// SoldierBase component. Campaign mode deals one roll and skips towers.
+		if (GameStatic.isPVPMode) {
+			if (soldier.isEnemy == true) {
+				if (collision.gameObject.CompareTag("Soldier") && collision.gameObject.GetComponent<IEffect> () != null) {
+					SoldierBase _soldier = collision.gameObject.GetComponent<SoldierBase> ();
+					if (_soldier != null) {
+						collision.gameObject.GetComponent<IHealth> ().ApplyDamage ((int)soldier.selfID, (Random.Range (soldier.atkMin, soldier.atkMax)*3f));
+					}
+				}
+			} else {
+				if (collision.gameObject.CompareTag ("Monster") && collision.gameObject.GetComponent<IEffect> () != null)	{
+					SoldierBase _soldier = collision.gameObject.GetComponent<SoldierBase> ();
+					if (_soldier != null){					
+						collision.gameObject.GetComponent<IHealth> ().ApplyDamage ((int)soldier.selfID, (Random.Range (soldier.atkMin, soldier.atkMax)*3f));
+					}
+				}
+			}
+		} else {
+			if (collision.gameObject.CompareTag ("Monster") && collision.gameObject.GetComponent<IEffect> () != null)	{
+				MonsterBase mon = collision.gameObject.GetComponent<MonsterBase> ();
+				if (mon != null && !mon.isTower) {
+					collision.gameObject.GetComponent<IHealth> ().ApplyDamage ((int)soldier.selfID, (Random.Range (soldier.atkMin, soldier.atkMax)));
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Skill2__90001 : MonoBehaviour, IReusable
+{
+    public void Destroy()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public void OnObjectReuse()
+    {
+        // Deactivates itself 8 seconds after each reuse.
+        Invoke("Destroy", 8f);
+    }
+}

@@ -1,0 +1,285 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using Facebook.Unity;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.SocialPlatforms;
+
+public class SocialLoginController : MonoBehaviour
+{
+	public GameObject _loadingDialog;
+    public static string _myFile = "Default";
+    #region Login Facebook
+
+    public void LoginWithFacebook()
+    {
+        FB.LogInWithReadPermissions(new List<string>() { "public_profile", "email", "user_friends" }, AuthCallback);
+    }
+
+
+    public void LoginWithGoogle()
+    {
+        Social.localUser.Authenticate(success =>
+        {
+            if (success)
+            {
+				_loadingDialog.SetActive(true);
+				_myFile = Social.localUser.id;
+                PlayerPrefs.SetInt("login", 2);
+                DownloadDataFromServer(_myFile);
+            }
+            else
+            {
+                MNPopup popup = new MNPopup("Login Failed", "Please check your connection and try again!");
+
+                popup.AddAction("Ok", () => { });
+
+                popup.AddDismissListener(() => { });
+
+                popup.Show();
+            }
+        });
+    }
+
+    private void AuthCallback(ILoginResult result)
+    {
+        if (FB.IsLoggedIn)
+        {
+			_loadingDialog.SetActive(true);
+            // AccessToken class will have session details
+            Facebook.Unity.AccessToken aToken = AccessToken.CurrentAccessToken;
+            _myFile = aToken.UserId;
+            Debug.Log(_myFile + "ID");
+            PlayerPrefs.SetInt("login", 1);
+            DownloadDataFromServer(_myFile);
+        }
+		else
+        {
+            MNPopup popup = new MNPopup("Login Failed", "Please login to sync other devices!");
+
+            popup.AddAction("Ok", () => { });
+
+            popup.AddDismissListener(() => { });
+
+            popup.Show();
+        }
+    }
+
+    public void LoginWithGuest()
+    {
+        PlayerPrefs.SetInt("login", 3);
+        SceneManager.LoadScene("map");
+    }
+
+
+
+    #endregion
+
+
+    private void DownloadDataFromServer(string userID)
+    {
+        StartCoroutine(GetDataUser(userID));
+    }
+
+    public void CloseLoginDialog()
+    {
+
+        this.gameObject.SetActive(false);
+    }
+
+
+    private IEnumerator CreateUser(string jsonData, string userID, string version)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("CreateUserData", "");
+        form.AddField("userID", userID);
+        form.AddField("DataJson", jsonData);
+        form.AddField("VersionData", version);
+
+        string uploadUrl = "http://savedata.example/FrontierWar/SaveDataUser.php";
+        WWW w = new WWW(uploadUrl, form);
+
+        yield return w;
+
+        if (w.error != null)
+        {
+            Debug.Log(w.error);
+        }
+        else
+        {
+            SceneManager.LoadScene("map");
+
+            Debug.Log("Tao user thanh cong" + w.text);
+        }
+    }
+
+    private IEnumerator GetDataUser(string userID)
+    {
+        string uploadUrl = "http://savedata.example/FrontierWar/SaveDataUser.php?GetUserData&userID=" + userID;
+        WWW w = new WWW(uploadUrl);       // gửi & chờ lấy dữ liệu
+
+        yield return w;
+
+        if (w.error != null)
+        {
+            Debug.Log(w.error);
+        }
+        else if (w.text == "0")
+        {
+            string json = JsonUtility.ToJson(new UserSaveData
+            {
+                DaySaved = GameStatic.DaySaved,
+                heroSelected = GameStatic.heroSelected,
+                Vip = GameStatic.Vip,
+                Diamond = GameStatic.Diamond,
+                diamondIAPCount = GameStatic.diamondIAPCount,
+                Star = GameStatic.Star,
+                Potion = GameStatic.Potion,
+
+                StagePrefs = GameStatic.StagePrefs,
+                HeroPrefs = GameStatic.HeroPrefs,
+                SoldierPrefs = GameStatic.SoldierPrefs,
+                SkillPrefs = GameStatic.SkillPrefs,
+                ItemBagPrefs = GameStatic.ItemBagPrefs,
+                SeedPrefs = GameStatic.SeedPrefs,
+                AchievementPrefs = GameStatic.AchievementPrefs,
+                DailyAchievementPrefs = GameStatic.DailyAchievementPrefs,
+                // Tracking
+                TrackingEnemiesDestroyed = GameStatic.TrackingEnemiesDestroyed,
+                TrackingEnemiesDestroyedBySoldier = GameStatic.TrackingEnemiesDestroyedBySoldier,
+                TrackingEnemiesDestroyedByTower = GameStatic.TrackingEnemiesDestroyedByTower,
+                TrackingEnemiesDestroyedByHero = GameStatic.TrackingEnemiesDestroyedByHero,
+                TrackingTowerDestroyed = GameStatic.TrackingTowerDestroyed,
+                TrackingHeroUpgrade = GameStatic.TrackingHeroUpgrade,
+                TrackingStarEarned = GameStatic.TrackingStarEarned,
+                TrackingBossDestroyed = GameStatic.TrackingBossDestroyed,
+                TrackingGoldEarned = GameStatic.TrackingGoldEarned,
+                TrackingCastleUpgrade = GameStatic.TrackingCastleUpgrade,
+                TrackingWined = GameStatic.TrackingWined,
+                TrackingLosed = GameStatic.TrackingLosed,
+                // Tracking daily
+                TrackingDailySoldierCalled = GameStatic.TrackingDailySoldierCalled,
+                TrackingDailyUsedItemMap = GameStatic.TrackingDailyUsedItemMap,
+                TrackingDailyUsedSkillMap = GameStatic.TrackingDailyUsedSkillMap,
+                TrackingDailyVideoWatched = GameStatic.TrackingDailyVideoWatched,
+                TrackingDailyWined = GameStatic.TrackingDailyWined,
+
+                // Vip
+                vipExpire = GameStatic.vipExpire,
+                DayViking = GameStatic.DayViking,
+
+
+                // Tut
+                Tutorials = GameStatic.Tutorials,
+
+                blockUser = GameStatic.blockUser,
+                countInappMoney = GameStatic.countInappMoney, 
+                isLoginPVP = GameStatic.isLoginPVP
+            });
+            Debug.Log("sabhasb");
+            StartCoroutine(CreateUser(json, userID, Application.version));
+        }
+        else
+        {
+            Debug.Log("Lay du lieu thanh cong" + w.text);
+
+            UserSaveData UD = JsonUtility.FromJson<UserSaveData>(w.text);
+
+            GameStatic.DaySaved = UD.DaySaved;
+            GameStatic.heroSelected = UD.heroSelected;
+            GameStatic.Vip = UD.Vip;
+            GameStatic.Diamond = UD.Diamond;
+            GameStatic.diamondIAPCount = UD.diamondIAPCount;
+            GameStatic.Star = UD.Star;
+            GameStatic.Potion = UD.Potion;
+            GameStatic.StagePrefs = UD.StagePrefs;
+            GameStatic.HeroPrefs = UD.HeroPrefs;
+            GameStatic.SoldierPrefs = UD.SoldierPrefs;
+            GameStatic.SkillPrefs = UD.SkillPrefs;
+            GameStatic.ItemBagPrefs = UD.ItemBagPrefs;
+            GameStatic.SeedPrefs = UD.SeedPrefs;
+            GameStatic.AchievementPrefs = UD.AchievementPrefs;
+            GameStatic.DailyAchievementPrefs = UD.DailyAchievementPrefs;
+            // tracking
+            GameStatic.TrackingEnemiesDestroyed = UD.TrackingEnemiesDestroyed;
+            GameStatic.TrackingEnemiesDestroyedBySoldier = UD.TrackingEnemiesDestroyedBySoldier;
+            GameStatic.TrackingEnemiesDestroyedByTower = UD.TrackingEnemiesDestroyedByTower;
+            GameStatic.TrackingEnemiesDestroyedByHero = UD.TrackingEnemiesDestroyedByHero;
+            GameStatic.TrackingTowerDestroyed = UD.TrackingTowerDestroyed;
+            GameStatic.TrackingHeroUpgrade = UD.TrackingHeroUpgrade;
+            GameStatic.TrackingStarEarned = UD.TrackingStarEarned;
+            GameStatic.TrackingBossDestroyed = UD.TrackingBossDestroyed;
+            GameStatic.TrackingGoldEarned = UD.TrackingGoldEarned;
+            GameStatic.TrackingCastleUpgrade = UD.TrackingCastleUpgrade;
+            GameStatic.TrackingWined = UD.TrackingWined;
+            GameStatic.TrackingLosed = UD.TrackingLosed;
+            // Tracking daily
+            GameStatic.TrackingDailySoldierCalled = UD.TrackingDailySoldierCalled;
+            GameStatic.TrackingDailyUsedItemMap = UD.TrackingDailyUsedItemMap;
+            GameStatic.TrackingDailyUsedSkillMap = UD.TrackingDailyUsedSkillMap;
+            GameStatic.TrackingDailyVideoWatched = UD.TrackingDailyVideoWatched;
+            GameStatic.TrackingDailyWined = UD.TrackingDailyWined;
+
+            // Vip
+            GameStatic.vipExpire = UD.vipExpire;
+            GameStatic.DayViking = UD.DayViking;
+            GameStatic.Tutorials = UD.Tutorials;
+            GameStatic.blockUser = UD.blockUser;
+            GameStatic.countInappMoney = UD.countInappMoney;
+            GameStatic.isLoginPVP = UD.isLoginPVP;
+
+            SceneManager.LoadScene("map");
+        }
+    }
+
+}
+[System.Serializable]
+public class UserSaveData
+{
+    // attribute of Game
+    public ObscuredInt DaySaved;
+    public ObscuredInt heroSelected;
+    public ObscuredInt Vip;
+    public ObscuredInt Diamond;
+    public ObscuredInt diamondIAPCount;
+    public int Star;
+    public ObscuredInt Potion;
+
+    public StagePrefs[] StagePrefs;
+    public HeroPrefs[] HeroPrefs;
+    public SoldierPrefs[] SoldierPrefs;
+    public SkillPrefs[] SkillPrefs;
+    public ItemBagPrefs[] ItemBagPrefs;
+    public SeedPrefs[] SeedPrefs;
+    public AchievementPrefs[] AchievementPrefs;
+    public DailyAchievementPrefs[] DailyAchievementPrefs;
+
+
+    public int TrackingEnemiesDestroyed;
+    public int TrackingEnemiesDestroyedBySoldier;
+    public int TrackingEnemiesDestroyedByTower;
+    public int TrackingEnemiesDestroyedByHero;
+    public int TrackingTowerDestroyed;
+    public int TrackingHeroUpgrade;
+    public int TrackingStarEarned;
+    public int TrackingBossDestroyed;
+    public int TrackingGoldEarned;
+    public int TrackingCastleUpgrade;
+    public int TrackingWined;
+    public int TrackingLosed;
+
+    public int TrackingDailySoldierCalled;
+    public int TrackingDailyUsedItemMap;
+    public int TrackingDailyUsedSkillMap;
+    public int TrackingDailyVideoWatched;
+    public int TrackingDailyWined;
+
+    public ObscuredInt vipExpire;
+    public ObscuredInt DayViking;
+    public int[] Tutorials;
+
+    public ObscuredInt blockUser;
+    public float countInappMoney;
+    public int isLoginPVP;
+}

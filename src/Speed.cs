@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class Speed : MonoBehaviour, IReusable
+{
+    public float timeDestroy;
+    public LayerMask targetLayerMask;
+    public void Destroy()
+    {
+        /* Method Destroy -> GameObject.SetActive(false) */
+        gameObject.SetActive(false);
+    }
+
+    public void OnObjectReuse()
+    {
+        // Only Soldier-tagged colliders in this 2.8 by 1 box are sped up, once, at reuse.
+        var collider2Ds = Physics2D.OverlapBoxAll(transform.position, new Vector2(2.8f, 1f), 0, targetLayerMask);
+        foreach (var collider2D in collider2Ds)
+        {
+            if (collider2D.gameObject.CompareTag("Soldier"))
+            {
+                collider2D.gameObject.GetComponent<IEffect>().SpeedUp();
+            }
+        }
+        Invoke(nameof(Destroy), timeDestroy);
+    }
+}
