@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Heyzap;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Persistent service that starts ads, Facebook and Play Games, and pays diamonds for reward

@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Spine;
-using Spine.Unity;
 using UnityEngine;
 
 /// <summary>

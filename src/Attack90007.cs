@@ -1,5 +1,3 @@
-using Spine;
-using Spine.Unity;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using DG.Tweening;
-using PolyNav;
 using UnityEngine;
 using UnityEngine.Events;
 

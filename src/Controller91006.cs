@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssemblyCSharp;
 
 /// <summary>
 /// Summoned helper that locks onto one enemy in look range, faces it and sets the attack trigger on

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Tilemaps;
 
 /// <summary>
 /// Pooled ghost effect whose AttackTrigger applies damage.

@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 using System;
 using Random = UnityEngine.Random;
 using System.Text;
-using UnityEngine.Networking;
 
 public class DataManager : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using CodeStage.AntiCheat.ObscuredTypes;
 
-using ArabicSupport;
 
 #pragma warning disable 0649
 public class Dialog_Thad : MonoBehaviour

@@ -33,5 +33,5 @@ public class HeroItem
     public float chanceOfAtk2;
     public float chanceOfAtk3;
     public int levelMax;
-    public HeroSkillItem[] skill;
+    public HeroSkillStatsItem[] skill;
 }

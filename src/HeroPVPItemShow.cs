@@ -1,4 +1,3 @@
-using RedBlueGames;
 using UnityEngine;
 using UnityEngine.UI;
 

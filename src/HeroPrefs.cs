@@ -1,5 +1,4 @@
 using System;
-using CrazyGames;
 using UnityEngine;
 
 [Serializable]

@@ -5,7 +5,6 @@ using TMPro;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.IO;
-using UnityEngine.Networking;
 
 public class InforPlayerPVP : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using Firebase.Analytics;
-using RedBlueGames;
 using UnityEngine;
 
 public class PlayerControllerArena : PlayerController, IPunObservable

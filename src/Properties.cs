@@ -1,4 +1,3 @@
-using CrazyGames;
 using UnityEngine;
 
 public class Properties : MonoBehaviour

@@ -1,7 +1,6 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using Firebase;
 using Firebase.Analytics;
-using GoogleMobileAds.Api;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -8,7 +8,6 @@ using Heyzap;
 using Tiled2Unity;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Firebase.Analytics;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.AddressableAssets;
-using UnityEngine.ResourceManagement.AsyncOperations;
 
 /// <summary>
 /// Box-shaped stun-and-damage effect. It hits only colliders tagged "Monster" on targetLayerMask,

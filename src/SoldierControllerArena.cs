@@ -1,5 +1,4 @@
 using Firebase.Analytics;
-using RedBlueGames;
 using System.Linq;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using RedBlueGames;
 
 public class SoldierPVPItemShow : MonoBehaviour
 {

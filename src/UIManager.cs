@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using QL;
 using TMPro;
 using DG.Tweening;
 using CodeStage.AntiCheat.ObscuredTypes;

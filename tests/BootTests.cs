@@ -1,0 +1,63 @@
+using System.IO;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class BootTests : GameTest
+{
+    [Fact]
+    public void Boot_shuts_the_doors_plays_the_loading_sound_and_loads_the_menu()
+    {
+        FirstScene.Build();
+        Dialog_Loading loading = Object.FindObjectOfType<Dialog_Loading>();
+        RectTransform door = (RectTransform)Get(loading, "doorLeft");
+
+        Engine.Run(0.3f);
+        Assert.InRange(door.anchoredPosition.x, -599f, -1f);
+        Engine.Run(0.6f);
+        Assert.Equal(0f, door.anchoredPosition.x);
+        Assert.Equal("LoadingSFX", GameObject.Find("SoundManager").GetComponents<AudioSource>()[1].clip.name);
+
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "menu", 5f));
+        Assert.True(Object.FindObjectOfType<LoadingMenu>() == null);
+        Assert.True(DataManager.Instance != null);
+        Assert.NotNull(Object.FindObjectOfType<InappController>());
+        Assert.NotNull(Object.FindObjectOfType<AdsController>());
+    }
+
+    [Fact]
+    public void First_launch_writes_the_save_and_a_later_launch_restores_it()
+    {
+        FirstScene.Make<DataManager>();
+        Assert.True(PlayerPrefs.HasKey(Xxtea.Encrypt("FirstGame")));
+        Assert.Equal("0", Xxtea.Decrypt(PlayerPrefs.GetString(Xxtea.Encrypt("Diamond"))));
+        Assert.Equal(60, PlayerPrefsX.GetStringArray(Xxtea.Encrypt("StagePrefs")).Length);
+        Assert.Equal(35, PlayerPrefsX.GetIntArray(Xxtea.Encrypt("Tutorials")).Length);
+
+        GameStatic.Diamond = 345;
+        GameStatic.HeroPrefs[0].Level = 7;
+        GameStatic.StagePrefs[1].unlock = 1;
+        GameStatic.Tutorials[0] = 1;
+        DataManager.Instance.SaveGame();
+        DataManager.Instance.SaveTutorial();
+        Assert.DoesNotContain("Diamond", File.ReadAllText(System.Environment.GetEnvironmentVariable("PLAYERPREFS_PATH")));
+
+        NewProcess();
+        Assert.Equal(0, (int)GameStatic.Diamond);
+        FirstScene.Make<DataManager>();
+        Assert.Equal(345, (int)GameStatic.Diamond);
+        Assert.Equal(7, GameStatic.HeroPrefs[0].Level);
+        Assert.Equal(1, GameStatic.StagePrefs[1].unlock);
+        Assert.Equal(1, GameStatic.Tutorials[0]);
+        Assert.Equal(0, (int)GameStatic.blockUser);
+    }
+
+    [Fact]
+    public void A_first_launch_that_already_holds_diamonds_blocks_the_user()
+    {
+        GameStatic.Diamond = 50;
+        FirstScene.Make<DataManager>();
+        Assert.Equal(1, (int)GameStatic.blockUser);
+    }
+}
