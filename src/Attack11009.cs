@@ -35,7 +35,7 @@ public class Attack11009 : MonsterAttackBase
 		{
 			// Only colliders tagged Soldier that carry an IHealth take damage, so hypnotised
 			// monsters in range are untouched.
-			if (collider2D.gameObject.CompareTag("Soldier") && (bool)collider2D.gameObject.GetComponent<IHealth>())
+			if (collider2D.gameObject.CompareTag("Soldier") && collider2D.gameObject.GetComponent<IHealth>() != null)
 			{
 				// The damage is rolled per victim, so each soldier in the circle can take a
 				// different amount.

@@ -55,7 +55,7 @@ public class Attack11010 : MonsterAttackBase
 		Collider2D[] array2 = array;
 		foreach (Collider2D collider2D in array2)
 		{
-			if (collider2D.gameObject.CompareTag("Soldier") && (bool)collider2D.gameObject.GetComponent<IHealth>())
+			if (collider2D.gameObject.CompareTag("Soldier") && collider2D.gameObject.GetComponent<IHealth>() != null)
 			{
 				float damage = Random.Range(monster.atkMin, monster.atkMax);
 				collider2D.gameObject.GetComponent<IHealth>().ApplyDamage(damage * 1.5f);
@@ -77,7 +77,7 @@ public class Attack11010 : MonsterAttackBase
 			{
 				// Ahead means at or left of this creature on x; AttackSkillBack takes the strictly
 				// right side, so no soldier is counted in both.
-				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x <= base.transform.position.x) || !collider2D.gameObject.GetComponent<IHealth>())
+				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x <= base.transform.position.x) || collider2D.gameObject.GetComponent<IHealth>() == null)
 				{
 					continue;
 				}
@@ -108,7 +108,7 @@ public class Attack11010 : MonsterAttackBase
 			Collider2D[] array = colTargets;
 			foreach (Collider2D collider2D in array)
 			{
-				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x > base.transform.position.x) || !collider2D.gameObject.GetComponent<IHealth>())
+				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x > base.transform.position.x) || collider2D.gameObject.GetComponent<IHealth>() == null)
 				{
 					continue;
 				}
@@ -141,7 +141,7 @@ public class Attack11010 : MonsterAttackBase
 			Collider2D[] array = colTargets;
 			foreach (Collider2D collider2D in array)
 			{
-				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x <= base.transform.position.x) || !collider2D.gameObject.GetComponent<IHealth>())
+				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x <= base.transform.position.x) || collider2D.gameObject.GetComponent<IHealth>() == null)
 				{
 					continue;
 				}

@@ -37,7 +37,7 @@ public class Attack20016 : MonsterAttackBase
                 var bullet_cp = bullet.GetComponent<BulletBase>();
                 bullet_cp.damage = Random.Range(boss.atkMin, boss.atkMax);
                 // The bullet flies at speed 7 from the muzzle to the target's centre point.
-                bullet_cp.LinearLaunch(bullPosition.position, boss.soldierBase.centerPoint, bSpeed: 7);
+                bullet_cp.LinearLaunch(bullPosition.position, boss.soldierBase.centerPoint, speed: 7);
             }
             else
             {

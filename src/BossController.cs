@@ -96,15 +96,15 @@ public class BossController : MonsterBase
         gameManager = GameManager.Instance;
         // Stat multiplier per stage mode. For example, a formula hp of 1000 becomes 1200 on NORMAL
         // and 1500 on HARD. A mode not listed keeps the previous multiplier.
-        if (GameStatic.curStageMode == EnumID.StageMode.EASY)
+        if (GameStatic.curStageMode == GameStatic.Mode.Normal)
         {
             _diffMode = 1f;
         }
-        else if (GameStatic.curStageMode == EnumID.StageMode.NORMAL)
+        else if (GameStatic.curStageMode == GameStatic.Mode.Hard)
         {
             _diffMode = 1.2f;
         }
-        else if (GameStatic.curStageMode == EnumID.StageMode.HARD)
+        else if (GameStatic.curStageMode == GameStatic.Mode.Impossible)
         {
             _diffMode = 1.5f;
         }

@@ -67,11 +67,11 @@ public class BtnUnlockSummon : MonoBehaviour
                     if (!gm.GetMissionStatus(3))
                     {
                         BaseMission mission = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
-                        if (GameStatic.curStageMode == EnumID.PlayMode.MISSION1)
+                        if (GameStatic.curStageMode == GameStatic.Mode.Hard)
                         {
                             DetectMission1(mission.Package1);
                         }
-                        else if (GameStatic.curStageMode == EnumID.PlayMode.MISSION2)
+                        else if (GameStatic.curStageMode == GameStatic.Mode.Impossible)
                         {
                             DetectMission2(mission.Package2);
                         }
@@ -89,7 +89,7 @@ public class BtnUnlockSummon : MonoBehaviour
         {
             if (this.summonType == 1)
             {
-                this.gm.tutorials.GetTutorial(TutorialID.UnlockCloseSummonFirstTime).Show(new System.Action(this.onClickUnlockSummon0), base.transform.position, new Vector2(100f, 100f));
+                this.gm.tutorials.GetTutorial((int)TutorialId.UnlockCloseSummonFirstTime).Show(new System.Action(this.onClickUnlockSummon0), base.transform.position, new Vector2(100f, 100f));
             }
         }));
     }

@@ -183,6 +183,16 @@ public class Constant
     /// </summary>
     public static int timeTurnBase = 20;
 
+    /// <summary>
+    /// Stage indexes (0-based, as curStageNum) from which the ads and the missions apply.
+    /// </summary>
+    public static class StageNum
+    {
+        public const int STAGE5 = 5;
+        public const int STAGE9 = 9;
+        public const int STAGE10 = 10;
+    }
+
     public Constant()
     {
     }

@@ -310,7 +310,7 @@ public class DataManager : MonoBehaviour
         }
     }
 
-    IEnumerator UploadFormationPVP(string jsonData, string userID, string version)
+    IEnumerator UploadFormationPVP(string jsonData, string userID, string version, int? power = null)
     {
         var form = new WWWForm();
 
@@ -318,6 +318,10 @@ public class DataManager : MonoBehaviour
         form.AddField("userID", userID);
         form.AddField("DataJson", jsonData);
         form.AddField("VersionData", version);
+        if (power != null)
+        {
+            form.AddField("power", (int)power);
+        }
 
         var uploadUrl = "https://gameserver.example/FrontierWar/SaveDataUser.php";
         var w = new WWW(uploadUrl, form);
@@ -336,6 +340,14 @@ public class DataManager : MonoBehaviour
     public void SetFormationTeam(string jsonData, string userID, string version)
     {
         StartCoroutine(UploadFormationPVP(jsonData, userID, version));
+    }
+
+    /// <summary>
+    /// The formation with the team's power, which the ranking uses.
+    /// </summary>
+    public void SetFormationTeam(string jsonData, int power, string userID, string version)
+    {
+        StartCoroutine(UploadFormationPVP(jsonData, userID, version, power));
     }
 
     public void SaveTutorial()

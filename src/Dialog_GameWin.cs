@@ -51,13 +51,13 @@ public class Dialog_GameWin : MonoBehaviour {
 
 		// Requires a StagePrefs entry at curStageNum + 1.
 		GameStatic.StagePrefs[(int)GameStatic.curStageNum + 1].unlock = 1;
-		if (GameStatic.curStageMode == Mode.EASY) {
+		if (GameStatic.curStageMode == GameStatic.Mode.Normal) {
 			stagePref.level = 1;
 			OneStar();
 			GameStatic.Star++;
 			GameStatic.TrackingStarEarned++;
 		}
-		else if (GameStatic.curStageMode == Mode.NORMAL) {
+		else if (GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			// Below STAGE9, a NORMAL win shows one star but leaves level and the star totals
 			// unchanged.
 			if (GameStatic.curStageNum >= StageNum.STAGE9) {
@@ -70,7 +70,7 @@ public class Dialog_GameWin : MonoBehaviour {
 				OneStar();
 			}
 		}
-		else if (GameStatic.curStageMode == Mode.HARD) {
+		else if (GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			stagePref.level = 3;
 			ThreeStar();
 			GameStatic.Star++;

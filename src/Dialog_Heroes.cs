@@ -256,7 +256,7 @@ public class Dialog_Heroes : MonoBehaviour
             GameStatic.TrackingHeroUpgrade++;
             if (heroPref.Id == EnumID.PlayerID.ID_90005)
             {
-                GameStatic.getSoldierPref((int)EnumID.SkillPlayerID.ID_61016).Level += 1;
+                GameStatic.getSoldierPref((int)EnumID.SoldierID.ID_61016).Level += 1;
             }
             UnlockSkill();
             setHeroDetail(_idxHero);
@@ -274,7 +274,7 @@ public class Dialog_Heroes : MonoBehaviour
                 GameStatic.TrackingHeroUpgrade++;
                 if (heroPref.Id == EnumID.PlayerID.ID_90005)
                 {
-                    GameStatic.getSoldierPref((int)EnumID.SkillPlayerID.ID_61016).Level += 1;
+                    GameStatic.getSoldierPref((int)EnumID.SoldierID.ID_61016).Level += 1;
                 }
                 UnlockSkill();
                 setHeroDetail(_idxHero);

@@ -9,6 +9,10 @@ using UnityEngine.UI;
 
 public class Dialog_PVP : MonoBehaviour
 {
+    public static PlayerInfomation _playerInfoPVP;
+    public static PlayerHistory _pvpHistory;
+    public static TeamFormation _myTeamFormation;
+
     public InforPlayerPVP[] infoOpponent;
     public InforPlayerPVP infoPlayer;
 

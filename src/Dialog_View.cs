@@ -75,6 +75,15 @@ public class Dialog_View : MonoBehaviour
     }
     #endregion
 
+    /// <summary>
+    /// The rank reward of PVP: the diamonds and PVP coins, one line each.
+    /// </summary>
+    public void SettingPVPView(int diamond, int pvpCoin)
+    {
+        CreateTextView("Diamond x" + diamond);
+        CreateTextView("PVP Coin x" + pvpCoin);
+    }
+
     public void InitReward(GameStruct.CardRerward _card)
     {
         var _obj = UnityEngine.Object.Instantiate(_card.gameObject);

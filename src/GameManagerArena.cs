@@ -51,7 +51,7 @@ public class GameManagerArena : GameManager, IPunObservable
         SceneTranstion.GetComponent<Dialog_Loading>().DoLoadOut(() =>
         {
             // Show tutorial
-            tutorials.GetTutorial(2).Show(uiManager.ShowTutorial);
+            tutorials.GetTutorial(2).Show(uiManager.ShowTutorial, Vector3.zero, Vector2.zero);
             uiManager.ShowTutorial33();
         });
     }

@@ -4,6 +4,18 @@ using UnityEngine;
 /// Stage challenge sets. In most stages package1 reappears in package2 with the same or harder
 /// numbers.
 /// </summary>
+/// <summary>
+/// The keys of GameManager.GetMissionStatus that are not mission types.
+/// </summary>
+public class Mission
+{
+    public static class MissionKeys
+    {
+        public const int CompletedFullUnit = 21;
+        public const int CompletedPackUnitAssign = 22;
+    }
+}
+
 class Mission10 : BaseMission {
 	public Mission10(){
 		// Arguments are tuning values whose meaning comes from each MissionType constructor.

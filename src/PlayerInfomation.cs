@@ -7,6 +7,8 @@ public class PlayerInfomation
     public string id, rank, idUser, name, avatar, country, power;
     public UserSavePVPData infoPlayer;
     public TeamFormation infoPVP;
+    public string teamFormation;
+    public string isReward;
     public string pvpHistory;
     public string rankReward;
     public string timeZone;

@@ -10,6 +10,7 @@ public class SocialLoginController : MonoBehaviour
 {
 	public GameObject _loadingDialog;
     public static string _myFile = "Default";
+    public static string _avatar = string.Empty;
     #region Login Facebook
 
     public void LoginWithFacebook()

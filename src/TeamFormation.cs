@@ -6,23 +6,31 @@ using System;
 [Serializable]
 public class HeroFormation
 {
-    public string m_id;
+    public int m_ID;
     /// <summary>
     /// Only the id is kept, so a formation refers to each unit by id.
     /// </summary>
-    public HeroFormation(string _mLocalID)
+    public HeroFormation(string _mLocalID) : this(int.Parse(_mLocalID))
     {
-        m_id = _mLocalID;
+    }
+
+    public HeroFormation(int _mLocalID)
+    {
+        m_ID = _mLocalID;
     }
 }
 
 [Serializable]
 public class SoldierFormation
 {
-    public string m_id;
-    public SoldierFormation(string _mLocalID)
+    public int m_ID;
+    public SoldierFormation(string _mLocalID) : this(int.Parse(_mLocalID))
     {
-        m_id = _mLocalID;
+    }
+
+    public SoldierFormation(int _mLocalID)
+    {
+        m_ID = _mLocalID;
     }
 }
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapObjects : MonoBehaviour
+{
+    public GameObject polyNav2D;
+}

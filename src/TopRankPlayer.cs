@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TopRankPlayer : MonoBehaviour
+{
+    public static string[] namecountry = new string[0];
+    public static string[] nameEndsprite = new string[0];
+
+    public void SetupTopRank(PlayerInfomation info)
+    {
+    }
+}
