@@ -11,7 +11,7 @@ public class BootTests : GameTest
     {
         FirstScene.Build();
         Dialog_Loading loading = Object.FindObjectOfType<Dialog_Loading>();
-        RectTransform door = (RectTransform)Get(loading, "doorLeft");
+        RectTransform door = (RectTransform)Scene.Get(loading, "doorLeft");
 
         Engine.Run(0.3f);
         Assert.InRange(door.anchoredPosition.x, -599f, -1f);

@@ -101,29 +101,6 @@ public abstract class GameTest : IDisposable
         return server;
     }
 
-    protected static object Get(object target, string field)
-    {
-        return Field(target.GetType(), field).GetValue(target);
-    }
-
-    protected static void Set(object target, string field, object value)
-    {
-        Field(target.GetType(), field).SetValue(target, value);
-    }
-
-    private static FieldInfo Field(Type type, string name)
-    {
-        for (Type t = type; t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return f;
-            }
-        }
-        throw new MissingFieldException(type.Name, name);
-    }
-
     public void Dispose()
     {
         Engine.Reset();

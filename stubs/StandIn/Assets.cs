@@ -247,10 +247,10 @@ namespace StandIn
 
         private static bool IsArt(Type type)
         {
-            return typeof(Object).IsAssignableFrom(type) && type.Assembly == typeof(Object).Assembly
-                && !type.IsAbstract && type != typeof(Object) && type != typeof(Component) && type != typeof(MonoBehaviour)
-                && type != typeof(Behaviour) && type != typeof(ScriptableObject) && (type.Namespace ?? "").StartsWith("UnityEngine")
-                || type.Namespace == "TMPro";
+            string space = type.Namespace ?? "";
+            return typeof(Object).IsAssignableFrom(type) && type.Assembly == typeof(Object).Assembly && !type.IsAbstract
+                && type != typeof(Object) && type != typeof(Component) && type != typeof(MonoBehaviour) && type != typeof(Behaviour)
+                && type != typeof(ScriptableObject) && (space.StartsWith("UnityEngine") || space == "TMPro");
         }
 
         private static Object Placeholder(Type type, string name, GameObject owner)

@@ -1,0 +1,72 @@
+using System;
+using Tiled2Unity;
+using UnityEngine;
+
+/// <summary>
+/// The "map" scene as it holds its objects: the services kept from the boot scene, the camera, the
+/// event manager, and the hub (SceneWidget) with each of its dialogs closed on a GameObject of its own.
+/// Tests reach a dialog through its SceneWidget field, e.g. Dialog&lt;Dialog_Heroes&gt;(widget, "Dialog_Heroes").
+/// </summary>
+public static class MapScene
+{
+    private static readonly (string field, Type type)[] dialogs =
+    {
+        ("dialogBattleView", typeof(Dialog_Battle)), ("Dialog_Heroes", typeof(Dialog_Heroes)),
+        ("Dialog_Soldier", typeof(Dialog_Soldiers)), ("Dialog_Skill", typeof(Dialog_Skill)),
+        ("Dialog_Store", typeof(Dialog_Shop)), ("Dialog_Achievement", typeof(Dialog_Achievement)),
+        ("Dialog_Setting", typeof(Dialog_Setting)), ("Dialog_Treasure", typeof(Dialog_Treasure)),
+        ("Dialog_DailyLogin", typeof(Dialog_DailyLogin)), ("Dialog_VIPCard", typeof(Dialog_VipCard)),
+        ("Dialog_Items", typeof(Dialog_Items)), ("Dialog_Lina", typeof(Dialog_Lina)),
+        ("Dialog_Thad", typeof(Dialog_Thad)), ("Dialog_Gift", typeof(Dialog_Gift))
+    };
+
+    /// <summary>
+    /// Makes the scene; <paramref name="dialog"/> configures each dialog (by its type) before the hub wakes.
+    /// </summary>
+    public static SceneWidget Build(Action<Component> dialog = null)
+    {
+        FirstScene.Make<DataManager>();
+        FirstScene.Make<InappController>();
+        FirstScene.Make<AdsController>();
+        Camera camera = Scene.Camera();
+        FirstScene.Make<EventManager>();
+        return FirstScene.Make<SceneWidget>(widget =>
+        {
+            Scene.Set(widget, "mainCamera", camera);
+            Scene.Set(widget, "tiledMap1", Map(-10f));
+            Scene.Set(widget, "tiledMap2", Map(10f));
+            foreach ((string field, Type type) in dialogs)
+            {
+                Component d = (Component)typeof(Scene).GetMethod("Dialog").MakeGenericMethod(type).Invoke(null, new object[] { null });
+                dialog?.Invoke(d);
+                StandIn.Assets.FillPlaceholders(d);
+                Scene.Set(widget, field, d.gameObject);
+            }
+            Scene.Set(widget, "packageBtn", new GameObject[3]);
+            Scene.Set(widget, "spriteHeaders", new Sprite[7]);
+            Scene.Set(widget, "heroSouls", new GameObject[7]);
+            Scene.Set(widget, "summonSouls", new GameObject[15]);
+            Scene.Set(widget, "jewels", new GameObject[3]);
+            Scene.Set(widget, "props", new GameObject[6]);
+            StandIn.Assets.FillPlaceholders(widget);
+        });
+    }
+
+    public static T Dialog<T>(SceneWidget widget, string field) where T : Component
+    {
+        return ((GameObject)Scene.Get(widget, field)).GetComponent<T>();
+    }
+
+    /// <summary>
+    /// One of the two map halves, 20 units wide, its left edge at x.
+    /// </summary>
+    private static TiledMap Map(float x)
+    {
+        return FirstScene.Make<TiledMap>(map =>
+        {
+            map.transform.position = new Vector3(x, 5f, 0f);
+            map.MapWidthInPixels = 2000;
+            map.MapHeightInPixels = 1000;
+        });
+    }
+}
