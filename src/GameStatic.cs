@@ -231,20 +231,22 @@ public static class GameStatic
     /// </summary>
     private static SoldierPrefs[] NewSoldiers()
     {
-        var soldiers = new System.Collections.Generic.List<SoldierPrefs>();
-        for (int nation = 1; nation <= 3; nation++)
+        string[] names =
         {
-            for (int type = 1; type <= 5; type++)
-            {
-                int id = 60000 + nation * 1000 + type;
-                soldiers.Add(new SoldierPrefs(id, "Soldier " + id, type, id == 61001 ? 1 : 0, 1, 0));
-            }
+            "Swordsman", "Guardian", "Crossbowman", "Lancer", "Berserker", "Hunter", "Spearman", "Druid",
+            "Treant Caller", "Shaman", "Storm Caller", "Light Mage", "Monk", "Fire Warrior", "Flame Golem"
+        };
+        var soldiers = new System.Collections.Generic.List<SoldierPrefs>();
+        for (int i = 0; i < names.Length; i++)
+        {
+            int id = 61001 + i / 5 * 1000 + i % 5;
+            soldiers.Add(new SoldierPrefs(id, names[i], i % 5 + 1, i == 0 ? 1 : 0, 1, 0));
         }
         foreach (EnumID.SoldierID id in Enum.GetValues(typeof(EnumID.SoldierID)))
         {
             if (!soldiers.Exists(s => s.Id == (int)id))
             {
-                soldiers.Add(new SoldierPrefs((int)id, "Soldier " + (int)id, 0, 1, 1, 0));
+                soldiers.Add(new SoldierPrefs((int)id, id.ToString(), 0, 1, 1, 0));
             }
         }
         return soldiers.ToArray();

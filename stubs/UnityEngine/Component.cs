@@ -9,11 +9,7 @@ namespace UnityEngine
         public GameObject gameObject
         {
             get { return owner; }
-            internal set
-            {
-                owner = value;
-                name = value.name;
-            }
+            internal set { owner = value; }
         }
 
         public Transform transform

@@ -10,7 +10,26 @@ namespace UnityEngine
         [NonSerialized]
         internal bool destroyed;
 
-        public string name { get; set; }
+        private string objectName;
+
+        /// <summary>
+        /// A component's name is its GameObject's.
+        /// </summary>
+        public string name
+        {
+            get { return this is Component c && c.gameObject != null ? c.gameObject.name : objectName; }
+            set
+            {
+                if (this is Component c && c.gameObject != null)
+                {
+                    c.gameObject.name = value;
+                }
+                else
+                {
+                    objectName = value;
+                }
+            }
+        }
 
         public static implicit operator bool(Object o)
         {
