@@ -88,6 +88,7 @@ public class DialogShopPVP : MonoBehaviour
                 arrPriceItemShop.Add((int)(priceItem[arrItemShop[i]]*Random.Range(0.8f, 1.2f)));
                 arrOutOf.Add(0);
             }
+            GameStatic.isRefresh = 0;
         }
 
         // Assumes exactly ten stocked slots, matching the ten ids added above.

@@ -48,9 +48,8 @@ public class Dialog_PVP : MonoBehaviour
     /// <param name="_playerInfo">Đối tượng thông tin người chơi</param>
     public void ShowPlayerInfo(PlayerInfomation _playerInfo)
     {
-        // The player info is shown in the same dialog object used for opponents.
-        _dialogInfoOpponent.SetActive(true);
-        _dialogInfoOpponent.GetComponent<Dialog_PVPInfo>().MakeContentDialog(_playerInfo);
+        _dialohInfoPlayer.SetActive(true);
+        _dialohInfoPlayer.GetComponent<DialogPlayerTeamInfo>().MakeContentDialog(_playerInfo);
         this.gameObject.SetActive(false);
     }
     /// <summary>
@@ -114,12 +113,9 @@ public class Dialog_PVP : MonoBehaviour
                 string _json = JsonHelper.FixJson(w.text);
                 Debug.Log(_json);
                 PlayerInfomation[] players = JsonHelper.FromJson<PlayerInfomation>(_json);
-                for (int i = 0; i < players.Length; i++)
-                {
-                    // This reply also writes into the infoOpponent slots, so its result shares
-                    // slots with the competitor request.
-                    infoOpponent[i].SettingInfoPlayer(players[i]);
-                }
+                _playerInfoPVP = players[0];
+                _pvpHistory = JsonUtility.FromJson<PlayerHistory>(_playerInfoPVP.pvpHistory);
+                infoPlayer.SettingInfoPlayer(_playerInfoPVP);
             }
         }
     }

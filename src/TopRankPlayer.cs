@@ -1,11 +1,67 @@
+using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
+/// <summary>
+/// One row of the top rank list. namecountry holds the country codes of the geo lookup in lower case,
+/// nameEndsprite the flag file of each; a country not listed shows "usa".
+/// </summary>
 public class TopRankPlayer : MonoBehaviour
 {
-    public static string[] namecountry = new string[0];
-    public static string[] nameEndsprite = new string[0];
+    public static string[] namecountry =
+    {
+        "us", "vn", "gb", "ca", "au", "de", "fr", "it", "es", "pt", "br", "mx", "ar", "ru", "ua", "pl", "nl", "be",
+        "se", "no", "dk", "fi", "tr", "in", "id", "th", "my", "sg", "ph", "cn", "jp", "kr", "tw", "hk", "sa", "ae",
+        "eg", "za"
+    };
+    public static string[] nameEndsprite =
+    {
+        "usa", "vietnam", "uk", "canada", "australia", "germany", "france", "italy", "spain", "portugal", "brazil",
+        "mexico", "argentina", "russia", "ukraine", "poland", "netherlands", "belgium", "sweden", "norway", "denmark",
+        "finland", "turkey", "india", "indonesia", "thailand", "malaysia", "singapore", "philippines", "china", "japan",
+        "southkorea", "taiwan", "hongkong", "saudiarabia", "uae", "egypt", "southafrica"
+    };
+
+    public Image avatar;
+    public Image country;
+    public Text _nameUser;
+    public Text _rank;
+    public Text _power;
 
     public void SetupTopRank(PlayerInfomation info)
     {
+        string _avatarLink = info.avatar;
+        if (_avatarLink.Contains("graph") && !_avatarLink.Contains("https"))
+        {
+            _avatarLink = "https://" + info.avatar;
+        }
+        StartCoroutine(SetAvatar(avatar, _avatarLink));
+        GetFlag(country, info.country);
+        _nameUser.text = info.name;
+        _rank.text = info.rank;
+        _power.text = info.power;
+    }
+
+    private void GetFlag(Image _country, string _nameAnh)
+    {
+        string _endSprite = string.Empty;
+        for (int i = 0; i < namecountry.Length; i++)
+        {
+            if (_nameAnh.ToLower() == namecountry[i])
+            {
+                _endSprite = nameEndsprite[i];
+                break;
+            }
+        }
+        if (_endSprite == string.Empty)
+            _endSprite = "usa";
+        StartCoroutine(SetAvatar(_country, "http://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
+    }
+
+    private IEnumerator SetAvatar(Image _avatar, string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+        _avatar.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.0f, 0.0f));
     }
 }
