@@ -199,11 +199,11 @@ public static class GameStatic
 
     #region Defaults of a new game
     /// <summary>
-    /// Sixty stages; only the first is open.
+    /// Sixty stages and the one after the last, which the map shows as coming soon; only the first is open.
     /// </summary>
     private static StagePrefs[] NewStages()
     {
-        var stages = new StagePrefs[60];
+        var stages = new StagePrefs[61];
         for (int i = 0; i < stages.Length; i++)
         {
             stages[i] = new StagePrefs(i, i == 0 ? 1 : 0, 0, 0);

@@ -32,7 +32,7 @@ public class BootTests : GameTest
         FirstScene.Make<DataManager>();
         Assert.True(PlayerPrefs.HasKey(Xxtea.Encrypt("FirstGame")));
         Assert.Equal("0", Xxtea.Decrypt(PlayerPrefs.GetString(Xxtea.Encrypt("Diamond"))));
-        Assert.Equal(60, PlayerPrefsX.GetStringArray(Xxtea.Encrypt("StagePrefs")).Length);
+        Assert.Equal(61, PlayerPrefsX.GetStringArray(Xxtea.Encrypt("StagePrefs")).Length);
         Assert.Equal(35, PlayerPrefsX.GetIntArray(Xxtea.Encrypt("Tutorials")).Length);
 
         GameStatic.Diamond = 345;

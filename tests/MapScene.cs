@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The "map" scene as it holds its objects: the services kept from the boot scene, the camera, the
-/// event manager, and the hub (SceneWidget) with each of its dialogs closed on a GameObject of its own.
+/// event manager, the hub (SceneWidget) with each of its dialogs closed on a GameObject of its own, and the
+/// flags of stages 1-3 that the hub's tutorials point at.
 /// Tests reach a dialog through its SceneWidget field, e.g. Dialog&lt;Dialog_Heroes&gt;(widget, "Dialog_Heroes").
 /// </summary>
 public static class MapScene
@@ -35,9 +36,16 @@ public static class MapScene
             Scene.Set(widget, "mainCamera", camera);
             Scene.Set(widget, "tiledMap1", Map(-10f));
             Scene.Set(widget, "tiledMap2", Map(10f));
+            Scene.Set(widget, "tfFlagButton2", Flag(1, 2f));
+            Scene.Set(widget, "tfFlagButton3", Flag(2, 4f));
+            Scene.Set(widget, "tfFlagButton4", Flag(3, 6f));
             foreach ((string field, Type type) in dialogs)
             {
                 Component d = (Component)typeof(Scene).GetMethod("Dialog").MakeGenericMethod(type).Invoke(null, new object[] { null });
+                if (d is Dialog_Battle)
+                {
+                    Scene.Set(d, "miniMapSprites", new Sprite[60]);
+                }
                 dialog?.Invoke(d);
                 StandIn.Assets.FillPlaceholders(d);
                 Scene.Set(widget, field, d.gameObject);
@@ -55,6 +63,34 @@ public static class MapScene
     public static T Dialog<T>(SceneWidget widget, string field) where T : Component
     {
         return ((GameObject)Scene.Get(widget, field)).GetComponent<T>();
+    }
+
+    /// <summary>
+    /// The flag of a stage on the map at x (stages 1-3 are in every Build: the hub's tutorial flags).
+    /// </summary>
+    public static BtnFlag Flag(int stage, float x)
+    {
+        return FirstScene.Make<BtnFlag>(flag =>
+        {
+            flag.transform.position = new Vector3(x, 0f, 0f);
+            Scene.Set(flag, "idxLevel", stage);
+            Scene.Set(flag, "dots", new GameObject[2]);
+            StandIn.Assets.FillPlaceholders(flag);
+        });
+    }
+
+    /// <summary>
+    /// The boss button of a stage on the map at x.
+    /// </summary>
+    public static BtnBoss Boss(int stage, float x)
+    {
+        return FirstScene.Make<BtnBoss>(boss =>
+        {
+            boss.transform.position = new Vector3(x, 0f, 0f);
+            boss.idxBoss = stage;
+            Scene.Set(boss, "dots", new GameObject[2]);
+            StandIn.Assets.FillPlaceholders(boss);
+        });
     }
 
     /// <summary>
