@@ -41,6 +41,7 @@ public class Dialog_DailyLogin : MonoBehaviour
     private int _maxDayCount = 29;
     private bool _canGetGift;
     private DateTime _dailyLoginDateTime;
+    private DateTime _nowDateTime;
 
     /// <summary>
     /// Centres the panel horizontally on the main camera, then slides it in from end to its current
@@ -205,6 +206,7 @@ public class Dialog_DailyLogin : MonoBehaviour
             }
         }
 
+        _nowDateTime = now;
         // Only the calendar date is compared; the time of day is ignored, so the day rolls over at
         // midnight.
         if (now.Day == _dailyLoginDateTime.Day && now.Month == _dailyLoginDateTime.Month && now.Year == _dailyLoginDateTime.Year)
@@ -256,8 +258,7 @@ public class Dialog_DailyLogin : MonoBehaviour
                     GameStatic.DailyLogin[i] = 0;
                 }
             }
-            // Stores device time, not the online time used for the check.
-            _dailyLoginDateTime = DateTime.Now;
+            _dailyLoginDateTime = _nowDateTime;
             _canGetGift = false;
         }
         Save();

@@ -47,9 +47,16 @@ namespace UnityEngine
             request = form == null ? client.GetAsync(target) : client.PostAsync(target, new FormUrlEncodedContent(form.fields));
         }
 
+        /// <summary>
+        /// The reply is awaited here, so a request is done within the frame that asks.
+        /// </summary>
         public bool isDone
         {
-            get { return request == null || request.IsCompleted; }
+            get
+            {
+                Wait();
+                return true;
+            }
         }
 
         public string error
