@@ -230,7 +230,7 @@ public class UIManager : MonoBehaviour {
 			SoundManager.Play ("VictorySFX");
 
 			// On a win, camp B units still alive are killed so none stay active under the dialog.
-			for (int i = 0; i < gameManager.listCampB.Count; i++) {
+			for (int i = gameManager.listCampB.Count - 1; i >= 0; i--) {
 				MonsterController monsterController = gameManager.listCampB [i].GetComponent<MonsterController> ();
 				if (monsterController && !monsterController.isDead) {
 					monsterController.Dead ();
@@ -242,7 +242,7 @@ public class UIManager : MonoBehaviour {
 
 			SoundManager.Play ("DefeatSFX");
 
-			for (int i = 0; i < gameManager.listCampA.Count; i++) {
+			for (int i = gameManager.listCampA.Count - 1; i >= 0; i--) {
 				SoldierController soldierController = gameManager.listCampA [i].GetComponent<SoldierController> ();
 				if (soldierController && !soldierController.isDead) {
 					soldierController.Dead ();

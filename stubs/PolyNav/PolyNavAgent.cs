@@ -67,11 +67,18 @@ public class PolyNavAgent : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the destination. A point outside the map clears the path, raises OnDestinationInvalid and returns
-    /// false, or with closerPointOnInvalid sends the agent to the nearest point of the map's outline.
+    /// Sets the destination. A point within stoppingDistance counts as reached at once (OnDestinationReached
+    /// is raised here, as the plug-in does). A point outside the map clears the path, raises OnDestinationInvalid
+    /// and returns false, or with closerPointOnInvalid sends the agent to the nearest point of the map's outline.
     /// </summary>
     public bool SetDestination(Vector2 goal)
     {
+        if ((goal - (Vector2)transform.position).magnitude <= stoppingDistance)
+        {
+            Stop();
+            OnDestinationReached?.Invoke();
+            return true;
+        }
         PolyNav2D walkable = map;
         if (walkable != null && !walkable.PointIsValid(goal))
         {

@@ -18,6 +18,11 @@ namespace StandIn
         private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         private static Dictionary<string, Type> types;
 
+        /// <summary>
+        /// The engine-typed fields an asset sets to null on purpose (a reference empty until run time): no placeholder.
+        /// </summary>
+        private static readonly HashSet<(object, string)> setNull = new HashSet<(object, string)>();
+
         internal static string Folder
         {
             get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
@@ -122,6 +127,10 @@ namespace StandIn
             foreach (JProperty p in json.Properties().Where(p => p.Name != "$type"))
             {
                 MemberInfo member = fields.First(m => m.Name == p.Name);
+                if (p.Value.Type == JTokenType.Null)
+                {
+                    setNull.Add((target, p.Name));
+                }
                 if (member is FieldInfo f)
                 {
                     f.SetValue(target, Convert(p.Value, f.FieldType, root));
@@ -202,7 +211,7 @@ namespace StandIn
             {
                 object value = f.GetValue(target);
                 Type type = f.FieldType;
-                if (value == null && IsArt(type))
+                if (value == null && IsArt(type) && !setNull.Contains((target, f.Name)))
                 {
                     f.SetValue(target, Placeholder(type, f.Name, owner));
                 }

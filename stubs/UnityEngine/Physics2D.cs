@@ -10,7 +10,17 @@ namespace UnityEngine
     {
         private static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player_Layer", "Monster_Layer", "Soldier_Layer", "Enemy_Layer" };
 
-        public int value { get; set; }
+        /// <summary>
+        /// The mask as assets hold it: { "m_Bits": 512 }.
+        /// </summary>
+        [SerializeField]
+        private int m_Bits;
+
+        public int value
+        {
+            get { return m_Bits; }
+            set { m_Bits = value; }
+        }
 
         public static implicit operator int(LayerMask mask)
         {

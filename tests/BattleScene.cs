@@ -1,0 +1,252 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The "game" scene as it holds its objects: the services kept from the boot scene, the event
+/// manager and pool, GameManager with its prefabs, the main camera with CameraManager and the
+/// minimap, camp A and tower A on the left, camp B and tower B on the right, the HUD (UIManager,
+/// UICampA, the bag) with its dialogs closed, and the loading transition with its doors shut.
+/// Tests reach a dialog through its UIManager field, e.g. Dialog&lt;Dialog_GameWin&gt;(ui, "dialogGameWined").
+/// </summary>
+public static class BattleScene
+{
+    public static readonly Vector3 CampAPosition = new Vector3(-6.5f, -0.5f, 0f);
+    public static readonly Vector3 CampBPosition = new Vector3(20.5f, -0.5f, 0f);
+
+    /// <summary>
+    /// Makes the scene for the stage index and mode (1-3) the map screen chose.
+    /// </summary>
+    public static GameManager Build(int stage = 0, int mode = 1)
+    {
+        GameStatic.curStageNum = stage;
+        GameStatic.curStageMode = mode;
+        FirstScene.Make<DataManager>();
+        FirstScene.Make<InappController>();
+        FirstScene.Make<AdsController>();
+        FirstScene.Make<EventManager>();
+        FirstScene.Make<PoolManager>();
+        GameObject transition = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ui/loading"));
+
+        GameManager gm = Make<GameManager>(g =>
+        {
+            g.tag = "GameManager";
+            g.SceneTranstion = transition;
+            g.soldierSpawnEffect = Effect("spawn");
+            g.effectPoison = Effect("poison");
+            g.effectFreeze = Effect("freeze");
+            foreach (string name in new[] { "bloodEffect", "hitText", "textHP", "goldRewardEffect", "heapOfGold", "heapOfDiamond",
+                "explosiveEffect", "campEffect", "armorBreakingEffect", "damageEffect", "deffEffect", "slowEffect", "stunEffect" })
+            {
+                Scene.Set(g, name, Effect(name.Replace("Effect", "")));
+            }
+            g.soldierResources = new GameObject[0];
+            g.bodyMissions = new GameObject("bodyMissions").transform;
+        });
+
+        MainCamera();
+        gm.minimapController = Make<MinimapController>(m =>
+        {
+            Scene.Set(m, "iconMonster", Effect("iconMonster"));
+            Scene.Set(m, "iconBoss", Effect("iconBoss"));
+        });
+
+        Camps();
+        gm.uiManager = Hud();
+        return gm;
+    }
+
+    /// <summary>
+    /// Adds a component to a new object: the fields the scene sets first, then blank art for the
+    /// rest (shown or hidden by <paramref name="art"/>), then awake.
+    /// </summary>
+    private static T Make<T>(Action<T> setup, Action<T> art = null) where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        T component = go.AddComponent<T>();
+        setup(component);
+        StandIn.Assets.FillPlaceholders(component);
+        art?.Invoke(component);
+        go.SetActive(true);
+        return component;
+    }
+
+    public static T Dialog<T>(UIManager ui, string field) where T : Component
+    {
+        return ((GameObject)Scene.Get(ui, field)).GetComponent<T>();
+    }
+
+    public static GameObject Effect(string name)
+    {
+        return Resources.Load<GameObject>("npc/effect/" + name);
+    }
+
+    /// <summary>
+    /// A tower of the given kind as the scene places it; enemy towers take their bullets and
+    /// spawned monsters from the npc prefabs.
+    /// </summary>
+    public static T Tower<T>(Vector3 position) where T : Component
+    {
+        bool enemy = typeof(MonsterBase).IsAssignableFrom(typeof(T));
+        return Make<T>(t =>
+        {
+            t.tag = enemy ? "Monster" : "Soldier";
+            t.gameObject.layer = LayerMask.NameToLayer(enemy ? "Monster_Layer" : "Soldier_Layer");
+            t.transform.position = position;
+            t.gameObject.AddComponent<Animator>();
+            t.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1f, 1.5f);
+            Scene.Set(t, "animator", t.GetComponent<Animator>());
+            Scene.Set(t, "box2D", t.GetComponent<BoxCollider2D>());
+            if (typeof(T) == typeof(TowerA))
+            {
+                Scene.Set(t, "layerMask", (LayerMask)(1 << LayerMask.NameToLayer("Monster_Layer")));
+                Scene.Set(t, "bullet", Resources.Load<GameObject>("npc/bullet/tower"));
+            }
+            else if (typeof(T) == typeof(TowerB3))
+            {
+                Scene.Set(t, "monster1", Resources.Load<GameObject>("npc/monster/11001"));
+                Scene.Set(t, "monster3", Resources.Load<GameObject>("npc/monster/11003"));
+            }
+            else
+            {
+                Scene.Set(t, "layerMask", (LayerMask)(1 << LayerMask.NameToLayer("Soldier_Layer")));
+                Scene.Set(t, "bullet", Resources.Load<GameObject>(typeof(T) == typeof(TowerB) ? "npc/bullet/towerB" : "npc/bullet/towerB2"));
+            }
+        });
+    }
+
+    /// <summary>
+    /// The main camera at (0, 0, -10) with the map-framing viewport camera and the minimap's frame,
+    /// ends and rows.
+    /// </summary>
+    private static CameraManager MainCamera()
+    {
+        GameObject go = new GameObject("Main Camera");
+        go.SetActive(false);
+        go.tag = "MainCamera";
+        go.transform.position = new Vector3(0f, 0f, -10f);
+        Camera camera = go.AddComponent<Camera>();
+        CameraManager manager = go.AddComponent<CameraManager>();
+        manager.mainCamera = camera;
+        manager.anchorMultiResolution = go.AddComponent<AnchorMultiResolution>();
+        manager.viewportCamera = new GameObject("Viewport Camera").AddComponent<Camera>();
+        manager.viewportCamera.orthographicSize = 9f;
+        manager.miniCenterLeft = Point("miniCenterLeft", -4f, 4f);
+        manager.miniCenterRight = Point("miniCenterRight", 4f, 4f);
+        manager.miniLowerLeft = Point("miniLowerLeft", -4f, 3.5f);
+        manager.miniUpperRight = Point("miniUpperRight", 4f, 4.5f);
+        manager.targetLayerMask = 1 << LayerMask.NameToLayer("Soldier_Layer");
+        StandIn.Assets.FillPlaceholders(manager);
+        manager.commViewRect.SetParent(null);
+        manager.commViewRect.sizeDelta = new Vector2(2f, 1f);
+        manager.commView = manager.commViewRect;
+        go.SetActive(true);
+        return manager;
+    }
+
+    private static Transform Point(string name, float x, float y)
+    {
+        Transform t = new GameObject(name).transform;
+        t.position = new Vector3(x, y, 0f);
+        return t;
+    }
+
+    /// <summary>
+    /// Camp A's hit box is a child tagged CampA under the controller, around its centre point; camp B
+    /// is hit on itself.
+    /// </summary>
+    private static void Camps()
+    {
+        GameObject containerA = new GameObject("CampAContainer") { tag = "CampAContainer" };
+        containerA.transform.position = CampAPosition;
+        Make<CampAController>(camp =>
+        {
+            camp.transform.SetParent(containerA.transform, false);
+            camp.tag = "CampA";
+            camp.animator = camp.gameObject.AddComponent<Animator>();
+            camp.layerMask = 1 << LayerMask.NameToLayer("Soldier_Layer");
+            GameObject hit = new GameObject("collider") { tag = "CampA", layer = LayerMask.NameToLayer("Soldier_Layer") };
+            hit.transform.SetParent(camp.transform, false);
+            BoxCollider2D box = hit.AddComponent<BoxCollider2D>();
+            box.size = new Vector2(1.2f, 3f);
+            box.offset = new Vector2(-0.3f, -0.45f);
+        });
+        GameObject containerB = new GameObject("CampBContainer") { tag = "CampBContainer" };
+        containerB.transform.position = CampBPosition;
+        Make<CampBController>(camp =>
+        {
+            camp.transform.SetParent(containerB.transform, false);
+            camp.tag = "CampB";
+            camp.gameObject.layer = LayerMask.NameToLayer("Monster_Layer");
+            Scene.Set(camp, "animator", camp.gameObject.AddComponent<Animator>());
+            BoxCollider2D box = camp.gameObject.AddComponent<BoxCollider2D>();
+            box.size = new Vector2(1.5f, 3f);
+            Scene.Set(camp, "boxCollider", box);
+        });
+        Tower<TowerA>(new Vector3(-3.5f, -0.5f, 0f));
+        Tower<TowerB>(new Vector3(17f, -0.5f, 0f));
+    }
+
+    private static UIManager Hud()
+    {
+        Dialog_GameWin win = Scene.Dialog<Dialog_GameWin>(d => d.gameObject.AddComponent<Animator>());
+        Dialog_Reward reward = Scene.Dialog<Dialog_Reward>(d =>
+        {
+            for (int i = 1; i <= 4; i++)
+            {
+                Button card = new GameObject("btnCard" + i).AddComponent<Button>();
+                card.gameObject.AddComponent<Animator>();
+                Scene.Set(d, "btnCard" + i, card);
+            }
+            Scene.Set(d, "txtReward", new GameObject("txtReward").AddComponent<Text>().gameObject);
+            Scene.Set(d, "cardsTranform", new Transform[4]);
+            Scene.Set(d, "props", new GameObject[6]);
+            Scene.Set(d, "jewels", new GameObject[3]);
+            Scene.Set(d, "heroSouls", new GameObject[7]);
+            Scene.Set(d, "summonSouls", new GameObject[15]);
+        });
+        Scene.Set(win, "dialogReward", reward.gameObject);
+        Dialog_GameOver over = Scene.Dialog<Dialog_GameOver>(d =>
+        {
+            d.gameObject.AddComponent<Animator>();
+            d.gameObject.AddComponent<Dialog_GameEnded>();
+        });
+        Dialog_Mission mission = Scene.Dialog<Dialog_Mission>(d => Scene.Set(d, "dialogGameWin", win));
+
+        FirstScene.Make<UICampA>(u =>
+        {
+            u.animator = u.gameObject.AddComponent<Animator>();
+            u.arrCost = new[] { 500, 1000, 1500, 2000, 2500 };
+            u.root.SetActive(false);
+            u.hotkeyCampA.SetActive(false);
+        });
+        BtnBag bag = FirstScene.Make<BtnBag>(b =>
+        {
+            b.listItems = new RectTransform[0];
+            b.listObject.SetActive(false);
+        });
+        BtnItemBag item = FirstScene.Make<BtnItemBag>();
+        UIManager ui = Make<UIManager>(u =>
+        {
+            Scene.Set(u, "dialogGameEnded", over.gameObject);
+            Scene.Set(u, "dialogGameWined", win.gameObject);
+            Scene.Set(u, "dialogReward", reward.gameObject);
+            Scene.Set(u, "dialogMission", mission.gameObject);
+            Scene.Set(u, "dialogPause", Scene.Dialog<Dialog_Pause>().gameObject);
+            Scene.Set(u, "dialogTutorial", Scene.Dialog<Dialog_Tutorial>().gameObject);
+            Scene.Set(u, "spriteIconSkill", Array.ConvertAll(new SpriteIconSKill[7], s => new SpriteIconSKill { arrSprite = new Sprite[4] }));
+            Scene.Set(u, "transIconSkill", new RectTransform[4]);
+            Scene.Set(u, "transIconSupport", new RectTransform[4]);
+            Scene.Set(u, "spriteAvatarPlayer", new Sprite[7]);
+            u.btnBag = bag;
+            u.btnItemBag = item;
+        }, u =>
+        {
+            ((GameObject)Scene.Get(u, "guiWarning")).SetActive(false);
+            ((GameObject)Scene.Get(u, "priceReborn")).SetActive(false);
+        });
+        Scene.Set(win, "uiManager", ui);
+        return ui;
+    }
+}

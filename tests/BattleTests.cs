@@ -1,0 +1,393 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class BattleTests : GameTest
+{
+    private static bool Shown(UIManager ui, string field)
+    {
+        object part = Scene.Get(ui, field);
+        return (part as GameObject ?? ((Component)part).gameObject).activeSelf;
+    }
+
+    private static MonsterController[] Monsters(GameManager gm)
+    {
+        return gm.listCampB.Select(g => g.GetComponent<MonsterController>()).Where(m => m != null).ToArray();
+    }
+
+    /// <summary>
+    /// Tower A would shoot the monsters before they reach camp A.
+    /// </summary>
+    private static void DestroyTowerA(GameManager gm)
+    {
+        gm.listCampA.First(g => g.GetComponent<TowerA>() != null).GetComponent<IHealth>().ApplyDamage(100000);
+    }
+
+    private static void FallCamp(GameObject camp)
+    {
+        camp.GetComponent<IHealth>().ApplyDamage(100000);
+    }
+
+    #region Set-up and start
+    [Fact]
+    public void Setup_sets_the_camps_opens_the_doors_and_starts_the_twenty_second_wave_cycle()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        UIManager ui = gm.uiManager;
+        GameObject doors = gm.SceneTranstion;
+        Engine.Run(0.5f);
+        Assert.Equal("map_1", gm.levelItemBase.mapID);
+        Assert.NotNull(gm.mapObject);
+        Assert.Same(gm.mapObject.polyNav2D.GetComponent<PolyNav2D>(), gm.polyNav2D);
+        Assert.Equal("Stage 1", ((Text)Scene.Get(ui, "txtStage")).text);
+        Assert.Equal(Formula.CalcHpTowerA(0), GameStatic.CurrentHpCampA);
+        Assert.Equal(Formula.CalcHpTowerB(0), GameStatic.CurrentHpCampB);
+        Assert.Equal(3000, GameStatic.Gold);
+        Assert.False(Shown(ui, "uiGold"));
+        Assert.Empty(Monsters(gm));
+
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        Assert.True(doors == null);
+        Assert.True(Shown(ui, "uiGold"));
+        Assert.Equal(new[] { EnumID.MonsterID.ID_11001, EnumID.MonsterID.ID_11001 }, Monsters(gm).Select(m => m.selfID));
+        Assert.Equal("1/3", ((Text)Scene.Get(ui, "waveText")).text);
+
+        Engine.Run(19.5f);
+        Assert.Equal(1, gm.idxWave);
+        Engine.Run(1f);
+        Assert.Equal(2, gm.idxWave);
+        Assert.Equal(2, Monsters(gm).Count(m => m.selfID == EnumID.MonsterID.ID_11002));
+    }
+
+    [Fact]
+    public void Mission_modes_start_only_when_the_briefing_is_closed()
+    {
+        GameStatic.IsWinOrLose = 1;
+        GameManager gm = BattleScene.Build(9, 2);
+        UIManager ui = gm.uiManager;
+        Engine.Run(4f);
+        Assert.True(Shown(ui, "dialogMission"));
+        Assert.Equal(0, gm.idxWave);
+        Assert.False(Shown(ui, "uiGold"));
+        Assert.Equal("Mission10", gm.GetMissionType(9).GetType().Name);
+
+        BattleScene.Dialog<Dialog_Mission>(ui, "dialogMission").OnClickStartGame();
+        Engine.Run(0.1f);
+        Assert.False(Shown(ui, "dialogMission"));
+        Assert.Equal(1, gm.idxWave);
+        Assert.True(Shown(ui, "uiGold"));
+    }
+
+    [Fact]
+    public void The_first_battle_after_the_map_tutorial_shows_tutorial_two_and_freezes_time_until_closed()
+    {
+        GameStatic.Tutorials[1] = 1;
+        GameManager gm = BattleScene.Build(0, 1);
+        UIManager ui = gm.uiManager;
+        Assert.True(Engine.RunUntil(() => Shown(ui, "dialogTutorial"), 5f));
+        Engine.Run(1f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(1, GameStatic.Tutorials[2]);
+        Assert.Equal(1, PlayerPrefsX.GetIntArray(Xxtea.Encrypt("Tutorials"))[2]);
+
+        BattleScene.Dialog<Dialog_Tutorial>(ui, "dialogTutorial").OnClickClose();
+        Engine.Run(1.5f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shown(ui, "dialogTutorial"));
+        Assert.Equal(1, gm.idxWave);
+    }
+
+    [Fact]
+    public void Gold_grows_each_second_up_to_the_cap()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        Engine.Run(0.5f);
+        int gold = GameStatic.CurrentGold;
+        Engine.Run(3f);
+        Assert.Equal(gold + 3 * gm.goldPerSecond, GameStatic.CurrentGold);
+
+        GameStatic.CurrentGold = GameStatic.Gold - 4;
+        Engine.Run(2f);
+        Assert.Equal(GameStatic.Gold, GameStatic.CurrentGold);
+    }
+    #endregion
+
+    #region Waves and bosses
+    [Fact]
+    public void Monsters_walk_to_camp_A_strike_it_and_pay_their_reward_when_killed()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        DestroyTowerA(gm);
+        Assert.True(Engine.RunUntil(() => GameStatic.CurrentHpCampA < GameStatic.HpCampA, 40f));
+        MonsterController monster = Monsters(gm).First(m => m.currentState == MonsterController.State.Attacking);
+
+        int gold = GameStatic.CurrentGold;
+        monster.iHealth.ApplyDamage(100000);
+        Assert.Equal(gold + monster.killReward, GameStatic.CurrentGold);
+        Assert.Equal(1, GameStatic.TrackingEnemiesDestroyed);
+        Assert.DoesNotContain(monster.gameObject, gm.listCampB);
+        Engine.Run(1f);
+        Assert.False(monster.gameObject.activeSelf);
+
+        gm.PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/11001"), BattleScene.CampBPosition, Quaternion.identity);
+        Assert.Contains(monster.gameObject, gm.listCampB);
+        Assert.False(monster.isDead);
+        Assert.Equal(monster.hp, monster.currentHp);
+    }
+
+    [Fact]
+    public void Killed_monsters_leave_heaps_that_pay_when_picked()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        for (int i = 0; i < 4; i++)
+        {
+            gm.BossSpawnThreeMonster(new Vector3(12f, -1f, 0f));
+        }
+        Assert.Equal(14, Monsters(gm).Length);
+        Assert.All(Monsters(gm), m => Assert.Contains(m.selfID, new[] { EnumID.MonsterID.ID_11001, EnumID.MonsterID.ID_11002, EnumID.MonsterID.ID_11003, EnumID.MonsterID.ID_11007 }));
+        foreach (MonsterController monster in Monsters(gm))
+        {
+            monster.iHealth.ApplyDamage(100000);
+        }
+        HeapOfGold[] heaps = PoolManager.instance.GetComponentsInChildren<HeapOfGold>();
+        Assert.NotEmpty(heaps);
+        int gold = GameStatic.CurrentGold;
+        int earned = GameStatic.TrackingGoldEarned;
+        heaps[0].OnClickPick();
+        Assert.InRange(GameStatic.CurrentGold - gold, 10, 30);
+        Assert.Equal(GameStatic.CurrentGold - gold, GameStatic.TrackingGoldEarned - earned);
+        Engine.Run(1f);
+        Assert.False(heaps[0].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void A_locked_kill_reward_mission_pays_no_gold()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        gm.LockMission(13);
+        int gold = GameStatic.CurrentGold;
+        Monsters(gm)[0].iHealth.ApplyDamage(100000);
+        Assert.Equal(gold, GameStatic.CurrentGold);
+        gm.UnlockMission(13);
+        Monsters(gm)[0].iHealth.ApplyDamage(100000);
+        Assert.True(GameStatic.CurrentGold > gold);
+    }
+
+    [Fact]
+    public void The_boss_guards_its_post_until_the_last_wave_and_shows_on_the_minimap()
+    {
+        GameManager gm = BattleScene.Build(4, 1);
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        BossController boss = gm.listCampB.Select(g => g.GetComponent<BossController>()).Single(b => b != null);
+        Assert.Equal(EnumID.MonsterID.ID_12018, boss.selfID);
+        float post = boss.transform.position.x;
+        Transform minimap = gm.minimapController.transform;
+        Assert.Equal(Monsters(gm).Length + 1, minimap.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 3, 45f));
+        Assert.InRange(boss.transform.position.x, post - 1.5f, post + 1.5f);
+        Engine.Run(10f);
+        Assert.True(boss.transform.position.x < post - 5f);
+    }
+
+    [Fact]
+    public void A_spider_egg_hatches_ten_spiders_unless_it_is_killed()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        Engine.Run(0.1f);
+        GameObject egg = Resources.Load<GameObject>("npc/monster/egg");
+        gm.PoolSpawnMonster(egg, new Vector3(15f, -1f, 0f), Quaternion.identity);
+        gm.PoolSpawnMonster(egg, new Vector3(14f, -1f, 0f), Quaternion.identity);
+        SpiderEgg[] eggs = gm.listCampB.Select(g => g.GetComponent<SpiderEgg>()).Where(e => e != null).ToArray();
+        eggs[1].ApplyDamage(100000);
+
+        Engine.Run(7f);
+        Assert.Equal(10, Monsters(gm).Count(m => m.selfID == EnumID.MonsterID.ID_11015));
+        Assert.All(Monsters(gm), m => Assert.InRange(m.transform.position.x, 13f, 17f));
+        Assert.False(eggs[0].gameObject.activeSelf);
+        Assert.False(eggs[1].gameObject.activeSelf);
+    }
+    #endregion
+
+    #region Towers and camps
+    [Fact]
+    public void Tower_A_shoots_monsters_and_enemy_towers_fall_or_spawn()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        BattleScene.Tower<TowerB3>(new Vector3(18f, 0.5f, 0f));
+        Assert.True(Engine.RunUntil(() => GameStatic.TrackingEnemiesDestroyedByTower == 2, 40f));
+        Assert.Equal(GameStatic.CurrentHpCampA, GameStatic.HpCampA);
+        Assert.True(gm.idxWave < 3);
+        Assert.True(Monsters(gm).Count(m => m.selfID == EnumID.MonsterID.ID_11003) >= 2);
+
+        GameObject towerB = gm.listCampB.First(g => g.GetComponent<TowerB>() != null);
+        FallCamp(towerB);
+        Assert.DoesNotContain(towerB, gm.listCampB);
+        Assert.Equal(1, GameStatic.TrackingTowerDestroyed);
+        Engine.Run(1f);
+        Assert.True(towerB == null);
+    }
+    #endregion
+
+    #region Win and loss
+    [Fact]
+    public void Camp_B_falling_wins_stars_the_stage_unlocks_the_next_and_saves()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        UIManager ui = gm.uiManager;
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        FallCamp(gm._campB);
+        Assert.Equal(1, GameStatic.TrackingTowerDestroyed);
+        Assert.Equal(-1, GameStatic.IsWinOrLose);
+        Assert.True(Engine.RunUntil(() => Shown(ui, "dialogGameWined"), 2f));
+        Assert.Equal(1, GameStatic.IsWinOrLose);
+        Assert.All(Monsters(gm), m => Assert.True(m.isDead));
+
+        FallCamp(gm._campA);
+        Engine.Run(2f);
+        Assert.Equal(1, GameStatic.IsWinOrLose);
+        Assert.False(Shown(ui, "dialogGameEnded"));
+        Assert.Equal(1, GameStatic.StagePrefs[0].level);
+        Assert.Equal(1, GameStatic.StagePrefs[1].unlock);
+        Assert.Equal(1, GameStatic.Star);
+        Assert.Equal(1, GameStatic.TrackingStarEarned);
+        Assert.Equal(1, GameStatic.TrackingWined);
+        Assert.Equal(1, GameStatic.coutAds);
+        Dialog_GameWin win = BattleScene.Dialog<Dialog_GameWin>(ui, "dialogGameWined");
+        Assert.True(((Button)Scene.Get(win, "btnBack")).interactable);
+        Assert.False(Shown(ui, "dialogReward"));
+
+        win.OnClickBackMap();
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "map", 5f));
+        NewProcess();
+        FirstScene.Make<DataManager>();
+        Assert.Equal(1, GameStatic.StagePrefs[1].unlock);
+        Assert.Equal(1, GameStatic.Star);
+    }
+
+    [Fact]
+    public void A_win_from_stage_index_nine_offers_reward_cards()
+    {
+        GameManager gm = BattleScene.Build(9, 1);
+        UIManager ui = gm.uiManager;
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        FallCamp(gm._campB);
+        Assert.True(Engine.RunUntil(() => Shown(ui, "dialogReward"), 4f));
+        Dialog_Reward reward = BattleScene.Dialog<Dialog_Reward>(ui, "dialogReward");
+
+        int before = (int)GameStatic.Diamond + GameStatic.Potion + GameStatic.HeroPrefs.Sum(h => h.Soul)
+            + GameStatic.SoldierPrefs.Sum(s => s.Soul) + GameStatic.SeedPrefs.Sum(s => s.seed) + GameStatic.ItemBagPrefs.Sum(i => i.Quantity);
+        reward.OnClickCardOpen(0);
+        int after = (int)GameStatic.Diamond + GameStatic.Potion + GameStatic.HeroPrefs.Sum(h => h.Soul)
+            + GameStatic.SoldierPrefs.Sum(s => s.Soul) + GameStatic.SeedPrefs.Sum(s => s.seed) + GameStatic.ItemBagPrefs.Sum(i => i.Quantity);
+        Assert.True(after > before);
+        Assert.False(((Button)Scene.Get(reward, "btnCard2")).interactable);
+
+        Engine.Run(1f);
+        reward.OnClickClaimAll();
+        Assert.True(((GameObject)Scene.Get(reward, "btnClaimAll")).activeSelf);
+        GameStatic.Diamond = 250;
+        reward.OnClickClaimAll();
+        Assert.Equal(50, (int)GameStatic.Diamond);
+        Assert.False(((GameObject)Scene.Get(reward, "btnClaimAll")).activeSelf);
+    }
+
+    [Fact]
+    public void Camp_A_falling_loses_counts_the_loss_and_returns_to_the_map()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        UIManager ui = gm.uiManager;
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        gm._campA.GetComponent<IHealth>().ApplyDamage(GameStatic.HpCampA * 0.6f);
+        Assert.True(Shown(ui, "guiWarning"));
+        Engine.Run(0.6f);
+        Assert.False(Shown(ui, "guiWarning"));
+        Assert.Equal(-1, GameStatic.IsWinOrLose);
+        FallCamp(gm._campA);
+        Assert.Equal(0, GameStatic.IsWinOrLose);
+        Engine.Run(0.1f);
+        Assert.True(Shown(ui, "dialogGameEnded"));
+        Assert.False(Shown(ui, "dialogGameWined"));
+        Assert.Equal(1, GameStatic.TrackingLosed);
+        Assert.Equal(0, GameStatic.StagePrefs[1].unlock);
+
+        int wave = gm.idxWave;
+        Engine.Run(25f);
+        Assert.Equal(wave, gm.idxWave);
+        BattleScene.Dialog<Dialog_GameOver>(ui, "dialogGameEnded").OnClickBackMap();
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "map", 5f));
+    }
+    #endregion
+
+    #region Camera and pause
+    [Fact]
+    public void Dragging_pans_the_camera_within_the_map_the_minimap_follows_and_reset_returns()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        Transform cam = Camera.main.transform;
+        CameraManager manager = cam.GetComponent<CameraManager>();
+        float frame = manager.commView.position.x;
+        var icons = (System.Collections.Generic.Dictionary<GameObject, GameObject>)Scene.Get(gm.minimapController, "icons");
+        Engine.Run(0.1f);
+        Transform icon = icons[Monsters(gm)[0].gameObject].transform;
+        float mark = icon.position.x;
+        Assert.InRange(mark, 2.5f, 4f);
+
+        Input.mousePosition = new Vector3(1500f, 500f, 0f);
+        Input.SetMouseButton(0, true);
+        Engine.Run(0.1f);
+        Input.mousePosition = new Vector3(500f, 500f, 0f);
+        Engine.Run(0.1f);
+        Assert.Equal(1000f / 1920f * 2f * 5f * 1920f / 1080f, cam.position.x, 2);
+        Assert.True(manager.commView.position.x > frame);
+        Assert.True(manager.hasDrag);
+        Input.mousePosition = new Vector3(-5000f, 500f, 0f);
+        Engine.Run(0.1f);
+        Assert.Equal(32f - 2f * 5f * 1920f / 1080f, cam.position.x, 2);
+        Input.SetMouseButton(0, false);
+        Engine.Run(0.1f);
+
+        manager.ResetCamera();
+        Engine.Run(1f);
+        Assert.Equal(0f, cam.position.x, 2);
+        Assert.True(icon.position.x < mark - 0.2f);
+    }
+
+    [Fact]
+    public void Pause_freezes_time_resumes_it_toggles_sound_and_restarts_the_stage()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        UIManager ui = gm.uiManager;
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        Dialog_Pause pause = BattleScene.Dialog<Dialog_Pause>(ui, "dialogPause");
+        ui.OnClickPause();
+        Engine.Run(1f);
+        Assert.Equal(0f, Time.timeScale);
+        float x = Monsters(gm)[0].transform.position.x;
+        Engine.Run(1f);
+        Assert.Equal(x, Monsters(gm)[0].transform.position.x);
+
+        pause.OnClickSound();
+        Assert.False(SoundManager.IsSound);
+        Assert.True(((GameObject)Scene.Get(pause, "mute_sound")).activeSelf);
+        pause.OnClickResume();
+        Engine.Run(1.5f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shown(ui, "dialogPause"));
+
+        ui.OnClickPause();
+        Engine.Run(1f);
+        pause.OnClickRestart();
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "game", 5f));
+        Assert.Equal(1f, Time.timeScale);
+    }
+    #endregion
+}
