@@ -17,7 +17,7 @@ namespace StandIn
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
         private static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static string pendingScene;
 
         internal static event Action Updating;
@@ -219,6 +219,10 @@ namespace StandIn
                     }
                 }
                 c.destroyed = true;
+                if (c is Collider2D collider)
+                {
+                    Physics2D.Unregister(collider);
+                }
                 if (!(c is Transform))
                 {
                     c.gameObject.components.Remove(c);
@@ -301,7 +305,7 @@ namespace StandIn
 
         private static MethodInfo Find(Type type, string name, int argCount)
         {
-            string key = type.FullName + "." + name + "/" + argCount;
+            var key = (type, name, argCount);
             if (!methods.TryGetValue(key, out MethodInfo found))
             {
                 for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)

@@ -9,7 +9,14 @@ namespace UnityEngine
         public GameObject gameObject
         {
             get { return owner; }
-            internal set { owner = value; }
+            internal set
+            {
+                owner = value;
+                if (this is Collider2D collider)
+                {
+                    Physics2D.Register(collider);
+                }
+            }
         }
 
         public Transform transform

@@ -99,7 +99,14 @@ namespace UnityEngine
 
         public Component GetComponent(Type type)
         {
-            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+            foreach (Component c in components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                {
+                    return c;
+                }
+            }
+            return null;
         }
 
         public T[] GetComponents<T>()

@@ -146,12 +146,39 @@ namespace UnityEngine
         private const int DefaultRaycastLayers = ~(1 << 2);
         private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        private static IEnumerable<Collider2D> Colliders(int layerMask)
+        private static readonly List<Collider2D> all = new List<Collider2D>();
+
+        static Physics2D()
         {
-            return StandIn.Engine.SceneObjects()
-                .Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
-                .SelectMany(g => g.GetComponents<Collider2D>())
-                .Where(c => c.enabled);
+            StandIn.Engine.Resetting += () =>
+            {
+                all.Clear();
+                touching.Clear();
+            };
+        }
+
+        internal static void Register(Collider2D collider)
+        {
+            all.Add(collider);
+        }
+
+        internal static void Unregister(Collider2D collider)
+        {
+            all.Remove(collider);
+        }
+
+        private static List<Collider2D> Colliders(int layerMask)
+        {
+            var found = new List<Collider2D>();
+            foreach (Collider2D c in all)
+            {
+                GameObject go = c.gameObject;
+                if (c.enabled && !go.isAsset && (layerMask & (1 << go.layer)) != 0 && go.activeInHierarchy)
+                {
+                    found.Add(c);
+                }
+            }
+            return found;
         }
 
         private static bool Overlaps(Collider2D c, Vector2 center, Vector2 extents, bool circle)
@@ -253,17 +280,29 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            Collider2D[] all = Colliders(~0).ToArray();
-            var now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < all.Length; i++)
+            Collider2D[] colliders = Colliders(~0).ToArray();
+            int n = colliders.Length;
+            var centers = new Vector2[n];
+            var extents = new Vector2[n];
+            for (int i = 0; i < n; i++)
             {
-                for (int j = i + 1; j < all.Length; j++)
+                centers[i] = colliders[i].Center;
+                extents[i] = colliders[i].Extents;
+            }
+            int[] order = Enumerable.Range(0, n).OrderBy(i => centers[i].x - extents[i].x).ToArray();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int a = 0; a < n; a++)
+            {
+                int i = order[a];
+                float right = centers[i].x + extents[i].x;
+                for (int b = a + 1; b < n && centers[order[b]].x - extents[order[b]].x <= right; b++)
                 {
-                    Collider2D a = all[i];
-                    Collider2D b = all[j];
-                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && Overlaps(a, b.Center, b.Extents, b.IsCircle))
+                    int j = order[b];
+                    Collider2D x = colliders[i];
+                    Collider2D y = colliders[j];
+                    if ((x.isTrigger || y.isTrigger) && x.gameObject != y.gameObject && Overlaps(x, centers[j], extents[j], y.IsCircle))
                     {
-                        now.Add((a, b));
+                        now.Add(Pair(x, y));
                     }
                 }
             }
@@ -276,6 +315,14 @@ namespace UnityEngine
                 }
             }
             touching = now;
+        }
+
+        /// <summary>
+        /// The pair in a fixed order, so it is known again the next step whichever way it was found.
+        /// </summary>
+        private static (Collider2D, Collider2D) Pair(Collider2D a, Collider2D b)
+        {
+            return a.GetHashCode() <= b.GetHashCode() ? (a, b) : (b, a);
         }
 
         private static void Enter(Collider2D self, Collider2D other)
