@@ -1,5 +1,11 @@
 using UnityEngine;
 
+/// <summary>
+/// One challenge of a stage's mission package. Init applies its rule when the briefing opens,
+/// UpdateMission follows it each frame of the battle and HasComplete is read when the battle is
+/// won. Its rows come from the prefabs in Resources/ui/mission: the briefing and result rows under
+/// Dialog_Mission, the progress row under GameManager.bodyMissions.
+/// </summary>
 public abstract class BaseMissionType
 {
     public int type;
@@ -44,28 +50,37 @@ public abstract class BaseMissionType
         get { return ratioGold; }
     }
 
-    public virtual void Init()
-    {
-    }
+    public abstract void Init();
 
     public virtual void CreateBeginUI(Transform parent)
     {
+        mBegin = CreateUI<MissionTypeBegin>("ui/mission/MissionTypeBegin", parent);
     }
 
     public virtual void CreateBodyUI(Transform parent)
     {
+        mBody = CreateUI<MissionTypeBody>("ui/mission/MissionTypeBody", parent);
     }
 
     public virtual void CreateEndUI(Transform parent)
     {
+        mEnd = CreateUI<MissionTypeEnd>("ui/mission/MissionTypeEnd", parent);
     }
 
     public virtual void UpdateMission()
     {
     }
 
+    /// <summary>
+    /// The share of the challenge shown on the progress row, 0 to 1.
+    /// </summary>
     public virtual float Progress()
     {
         return 0f;
+    }
+
+    private static T CreateUI<T>(string path, Transform parent) where T : Component
+    {
+        return Object.Instantiate(Resources.Load<GameObject>(path), parent).GetComponent<T>();
     }
 }

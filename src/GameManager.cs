@@ -150,8 +150,16 @@ public class GameManager : MonoBehaviour
         _isStart = true;
     }
 
+    /// <summary>
+    /// The selected hero appears in front of camp A; a revive hands out the same hero again.
+    /// </summary>
     public virtual void SpawnPlayer(bool isEnemy)
     {
+        GameObject prefab = Resources.Load<GameObject>("npc/hero/" + ((int)EnumID.PlayerID.ID_90001 + (int)GameStatic.heroSelected));
+        GameObject player = PoolManager.instance.ReuseObject(prefab, campAPos + new Vector3(2f, 0f, campAPos.y), Quaternion.identity);
+        player.GetComponent<SoldierBase>().gameManager = this;
+        player.GetComponent<PlayerController>().isEnemy = isEnemy;
+        AddToSoldierContainer(player);
     }
 
     /// <summary>
@@ -194,11 +202,12 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds goldPerSecond while the gold is under the cap, without passing it.
+    /// Adds goldPerSecond while the gold is under the cap, without passing it, unless mission type
+    /// 10 holds gold over time back.
     /// </summary>
     public void IncreaseGold()
     {
-        if (GameStatic.CurrentGold < GameStatic.Gold)
+        if (GetMissionStatus(10) && GameStatic.CurrentGold < GameStatic.Gold)
         {
             GameStatic.CurrentGold = Mathf.Min(GameStatic.CurrentGold + goldPerSecond, GameStatic.Gold);
         }

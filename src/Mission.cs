@@ -4,15 +4,16 @@ using UnityEngine;
 /// Stage challenge sets. In most stages package1 reappears in package2 with the same or harder
 /// numbers.
 /// </summary>
-/// <summary>
-/// The keys of GameManager.GetMissionStatus that are not mission types.
-/// </summary>
 public class Mission
 {
+    /// <summary>
+    /// The mission types UIManager.CanShowUICampA asks GameManager.GetMissionStatus about: no soldier
+    /// may be called (11), only the package's soldiers may be used (3).
+    /// </summary>
     public static class MissionKeys
     {
-        public const int CompletedFullUnit = 21;
-        public const int CompletedPackUnitAssign = 22;
+        public const int CompletedFullUnit = 11;
+        public const int CompletedPackUnitAssign = 3;
     }
 }
 

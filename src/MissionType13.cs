@@ -16,10 +16,9 @@ internal class MissionType13 : BaseMissionType
     }
     public override void Init()
     {
-        // hasCompleted is never set in this class, so the end panel shows the initial value of the
-        // base field.
         GameManager.Instance.LockMission(type);
         CreateBodyUI(GameManager.Instance.bodyMissions);
+        hasCompleted = true;
     }
 
     public override void CreateBeginUI(Transform parent)

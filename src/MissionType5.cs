@@ -44,6 +44,7 @@ internal class MissionType5 : BaseMissionType
     {
         base.CreateEndUI(parent);
         mEnd.SetStringToText(ShortDescription, LongDescription);
+        mEnd.SetResult(hasCompleted);
     }
 
     public override void UpdateMission()

@@ -40,7 +40,11 @@ public static class BattleScene
             {
                 Scene.Set(g, name, Effect(name.Replace("Effect", "")));
             }
-            g.soldierResources = new GameObject[0];
+            g.soldierResources = SoldierResources();
+            g.supportFire = Resources.Load<GameObject>("npc/support/fire");
+            g.supportHp = Resources.Load<GameObject>("npc/support/hp");
+            g.supportMist = Resources.Load<GameObject>("npc/support/mist");
+            g.supportTower = Resources.Load<GameObject>("npc/support/tower");
             g.bodyMissions = new GameObject("bodyMissions").transform;
         });
 
@@ -100,6 +104,7 @@ public static class BattleScene
             Scene.Set(t, "box2D", t.GetComponent<BoxCollider2D>());
             if (typeof(T) == typeof(TowerA))
             {
+                Scene.Set(t, "isTower", true);
                 Scene.Set(t, "layerMask", (LayerMask)(1 << LayerMask.NameToLayer("Monster_Layer")));
                 Scene.Set(t, "bullet", Resources.Load<GameObject>("npc/bullet/tower"));
             }
@@ -137,12 +142,83 @@ public static class BattleScene
         manager.miniLowerLeft = Point("miniLowerLeft", -4f, 3.5f);
         manager.miniUpperRight = Point("miniUpperRight", 4f, 4.5f);
         manager.targetLayerMask = 1 << LayerMask.NameToLayer("Soldier_Layer");
+        manager.poisonPrefab = Resources.Load<GameObject>("npc/item/poison");
+        manager.speedPrefab = Resources.Load<GameObject>("npc/item/speed");
+        manager.freezePrefab = Resources.Load<GameObject>("npc/item/freeze");
+        manager.wrathPrefab = Resources.Load<GameObject>("npc/item/wrath");
+        manager.thunderPrefab = Resources.Load<GameObject>("npc/item/thunder");
         StandIn.Assets.FillPlaceholders(manager);
         manager.commViewRect.SetParent(null);
         manager.commViewRect.sizeDelta = new Vector2(2f, 1f);
         manager.commView = manager.commViewRect;
         go.SetActive(true);
         return manager;
+    }
+
+    /// <summary>
+    /// The summonable soldiers' prefabs, at the index of their id as BtnSummon reads them.
+    /// </summary>
+    private static GameObject[] SoldierResources()
+    {
+        GameObject[] soldiers = new GameObject[(int)EnumID.SoldierID.ID_63005 + 1];
+        foreach (SoldierPrefs soldier in GameStatic.SoldierPrefs)
+        {
+            if (soldier.Type > 0)
+            {
+                soldiers[soldier.Id] = Resources.Load<GameObject>("npc/soldier/" + soldier.Id);
+            }
+        }
+        return soldiers;
+    }
+
+    /// <summary>
+    /// The castle panel's unlock button of a nation (0-2) over the five summon buttons of the bar,
+    /// one per castle level, hidden until unlocked.
+    /// </summary>
+    public static BtnUnlockSummon UnlockSummon(int nation)
+    {
+        UICampA panel = UnityEngine.Object.FindObjectOfType<UICampA>();
+        BtnSummon[] bar = new BtnSummon[5];
+        for (int i = 0; i < bar.Length; i++)
+        {
+            bar[i] = Scene.Dialog<BtnSummon>(b =>
+            {
+                b.icons = new Sprite[3];
+                b.timeCooldown = 5;
+                b.cost = 100 * (i + 1);
+            });
+        }
+        BtnUnlockSummon unlock = Scene.Dialog<BtnUnlockSummon>(u =>
+        {
+            u.icons = new Sprite[5];
+            u.arrSummonID = new EnumID.SoldierID[5];
+            for (int i = 0; i < 5; i++)
+            {
+                u.arrSummonID[i] = (EnumID.SoldierID)(61001 + nation * 1000 + i);
+            }
+            u.arrBtnSummon = bar;
+            u.arrCost = panel.arrCost;
+            u.summonType = nation + 1;
+        });
+        unlock.transform.SetParent(panel.root.transform, false);
+        unlock.gameObject.SetActive(true);
+        return unlock;
+    }
+
+    /// <summary>
+    /// A shown skill button: BtnSkill of a hero skill (type 1-4) or BtnSkillMap of a castle support skill.
+    /// </summary>
+    public static T SkillButton<T>(int type = 0) where T : Component
+    {
+        T button = Scene.Dialog<T>(b =>
+        {
+            if (b is BtnSkill)
+            {
+                Scene.Set(b, "type", type);
+            }
+        });
+        button.gameObject.SetActive(true);
+        return button;
     }
 
     private static Transform Point(string name, float x, float y)

@@ -123,6 +123,7 @@ public class BattleTests : GameTest
         GameManager gm = BattleScene.Build(0, 1);
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         DestroyTowerA(gm);
+        Object.FindObjectOfType<PlayerController>().gameObject.SetActive(false);
         Assert.True(Engine.RunUntil(() => GameStatic.CurrentHpCampA < GameStatic.HpCampA, 40f));
         MonsterController monster = Monsters(gm).First(m => m.currentState == MonsterController.State.Attacking);
 

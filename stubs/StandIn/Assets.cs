@@ -38,7 +38,7 @@ namespace StandIn
                     return null;
                 }
                 JObject json = JObject.Parse(File.ReadAllText(file));
-                asset = json["$type"] != null ? LoadScriptable(json) : LoadPrefab(json);
+                asset = json["$type"] != null ? LoadScriptable(json) : LoadPrefab(json, path);
                 asset.name = Path.GetFileName(path);
                 loaded[path] = asset;
             }
@@ -69,10 +69,12 @@ namespace StandIn
             return asset;
         }
 
-        private static GameObject LoadPrefab(JObject json)
+        private static GameObject LoadPrefab(JObject json, string path)
         {
             var nodes = new List<KeyValuePair<GameObject, JObject>>();
             GameObject root = Build(json, null, nodes);
+            // Known before its fields are read, so prefabs that refer to each other load.
+            loaded[path] = root;
             foreach (KeyValuePair<GameObject, JObject> node in nodes)
             {
                 JArray components = (JArray)node.Value["components"] ?? new JArray();

@@ -1,0 +1,310 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The player's units in battle: soldiers, the castle upgrade, the hero and his skills, the castle
+/// support skills, the bag items and the pick-ups.
+/// </summary>
+public class UnitTests : GameTest
+{
+    /// <summary>
+    /// The scene built and the battle started (the first wave is out).
+    /// </summary>
+    private static GameManager Battle()
+    {
+        GameManager gm = BattleScene.Build(0, 1);
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        return gm;
+    }
+
+    private static T[] Units<T>(GameManager gm) where T : Component
+    {
+        return gm.listCampA.Select(g => g.GetComponent<T>()).Where(u => u != null).ToArray();
+    }
+
+    private static MonsterController[] Monsters(GameManager gm)
+    {
+        return gm.listCampB.Select(g => g.GetComponent<MonsterController>()).Where(m => m != null).ToArray();
+    }
+
+    /// <summary>
+    /// A tap on a world point of the battle camera (at 0, 0, size 5, 1920 x 1080).
+    /// </summary>
+    private static void Tap(Vector2 world)
+    {
+        Input.mousePosition = new Vector3((world.x / (10f * 1920f / 1080f) + 0.5f) * 1920f, (world.y / 10f + 0.5f) * 1080f, 0f);
+        Input.SetMouseButton(0, true);
+        Engine.Run(0.1f);
+        Input.SetMouseButton(0, false);
+        Engine.Run(0.1f);
+    }
+
+    private static bool Shown(UIManager ui, string field)
+    {
+        return ((GameObject)Scene.Get(ui, field)).activeSelf;
+    }
+
+    [Fact]
+    public void A_summoned_soldier_costs_gold_fights_the_monsters_and_its_death_lowers_the_price_again()
+    {
+        GameManager gm = Battle();
+        BtnSummon summon = BattleScene.UnlockSummon(0).arrBtnSummon[0];
+        summon.InitView(0, EnumID.SoldierID.ID_61001);
+        Engine.Run(0.1f);
+        GameStatic.CurrentGold = 90;
+        summon.OnClickSummon();
+        Assert.Empty(Units<SoldierController>(gm));
+
+        GameStatic.CurrentGold = 1000;
+        summon.OnClickSummon();
+        SoldierController soldier = Units<SoldierController>(gm).Single();
+        Assert.Equal(EnumID.SoldierID.ID_61001, soldier.selfID);
+        Assert.Equal(Formula.CalcHpSoldier(180, 1), soldier.hp);
+        Assert.Equal(900, GameStatic.CurrentGold);
+        Assert.Equal("200", summon.txtGold.text);
+        Assert.Equal(1, GameStatic.TrackingDailySoldierCalled);
+        summon.OnClickSummon();
+        Assert.Single(Units<SoldierController>(gm));
+
+        Assert.True(Engine.RunUntil(() => GameStatic.TrackingEnemiesDestroyedBySoldier == 1, 40f));
+        Assert.True(soldier.transform.position.x > 5f);
+        Assert.True(Engine.RunUntil(() => soldier.isDead, 30f));
+        Assert.DoesNotContain(soldier.gameObject, gm.listCampA);
+        Assert.Equal("100", summon.txtGold.text);
+        Engine.Run(1f);
+        Assert.False(soldier.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Tapping_the_castle_offers_the_upgrade_that_pays_raises_the_castle_and_opens_the_next_summon()
+    {
+        GameManager gm = Battle();
+        BtnUnlockSummon unlock = BattleScene.UnlockSummon(0);
+        UICampA panel = Object.FindObjectOfType<UICampA>();
+        Vector2 castle = BattleScene.CampAPosition + new Vector3(-0.3f, -0.45f);
+        GameStatic.CurrentGold = 400;
+        Tap(castle);
+        Assert.True(panel.root.activeSelf);
+        Assert.True(unlock.CanPress);
+        unlock.OnCickUnlockSummon(0);
+        Assert.Equal(0, (int)GameStatic.levelCampA);
+
+        GameStatic.CurrentGold = 600;
+        unlock.OnCickUnlockSummon(0);
+        Assert.Equal(1, (int)GameStatic.levelCampA);
+        Assert.Equal(100, GameStatic.CurrentGold);
+        Assert.Equal(1, GameStatic.TrackingCastleUpgrade);
+        Assert.Equal(Formula.CalcHpTowerA(1), GameStatic.HpCampA);
+        Assert.Equal(GameStatic.HpCampA, GameStatic.CurrentHpCampA);
+        Assert.True(unlock.arrBtnSummon[0].gameObject.activeSelf);
+        Assert.False(unlock.arrBtnSummon[1].gameObject.activeSelf);
+        Engine.Run(0.5f);
+        Assert.False(panel.root.activeSelf);
+
+        // The next level's soldier is not owned yet, then a mission holds the castle back.
+        GameStatic.CurrentGold = 2000;
+        Tap(castle);
+        Assert.True(panel.root.activeSelf);
+        Assert.False(unlock.CanPress);
+        GameStatic.getSoldierPref(61002).Unlock = 1;
+        gm.LockMission(1);
+        Tap(castle);
+        Engine.Run(0.5f);
+        Tap(castle);
+        Assert.False(unlock.CanPress);
+        unlock.OnCickUnlockSummon(0);
+        Assert.Equal(1, (int)GameStatic.levelCampA);
+        Assert.Equal(1, GameStatic.TrackingCastleUpgrade);
+    }
+
+    [Fact]
+    public void The_hero_enters_walks_where_tapped_fights_shows_his_health_and_his_death_starts_the_countdown()
+    {
+        GameManager gm = Battle();
+        UIManager ui = gm.uiManager;
+        Image health = (Image)Scene.Get(ui, "imgFillHealthPlayer");
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        Assert.Equal(EnumID.PlayerID.ID_90001, hero.selfID);
+        Assert.Equal(Formula.CalcHpHero(620, 1.07f, 1), hero.hp);
+        Assert.Equal(1f, health.fillAmount);
+
+        Tap(new Vector2(8f, -1f));
+        Assert.True(Engine.RunUntil(() => hero.transform.position.x > 7.9f, 15f));
+        Assert.True(Engine.RunUntil(() => GameStatic.TrackingEnemiesDestroyedByHero == 2, 20f));
+        Assert.True(Engine.RunUntil(() => health.fillAmount < 1f, 10f));
+        Assert.Equal(hero.CurrentHp / hero.hp, health.fillAmount, 3);
+
+        hero.iHealth.ApplyDamage(100000);
+        Assert.True(hero.isDead);
+        Assert.True(health.fillAmount <= 0f);
+        Assert.True(Shown(ui, "priceReborn"));
+        Assert.DoesNotContain(hero.gameObject, gm.listCampA);
+        Engine.Run(1f);
+        Assert.False(hero.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void A_hero_skill_is_cast_from_its_button_then_cools_down_and_a_mission_lock_refuses_it()
+    {
+        GameManager gm = Battle();
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        BtnSkill skill = BattleScene.SkillButton<BtnSkill>(2);
+        Button button = (Button)Scene.Get(skill, "button");
+        gm.LockMission(12);
+        skill.OnClickSkill(2);
+        Engine.Run(1f);
+        Assert.False(hero.isReflect);
+
+        gm.UnlockMission(12);
+        skill.OnClickSkill(2);
+        Engine.Run(1f);
+        Assert.True(hero.isReflect);
+        Assert.False(button.interactable);
+        Engine.Run(5f);
+        Assert.False(hero.isReflect);
+        Assert.False(button.interactable);
+        Engine.Run(13f);
+        Assert.True(button.interactable);
+    }
+
+    [Fact]
+    public void A_silenced_hero_s_skills_are_blocked_until_the_silence_ends()
+    {
+        GameManager gm = Battle();
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        Button button = (Button)Scene.Get(BattleScene.SkillButton<BtnSkill>(1), "button");
+        hero.iEffect.Silent(2f);
+        Assert.False(button.interactable);
+        Engine.Run(2.1f);
+        Assert.True(button.interactable);
+    }
+
+    [Fact]
+    public void A_dead_hero_revives_for_fifty_diamonds_or_free_when_the_countdown_ends()
+    {
+        GameManager gm = Battle();
+        UIManager ui = gm.uiManager;
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        Button skill = (Button)Scene.Get(BattleScene.SkillButton<BtnSkill>(1), "button");
+        GameStatic.Diamond = 49;
+        hero.iHealth.ApplyDamage(100000);
+        Assert.False(skill.interactable);
+        Engine.Run(1f);
+        ui.OnClickRebornPlayer();
+        Assert.Equal(49, (int)GameStatic.Diamond);
+        Assert.False(hero.gameObject.activeSelf);
+
+        Assert.True(Engine.RunUntil(() => hero.gameObject.activeSelf, 31f));
+        Assert.Equal(hero.hp, hero.CurrentHp);
+        Assert.Contains(hero.gameObject, gm.listCampA);
+        Assert.False(Shown(ui, "priceReborn"));
+        Assert.True(skill.interactable);
+
+        hero.iHealth.ApplyDamage(100000);
+        Engine.Run(1f);
+        GameStatic.Diamond = 60;
+        ui.OnClickRebornPlayer();
+        Assert.Equal(10, (int)GameStatic.Diamond);
+        Assert.True(hero.gameObject.activeSelf);
+        Assert.False(hero.isDead);
+        Assert.Equal(1f, ((Image)Scene.Get(ui, "imgFillHealthPlayer")).fillAmount);
+    }
+
+    [Fact]
+    public void The_hero_s_defense_cuts_damage_and_his_healing_stops_at_full_and_shrinks_under_the_mission()
+    {
+        GameManager gm = Battle();
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        float hit = 110f * (100 + hero.def) / 100f;
+        hero.iHealth.ApplyDamage(hit);
+        Assert.Equal(hero.hp - 110f, hero.CurrentHp, 3);
+        hero.iHealth.AdditionHealth(500);
+        Assert.Equal(hero.hp, hero.CurrentHp);
+
+        hero.iHealth.ApplyDamage(hit);
+        gm.PercentRecoverOfHero = 50f;
+        hero.iHealth.AdditionHealth(100);
+        Assert.Equal(hero.hp - 60f, hero.CurrentHp, 3);
+    }
+
+    [Fact]
+    public void A_castle_support_skill_lands_on_the_next_tap_with_the_power_of_its_level_then_cools_down()
+    {
+        GameStatic.SkillPrefs[2].Level = 3;
+        GameManager gm = Battle();
+        SoldierController soldier = gm.PoolSpawnSoldier(Resources.Load<GameObject>("npc/soldier/61001"), new Vector3(-2f, -1f, -1f),
+            Quaternion.identity, null).GetComponent<SoldierController>();
+        int armor = soldier.armor;
+        BtnSkillMap mist = BattleScene.SkillButton<BtnSkillMap>();
+        Button button = (Button)Scene.Get(mist, "button");
+        gm.LockMission(14);
+        mist.OnClickSkill(2);
+        Tap(soldier.centerPoint);
+        Assert.Equal(armor, soldier.armor);
+
+        gm.UnlockMission(14);
+        mist.OnClickSkill(2);
+        Tap(soldier.centerPoint);
+        Assert.Equal(armor + Formula.CalcStatSkill(48, 3), soldier.armor);
+        Assert.Equal(1, GameStatic.TrackingDailyUsedSkillMap);
+        Assert.False(button.interactable);
+        Engine.Run(5f);
+        Assert.Equal(armor, soldier.armor);
+        Assert.False(button.interactable);
+    }
+
+    [Fact]
+    public void A_bag_item_bought_for_diamonds_lands_on_the_next_tap_and_the_gold_item_pays_five_hundred()
+    {
+        GameManager gm = Battle();
+        MonsterController monster = Monsters(gm)[0];
+        BtnItemBag freeze = Scene.Dialog<BtnItemBag>(b =>
+        {
+            b.index = 2;
+            b.cost = 60;
+        });
+        freeze.gameObject.SetActive(true);
+        GameStatic.Diamond = 59;
+        freeze.OnClickItemBag();
+        Assert.Equal(0, GameStatic.ItemBagPrefs[2].Quantity);
+        Assert.Equal(59, (int)GameStatic.Diamond);
+
+        GameStatic.Diamond = 100;
+        freeze.OnClickItemBag();
+        Assert.Equal(40, (int)GameStatic.Diamond);
+        Assert.Equal(1, GameStatic.ItemBagPrefs[2].Quantity);
+        Tap(monster.centerPoint);
+        Assert.Equal(0, GameStatic.ItemBagPrefs[2].Quantity);
+        Assert.Equal(1, GameStatic.TrackingDailyUsedItemMap);
+        Engine.Run(1.2f);
+        float x = monster.transform.position.x;
+        Engine.Run(1f);
+        Assert.Equal(x, monster.transform.position.x);
+
+        BtnItemBag gold = gm.uiManager.btnItemBag;
+        GameStatic.ItemBagPrefs[0].Quantity = 1;
+        int current = GameStatic.CurrentGold;
+        int earned = GameStatic.TrackingGoldEarned;
+        gold.OnClickItemBagGold();
+        Assert.Equal(current + 500, GameStatic.CurrentGold);
+        Assert.Equal(earned + 500, GameStatic.TrackingGoldEarned);
+        Assert.Equal(0, GameStatic.ItemBagPrefs[0].Quantity);
+        Assert.Equal(2, GameStatic.TrackingDailyUsedItemMap);
+    }
+
+    [Fact]
+    public void A_diamond_heap_pays_its_diamond_when_picked()
+    {
+        BattleScene.Build(0, 1);
+        HeapOfDiamond heap = PoolManager.instance.ReuseObject(BattleScene.Effect("heapOfDiamond"), Vector3.zero, Quaternion.identity).GetComponent<HeapOfDiamond>();
+        heap.SetGoldToText(1);
+        GameStatic.Diamond = 5;
+        heap.OnClickPick();
+        Assert.Equal(6, (int)GameStatic.Diamond);
+        Engine.Run(1f);
+        Assert.False(heap.gameObject.activeSelf);
+    }
+}
