@@ -13,7 +13,11 @@ public class GameManager : MonoBehaviour
 
     public UIManager uiManager;
     public GameObject SceneTranstion;
-    public GameObject[] soldierResources;
+    [SerializeField] private GameObject[] soldierPrefabs;
+    /// <summary>
+    /// The summonable soldiers' prefabs by soldier id.
+    /// </summary>
+    public Dictionary<int, GameObject> soldierResources = new Dictionary<int, GameObject>();
     public GameObject soldierSpawnEffect;
     public GameObject supportFire;
     public GameObject supportHp;
@@ -70,6 +74,10 @@ public class GameManager : MonoBehaviour
     {
         Instance = this;
         GameStatic.IsWinOrLose = -1;
+        foreach (GameObject prefab in soldierPrefabs)
+        {
+            soldierResources[(int)prefab.GetComponent<SoldierController>().selfID] = prefab;
+        }
         levelItemBase = Resources.Load<LevelItemBase>("data/levels/" + ((int)GameStatic.curStageNum + 1));
         WaveTotal = levelItemBase.enemies.Count;
     }

@@ -40,7 +40,7 @@ public static class BattleScene
             {
                 Scene.Set(g, name, Effect(name.Replace("Effect", "")));
             }
-            g.soldierResources = SoldierResources();
+            Scene.Set(g, "soldierPrefabs", SoldierPrefabs());
             g.supportFire = Resources.Load<GameObject>("npc/support/fire");
             g.supportHp = Resources.Load<GameObject>("npc/support/hp");
             g.supportMist = Resources.Load<GameObject>("npc/support/mist");
@@ -158,17 +158,9 @@ public static class BattleScene
     /// <summary>
     /// The summonable soldiers' prefabs, at the index of their id as BtnSummon reads them.
     /// </summary>
-    private static GameObject[] SoldierResources()
+    private static GameObject[] SoldierPrefabs()
     {
-        GameObject[] soldiers = new GameObject[(int)EnumID.SoldierID.ID_63005 + 1];
-        foreach (SoldierPrefs soldier in GameStatic.SoldierPrefs)
-        {
-            if (soldier.Type > 0)
-            {
-                soldiers[soldier.Id] = Resources.Load<GameObject>("npc/soldier/" + soldier.Id);
-            }
-        }
-        return soldiers;
+        return Array.ConvertAll(Array.FindAll(GameStatic.SoldierPrefs, s => s.Type > 0), s => Resources.Load<GameObject>("npc/soldier/" + s.Id));
     }
 
     /// <summary>
