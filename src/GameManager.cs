@@ -171,11 +171,11 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The level's boss waits near camp B until the last wave.
+    /// The level's boss waits near camp B until the last wave; a PVP battle has none.
     /// </summary>
     void SpawnBoss()
     {
-        if (!string.IsNullOrEmpty(levelItemBase.bossID))
+        if (!string.IsNullOrEmpty(levelItemBase.bossID) && !GameStatic.isPVPMode)
         {
             PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/" + levelItemBase.bossID), campBPos + new Vector3(-2f, 0f, 0f), Quaternion.identity);
         }
@@ -183,10 +183,15 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Spawns the next wave's monsters in front of camp B; after the last one the last wave comes
-    /// again. Spawning the last wave raises LAST_WAVE.
+    /// again. Spawning the last wave raises LAST_WAVE. A PVP battle has no waves: its enemies are
+    /// the opponent's units (PVPController).
     /// </summary>
     public virtual void SpawnUnit()
     {
+        if (GameStatic.isPVPMode)
+        {
+            return;
+        }
         foreach (WaveItem item in levelItemBase.enemies[Mathf.Min(idxWave, WaveTotal - 1)].waveGroup)
         {
             GameObject prefab = Resources.Load<GameObject>("npc/monster/" + item.id);
@@ -364,11 +369,12 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The nearest unit of the other side within range; null when none is.
+    /// The nearest unit of the other side within range, in PVP the opponent's units for the
+    /// player's side; null when none is.
     /// </summary>
     public GameObject FindClosesEnemyWithRange(GameObject self, float range, bool isEnemy)
     {
-        return FindClosest(self, isEnemy ? listCampA : listCampB, range);
+        return FindClosest(self, isEnemy ? listCampA : GameStatic.isPVPMode ? listPVPEnemy : listCampB, range);
     }
 
     private GameObject FindClosest(GameObject self, List<GameObject> list, float range)

@@ -132,6 +132,7 @@ public class GameManagerArena : GameManager, IPunObservable
                         // Pool effect when soldier spawning
                         PoolManager.instance.ReuseObject(soldierSpawnEffect, new Vector3(soldierPosition.x, soldierPosition.y, soldierPosition.y), Quaternion.identity);
                         GameObject go = PhotonNetwork.Instantiate("npc/soldierArena/" + arrSoldierID[Random.Range(0, arrSoldierID.Count)], new Vector3(soldierPosition.x, soldierPosition.y, soldierPosition.y), Quaternion.identity, 0);
+                        go.GetComponent<SoldierBase>().gameManager = this;
                         listCampA.Add(go);
                         listIDCampA.Add(go.GetPhotonView().viewID);
                         amountSoldiers++;
@@ -155,6 +156,7 @@ public class GameManagerArena : GameManager, IPunObservable
                         // Pool effect when soldier spawning
                         PoolManager.instance.ReuseObject(soldierSpawnEffect, new Vector3(soldierPosition.x, soldierPosition.y, soldierPosition.y), Quaternion.identity);
                         GameObject go = PhotonNetwork.Instantiate("npc/soldierArena/" + arrSoldierID[Random.Range(0, arrSoldierID.Count)], new Vector3(soldierPosition.x, soldierPosition.y, soldierPosition.y), Quaternion.identity, 0);
+                        go.GetComponent<SoldierBase>().gameManager = this;
                         go.tag = "Monster";
                         go.layer = LayerMask.NameToLayer("Monster_Layer");
                         go.GetComponent<SoldierControllerArena>().isEnemy = true;

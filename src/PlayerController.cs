@@ -95,11 +95,13 @@ public class PlayerController : SoldierBase
 
     /// <summary>
     /// Runs at each spawn and revive: stats from the hero's data at his level, full health shown on
-    /// the HUD and the skill buttons made ready (Player.ACTIVE).
+    /// the HUD and the skill buttons made ready (Player.ACTIVE); an enemy PVP hero uses levelPVP
+    /// and tells the HUD nothing.
     /// </summary>
     public override void OnObjectReuse()
     {
         gameManager = GameManager.Instance;
+        _pvpController = FindObjectOfType<PVPController>();
 
         int level = isEnemy ? levelPVP : GameStatic.getHeroPref((int)selfID).Level;
         CurrentHp = hp = Formula.CalcHpHero(heroItemBase.baseHp, heroItemBase.baseHpRatio, level);
@@ -134,8 +136,11 @@ public class PlayerController : SoldierBase
         skillAction = null;
         currentState = State.Standing;
 
-        EventManager.TriggerEvent(EventID.Player.ACTIVE);
-        EventManager.TriggerEvent(EventID.Player.HP_CHANGED, new object[] { CurrentHp, (int)hp });
+        if (!isEnemy)
+        {
+            EventManager.TriggerEvent(EventID.Player.ACTIVE);
+            EventManager.TriggerEvent(EventID.Player.HP_CHANGED, new object[] { CurrentHp, (int)hp });
+        }
     }
 
     private void Awake()
@@ -176,11 +181,12 @@ public class PlayerController : SoldierBase
 
     /// <summary>
     /// A skill button's pick: { "int": skill 1-4, "action": the button's cooldown }; null drops
-    /// the pick. The skill is cast as soon as no other animation runs.
+    /// the pick, and an enemy PVP hero takes none. The skill is cast as soon as no other animation
+    /// runs.
     /// </summary>
     private void OnSkill(EventParam param)
     {
-        if (param.data == null)
+        if (param.data == null || isEnemy)
         {
             skillType = 0;
             skillAction = null;
@@ -487,7 +493,10 @@ public class PlayerController : SoldierBase
 
         OnKilled?.Invoke();
         ResetAllEffect();
-        EventManager.TriggerEvent(EventID.Player.DEAD);
+        if (!isEnemy)
+        {
+            EventManager.TriggerEvent(EventID.Player.DEAD);
+        }
     }
 
     /// <summary>

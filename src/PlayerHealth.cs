@@ -16,11 +16,15 @@ public class PlayerHealth : HealthBase
     }
 
     /// <summary>
-    /// The payload the HUD reads: { float hp, int maxHp }.
+    /// The payload the HUD reads: { float hp, int maxHp }; an enemy PVP hero's health is not the
+    /// HUD's.
     /// </summary>
     void HpChanged()
     {
-        EventManager.TriggerEvent(EventID.Player.HP_CHANGED, new object[] { player.CurrentHp, (int)player.hp });
+        if (!player.isEnemy)
+        {
+            EventManager.TriggerEvent(EventID.Player.HP_CHANGED, new object[] { player.CurrentHp, (int)player.hp });
+        }
     }
 
     /// <summary>

@@ -91,6 +91,7 @@ public class SoldierController : SoldierBase
     public override void OnObjectReuse()
     {
         gameManager = GameManager.Instance;
+        _pvpController = FindObjectOfType<PVPController>();
 
         int level = isEnemy ? levelPVP : GameStatic.getSoldierPref((int)selfID).Level;
         this.currentHp =
@@ -302,14 +303,15 @@ public class SoldierController : SoldierBase
     }
 
     /// <summary>
-    /// The default goal is camp B; skipped during an animation so an attack keeps its target.
+    /// The default goal is the other side's camp (camp B, camp A for an enemy PVP unit); skipped
+    /// during an animation so an attack keeps its target.
     /// </summary>
     public virtual void TargetFinding()
     {
         if (!hasTarget && !isAnimationRunning)
         {
-            target = gameManager._campB;
-            goal = gameManager.campBPos;
+            target = isEnemy ? gameManager._campA : gameManager._campB;
+            goal = isEnemy ? gameManager.campAPos : gameManager.campBPos;
             typeTarget = 1;
             currentState = State.Chasing;
         }

@@ -19,6 +19,14 @@ public static class BattleScene
     /// </summary>
     public static GameManager Build(int stage = 0, int mode = 1)
     {
+        return Build<GameManager>(stage, mode);
+    }
+
+    /// <summary>
+    /// The same scene with another scene controller, e.g. GameManagerArena on the arena map.
+    /// </summary>
+    public static T Build<T>(int stage = 0, int mode = 1) where T : GameManager
+    {
         GameStatic.curStageNum = stage;
         GameStatic.curStageMode = mode;
         FirstScene.Make<DataManager>();
@@ -28,7 +36,7 @@ public static class BattleScene
         FirstScene.Make<PoolManager>();
         GameObject transition = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ui/loading"));
 
-        GameManager gm = Make<GameManager>(g =>
+        T gm = Make<T>(g =>
         {
             g.tag = "GameManager";
             g.SceneTranstion = transition;

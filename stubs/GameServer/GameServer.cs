@@ -377,8 +377,9 @@ namespace StandIn
         }
 
         /// <summary>
-        /// A record as a PlayerInfomation object: infoPlayer and infoPVP nested, teamFormation as text,
-        /// rankReward = the current rank, isReward "1" until the reward is claimed on the server's day.
+        /// A record as a PlayerInfomation object: infoPlayer (the prefs of the team's units, in the
+        /// formation's order) and infoPVP nested, teamFormation as text, rankReward = the current rank,
+        /// isReward "1" until the reward is claimed on the server's day.
         /// </summary>
         private JObject Reply(PvpRecord p, int rank)
         {
@@ -389,10 +390,31 @@ namespace StandIn
                 reply[field.Key] = field.Value;
             }
             reply["rankReward"] = rankText;
-            reply["infoPlayer"] = ParseJson(p.fields["infoPlayer"]);
-            reply["infoPVP"] = ParseJson(p.fields["teamFormation"]);
+            JToken info = ParseJson(p.fields["infoPlayer"]);
+            JToken team = ParseJson(p.fields["teamFormation"]);
+            if (info is JObject player && team is JObject formation)
+            {
+                player["HeroPrefs"] = Team(player["HeroPrefs"], formation["heroFormation"]);
+                player["SoldierPrefs"] = Team(player["SoldierPrefs"], formation["soldierFormation"]);
+            }
+            reply["infoPlayer"] = info;
+            reply["infoPVP"] = team;
             reply["isReward"] = p.rewardDay == Today() ? "0" : "1";
             return reply;
+        }
+
+        private static JArray Team(JToken prefs, JToken members)
+        {
+            var units = new JArray();
+            foreach (JToken member in members ?? new JArray())
+            {
+                JToken unit = prefs?.FirstOrDefault(u => (int)u["m_id"] == (int)member["m_ID"]);
+                if (unit != null)
+                {
+                    units.Add(unit);
+                }
+            }
+            return units;
         }
 
         private List<PvpRecord> Ranked()

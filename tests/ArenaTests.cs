@@ -1,0 +1,184 @@
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The PVP battle against a ranked opponent (scene "PVPMode") and the Photon arena.
+/// </summary>
+public class ArenaTests : GameTest
+{
+    private const string SaveUrl = "http://game-server.example/FrontierWar/SaveDataUser.php";
+    private const string RankUrl = "http://games.example/FrontierWar/PVPController.php";
+
+    private static bool Shown(UIManager ui, string field)
+    {
+        return ((GameObject)Scene.Get(ui, field)).activeSelf;
+    }
+
+    /// <summary>
+    /// The opponent's record on the server with his team's heroes and soldiers among his other units,
+    /// chosen on the PVP screen from the server's reply, then the battle started from the info dialog's button.
+    /// </summary>
+    private static PVPController Battle(HeroPrefs[] heroes, params SoldierPrefs[] soldiers)
+    {
+        var form = new WWWForm();
+        form.AddField("CreateUserPVPData", string.Empty);
+        form.AddField("idUser", "rival");
+        form.AddField("name", "Rival");
+        form.AddField("power", 2000);
+        form.AddField("infoPlayer", JsonUtility.ToJson(new UserSavePVPData
+        {
+            HeroPrefs = heroes.Append(new HeroPrefs(EnumID.PlayerID.ID_90007, 0, 1, 0, 0)).ToArray(),
+            SoldierPrefs = soldiers.Append(new SoldierPrefs(50001, "ID_50001", 0, 1, 1, 0)).ToArray()
+        }));
+        form.AddField("teamFormation", JsonUtility.ToJson(new TeamFormation
+        {
+            heroFormation = heroes.Select(h => new HeroFormation((int)h.Id)).ToArray(),
+            soldierFormation = soldiers.Select(s => new SoldierFormation(s.Id)).ToArray()
+        }));
+        Assert.Equal("OK", new WWW(SaveUrl, form).text);
+        string reply = new WWW(RankUrl + "?GetUserPVP&userID=rival").text;
+        Dialog_PVPInfo._playerInfoPVP = JsonHelper.FromJson<PlayerInfomation>(JsonHelper.FixJson(reply))[0];
+
+        Scene.Dialog<Dialog_PVPInfo>().StartBattlePVP();
+        Assert.True(GameStatic.isPVPMode);
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "PVPMode", 1f));
+        return PVPScene.Build();
+    }
+
+    #region PVP battle
+    [Fact]
+    public void A_PVP_battle_fields_the_opponent_s_team_at_its_levels_both_sides_fight_and_the_win_saves_and_returns_to_the_map()
+    {
+        StartServer();
+        GameStatic.HeroPrefs[0].Level = 10;
+        PVPController pvp = Battle(new[] { new HeroPrefs(EnumID.PlayerID.ID_90004, 1, 3, 0, 0) },
+            new SoldierPrefs(61002, "Guardian", 2, 1, 2, 0), new SoldierPrefs(62001, "Hunter", 1, 1, 4, 0));
+        GameManager gm = pvp._gameManager;
+        UIManager ui = gm.uiManager;
+        GameStatic.Diamond = 77;
+
+        PlayerController rival = gm.listPVPEnemy[0].GetComponent<PlayerController>();
+        SoldierController[] soldiers = gm.listPVPEnemy.Skip(1).Select(g => g.GetComponent<SoldierController>()).ToArray();
+        Assert.Equal((EnumID.PlayerID.ID_90004, (float)Formula.CalcHpHero(680, 1.08f, 3), true), (rival.selfID, rival.hp, rival.isEnemy));
+        Assert.Equal(new[] { (EnumID.SoldierID.ID_61002, Formula.CalcHpSoldier(260, 2)), (EnumID.SoldierID.ID_62001, Formula.CalcHpSoldier(150, 4)) },
+            soldiers.Select(s => (s.selfID, (int)s.hp)));
+        Assert.All(gm.listPVPEnemy, g => Assert.Equal(("Monster", LayerMask.NameToLayer("Monster_Layer")), (g.tag, g.layer)));
+        Assert.All(soldiers, s => Assert.Equal("Soldier_Layer", s._nameLayerMask));
+
+        Image heroBar = (Image)Scene.Get(ui, "imgFillHealthPlayer");
+        Assert.True(Engine.RunUntil(() => pvp._enemyHealthBar.fillAmount < 1f && pvp._playerHealthBar.fillAmount < 1f, 40f));
+        PlayerController hero = gm.listCampA.Select(g => g.GetComponent<PlayerController>()).Single(p => p != null);
+        Assert.Equal(pvp.healthCurrentEnemy / PVPScene.Health, pvp._enemyHealthBar.fillAmount);
+        Assert.Equal(pvp.healthCurrentPlayer / PVPScene.Health, pvp._playerHealthBar.fillAmount);
+        Assert.DoesNotContain(gm.listCampB, g => g.GetComponent<MonsterController>() != null);
+
+        DialogWinPVP win = BattleScene.Dialog<DialogWinPVP>(ui, "dialogGameWined");
+        Assert.True(Engine.RunUntil(() => win.gameObject.activeSelf, 60f));
+        Assert.Equal(1, GameStatic.IsWinOrLose);
+        Assert.True(pvp.healthCurrentEnemy <= 0f);
+        Assert.False(Shown(ui, "dialogGameEnded"));
+        Assert.Equal(hero.CurrentHp / hero.hp, heroBar.fillAmount, 3);
+        Assert.Equal("77", Xxtea.Decrypt(ObscuredPrefs.GetString(Xxtea.Encrypt("Diamond"))));
+        Engine.Run(1.5f);
+        Assert.True(((GameObject)Scene.Get(win, "star_3")).activeSelf);
+        Assert.True(((Button)Scene.Get(win, "btnBack")).interactable);
+
+        win.OnClickBackMap();
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "map", 5f));
+    }
+
+    [Fact]
+    public void The_player_s_side_loses_the_hp_its_units_had_left_and_the_battle_when_none_is_left()
+    {
+        StartServer();
+        PVPController pvp = Battle(new HeroPrefs[0], new SoldierPrefs(61001, "Swordsman", 1, 1, 1, 0));
+        GameManager gm = pvp._gameManager;
+        UIManager ui = gm.uiManager;
+        Assert.True(Engine.RunUntil(() => gm.listCampA.Any(g => g.GetComponent<PlayerController>() != null), 5f));
+        PlayerController hero = gm.listCampA.Select(g => g.GetComponent<PlayerController>()).Single(p => p != null);
+
+        float health = pvp.healthCurrentPlayer - hero.CurrentHp;
+        hero.iHealth.ApplyDamage(100000);
+        Assert.Equal(health, pvp.healthCurrentPlayer, 3);
+        Assert.Equal(health / PVPScene.Health, pvp._playerHealthBar.fillAmount, 3);
+        Assert.Equal(-1, GameStatic.IsWinOrLose);
+
+        Assert.True(Engine.RunUntil(() => hero.gameObject.activeSelf && !hero.isDead, 32f));
+        hero.iHealth.ApplyDamage(100000);
+        Assert.Equal(0, GameStatic.IsWinOrLose);
+        Engine.Run(0.1f);
+        Assert.True(Shown(ui, "dialogGameEnded"));
+        Assert.False(Shown(ui, "dialogGameWined"));
+    }
+    #endregion
+
+    #region Arena
+    [Fact]
+    public void The_arena_starts_on_its_map_spawns_through_Photon_raises_gold_and_keeps_the_camps_by_view_id()
+    {
+        GameStatic.Tutorials[1] = 1;
+        GameManagerArena gm = PVPScene.Arena();
+        UIManager ui = gm.uiManager;
+        Assert.StartsWith("map_cd_01_001", gm.mapObject.name);
+        Assert.True(Engine.RunUntil(() => Shown(ui, "dialogTutorial"), 5f));
+        Assert.Equal(1, GameStatic.Tutorials[2]);
+        BattleScene.Dialog<Dialog_Tutorial>(ui, "dialogTutorial").OnClickClose();
+        Engine.Run(1.5f);
+        Assert.Equal(1f, Time.timeScale);
+
+        EventManager.TriggerEvent(EventID.GameState.START, null);
+        PlayerControllerArena hero = gm.listCampA.Select(g => g.GetComponent<PlayerControllerArena>()).Single(p => p != null);
+        Assert.Equal((EnumID.PlayerID.ID_90001, 1001, "Soldier"), (hero.selfID, hero.photonView.viewID, hero.tag));
+        Assert.Equal(gm.campAPos.x + 2f, hero.transform.position.x);
+        GameObject[] units = gm.listCampA.Where(g => g.GetComponent<SoldierControllerArena>() != null).ToArray();
+        Assert.Equal(new[] { 1002, 1003, 1004 }, units.Select(u => u.GetPhotonView().viewID));
+        Assert.All(units, u => Assert.Equal(EnumID.SoldierID.ID_50001, u.GetComponent<SoldierControllerArena>().selfID));
+
+        Engine.Run(0.5f);
+        int gold = GameStatic.CurrentGold;
+        Engine.Run(3f);
+        Assert.Equal(gold + 3 * gm.goldPerSecond, GameStatic.CurrentGold);
+
+        // Read back as the opponent's client: its camp A is rebuilt from the view ids.
+        var stream = new PhotonStream(true);
+        gm.OnPhotonSerializeView(stream, new PhotonMessageInfo());
+        stream.isWriting = false;
+        gm.isEnemy = true;
+        gm.OnPhotonSerializeView(stream, new PhotonMessageInfo());
+        Assert.Equal(units, gm.listCampA);
+    }
+
+    [Fact]
+    public void On_the_enemy_side_the_arena_spawns_on_the_monsters_side_and_a_killed_unit_leaves_its_camp_and_the_network()
+    {
+        GameManagerArena gm = PVPScene.Arena();
+        gm.isEnemy = true;
+        Engine.Run(0.1f);
+        EventManager.TriggerEvent(EventID.GameState.START, null);
+
+        PlayerControllerArena hero = gm.listCampB.Select(g => g.GetComponent<PlayerControllerArena>()).Single(p => p != null);
+        Assert.Equal(("Monster", LayerMask.NameToLayer("Monster_Layer"), true), (hero.tag, hero.gameObject.layer, hero.isEnemy));
+        Assert.Equal(gm.campAPos.x + 17f, hero.transform.position.x);
+        SoldierControllerArena[] units = gm.listCampB.Select(g => g.GetComponent<SoldierControllerArena>()).Where(u => u != null).ToArray();
+        Assert.Equal(3, units.Length);
+        Assert.All(units, u => Assert.Equal(("Monster", true, "Soldier_Layer", 1 << LayerMask.NameToLayer("Monster_Layer")),
+            (u.tag, u.isEnemy, u._nameLayerMask, (int)u.selfLayerMask)));
+        Assert.All(units, u => Assert.InRange(u.transform.position.x, gm.campBPos.x - 1.5f, gm.campBPos.x - 1f));
+        Assert.DoesNotContain(gm.listCampA, g => g.GetComponent<SoldierControllerArena>() != null);
+
+        SoldierControllerArena unit = units[0];
+        int viewID = unit.photonView.viewID;
+        unit.iHealth.ApplyDamage(100000);
+        Assert.True(unit.isDead);
+        Assert.DoesNotContain(unit.gameObject, gm.listCampB);
+        Engine.Run(1f);
+        Assert.True(unit == null);
+        Assert.Null(PhotonView.Find(viewID));
+    }
+    #endregion
+}
