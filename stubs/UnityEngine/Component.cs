@@ -78,10 +78,5 @@ namespace UnityEngine
                 StandIn.Engine.Refresh(this);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && gameObject.activeInHierarchy; }
-        }
     }
 }
