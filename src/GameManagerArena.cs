@@ -86,6 +86,7 @@ public class GameManagerArena : GameManager, IPunObservable
         }
         if (player.GetComponent<PlayerControllerArena>() != null)
             player.GetComponent<PlayerControllerArena>().isEnemy = isEnemy;
+        player.GetComponent<SoldierBase>().OnObjectReuse();
     }
 
 
@@ -133,6 +134,7 @@ public class GameManagerArena : GameManager, IPunObservable
                         PoolManager.instance.ReuseObject(soldierSpawnEffect, new Vector3(soldierPosition.x, soldierPosition.y, soldierPosition.y), Quaternion.identity);
                         GameObject go = PhotonNetwork.Instantiate("npc/soldierArena/" + arrSoldierID[Random.Range(0, arrSoldierID.Count)], new Vector3(soldierPosition.x, soldierPosition.y, soldierPosition.y), Quaternion.identity, 0);
                         go.GetComponent<SoldierBase>().gameManager = this;
+                        go.GetComponent<SoldierBase>().OnObjectReuse();
                         listCampA.Add(go);
                         listIDCampA.Add(go.GetPhotonView().viewID);
                         amountSoldiers++;
@@ -161,6 +163,7 @@ public class GameManagerArena : GameManager, IPunObservable
                         go.layer = LayerMask.NameToLayer("Monster_Layer");
                         go.GetComponent<SoldierControllerArena>().isEnemy = true;
                         go.GetComponent<SoldierControllerArena>().SetUpTagPVP();
+                        go.GetComponent<SoldierBase>().OnObjectReuse();
                         listCampB.Add(go);
                         listIDCampB.Add(go.GetPhotonView().viewID);
                     }

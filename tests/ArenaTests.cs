@@ -137,12 +137,15 @@ public class ArenaTests : GameTest
         Assert.Equal(gm.campAPos.x + 2f, hero.transform.position.x);
         GameObject[] units = gm.listCampA.Where(g => g.GetComponent<SoldierControllerArena>() != null).ToArray();
         Assert.Equal(new[] { 1002, 1003, 1004 }, units.Select(u => u.GetPhotonView().viewID));
-        Assert.All(units, u => Assert.Equal(EnumID.SoldierID.ID_50001, u.GetComponent<SoldierControllerArena>().selfID));
+        Assert.All(units, u => Assert.Equal((EnumID.SoldierID.ID_50001, (float)Formula.CalcHpSoldier(180, 1)),
+            (u.GetComponent<SoldierControllerArena>().selfID, u.GetComponent<SoldierControllerArena>().hp)));
+        float start = units[0].transform.position.x;
 
         Engine.Run(0.5f);
         int gold = GameStatic.CurrentGold;
         Engine.Run(3f);
         Assert.Equal(gold + 3 * gm.goldPerSecond, GameStatic.CurrentGold);
+        Assert.True(units[0].transform.position.x > start);
 
         // Read back as the opponent's client: its camp A is rebuilt from the view ids.
         var stream = new PhotonStream(true);

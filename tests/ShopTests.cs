@@ -365,7 +365,7 @@ public class ShopTests : GameTest
         Assert.True(Loot() > loot);
         Dialog_List_View list = Object.FindObjectOfType<Dialog_List_View>();
         Assert.NotNull(list);
-        Assert.NotEmpty(list.GetComponentsInChildren<Text>().Where(t => t.text.StartsWith("x")));
+        Assert.Contains(list.GetComponentsInChildren<Text>(), t => t.text.StartsWith("x"));
 
         treasure.OnClickClose();
         loot = Loot();
