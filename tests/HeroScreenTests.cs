@@ -27,7 +27,7 @@ public class HeroScreenTests : GameTest
     /// Sets the data and the sized arrays of the heroes, soldiers and skill dialogs as the map scene holds
     /// them; a MapScene.Build configuration.
     /// </summary>
-    public static void Configure(Component d)
+    private static void Configure(Component d)
     {
         if (d is Dialog_Heroes heroes)
         {
