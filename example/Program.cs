@@ -1,41 +1,151 @@
 using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using StandIn;
 using UnityEngine;
 
 /// <summary>
-/// The start: the engine's part. Makes the first scene's objects as the scene holds them, runs the
+/// The start: the engine's part. Makes the first scene's objects as the scene holds them, makes each scene
+/// the game loads through its builder, delivers the taps that come as lines on standard input, runs the
 /// loop for a while, then quits. Without GAME_SERVER_URL it starts the game-server stand-in here.
 /// </summary>
 public static class Program
 {
     public static void Main(string[] args)
     {
-        float seconds = args.Length > 0 ? float.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture) : 5f;
+        float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 5f;
         GameServer server = null;
         if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
         {
             server = new GameServer();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
         }
-        FirstScene.Build();
-        Engine.Run(seconds);
+        var lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            for (string line; (line = Console.In.ReadLine()) != null;)
+            {
+                lines.Add(line);
+            }
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+
+        FirstScene.RegisterScenes();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("loadingFirst");
+        float end = Time.unscaledTime + seconds, resume = 0f;
+        while (Time.unscaledTime < end)
+        {
+            if (Time.unscaledTime >= resume && lines.TryTake(out string line, Console.IsInputRedirected ? Timeout.Infinite : 0))
+            {
+                resume = Time.unscaledTime + Do(line);
+            }
+            else
+            {
+                Engine.Run(0f);
+            }
+        }
         Application.Quit();
         server?.Stop();
+    }
+
+    /// <summary>
+    /// Delivers one line as the touch screen would: <c>&lt;object&gt;.&lt;handler&gt; [value]</c> calls that
+    /// public handler on a component of the active object of that name, as a Button's On Click entry does;
+    /// <c>tap &lt;x&gt; &lt;y&gt;</c> presses and releases the mouse at that screen point; <c>wait &lt;seconds&gt;</c>
+    /// gives the seconds to run before the next line, which it returns.
+    /// </summary>
+    public static float Do(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return 0f;
+        }
+        if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float wait))
+        {
+            return wait;
+        }
+        if (words.Length == 3 && words[0] == "tap" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+            && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+        {
+            Input.mousePosition = new Vector3(x, y, 0f);
+            Input.SetMouseButton(0, true);
+            Engine.Run(0f);
+            Input.SetMouseButton(0, false);
+            Engine.Run(0f);
+            return 0f;
+        }
+        int dot = line.IndexOf('.');
+        string[] call = dot > 0 ? line.Substring(dot + 1).Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+        GameObject target = dot > 0 ? GameObject.Find(line.Substring(0, dot).Trim()) : null;
+        var handlers = target == null || call.Length == 0 ? Enumerable.Empty<(Component, MethodInfo)>()
+            : target.GetComponents<Component>().SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .Where(m => m.Name == call[0] && m.GetParameters().Length == (call.Length > 1 ? 1 : 0)).Select(m => (c, m)));
+        foreach ((Component component, MethodInfo handler) in handlers)
+        {
+            try
+            {
+                Type type = call.Length > 1 ? handler.GetParameters()[0].ParameterType : null;
+                object[] value = type == null ? new object[0]
+                    : new[] { type.IsEnum ? Enum.Parse(type, call[1]) : Convert.ChangeType(call[1], type, CultureInfo.InvariantCulture) };
+                handler.Invoke(component, value);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
+            {
+                continue;
+            }
+            return 0f;
+        }
+        Console.WriteLine("Skipped: " + line);
+        return 0f;
     }
 }
 
 /// <summary>
-/// The scene the player starts in: the loading screen and the services that live across scenes.
+/// The scene the player starts in: the event manager, the services that live across scenes, and the loading
+/// screen; and the builders of the scenes the game loads by name.
 /// </summary>
 public static class FirstScene
 {
     public static void Build()
     {
-        Make<DataManager>();
-        Make<InappController>();
-        Make<AdsController>();
+        Make<EventManager>();
+        Services();
         GameObject transition = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ui/loading"));
         Make<LoadingMenu>(menu => menu.SceneTranstion = transition);
+    }
+
+    /// <summary>
+    /// Makes each scene through its builder when the game loads it, as Unity's scene files do.
+    /// </summary>
+    public static void RegisterScenes()
+    {
+        Engine.RegisterScene("loadingFirst", Build);
+        Engine.RegisterScene("menu", () => MenuScene.Build());
+        Engine.RegisterScene("map", () => MapScene.Build());
+        Engine.RegisterScene("game", () => BattleScene.Build());
+        Engine.RegisterScene("PVPMode", () => PVPScene.Build());
+    }
+
+    /// <summary>
+    /// The services that live across scenes (DataManager, InappController, AdsController): the first scene
+    /// holds them; a later scene's builder makes them only when a test builds it without the boot.
+    /// </summary>
+    public static void Services()
+    {
+        if (DataManager.Instance == null)
+        {
+            Make<DataManager>();
+            Make<InappController>();
+            Make<AdsController>();
+        }
     }
 
     /// <summary>

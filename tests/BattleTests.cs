@@ -35,7 +35,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Setup_sets_the_camps_opens_the_doors_and_starts_the_twenty_second_wave_cycle()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         GameObject doors = gm.SceneTranstion;
         Engine.Run(0.5f);
@@ -66,7 +66,9 @@ public class BattleTests : GameTest
     public void Mission_modes_start_only_when_the_briefing_is_closed()
     {
         GameStatic.IsWinOrLose = 1;
-        GameManager gm = BattleScene.Build(9, 2);
+        GameStatic.curStageNum = 9;
+        GameStatic.curStageMode = 2;
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Engine.Run(4f);
         Assert.True(Shown(ui, "dialogMission"));
@@ -85,7 +87,7 @@ public class BattleTests : GameTest
     public void The_first_battle_after_the_map_tutorial_shows_tutorial_two_and_freezes_time_until_closed()
     {
         GameStatic.Tutorials[1] = 1;
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Assert.True(Engine.RunUntil(() => Shown(ui, "dialogTutorial"), 5f));
         Engine.Run(1f);
@@ -103,7 +105,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Gold_grows_each_second_up_to_the_cap()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         Engine.Run(0.5f);
         int gold = GameStatic.CurrentGold;
@@ -120,7 +122,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Monsters_walk_to_camp_A_strike_it_and_pay_their_reward_when_killed()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         DestroyTowerA(gm);
         Object.FindObjectOfType<PlayerController>().gameObject.SetActive(false);
@@ -144,7 +146,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Killed_monsters_leave_heaps_that_pay_when_picked()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         for (int i = 0; i < 4; i++)
         {
@@ -170,7 +172,7 @@ public class BattleTests : GameTest
     [Fact]
     public void A_locked_kill_reward_mission_pays_no_gold()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         gm.LockMission(13);
         int gold = GameStatic.CurrentGold;
@@ -184,7 +186,8 @@ public class BattleTests : GameTest
     [Fact]
     public void The_boss_guards_its_post_until_the_last_wave_and_shows_on_the_minimap()
     {
-        GameManager gm = BattleScene.Build(4, 1);
+        GameStatic.curStageNum = 4;
+        GameManager gm = BattleScene.Build();
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         BossController boss = gm.listCampB.Select(g => g.GetComponent<BossController>()).Single(b => b != null);
         Assert.Equal(EnumID.MonsterID.ID_12018, boss.selfID);
@@ -201,7 +204,7 @@ public class BattleTests : GameTest
     [Fact]
     public void A_spider_egg_hatches_ten_spiders_unless_it_is_killed()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         Engine.Run(0.1f);
         GameObject egg = Resources.Load<GameObject>("npc/monster/egg");
         gm.PoolSpawnMonster(egg, new Vector3(15f, -1f, 0f), Quaternion.identity);
@@ -221,7 +224,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Tower_A_shoots_monsters_and_enemy_towers_fall_or_spawn()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         BattleScene.Tower<TowerB3>(new Vector3(18f, 0.5f, 0f));
         Assert.True(Engine.RunUntil(() => GameStatic.TrackingEnemiesDestroyedByTower == 2, 40f));
         Assert.Equal(GameStatic.CurrentHpCampA, GameStatic.HpCampA);
@@ -241,7 +244,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Camp_B_falling_wins_stars_the_stage_unlocks_the_next_and_saves()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         FallCamp(gm._campB);
@@ -276,7 +279,8 @@ public class BattleTests : GameTest
     [Fact]
     public void A_win_from_stage_index_nine_offers_reward_cards()
     {
-        GameManager gm = BattleScene.Build(9, 1);
+        GameStatic.curStageNum = 9;
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         FallCamp(gm._campB);
@@ -303,7 +307,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Camp_A_falling_loses_counts_the_loss_and_returns_to_the_map()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         gm._campA.GetComponent<IHealth>().ApplyDamage(GameStatic.HpCampA * 0.6f);
@@ -331,7 +335,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Dragging_pans_the_camera_within_the_map_the_minimap_follows_and_reset_returns()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         Transform cam = Camera.main.transform;
         CameraManager manager = cam.GetComponent<CameraManager>();
@@ -365,7 +369,7 @@ public class BattleTests : GameTest
     [Fact]
     public void Pause_freezes_time_resumes_it_toggles_sound_and_restarts_the_stage()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         Dialog_Pause pause = BattleScene.Dialog<Dialog_Pause>(ui, "dialogPause");

@@ -27,6 +27,32 @@ public class BootTests : GameTest
     }
 
     [Fact]
+    public void The_start_makes_each_scene_the_game_loads_and_the_player_lines_lead_into_the_battle()
+    {
+        StartServer();
+        FirstScene.RegisterScenes();
+        SceneManager.LoadScene("loadingFirst");
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "menu", 5f));
+        DataManager data = DataManager.Instance;
+        Assert.Equal(0f, Program.Do("SceneMenu.OnClickStart"));
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "map", 5f));
+        Engine.Run(1f);
+        GameStatic.Diamond = 7;
+        Program.Do("BtnBoss0.OnClickBoss");
+        Program.Do("Dialog_Battle.OnClickBattle");
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "game", 5f));
+        Assert.Same(data, DataManager.Instance);
+        Assert.Equal(7, (int)GameStatic.Diamond);
+
+        GameManager gm = Object.FindObjectOfType<GameManager>();
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        Assert.Equal(2.5f, Program.Do("wait 2.5"));
+        Program.Do("tap 1440 540");
+        Vector3 tapped = Camera.main.ScreenToWorldPoint(new Vector3(1440f, 540f, 0f));
+        Assert.Equal((Vector2)tapped, Object.FindObjectOfType<PlayerController>().goal);
+    }
+
+    [Fact]
     public void First_launch_writes_the_save_and_a_later_launch_restores_it()
     {
         FirstScene.Make<DataManager>();

@@ -237,10 +237,10 @@ public class MapTests : GameTest
                 Scene.Set(d, "arrSoldierItems", Enumerable.Range(0, 15).Select(i => new SoldierItemBase { cost = 5, baseSoul = 10 }).ToArray());
             }
         });
-        NotiOfHero hero = FirstScene.Make<NotiOfHero>(n => Scene.Set(n, "dialogHero", MapScene.Dialog<Dialog_Heroes>(widget, "Dialog_Heroes")));
-        NotiOfSoldier soldier = FirstScene.Make<NotiOfSoldier>(n => Scene.Set(n, "dialogSoldier", MapScene.Dialog<Dialog_Soldiers>(widget, "Dialog_Soldier")));
-        NotiOfSkill skill = FirstScene.Make<NotiOfSkill>(n => Scene.Set(n, "dialogSkill", MapScene.Dialog<Dialog_Skill>(widget, "Dialog_Skill")));
-        NotiOfAchievement achievement = FirstScene.Make<NotiOfAchievement>(n => Scene.Set(n, "dialogAchievement", MapScene.Dialog<Dialog_Achievement>(widget, "Dialog_Achievement")));
+        NotiOfHero hero = Object.FindObjectOfType<NotiOfHero>();
+        NotiOfSoldier soldier = Object.FindObjectOfType<NotiOfSoldier>();
+        NotiOfSkill skill = Object.FindObjectOfType<NotiOfSkill>();
+        NotiOfAchievement achievement = Object.FindObjectOfType<NotiOfAchievement>();
         Func<Component, bool> dot = n => Field<GameObject>(n, "notiObject").activeSelf;
         Engine.Run(0.1f);
         Assert.Equal(new[] { false, false, false, false }, new Component[] { hero, soldier, skill, achievement }.Select(dot));
@@ -354,7 +354,7 @@ public class MapTests : GameTest
     public void The_map_tutorial_leads_from_the_first_boss_into_the_battle_and_keeps_each_finished_step()
     {
         SceneWidget widget = MapScene.Build();
-        BtnBoss boss = MapScene.Boss(0, 3f);
+        BtnBoss boss = GameObject.Find("BtnBoss0").GetComponent<BtnBoss>();
         Engine.Run(0.1f);
         UITutorial step0 = Object.FindObjectOfType<UITutorial>();
         Assert.Equal(boss.transform.position, Field<RectTransform>(step0, "focus").position);

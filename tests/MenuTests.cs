@@ -10,31 +10,6 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>
-/// The "menu" scene as it holds its objects: the services kept from the boot scene, the menu with its
-/// music and sound X icons, the login button, and the login dialog that carries SocialLoginController.
-/// </summary>
-public static class MenuScene
-{
-    public static SceneMenu Build()
-    {
-        FirstScene.Make<DataManager>();
-        FirstScene.Make<InappController>();
-        FirstScene.Make<AdsController>();
-        SocialLoginController login = Scene.Dialog<SocialLoginController>();
-        return FirstScene.Make<SceneMenu>(menu =>
-        {
-            menu._loginDialog = login.gameObject;
-            menu._loginButton = new GameObject("LoginButton");
-        });
-    }
-
-    public static SocialLoginController Login(SceneMenu menu)
-    {
-        return menu._loginDialog.GetComponent<SocialLoginController>();
-    }
-}
-
 public class MenuTests : GameTest, IDisposable
 {
     private const string FacebookUser = "FACEBOOK_USER_ID", GoogleUser = "GOOGLE_USER_ID";

@@ -18,7 +18,9 @@ public class MissionTests : GameTest
     /// </summary>
     private static Dialog_Mission Briefing(int stage, int mode, out GameManager gm)
     {
-        gm = BattleScene.Build(stage, mode);
+        GameStatic.curStageNum = stage;
+        GameStatic.curStageMode = mode;
+        gm = BattleScene.Build();
         GameStatic.StagePrefs[stage].unlock = 1;
         GameStatic.StagePrefs[stage].level = mode - 1;
         Dialog_Mission dialog = BattleScene.Dialog<Dialog_Mission>(gm.uiManager, "dialogMission");
@@ -281,7 +283,7 @@ public class MissionTests : GameTest
     private static GameManager Battle(int mapStep, params int[] saved)
     {
         NewProcess();
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         Assert.All(saved, i => Assert.Equal(1, GameStatic.Tutorials[i]));
         for (int i = 0; i <= mapStep; i++)
         {
@@ -295,7 +297,7 @@ public class MissionTests : GameTest
     public void The_battle_tutorial_steps_show_once_in_order_only_step_two_pauses_and_each_is_saved()
     {
         GameStatic.Tutorials[0] = GameStatic.Tutorials[1] = 1;
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Assert.True(Engine.RunUntil(() => Shown(ui, "dialogTutorial"), 5f));
         Engine.Run(1f);

@@ -16,53 +16,13 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class ShopTests : GameTest
 {
-    private const string TimeUrl = "https://goo.gl/WVtxLy";
-
     /// <summary>
     /// The map scene with the dialogs as the scene sets them up, the badge of the mission button, and
     /// the first frame run (the store initialized).
     /// </summary>
     private static SceneWidget Map()
     {
-        SceneWidget widget = MapScene.Build(c =>
-        {
-            switch (c)
-            {
-                case Dialog_Shop shop:
-                    shop._saleValue = new GameObject[5];
-                    Scene.Set(shop, "img_btn_tabs", new Image[3]);
-                    Scene.Set(shop, "txt_btn_title_outline", new NicerOutline[3]);
-                    Scene.Set(shop, "txt_items", new Text[6]);
-                    Scene.Set(shop, "txt_itemdes", new Text[6]);
-                    break;
-                case Dialog_DailyLogin daily:
-                    Scene.Set(daily, "dayItems", Enumerable.Range(0, 30).Select(i => Scene.Dialog<DayItem>(d => Scene.Set(d, "idx", i))).ToArray());
-                    Scene.Set(daily, "UseOnlineTime", true);
-                    Scene.Set(daily, "OnlineTimeUrl", TimeUrl);
-                    break;
-                case Dialog_Treasure treasure:
-                    Scene.Set(treasure, "UseOnlineTime", true);
-                    Scene.Set(treasure, "OnlineTimeUrl", TimeUrl);
-                    Scene.Set(treasure, "text", "");
-                    break;
-                case Dialog_Achievement achievement:
-                    Scene.Set(achievement, "achievementPrefab", Scene.Dialog<AchievementItem>().gameObject);
-                    Scene.Set(achievement, "dailyAchievementPrefab", Scene.Dialog<DailyAchievementItem>().gameObject);
-                    Scene.Set(achievement, "rewardIconSprites", new[] { new IconReward { name = "diamond" }, new IconReward { name = "potion" } });
-                    Scene.Set(achievement, "achievementIconSprites", new Sprite[1]);
-                    achievement.scrollMissions = new GameObject[2];
-                    achievement.btnMissions = new Image[2];
-                    achievement.spriteButton = new Sprite[2];
-                    break;
-            }
-        });
-        Scene.Set(MapScene.Dialog<Dialog_Shop>(widget, "Dialog_Store"), "sceneWidget", widget);
-        Scene.Set(MapScene.Dialog<Dialog_Treasure>(widget, "Dialog_Treasure"), "sceneWidget", widget);
-        MapScene.Dialog<Dialog_VipCard>(widget, "Dialog_VIPCard")._sceneWidget = widget;
-        MapScene.Dialog<Dialog_Items>(widget, "Dialog_Items")._sceneWidget = widget;
-        MapScene.Dialog<Dialog_Lina>(widget, "Dialog_Lina")._sceneWidget = widget;
-        MapScene.Dialog<Dialog_Thad>(widget, "Dialog_Thad")._sceneWidget = widget;
-        FirstScene.Make<NotiOfAchievement>(n => Scene.Set(n, "dialogAchievement", MapScene.Dialog<Dialog_Achievement>(widget, "Dialog_Achievement")));
+        SceneWidget widget = MapScene.Build();
         Engine.Run(0.1f);
         return widget;
     }

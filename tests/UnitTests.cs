@@ -15,7 +15,7 @@ public class UnitTests : GameTest
     /// </summary>
     private static GameManager Battle()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
         return gm;
     }
@@ -298,7 +298,7 @@ public class UnitTests : GameTest
     [Fact]
     public void A_diamond_heap_pays_its_diamond_when_picked()
     {
-        BattleScene.Build(0, 1);
+        BattleScene.Build();
         HeapOfDiamond heap = PoolManager.instance.ReuseObject(BattleScene.Effect("heapOfDiamond"), Vector3.zero, Quaternion.identity).GetComponent<HeapOfDiamond>();
         heap.SetGoldToText(1);
         GameStatic.Diamond = 5;

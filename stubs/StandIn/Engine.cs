@@ -18,6 +18,7 @@ namespace StandIn
         private static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
         private static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static string pendingScene;
 
         internal static event Action Updating;
@@ -55,6 +56,14 @@ namespace StandIn
         }
 
         /// <summary>
+        /// Registers what makes a scene's objects when the game loads it by name, as its scene file would.
+        /// </summary>
+        public static void RegisterScene(string name, Action build)
+        {
+            scenes[name] = build;
+        }
+
+        /// <summary>
         /// Destroys every object and clears the loop, the clock and the scene, as at the start of the player.
         /// </summary>
         public static void Reset()
@@ -70,6 +79,7 @@ namespace StandIn
             live.Clear();
             destroyQueue.Clear();
             pendingScene = null;
+            scenes.Clear();
             Scheduler.Clear();
             Resetting?.Invoke();
             Time.timeScale = 1f;
@@ -152,7 +162,8 @@ namespace StandIn
                     }
                 }
                 Debug.Log("Scene loaded: " + scene);
-                SceneManager.Loaded(scene);
+                scenes.TryGetValue(scene, out Action build);
+                SceneManager.Loaded(scene, build);
             }
         }
 

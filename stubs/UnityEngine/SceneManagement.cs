@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.SceneManagement: a load destroys what DontDestroyOnLoad did not keep and raises sceneLoaded; the host makes the scene's objects.
+// Stand-in for UnityEngine.SceneManagement: a load destroys what DontDestroyOnLoad did not keep, makes the scene's objects
+// through the builder the host registered for its name, then raises sceneLoaded.
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
@@ -30,9 +31,10 @@ namespace UnityEngine.SceneManagement
             StandIn.Engine.LoadScene(sceneName);
         }
 
-        internal static void Loaded(string sceneName)
+        internal static void Loaded(string sceneName, System.Action build)
         {
             active = new Scene { name = sceneName };
+            build?.Invoke();
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 

@@ -13,7 +13,7 @@ namespace UnityEngine
 
         internal static float time { get; set; }
 
-        internal static float unscaledTime { get; set; }
+        public static float unscaledTime { get; internal set; }
 
         internal static int frameCount { get; set; }
     }

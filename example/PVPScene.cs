@@ -16,7 +16,7 @@ public static class PVPScene
 
     public static PVPController Build()
     {
-        GameManager gm = BattleScene.Build(0, 1);
+        GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         DialogWinPVP win = Scene.Dialog<DialogWinPVP>(d =>
         {
@@ -43,7 +43,7 @@ public static class PVPScene
     public static GameManagerArena Arena()
     {
         GameStatic.isArenaMode = true;
-        return BattleScene.Build<GameManagerArena>(0, 1);
+        return BattleScene.Build<GameManagerArena>();
     }
 
     /// <summary>

@@ -3,8 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The "game" scene as it holds its objects: the services kept from the boot scene, the event
-/// manager and pool, GameManager with its prefabs, the main camera with CameraManager and the
+/// The "game" scene as it holds its objects: the event manager and pool, GameManager with its prefabs, the main camera with CameraManager and the
 /// minimap, camp A and tower A on the left, camp B and tower B on the right, the HUD (UIManager,
 /// UICampA, the bag) with its dialogs closed, and the loading transition with its doors shut.
 /// Tests reach a dialog through its UIManager field, e.g. Dialog&lt;Dialog_GameWin&gt;(ui, "dialogGameWined").
@@ -15,28 +14,24 @@ public static class BattleScene
     public static readonly Vector3 CampBPosition = new Vector3(20.5f, -0.5f, 0f);
 
     /// <summary>
-    /// Makes the scene for the stage index and mode (1-3) the map screen chose.
+    /// Makes the scene for the stage and mode that the map set in GameStatic (curStageNum, curStageMode).
     /// </summary>
-    public static GameManager Build(int stage = 0, int mode = 1)
+    public static GameManager Build()
     {
-        return Build<GameManager>(stage, mode);
+        return Build<GameManager>();
     }
 
     /// <summary>
     /// The same scene with another scene controller, e.g. GameManagerArena on the arena map.
     /// </summary>
-    public static T Build<T>(int stage = 0, int mode = 1) where T : GameManager
+    public static T Build<T>() where T : GameManager
     {
-        GameStatic.curStageNum = stage;
-        GameStatic.curStageMode = mode;
-        FirstScene.Make<DataManager>();
-        FirstScene.Make<InappController>();
-        FirstScene.Make<AdsController>();
         FirstScene.Make<EventManager>();
+        FirstScene.Services();
         FirstScene.Make<PoolManager>();
         GameObject transition = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ui/loading"));
 
-        T gm = Make<T>(g =>
+        T gm = Scene.Make<T>(g =>
         {
             g.tag = "GameManager";
             g.SceneTranstion = transition;
@@ -57,7 +52,7 @@ public static class BattleScene
         });
 
         MainCamera();
-        gm.minimapController = Make<MinimapController>(m =>
+        gm.minimapController = Scene.Make<MinimapController>(m =>
         {
             Scene.Set(m, "iconMonster", Effect("iconMonster"));
             Scene.Set(m, "iconBoss", Effect("iconBoss"));
@@ -66,22 +61,6 @@ public static class BattleScene
         Camps();
         gm.uiManager = Hud();
         return gm;
-    }
-
-    /// <summary>
-    /// Adds a component to a new object: the fields the scene sets first, then blank art for the
-    /// rest (shown or hidden by <paramref name="art"/>), then awake.
-    /// </summary>
-    private static T Make<T>(Action<T> setup, Action<T> art = null) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T component = go.AddComponent<T>();
-        setup(component);
-        StandIn.Assets.FillPlaceholders(component);
-        art?.Invoke(component);
-        go.SetActive(true);
-        return component;
     }
 
     public static T Dialog<T>(UIManager ui, string field) where T : Component
@@ -101,7 +80,7 @@ public static class BattleScene
     public static T Tower<T>(Vector3 position) where T : Component
     {
         bool enemy = typeof(MonsterBase).IsAssignableFrom(typeof(T));
-        return Make<T>(t =>
+        return Scene.Make<T>(t =>
         {
             t.tag = enemy ? "Monster" : "Soldier";
             t.gameObject.layer = LayerMask.NameToLayer(enemy ? "Monster_Layer" : "Soldier_Layer");
@@ -236,7 +215,7 @@ public static class BattleScene
     {
         GameObject containerA = new GameObject("CampAContainer") { tag = "CampAContainer" };
         containerA.transform.position = CampAPosition;
-        Make<CampAController>(camp =>
+        Scene.Make<CampAController>(camp =>
         {
             camp.transform.SetParent(containerA.transform, false);
             camp.tag = "CampA";
@@ -250,7 +229,7 @@ public static class BattleScene
         });
         GameObject containerB = new GameObject("CampBContainer") { tag = "CampBContainer" };
         containerB.transform.position = CampBPosition;
-        Make<CampBController>(camp =>
+        Scene.Make<CampBController>(camp =>
         {
             camp.transform.SetParent(containerB.transform, false);
             camp.tag = "CampB";
@@ -303,7 +282,7 @@ public static class BattleScene
             b.listObject.SetActive(false);
         });
         BtnItemBag item = FirstScene.Make<BtnItemBag>();
-        UIManager ui = Make<UIManager>(u =>
+        UIManager ui = Scene.Make<UIManager>(u =>
         {
             Scene.Set(u, "dialogGameEnded", over.gameObject);
             Scene.Set(u, "dialogGameWined", win.gameObject);
