@@ -152,9 +152,7 @@ public class Dialog_Achievement : MonoBehaviour
         achievementList.Sort(delegate (BaseAchievement x, BaseAchievement y)
         {
             int num = (int)y.Progress().CompareTo(x.Progress());
-            // Only a -1 result returns early; a result of 1 falls through to the Earned check, so
-            // the ordering is not strictly by progress.
-            if (num == -1)
+            if (num != 0)
                 return num;
             return x.Earned().CompareTo(y.Earned());
         });
@@ -181,7 +179,7 @@ public class Dialog_Achievement : MonoBehaviour
         dailyAchievementList.Sort(delegate (BaseAchievementDaily x, BaseAchievementDaily y)
         {
             int num = (int)y.Progress().CompareTo(x.Progress());
-            if (num == -1)
+            if (num != 0)
                 return num;
             return x.Earned().CompareTo(y.Earned());
         });

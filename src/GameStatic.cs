@@ -227,7 +227,7 @@ public static class GameStatic
     /// <summary>
     /// The fifteen soldiers of the three nations in the order of the soldier screen, their type being
     /// the castle level that opens them (1-5), then the other units of EnumID.SoldierID with type 0.
-    /// The first soldier is owned.
+    /// None of the fifteen is owned.
     /// </summary>
     private static SoldierPrefs[] NewSoldiers()
     {
@@ -240,7 +240,7 @@ public static class GameStatic
         for (int i = 0; i < names.Length; i++)
         {
             int id = 61001 + i / 5 * 1000 + i % 5;
-            soldiers.Add(new SoldierPrefs(id, names[i], i % 5 + 1, i == 0 ? 1 : 0, 1, 0));
+            soldiers.Add(new SoldierPrefs(id, names[i], i % 5 + 1, 0, 1, 0));
         }
         foreach (EnumID.SoldierID id in Enum.GetValues(typeof(EnumID.SoldierID)))
         {
@@ -295,7 +295,7 @@ public static class GameStatic
         return achievements;
     }
 
-    private static DailyAchievementPrefs[] NewDailyAchievements()
+    public static DailyAchievementPrefs[] NewDailyAchievements()
     {
         var achievements = new DailyAchievementPrefs[16];
         for (int i = 0; i < achievements.Length; i++)

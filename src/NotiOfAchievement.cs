@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Resets the daily achievement counters once a stored day has passed, and shows the badge while
-/// the dialog reports something available.
+/// Resets the daily achievements and their counters once a stored day has passed, and shows the
+/// badge while the dialog reports something available.
 /// </summary>
 public class NotiOfAchievement : MonoBehaviour {
     /*------------------------------------------------------------------*/
@@ -39,6 +39,8 @@ public class NotiOfAchievement : MonoBehaviour {
             GameStatic.TrackingDailyUsedSkillMap = 0;
             GameStatic.TrackingDailyVideoWatched = 0;
             GameStatic.TrackingDailyWined = 0;
+            GameStatic.TrackingEnemiesDailyDestroyed = 0;
+            GameStatic.DailyAchievementPrefs = GameStatic.NewDailyAchievements();
             // The new stamp is the reset moment itself, so the next reset comes 24 hours or more
             // after this one.
             PlayerPrefs.SetString("DailyAchievementTime", System.DateTime.Now.ToString());

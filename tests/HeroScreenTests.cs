@@ -11,92 +11,13 @@ using Xunit;
 /// </summary>
 public class HeroScreenTests : GameTest
 {
-    private static readonly int[] heroIds = { 90001, 90002, 90003, 90004, 90005, 90006, 90007 };
-    private static readonly int[] soldierIds = { 61001, 61002, 61003, 61004, 61005, 62001, 62002, 62003, 62004, 62005, 63001, 63002, 63003, 63004, 63005 };
-
     private SceneWidget widget;
 
     private void Map()
     {
-        widget = MapScene.Build(Configure);
+        widget = MapScene.Build(MapScene.Screens);
         Scene.Set(MapScene.Dialog<Dialog_Heroes>(widget, "Dialog_Heroes"), "sceneWidget", widget);
         Engine.Run(0.1f);
-    }
-
-    /// <summary>
-    /// Sets the data and the sized arrays of the heroes, soldiers and skill dialogs as the map scene holds
-    /// them; a MapScene.Build configuration.
-    /// </summary>
-    private static void Configure(Component d)
-    {
-        if (d is Dialog_Heroes heroes)
-        {
-            Heroes(heroes);
-        }
-        else if (d is Dialog_Soldiers soldiers)
-        {
-            Soldiers(soldiers);
-        }
-        else if (d is Dialog_Skill skill)
-        {
-            Scene.Set(skill, "ui_icons", new Sprite[4]);
-            Scene.Set(skill, "img_select", new Image[4]);
-            Scene.Set(skill, "ico_selected", Marks(skill, 4));
-            Scene.Set(skill, "ico_seed_selected", Marks(skill, 3));
-            Scene.Set(skill, "txtSupportName", new TextMeshProUGUI[4]);
-            Scene.Set(skill, "txtRuneName", new TextMeshProUGUI[3]);
-        }
-    }
-
-    /// <summary>
-    /// The selection marks of the skill rows, hidden until a row is selected.
-    /// </summary>
-    private static GameObject[] Marks(Dialog_Skill d, int count)
-    {
-        return Enumerable.Range(0, count).Select(i =>
-        {
-            GameObject mark = new GameObject("mark" + i);
-            mark.transform.SetParent(d.transform);
-            mark.SetActive(false);
-            return mark;
-        }).ToArray();
-    }
-
-    private static void Heroes(Dialog_Heroes d)
-    {
-        Scene.Set(d, "soulCost", Resources.Load<HeroSoulCostBase>("data/heroes/soulcost"));
-        Scene.Set(d, "arrHeroItems", heroIds.Select(id => Resources.Load<HeroItemBase>("data/heroes/" + id)).ToList());
-        Scene.Set(d, "arrSkillItems", heroIds.Select(id => new ListWrapper
-        {
-            arrSkill = Enumerable.Range(1, 4).Select(n => Resources.Load<SkillItemBase>("data/skills/" + id + "_" + n)).ToList()
-        }).ToArray());
-        Scene.Set(d, "spriteIconSkill", heroIds.Select(id => new SpriteWrapper { arrSprite = new Sprite[4] }).ToArray());
-        Scene.Set(d, "headTransform", new RectTransform[7]);
-        Scene.Set(d, "spriteAvatrs", new Sprite[7]);
-        Scene.Set(d, "spriteSouls", new Sprite[7]);
-        Scene.Set(d, "imgBgSkill", new Image[4]);
-        Scene.Set(d, "imgIconSkill", new Image[4]);
-    }
-
-    private static void Soldiers(Dialog_Soldiers d)
-    {
-        SoldierItemBase[] items = soldierIds.Select(id => Resources.Load<SoldierItemBase>("data/soldiers/" + id)).ToArray();
-        Transform root = (Transform)Scene.Get(d, "root");
-        Scene.Set(d, "arrSoldierItems", items);
-        Scene.Set(d, "guiIconSoldier", items.Select((item, i) =>
-        {
-            GameObject go = new GameObject("icon" + i);
-            go.transform.SetParent(root);
-            GuiIconSoldier icon = go.AddComponent<GuiIconSoldier>();
-            icon.idx = i;
-            icon.summonID = (EnumID.SoldierID)item.id;
-            Scene.Set(icon, "soldierBase", item);
-            Assets.FillPlaceholders(icon);
-            return icon;
-        }).ToArray());
-        Scene.Set(d, "imgBorderIcons", new Image[15]);
-        Scene.Set(d, "spriteIconDetails", new Sprite[15]);
-        Scene.Set(d, "spriteIconSouls", new Sprite[15]);
     }
 
     private static string Text(Component d, string field)
@@ -153,12 +74,12 @@ public class HeroScreenTests : GameTest
         Assert.Equal(1, (int)GameStatic.heroSelected);
         Assert.Same(((Sprite[])Scene.Get(widget, "spriteHeaders"))[1], ((Image)Scene.Get(widget, "imgHeader")).sprite);
         Assert.Equal("UPGRADE", Text(d, "txtBtnUpgrade"));
-        Assert.Equal("Use <color=lime>100</color> (diamond) to upgrade", Text(d, "txtDiamond"));
+        Assert.Equal("Use <color=lime>10</color> (diamond) to upgrade", Text(d, "txtDiamond"));
 
-        GameStatic.HeroPrefs[1].Soul = 25;
+        GameStatic.HeroPrefs[1].Soul = 5;
         d.OnClickBtnUpgrade();
         Assert.Equal(2, GameStatic.HeroPrefs[1].Level);
-        Assert.Equal(5, GameStatic.HeroPrefs[1].Soul);
+        Assert.Equal(3, GameStatic.HeroPrefs[1].Soul);
         Assert.Equal(1, GameStatic.HeroPrefs[1].Skill);
         Assert.Equal("460", Text(d, "txtHp"));
         d.OnClickBtnUpgrade();
@@ -249,6 +170,7 @@ public class HeroScreenTests : GameTest
     [Fact]
     public void Soldiers_show_the_preview_unlock_in_order_with_stars_and_level_with_souls_then_diamonds()
     {
+        GameStatic.getSoldierPref(61001).Unlock = 1;
         Map();
         Dialog_Soldiers d = OpenSoldiers();
         Transform preview = (Transform)Scene.Get(d, "preview");

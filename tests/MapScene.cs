@@ -1,6 +1,10 @@
 using System;
+using System.Linq;
+using StandIn;
 using Tiled2Unity;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The "map" scene as it holds its objects: the services kept from the boot scene, the camera, the
@@ -10,6 +14,9 @@ using UnityEngine;
 /// </summary>
 public static class MapScene
 {
+    private static readonly int[] heroIds = { 90001, 90002, 90003, 90004, 90005, 90006, 90007 };
+    private static readonly int[] soldierIds = { 61001, 61002, 61003, 61004, 61005, 62001, 62002, 62003, 62004, 62005, 63001, 63002, 63003, 63004, 63005 };
+
     private static readonly (string field, Type type)[] dialogs =
     {
         ("dialogBattleView", typeof(Dialog_Battle)), ("Dialog_Heroes", typeof(Dialog_Heroes)),
@@ -58,6 +65,82 @@ public static class MapScene
             Scene.Set(widget, "props", new GameObject[6]);
             StandIn.Assets.FillPlaceholders(widget);
         });
+    }
+
+    /// <summary>
+    /// Sets the data and the sized arrays of the heroes, soldiers and skill dialogs as the map scene holds
+    /// them; a Build configuration.
+    /// </summary>
+    public static void Screens(Component d)
+    {
+        if (d is Dialog_Heroes heroes)
+        {
+            Heroes(heroes);
+        }
+        else if (d is Dialog_Soldiers soldiers)
+        {
+            Soldiers(soldiers);
+        }
+        else if (d is Dialog_Skill skill)
+        {
+            Scene.Set(skill, "ui_icons", new Sprite[4]);
+            Scene.Set(skill, "img_select", new Image[4]);
+            Scene.Set(skill, "ico_selected", Marks(skill, 4));
+            Scene.Set(skill, "ico_seed_selected", Marks(skill, 3));
+            Scene.Set(skill, "txtSupportName", new TextMeshProUGUI[4]);
+            Scene.Set(skill, "txtRuneName", new TextMeshProUGUI[3]);
+        }
+    }
+
+    /// <summary>
+    /// The selection marks of the skill rows, hidden until a row is selected.
+    /// </summary>
+    private static GameObject[] Marks(Dialog_Skill d, int count)
+    {
+        return Enumerable.Range(0, count).Select(i =>
+        {
+            GameObject mark = new GameObject("mark" + i);
+            mark.transform.SetParent(d.transform);
+            mark.SetActive(false);
+            return mark;
+        }).ToArray();
+    }
+
+    private static void Heroes(Dialog_Heroes d)
+    {
+        Scene.Set(d, "soulCost", Resources.Load<HeroSoulCostBase>("data/heroes/soulcost"));
+        Scene.Set(d, "arrHeroItems", heroIds.Select(id => Resources.Load<HeroItemBase>("data/heroes/" + id)).ToList());
+        Scene.Set(d, "arrSkillItems", heroIds.Select(id => new ListWrapper
+        {
+            arrSkill = Enumerable.Range(1, 4).Select(n => Resources.Load<SkillItemBase>("data/skills/" + id + "_" + n)).ToList()
+        }).ToArray());
+        Scene.Set(d, "spriteIconSkill", heroIds.Select(id => new SpriteWrapper { arrSprite = new Sprite[4] }).ToArray());
+        Scene.Set(d, "headTransform", new RectTransform[7]);
+        Scene.Set(d, "spriteAvatrs", new Sprite[7]);
+        Scene.Set(d, "spriteSouls", new Sprite[7]);
+        Scene.Set(d, "imgBgSkill", new Image[4]);
+        Scene.Set(d, "imgIconSkill", new Image[4]);
+    }
+
+    private static void Soldiers(Dialog_Soldiers d)
+    {
+        SoldierItemBase[] items = soldierIds.Select(id => Resources.Load<SoldierItemBase>("data/soldiers/" + id)).ToArray();
+        Transform root = (Transform)Scene.Get(d, "root");
+        Scene.Set(d, "arrSoldierItems", items);
+        Scene.Set(d, "guiIconSoldier", items.Select((item, i) =>
+        {
+            GameObject go = new GameObject("icon" + i);
+            go.transform.SetParent(root);
+            GuiIconSoldier icon = go.AddComponent<GuiIconSoldier>();
+            icon.idx = i;
+            icon.summonID = (EnumID.SoldierID)item.id;
+            Scene.Set(icon, "soldierBase", item);
+            Assets.FillPlaceholders(icon);
+            return icon;
+        }).ToArray());
+        Scene.Set(d, "imgBorderIcons", new Image[15]);
+        Scene.Set(d, "spriteIconDetails", new Sprite[15]);
+        Scene.Set(d, "spriteIconSouls", new Sprite[15]);
     }
 
     public static T Dialog<T>(SceneWidget widget, string field) where T : Component

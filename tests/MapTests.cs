@@ -250,6 +250,7 @@ public class MapTests : GameTest
         GameStatic.Diamond = 1679;
         Assert.False(dot(hero));
 
+        GameStatic.SoldierPrefs[0].Unlock = 1;
         GameStatic.SoldierPrefs[0].Soul = 11;
         Assert.False(dot(soldier));
         EventManager.TriggerEvent(EventID.Notification.Soldier);
@@ -350,30 +351,70 @@ public class MapTests : GameTest
         Assert.Equal("Coming soon....", ToastText());
     }
 
-    [Fact]
-    public void The_map_tutorial_leads_from_the_first_boss_into_the_battle_and_keeps_each_finished_step()
+    /// <summary>
+    /// The map as the player comes back to it, with the screens the tutorial opens set up as the scene holds them.
+    /// </summary>
+    private static SceneWidget TutorialMap()
     {
-        SceneWidget widget = MapScene.Build();
-        BtnBoss boss = MapScene.Boss(0, 3f);
-        Engine.Run(0.1f);
-        UITutorial step0 = Object.FindObjectOfType<UITutorial>();
-        Assert.Equal(boss.transform.position, Field<RectTransform>(step0, "focus").position);
-        Assert.Equal(new Vector2(120f, 100f), Field<RectTransform>(step0, "focus").sizeDelta);
-
-        step0.OnClickFocus();
-        Dialog_Battle battle = MapScene.Dialog<Dialog_Battle>(widget, "dialogBattleView");
-        Assert.True(battle.gameObject.activeSelf);
-        Assert.Equal(1, PlayerPrefsX.GetIntArray(Xxtea.Encrypt("Tutorials"))[0]);
+        SceneManager.LoadScene("map");
         Engine.Run(0.02f);
-        Assert.Null(Object.FindObjectOfType<UITutorial>());
+        SceneWidget widget = MapScene.Build(MapScene.Screens);
+        Scene.Set(MapScene.Dialog<Dialog_Heroes>(widget, "Dialog_Heroes"), "sceneWidget", widget);
+        Scene.Set(MapScene.Dialog<Dialog_Treasure>(widget, "Dialog_Treasure"), "sceneWidget", widget);
+        return widget;
+    }
 
-        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<UITutorial>() != null, 2f));
-        UITutorial step1 = Object.FindObjectOfType<UITutorial>();
-        Assert.Equal(Field<Transform>(battle, "btnUpgrade").position, Field<RectTransform>(step1, "focus").position);
-        Assert.Equal(new Vector2(200f, 100f), Field<RectTransform>(step1, "focus").sizeDelta);
-        step1.OnClickFocus();
+    /// <summary>
+    /// Waits for the tutorial's frame, checks that it is the given step on the given target, and taps it.
+    /// </summary>
+    private static void Tap(int step, Vector3 target)
+    {
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<UITutorial>() != null, 3f), "step " + step + " not shown");
+        UITutorial tutorial = Object.FindObjectOfType<UITutorial>();
+        Assert.Equal(step, Field<BaseTutorial>(tutorial, "_tutorial").Index);
+        Assert.Equal(target, Field<RectTransform>(tutorial, "focus").position);
+        tutorial.OnClickFocus();
+        Engine.Run(0.02f);
+    }
+
+    [Fact]
+    public void The_map_tutorial_leads_a_new_game_through_its_steps_on_the_map_and_keeps_each_finished_one()
+    {
+        SceneWidget widget = TutorialMap();
+        Dialog_Battle battle = MapScene.Dialog<Dialog_Battle>(widget, "dialogBattleView");
+        Tap(0, MapScene.Boss(0, 3f).transform.position);
+        Assert.True(battle.gameObject.activeSelf);
+        Tap(1, Field<Transform>(battle, "btnUpgrade").position);
         Assert.Equal(new[] { 1, 1, 0 }, PlayerPrefsX.GetIntArray(Xxtea.Encrypt("Tutorials")).Take(3));
         Assert.True(InScene("game"));
+
+        GameStatic.Tutorials[2] = GameStatic.Tutorials[3] = 1;
+        GameStatic.StagePrefs[1].unlock = 1;
+        widget = TutorialMap();
+        Dialog_Soldiers soldiers = MapScene.Dialog<Dialog_Soldiers>(widget, "Dialog_Soldier");
+        Tap(4, Field<Transform>(widget, "tfSoldierButton").position);
+        Tap(5, Field<Transform>(soldiers, "tfUpgradeButton").position);
+        Assert.Equal(1, GameStatic.getSoldierPref(61001).Unlock);
+        Tap(6, Field<Transform>(soldiers, "tfCloseButton").position);
+        Tap(7, Field<BtnFlag>(widget, "tfFlagButton2").transform.position);
+        Assert.Equal(1, (int)GameStatic.curStageNum);
+        Tap(8, Field<Transform>(MapScene.Dialog<Dialog_Battle>(widget, "dialogBattleView"), "btnUpgrade").position);
+        Assert.True(InScene("game"));
+
+        GameStatic.Tutorials[9] = GameStatic.Tutorials[10] = GameStatic.Tutorials[11] = 1;
+        widget = TutorialMap();
+        Dialog_Treasure treasure = MapScene.Dialog<Dialog_Treasure>(widget, "Dialog_Treasure");
+        Dialog_Heroes heroes = MapScene.Dialog<Dialog_Heroes>(widget, "Dialog_Heroes");
+        Tap(12, Field<Transform>(widget, "tfTreasureButton").position);
+        Tap(13, Field<Transform>(treasure, "tfSilverTreasure").position);
+        Assert.Equal(2, GameStatic.HeroPrefs[0].Soul);
+        Tap(14, Field<Transform>(Object.FindObjectOfType<Dialog_View>(), "tfCloseButton").position);
+        Tap(15, Field<Transform>(treasure, "tfCloseButton").position);
+        Tap(16, Field<Transform>(widget, "tfHeroButton").position);
+        Tap(17, Field<Transform>(heroes, "tfUpgradeButton").position);
+        Assert.Equal(2, GameStatic.HeroPrefs[0].Level);
+        Tap(18, Field<Transform>(heroes, "tfCloseButton").position);
+        Assert.Equal(Enumerable.Repeat(1, 19), PlayerPrefsX.GetIntArray(Xxtea.Encrypt("Tutorials")).Take(19));
     }
 
     [Fact]

@@ -122,6 +122,7 @@ public class MissionTests : GameTest
     [Fact]
     public void Mode_three_counts_towers_in_time_reads_the_win_and_a_completed_package_keeps_it_with_the_reward()
     {
+        GameStatic.getSoldierPref(61001).Unlock = 1;
         Dialog_Mission dialog = Briefing(23, 3, out GameManager gm);
         UIManager ui = gm.uiManager;
         Assert.Equal(new[] { "Only used Swordsman", "Destroy 2 enemy tower in 135 seconds", "Destroy enemy castle in 280 seconds" },
@@ -234,6 +235,7 @@ public class MissionTests : GameTest
     [Fact]
     public void Mission_sixteen_triples_the_summon_cost_of_the_listed_soldier_levels()
     {
+        GameStatic.getSoldierPref(61001).Unlock = 1;
         Dialog_Mission dialog = Briefing(31, 2, out GameManager gm);
         Assert.Equal("Increase 3 times cost when call soldier level 1 and 2", Text(Rows<MissionTypeBegin>(Parent(dialog)).Single(), "longText"));
         Start(gm, dialog);
@@ -294,6 +296,7 @@ public class MissionTests : GameTest
     [Fact]
     public void The_battle_tutorial_steps_show_once_in_order_only_step_two_pauses_and_each_is_saved()
     {
+        GameStatic.getSoldierPref(61001).Unlock = 1;
         GameStatic.Tutorials[0] = GameStatic.Tutorials[1] = 1;
         GameManager gm = BattleScene.Build(0, 1);
         UIManager ui = gm.uiManager;

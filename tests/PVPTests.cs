@@ -109,6 +109,7 @@ public class PVPTests : GameTest
         {
             GameStatic.HeroPrefs[i].Unlock = 1;
         }
+        GameStatic.getSoldierPref(61001).Unlock = 1;
         GameStatic.getSoldierPref(61002).Unlock = 1;
         GameStatic.getSoldierPref(61003).Unlock = 1;
         Player("p1", "Alpha", 4000);

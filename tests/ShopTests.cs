@@ -5,6 +5,7 @@ using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
@@ -379,6 +380,7 @@ public class ShopTests : GameTest
     public void Achievements_unlock_from_the_counters_and_are_claimed_once()
     {
         GameStatic.TrackingEnemiesDestroyed = 10;
+        GameStatic.TrackingWined = 12;
         SceneWidget widget = Map();
         NotiOfAchievement noti = Object.FindObjectOfType<NotiOfAchievement>();
         Assert.True(Field<GameObject>(noti, "notiObject").activeSelf);
@@ -406,7 +408,7 @@ public class ShopTests : GameTest
     [Fact]
     public void Daily_achievements_are_claimed_for_their_reward_and_the_counters_reset_a_day_later()
     {
-        GameStatic.TrackingDailyWined = 10;
+        GameStatic.TrackingDailyWined = GameStatic.TrackingEnemiesDailyDestroyed = 10;
         SceneWidget widget = Map();
         Dialog_Achievement dialog = MapScene.Dialog<Dialog_Achievement>(widget, "Dialog_Achievement");
         widget.OnClickMission();
@@ -426,13 +428,19 @@ public class ShopTests : GameTest
         Assert.Equal("RECEIVED", Field<Text>(win10, "txt_button").text);
         Assert.Equal("10 / 30", Field<Text>(win30, "txt_progress_reward").text);
 
-        Application.Quit();
         PlayerPrefs.SetString("DailyAchievementTime", DateTime.Now.AddHours(-25).ToString());
-        NewProcess();
-        Map();
-        Assert.Equal(0, GameStatic.TrackingDailyWined);
-        Assert.Equal(1, GameStatic.DailyAchievementPrefs[2].earned);
+        SceneManager.LoadScene("map");
+        Engine.Run(0.02f);
+        widget = Map();
+        Assert.Equal(0, GameStatic.TrackingDailyWined + GameStatic.TrackingEnemiesDailyDestroyed);
         Assert.True((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("DailyAchievementTime"))).TotalMinutes < 1);
+        GameStatic.TrackingDailyWined = 10;
+        dialog = MapScene.Dialog<Dialog_Achievement>(widget, "Dialog_Achievement");
+        widget.OnClickMission();
+        Engine.Run(1f);
+        Field<List<GameObject>>(dialog, "listDailyItems").Select(i => i.GetComponent<DailyAchievementItem>())
+            .Single(i => Field<BaseAchievementDaily>(i, "_achievement").Id == 2).OnClickEarnAchievement();
+        Assert.Equal(20, (int)GameStatic.Diamond);
     }
 
     [Fact]

@@ -81,6 +81,7 @@ public class UnitTests : GameTest
     [Fact]
     public void Tapping_the_castle_offers_the_upgrade_that_pays_raises_the_castle_and_opens_the_next_summon()
     {
+        GameStatic.getSoldierPref(61001).Unlock = 1;
         GameManager gm = Battle();
         BtnUnlockSummon unlock = BattleScene.UnlockSummon(0);
         UICampA panel = Object.FindObjectOfType<UICampA>();
