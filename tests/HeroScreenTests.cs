@@ -73,12 +73,12 @@ public class HeroScreenTests : GameTest
         Assert.Equal(1, (int)GameStatic.heroSelected);
         Assert.Same(((Sprite[])Scene.Get(widget, "spriteHeaders"))[1], ((Image)Scene.Get(widget, "imgHeader")).sprite);
         Assert.Equal("UPGRADE", Text(d, "txtBtnUpgrade"));
-        Assert.Equal("Use <color=lime>100</color> (diamond) to upgrade", Text(d, "txtDiamond"));
+        Assert.Equal("Use <color=lime>10</color> (diamond) to upgrade", Text(d, "txtDiamond"));
 
-        GameStatic.HeroPrefs[1].Soul = 25;
+        GameStatic.HeroPrefs[1].Soul = 5;
         d.OnClickBtnUpgrade();
         Assert.Equal(2, GameStatic.HeroPrefs[1].Level);
-        Assert.Equal(5, GameStatic.HeroPrefs[1].Soul);
+        Assert.Equal(3, GameStatic.HeroPrefs[1].Soul);
         Assert.Equal(1, GameStatic.HeroPrefs[1].Skill);
         Assert.Equal("460", Text(d, "txtHp"));
         d.OnClickBtnUpgrade();
@@ -169,6 +169,7 @@ public class HeroScreenTests : GameTest
     [Fact]
     public void Soldiers_show_the_preview_unlock_in_order_with_stars_and_level_with_souls_then_diamonds()
     {
+        GameStatic.getSoldierPref(61001).Unlock = 1;
         Map();
         Dialog_Soldiers d = OpenSoldiers();
         Transform preview = (Transform)Scene.Get(d, "preview");
