@@ -62,13 +62,13 @@ public class Attack61003 : SoldierAttackBase
 
     public override void Skill1()
     {
+        // The position is saved so AnimationEnd can return the soldier after it jumps onto the
+        // target.
+        savePosition = soldier.selfTransform.position;
         // Outside PVP, towers can't be hit by this skill. In PVP any _soldierBase can.
         if (soldier.monsterBase != null && !GameStatic.isPVPMode && !soldier.monsterBase.isTower || soldier._soldierBase != null && GameStatic.isPVPMode)
         {
             var dame = (Random.Range(soldier.atkMin, soldier.atkMax)) * 3;
-            // The position is saved so AnimationEnd can return the soldier after it jumps onto the
-            // target.
-            savePosition = soldier.selfTransform.position;
             if (!GameStatic.isPVPMode)
             {
                 if (soldier.monsterBase != null)

@@ -50,6 +50,11 @@ public abstract class BaseMissionType
         get { return ratioGold; }
     }
 
+    public int LvlSoldier
+    {
+        get { return lvlSoldier; }
+    }
+
     public abstract void Init();
 
     public virtual void CreateBeginUI(Transform parent)

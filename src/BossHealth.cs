@@ -38,6 +38,7 @@ public class BossHealth : HealthBase
             SetHealthBar(0, boss.hp);
             GameStatic.TrackingEnemiesDestroyed++;
             GameStatic.TrackingEnemiesDailyDestroyed++;
+            GameStatic.TrackingBossDestroyed++;
         }
     }
 
@@ -73,6 +74,7 @@ public class BossHealth : HealthBase
             }
             GameStatic.TrackingEnemiesDestroyed++;
             GameStatic.TrackingEnemiesDailyDestroyed++;
+            GameStatic.TrackingBossDestroyed++;
             boss.Dead();
             SetHealthBar(0, boss.hp);
         }

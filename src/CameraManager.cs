@@ -286,7 +286,7 @@ public class CameraManager : MonoBehaviour
                 }
                 switch (itemType)
                 {
-                    case 0:
+                    case 5:
                         PoolManager.instance.ReuseObject(poisonPrefab, posItemBagAction, Quaternion.identity);
                         break;
                     case 1:

@@ -339,6 +339,7 @@ public class Dialog_Reward : MonoBehaviour
                     if (!_keeps[i])
                     {
                         cardRewards[i] = _cardRewards[i];
+                        SetReward(_rewards[i]);
                         if (i == 0)
                         {
                             _CardAnimator = btnCard1.GetComponent<Animator>();

@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        idxWave++;
+        idxWave = Mathf.Min(idxWave + 1, WaveTotal);
         uiManager.UpdateGuiRoundProgress();
         if (idxWave == WaveTotal)
         {

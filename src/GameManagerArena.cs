@@ -53,6 +53,7 @@ public class GameManagerArena : GameManager, IPunObservable
             // Show tutorial
             tutorials.GetTutorial(2).Show(uiManager.ShowTutorial, Vector3.zero, Vector2.zero);
             uiManager.ShowTutorial33();
+            EventManager.TriggerEvent(EventID.GameState.START, null);
         });
     }
 

@@ -7,7 +7,7 @@ class MissionType20 : BaseMissionType {
 	
 	public MissionType20(int level){
 		type = 20;
-		// Stored in the shared lvlSoldier field for the game manager to read.
+		// Read by SoldierController while the mission holds.
 		lvlSoldier = level;
 		shortDescription = string.Empty;
 		if(Application.systemLanguage == SystemLanguage.Vietnamese) {

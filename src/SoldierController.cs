@@ -85,15 +85,32 @@ public class SoldierController : SoldierBase
     private Coroutine ctLifeSteal;
 
     /// <summary>
-    /// Runs each time the unit leaves the pool: stats from its data at the level the player has
-    /// reached (an enemy PVP unit uses levelPVP), then a fresh start from Standing.
+    /// The level the player has reached, raised to mission 20's level while it holds; an enemy PVP
+    /// unit's levelPVP.
+    /// </summary>
+    private int Level()
+    {
+        int level = isEnemy ? levelPVP : GameStatic.getSoldierPref((int)selfID).Level;
+        if (!isEnemy && !gameManager.GetMissionStatus(20))
+        {
+            foreach (BaseMissionType mission in gameManager.GetMissionType(GameStatic.curStageNum).Package2)
+            {
+                level = Mathf.Max(level, mission.LvlSoldier);
+            }
+        }
+        return level;
+    }
+
+    /// <summary>
+    /// Runs each time the unit leaves the pool: stats from its data at its level, then a fresh
+    /// start from Standing.
     /// </summary>
     public override void OnObjectReuse()
     {
         gameManager = GameManager.Instance;
         _pvpController = FindObjectOfType<PVPController>();
 
-        int level = isEnemy ? levelPVP : GameStatic.getSoldierPref((int)selfID).Level;
+        int level = Level();
         this.currentHp =
         this.hp = Formula.CalcHpSoldier(soldierItemBase.baseHp, level);
         this.atkMin = Formula.CalcMinAtkSoldier(soldierItemBase.baseAtk, level);
@@ -311,6 +328,7 @@ public class SoldierController : SoldierBase
         if (!hasTarget && !isAnimationRunning)
         {
             target = isEnemy ? gameManager._campA : gameManager._campB;
+            monsterBase = target.GetComponent<MonsterBase>();
             goal = isEnemy ? gameManager.campAPos : gameManager.campBPos;
             typeTarget = 1;
             currentState = State.Chasing;
@@ -353,7 +371,7 @@ public class SoldierController : SoldierBase
         if (target.CompareTag("CampB"))
         {
             typeTarget = 1;
-            goal = target.transform.position + new Vector3(-0.2f, Random.Range(-1.4f, 0.0f));
+            goal = target.transform.position + new Vector3(-1f, Random.Range(-1.4f, 0.0f));
         }
         else
         {
@@ -858,7 +876,7 @@ public class SoldierController : SoldierBase
         atkMax += Mathf.RoundToInt(atkMax * (percent / 100));
         ctDamage = StartCoroutine(CoroutineUtils.WaitSeconds(time, () =>
         {
-            int level = isEnemy ? levelPVP : GameStatic.getSoldierPref((int)selfID).Level;
+            int level = Level();
             atkMin = Formula.CalcMinAtkSoldier(soldierItemBase.baseAtk, level);
             atkMax = Formula.CalcMaxAtkSoldier(soldierItemBase.baseAtk, level);
             objDamage.GetComponent<IReusable>().Destroy();

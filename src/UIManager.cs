@@ -452,8 +452,7 @@ public class UIManager : MonoBehaviour {
 
 	public void UpdateGuiRoundProgress()
 	{
-		// The bar is capped at 1 once idxWave reaches WaveTotal, while the text keeps the raw
-		// count.
+		// The bar is capped at 1 once idxWave reaches WaveTotal.
 		if (gameManager.idxWave < gameManager.WaveTotal) {
 			this.waveProgress.value = (gameManager.idxWave) / (float)gameManager.WaveTotal;
 		} else {

@@ -131,7 +131,6 @@ public class ArenaTests : GameTest
         Engine.Run(1.5f);
         Assert.Equal(1f, Time.timeScale);
 
-        EventManager.TriggerEvent(EventID.GameState.START, null);
         PlayerControllerArena hero = gm.listCampA.Select(g => g.GetComponent<PlayerControllerArena>()).Single(p => p != null);
         Assert.Equal((EnumID.PlayerID.ID_90001, 1001, "Soldier"), (hero.selfID, hero.photonView.viewID, hero.tag));
         Assert.Equal(gm.campAPos.x + 2f, hero.transform.position.x);
@@ -161,8 +160,7 @@ public class ArenaTests : GameTest
     {
         GameManagerArena gm = PVPScene.Arena();
         gm.isEnemy = true;
-        Engine.Run(0.1f);
-        EventManager.TriggerEvent(EventID.GameState.START, null);
+        Assert.True(Engine.RunUntil(() => gm.listCampB.Any(g => g.GetComponent<PlayerControllerArena>() != null), 5f));
 
         PlayerControllerArena hero = gm.listCampB.Select(g => g.GetComponent<PlayerControllerArena>()).Single(p => p != null);
         Assert.Equal(("Monster", LayerMask.NameToLayer("Monster_Layer"), true), (hero.tag, hero.gameObject.layer, hero.isEnemy));

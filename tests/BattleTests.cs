@@ -26,6 +26,15 @@ public class BattleTests : GameTest
         gm.listCampA.First(g => g.GetComponent<TowerA>() != null).GetComponent<IHealth>().ApplyDamage(100000);
     }
 
+    /// <summary>
+    /// All that a reward card can grant, counted together.
+    /// </summary>
+    private static int Owned()
+    {
+        return (int)GameStatic.Diamond + GameStatic.Potion + GameStatic.HeroPrefs.Sum(h => h.Soul)
+            + GameStatic.SoldierPrefs.Sum(s => s.Soul) + GameStatic.SeedPrefs.Sum(s => s.seed) + GameStatic.ItemBagPrefs.Sum(i => i.Quantity);
+    }
+
     private static void FallCamp(GameObject camp)
     {
         camp.GetComponent<IHealth>().ApplyDamage(100000);
@@ -182,7 +191,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void The_boss_guards_its_post_until_the_last_wave_and_shows_on_the_minimap()
+    public void The_boss_guards_its_post_until_the_last_wave_shows_on_the_minimap_and_its_death_is_counted()
     {
         GameManager gm = BattleScene.Build(4, 1);
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
@@ -196,6 +205,9 @@ public class BattleTests : GameTest
         Assert.InRange(boss.transform.position.x, post - 1.5f, post + 1.5f);
         Engine.Run(10f);
         Assert.True(boss.transform.position.x < post - 5f);
+
+        boss.iHealth.ApplyDamage(100000);
+        Assert.Equal(1, GameStatic.TrackingBossDestroyed);
     }
 
     [Fact]
@@ -283,21 +295,22 @@ public class BattleTests : GameTest
         Assert.True(Engine.RunUntil(() => Shown(ui, "dialogReward"), 4f));
         Dialog_Reward reward = BattleScene.Dialog<Dialog_Reward>(ui, "dialogReward");
 
-        int before = (int)GameStatic.Diamond + GameStatic.Potion + GameStatic.HeroPrefs.Sum(h => h.Soul)
-            + GameStatic.SoldierPrefs.Sum(s => s.Soul) + GameStatic.SeedPrefs.Sum(s => s.seed) + GameStatic.ItemBagPrefs.Sum(i => i.Quantity);
+        int before = Owned();
         reward.OnClickCardOpen(0);
-        int after = (int)GameStatic.Diamond + GameStatic.Potion + GameStatic.HeroPrefs.Sum(h => h.Soul)
-            + GameStatic.SoldierPrefs.Sum(s => s.Soul) + GameStatic.SeedPrefs.Sum(s => s.seed) + GameStatic.ItemBagPrefs.Sum(i => i.Quantity);
-        Assert.True(after > before);
+        Assert.True(Owned() > before);
         Assert.False(((Button)Scene.Get(reward, "btnCard2")).interactable);
 
         Engine.Run(1f);
         reward.OnClickClaimAll();
         Assert.True(((GameObject)Scene.Get(reward, "btnClaimAll")).activeSelf);
         GameStatic.Diamond = 250;
+        before = Owned();
         reward.OnClickClaimAll();
-        Assert.Equal(50, (int)GameStatic.Diamond);
         Assert.False(((GameObject)Scene.Get(reward, "btnClaimAll")).activeSelf);
+        Engine.Run(1f);
+        GameObject[] counts = (GameObject[])Scene.Get(reward, "_txtObjs");
+        Assert.All(counts, c => Assert.True(c.activeSelf));
+        Assert.Equal(before - 200 + counts.Skip(1).Sum(c => int.Parse(c.GetComponent<Text>().text.Substring(1))), Owned());
     }
 
     [Fact]

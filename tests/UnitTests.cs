@@ -78,6 +78,30 @@ public class UnitTests : GameTest
         Assert.False(soldier.gameObject.activeSelf);
     }
 
+    /// <summary>
+    /// Camp B is left a few hits. The crossbowmen (61003) set out far enough to come with their
+    /// skill's longer range; the hunters (62001) stop beyond the 3-unit search circle.
+    /// </summary>
+    [Theory]
+    [InlineData(61001, 12f)]
+    [InlineData(61003, 1f)]
+    [InlineData(62001, 12f)]
+    public void Soldiers_bring_camp_B_down_on_a_clear_field(int id, float x)
+    {
+        GameManager gm = Battle();
+        Object.FindObjectOfType<PlayerController>().gameObject.SetActive(false);
+        foreach (GameObject enemy in gm.listCampB.Where(g => g != gm._campB).ToArray())
+        {
+            enemy.GetComponent<IHealth>().ApplyDamage(100000);
+        }
+        GameStatic.CurrentHpCampB = 50;
+        for (int i = 0; i < 3; i++)
+        {
+            gm.PoolSpawnSoldier(Resources.Load<GameObject>("npc/soldier/" + id), new Vector3(x, -0.5f * i, -1f), Quaternion.identity, null);
+        }
+        Assert.True(Engine.RunUntil(() => GameStatic.IsWinOrLose == 1, 25f));
+    }
+
     [Fact]
     public void Tapping_the_castle_offers_the_upgrade_that_pays_raises_the_castle_and_opens_the_next_summon()
     {
@@ -168,6 +192,20 @@ public class UnitTests : GameTest
         Assert.False(button.interactable);
         Engine.Run(13f);
         Assert.True(button.interactable);
+    }
+
+    [Fact]
+    public void A_skill_tapped_as_an_attack_starts_plays()
+    {
+        GameManager gm = Battle();
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        BtnSkill skill = BattleScene.SkillButton<BtnSkill>(2);
+        Tap(new Vector2(8f, -1f));
+        Assert.True(Engine.RunUntil(() => hero.currentState == PlayerController.State.Attacking && !hero.isAnimationRunning
+            && (float)Scene.Get(hero, "timeUpdate") + Time.deltaTime > hero.atkSpeed, 20f));
+        skill.OnClickSkill(2);
+        Engine.Run(1f);
+        Assert.True(hero.isReflect);
     }
 
     [Fact]
@@ -293,6 +331,21 @@ public class UnitTests : GameTest
         Assert.Equal(earned + 500, GameStatic.TrackingGoldEarned);
         Assert.Equal(0, GameStatic.ItemBagPrefs[0].Quantity);
         Assert.Equal(2, GameStatic.TrackingDailyUsedItemMap);
+    }
+
+    [Fact]
+    public void The_poison_item_poisons_the_monsters_where_it_lands()
+    {
+        GameManager gm = Battle();
+        MonsterController monster = Monsters(gm)[0];
+        BtnItemBag poison = Scene.Dialog<BtnItemBag>(b => b.index = 5);
+        poison.gameObject.SetActive(true);
+        GameStatic.ItemBagPrefs[5].Quantity = 1;
+        poison.OnClickItemBag();
+        Tap(monster.centerPoint);
+        Assert.Equal(0, GameStatic.ItemBagPrefs[5].Quantity);
+        Engine.Run(2f);
+        Assert.True(monster.currentHp < monster.hp);
     }
 
     [Fact]

@@ -21,6 +21,10 @@ namespace UnityEngine
         private List<JArray> pending = new List<JArray>();
         [NonSerialized]
         private float elapsed;
+        [NonSerialized]
+        private int triggerFrame = -1;
+        [NonSerialized]
+        private string waiting;
 
         public float speed { get; set; } = 1f;
 
@@ -41,8 +45,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// A trigger set in the frame another one was taken stays set until that clip has ended.
+        /// </summary>
         public void SetTrigger(string name)
         {
+            if (triggerFrame == Time.frameCount)
+            {
+                waiting = name;
+                return;
+            }
+            triggerFrame = Time.frameCount;
             Begin(name);
         }
 
@@ -67,6 +80,7 @@ namespace UnityEngine
 
         private void OnEnable()
         {
+            waiting = null;
             Begin("enter");
         }
 
@@ -116,6 +130,12 @@ namespace UnityEngine
                 {
                     return;
                 }
+            }
+            if (pending.Count == 0 && waiting != null)
+            {
+                string name = waiting;
+                waiting = null;
+                SetTrigger(name);
             }
         }
     }

@@ -19,7 +19,13 @@ namespace UnityEngine.UI
     {
         public Sprite sprite { get; set; }
 
-        public float fillAmount { get; set; } = 1f;
+        private float fill = 1f;
+
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = Mathf.Clamp01(value); }
+        }
     }
 
     public class Text : Graphic
