@@ -19,6 +19,16 @@ public class Dialog_PVPInfo : MonoBehaviour
         // Static, so it survives the scene change in StartBattlePVP.
         _playerInfoPVP = _playerInfo;
 
+        foreach (Transform child in _heroListPos)
+        {
+            Destroy(child.gameObject);
+        }
+
+        foreach (Transform child in _soldierListPos)
+        {
+            Destroy(child.gameObject);
+        }
+
         for (int i = 0; i < _playerInfo.infoPVP.heroFormation.Length; i++)
         {
             var _info = Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);

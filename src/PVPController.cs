@@ -43,7 +43,8 @@ public class PVPController : MonoBehaviour
             healthCurrentEnemy -= damage;
 
         _enemyHealthBar.fillAmount = healthCurrentEnemy / healthEnemy;
-        if(healthCurrentEnemy <= 0)
+        // The hits add up in floats, so a trace of the team's health can stay after its last unit dies.
+        if(healthCurrentEnemy <= healthEnemy * 0.00001f)
             GameStatic.SetWinOrLose((int)WIN_LOSE_TYPE.win);
     }
 
@@ -57,6 +58,7 @@ public class PVPController : MonoBehaviour
     }
 
     public void PrepareForBattle(){
+        healthEnemy = 0;
         // Each prefab is found by the position of its id in arrIDHero or arrIDSoldier, so hero
         // 90003 picks playerPVP[2]. An id that is not listed gives -1, and the array access throws.
         for(int i = 0; i < Dialog_PVPInfo._playerInfoPVP.infoPlayer.HeroPrefs.Length; i++){
@@ -68,6 +70,7 @@ public class PVPController : MonoBehaviour
             // Every spawned unit starts at x = 3 and is kept in listPVPEnemy.
             go.transform.position = Vector3.right*3f;
             go.GetComponent<PlayerController>().OnObjectReuse();
+            healthEnemy += go.GetComponent<PlayerController>().hp;
             _gameManager.listPVPEnemy.Add(go);
         }
         for(int i = 0; i < Dialog_PVPInfo._playerInfoPVP.infoPlayer.SoldierPrefs.Length; i++){
@@ -78,7 +81,9 @@ public class PVPController : MonoBehaviour
             go.GetComponent<SoldierController>()._pvpController = this;
             go.transform.position = Vector3.right*3f;
             go.GetComponent<SoldierController>().OnObjectReuse();
+            healthEnemy += go.GetComponent<SoldierController>().hp;
             _gameManager.listPVPEnemy.Add(go);
         }
+        healthCurrentEnemy = healthEnemy;
     }
 }

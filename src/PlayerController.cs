@@ -231,8 +231,8 @@ public class PlayerController : SoldierBase
         }
 
         // A tap on the map that was neither a drag nor used by an item, a skill or the castle
-        // sends the hero there.
-        if (Input.GetMouseButtonUp(0) && !cameraManager.hasClick && !cameraManager.hasTouch && !cameraManager.hasDrag
+        // sends the player's own hero there.
+        if (!isEnemy && Input.GetMouseButtonUp(0) && !cameraManager.hasClick && !cameraManager.hasTouch && !cameraManager.hasDrag
             && !PointerUtils.IsPointerOverGameObject())
         {
             MoveTo(Camera.main.ScreenToWorldPoint(Input.mousePosition));
@@ -317,7 +317,8 @@ public class PlayerController : SoldierBase
     }
 
     /// <summary>
-    /// The nearest enemy within lookRange; camp B gets a goal point in front of it.
+    /// The nearest enemy within lookRange; camp B gets a goal point in front of it. An enemy PVP
+    /// hero with none in range heads for camp A, as the opponent's soldiers do.
     /// </summary>
     public virtual void TargetFinding()
     {
@@ -337,6 +338,11 @@ public class PlayerController : SoldierBase
                     typeTarget = 0;
                 }
                 currentState = State.Chasing;
+            }
+            else if (isEnemy)
+            {
+                animator.SetBool("run", true);
+                navAgent.SetDestination(gameManager.campAPos);
             }
         }
     }
@@ -490,6 +496,7 @@ public class PlayerController : SoldierBase
         navAgent.SetDestination(selfTransform.position);
 
         gameManager.listCampA.Remove(gameObject);
+        gameManager.listPVPEnemy.Remove(gameObject);
 
         OnKilled?.Invoke();
         ResetAllEffect();

@@ -275,6 +275,7 @@ public class SoldierController : SoldierBase
         navAgent.SetDestination(selfTransform.position);
 
         gameManager.listCampA.Remove(gameObject);
+        gameManager.listPVPEnemy.Remove(gameObject);
         gameManager.minimapController.RemoveObjectInMap(gameObject);
 
         OnKilled?.Invoke();

@@ -20,6 +20,17 @@ public class ArenaTests : GameTest
     }
 
     /// <summary>
+    /// A tap on the screen's middle row (1920 x 1080): the battle camera at 0 shows x -8.9 to 8.9.
+    /// </summary>
+    private static void Tap(float screenX)
+    {
+        Input.mousePosition = new Vector3(screenX, 540f, 0f);
+        Input.SetMouseButton(0, true);
+        Engine.Run(0.1f);
+        Input.SetMouseButton(0, false);
+    }
+
+    /// <summary>
     /// The opponent's record on the server with his team's heroes and soldiers among his other units,
     /// chosen on the PVP screen from the server's reply, then the battle started from the info dialog's button.
     /// </summary>
@@ -71,9 +82,9 @@ public class ArenaTests : GameTest
         Assert.All(soldiers, s => Assert.Equal("Soldier_Layer", s._nameLayerMask));
 
         Image heroBar = (Image)Scene.Get(ui, "imgFillHealthPlayer");
-        Assert.True(Engine.RunUntil(() => pvp._enemyHealthBar.fillAmount < 1f && pvp._playerHealthBar.fillAmount < 1f, 40f));
+        Assert.True(Engine.RunUntil(() => pvp._enemyHealthBar.fillAmount < 1f, 40f));
         PlayerController hero = gm.listCampA.Select(g => g.GetComponent<PlayerController>()).Single(p => p != null);
-        Assert.Equal(pvp.healthCurrentEnemy / PVPScene.Health, pvp._enemyHealthBar.fillAmount);
+        Assert.Equal(pvp.healthCurrentEnemy / (rival.hp + soldiers.Sum(s => s.hp)), pvp._enemyHealthBar.fillAmount);
         Assert.Equal(pvp.healthCurrentPlayer / PVPScene.Health, pvp._playerHealthBar.fillAmount);
         Assert.DoesNotContain(gm.listCampB, g => g.GetComponent<MonsterController>() != null);
 
@@ -114,6 +125,38 @@ public class ArenaTests : GameTest
         Engine.Run(0.1f);
         Assert.True(Shown(ui, "dialogGameEnded"));
         Assert.False(Shown(ui, "dialogGameWined"));
+    }
+
+    [Fact]
+    public void The_opponent_s_hero_heads_for_camp_A_and_a_tap_moves_only_the_player_s_hero()
+    {
+        StartServer();
+        GameManager gm = Battle(new[] { new HeroPrefs(EnumID.PlayerID.ID_90001, 1, 1, 0, 0) })._gameManager;
+        Transform rival = gm.listPVPEnemy[0].transform;
+        Assert.True(Engine.RunUntil(() => gm.listCampA.Any(g => g.GetComponent<PlayerController>() != null), 5f));
+        Transform hero = gm.listCampA.Single(g => g.GetComponent<PlayerController>() != null).transform;
+        float rivalX = rival.position.x;
+        Assert.True(rivalX < 3f);
+
+        Tap(1920f);
+        Engine.Run(0.5f);
+        Assert.True(rival.position.x <= rivalX);
+        Assert.True(Engine.RunUntil(() => hero.position.x > 3f, 15f));
+    }
+
+    [Fact]
+    public void A_team_of_less_than_the_scene_s_1000_health_is_beaten_when_its_last_unit_dies()
+    {
+        StartServer();
+        GameStatic.HeroPrefs[0].Level = 10;
+        SoldierBase[] team = Battle(new[] { new HeroPrefs(EnumID.PlayerID.ID_90001, 1, 2, 0, 0) },
+            new SoldierPrefs(61001, "Swordsman", 1, 1, 1, 0), new SoldierPrefs(62001, "Hunter", 1, 1, 1, 0))
+            ._gameManager.listPVPEnemy.Select(g => g.GetComponent<SoldierBase>()).ToArray();
+        Engine.Run(4f);
+        Tap(1200f);
+
+        Assert.True(Engine.RunUntil(() => team.All(u => u.isDead), 90f));
+        Assert.Equal(1, GameStatic.IsWinOrLose);
     }
     #endregion
 

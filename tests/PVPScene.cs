@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 public static class PVPScene
 {
     /// <summary>
-    /// Each side's health as the scene sets it.
+    /// Each side's health as the scene sets it; PVPController then sets the opponent's to his team's.
     /// </summary>
     public const float Health = 1000f;
 

@@ -75,7 +75,7 @@ public class PVPTests : GameTest
     }
 
     [Fact]
-    public void The_hub_shows_the_nearest_ranked_opponents_and_the_player_and_a_choice_shows_its_team()
+    public void The_hub_shows_the_nearest_ranked_opponents_and_the_player_and_a_choice_shows_only_its_team()
     {
         StartServer();
         Player("p1", "Alpha", 5000);
@@ -98,6 +98,13 @@ public class PVPTests : GameTest
         Assert.Equal("p2", Dialog_PVPInfo._playerInfoPVP.idUser);
         Assert.Equal(new[] { "Level: 5", "Level: 3" }, Rows<HeroPVPItemShow>(info._heroListPos).Select(h => h._level.text));
         Assert.Equal(3, Rows<SoldierPVPItemShow>(info._soldierListPos).Length);
+
+        info.gameObject.SetActive(false);
+        hub.gameObject.SetActive(true);
+        hub.infoOpponent[0].ClickChoiceOpponent();
+        Engine.Run(0.1f);
+        Assert.Equal(new[] { "Level: 1" }, Rows<HeroPVPItemShow>(info._heroListPos).Select(h => h._level.text));
+        Assert.Single(Rows<SoldierPVPItemShow>(info._soldierListPos));
     }
 
     [Fact]
