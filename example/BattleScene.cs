@@ -1,11 +1,14 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The "game" scene as it holds its objects: the event manager and pool, GameManager with its prefabs, the main camera with CameraManager and the
-/// minimap, camp A and tower A on the left, camp B and tower B on the right, the HUD (UIManager,
-/// UICampA, the bag) with its dialogs closed, and the loading transition with its doors shut.
+/// The "game" scene as it holds its objects: the event manager and pool, GameManager with its
+/// prefabs, the main camera with CameraManager and the minimap, camp A and tower A on the left, camp B
+/// and tower B on the right, the HUD (UIManager; UICampA with each nation's unlock button and summon
+/// bar; the hero's and the castle's skill buttons; the bag and its six slots, priced as in the shop)
+/// with its dialogs closed, and the loading transition with its doors shut.
 /// Tests reach a dialog through its UIManager field, e.g. Dialog&lt;Dialog_GameWin&gt;(ui, "dialogGameWined").
 /// </summary>
 public static class BattleScene
@@ -60,6 +63,15 @@ public static class BattleScene
 
         Camps();
         gm.uiManager = Hud();
+        for (int nation = 0; nation < 3; nation++)
+        {
+            SummonBar(nation);
+        }
+        for (int type = 0; type < 4; type++)
+        {
+            SkillButton<BtnSkill>(type + 1);
+            SkillButton<BtnSkillMap>(type);
+        }
         return gm;
     }
 
@@ -151,10 +163,20 @@ public static class BattleScene
     }
 
     /// <summary>
-    /// The castle panel's unlock button of a nation (0-2) over the five summon buttons of the bar,
-    /// one per castle level, hidden until unlocked.
+    /// The castle panel's unlock button of a nation (0-2).
     /// </summary>
     public static BtnUnlockSummon UnlockSummon(int nation)
+    {
+        return UnityEngine.Object.FindObjectOfType<UICampA>().root.transform.Cast<Transform>()
+            .Select(t => t.GetComponent<BtnUnlockSummon>()).First(u => u.summonType == nation + 1);
+    }
+
+    /// <summary>
+    /// The castle panel's unlock button of a nation (0-2) over the five summon buttons of the bar,
+    /// one per castle level, hidden until unlocked; named BtnUnlockSummon0 and BtnSummon61001 ... after
+    /// the nation and the soldier of the slot.
+    /// </summary>
+    private static void SummonBar(int nation)
     {
         UICampA panel = UnityEngine.Object.FindObjectOfType<UICampA>();
         BtnSummon[] bar = new BtnSummon[5];
@@ -162,6 +184,7 @@ public static class BattleScene
         {
             bar[i] = Scene.Dialog<BtnSummon>(b =>
             {
+                b.name = "BtnSummon" + (61001 + nation * 1000 + i);
                 b.icons = new Sprite[3];
                 b.timeCooldown = 5;
                 b.cost = 100 * (i + 1);
@@ -177,27 +200,28 @@ public static class BattleScene
             }
             u.arrBtnSummon = bar;
             u.arrCost = panel.arrCost;
+            u.name = "BtnUnlockSummon" + nation;
             u.summonType = nation + 1;
         });
         unlock.transform.SetParent(panel.root.transform, false);
         unlock.gameObject.SetActive(true);
-        return unlock;
     }
 
     /// <summary>
-    /// A shown skill button: BtnSkill of a hero skill (type 1-4) or BtnSkillMap of a castle support skill.
+    /// A shown skill button: BtnSkill of a hero skill (type 1-4) or BtnSkillMap of a castle support skill,
+    /// named after the type its On Click passes (BtnSkill1, BtnSkillMap0 ...).
     /// </summary>
-    public static T SkillButton<T>(int type = 0) where T : Component
+    private static void SkillButton<T>(int type) where T : Component
     {
         T button = Scene.Dialog<T>(b =>
         {
+            b.name = typeof(T).Name + type;
             if (b is BtnSkill)
             {
                 Scene.Set(b, "type", type);
             }
         });
         button.gameObject.SetActive(true);
-        return button;
     }
 
     private static Transform Point(string name, float x, float y)
@@ -281,7 +305,17 @@ public static class BattleScene
             b.listItems = new RectTransform[0];
             b.listObject.SetActive(false);
         });
-        BtnItemBag item = FirstScene.Make<BtnItemBag>();
+        int[] prices = { 120, 45, 60, 60, 90, 30 };
+        BtnItemBag[] items = new BtnItemBag[prices.Length];
+        for (int i = 0; i < items.Length; i++)
+        {
+            items[i] = FirstScene.Make<BtnItemBag>(b =>
+            {
+                b.name = "BtnItemBag" + i;
+                b.index = i;
+                b.cost = prices[i];
+            });
+        }
         UIManager ui = Scene.Make<UIManager>(u =>
         {
             Scene.Set(u, "dialogGameEnded", over.gameObject);
@@ -295,7 +329,7 @@ public static class BattleScene
             Scene.Set(u, "transIconSupport", new RectTransform[4]);
             Scene.Set(u, "spriteAvatarPlayer", new Sprite[7]);
             u.btnBag = bag;
-            u.btnItemBag = item;
+            u.btnItemBag = items[0];
         }, u =>
         {
             ((GameObject)Scene.Get(u, "guiWarning")).SetActive(false);

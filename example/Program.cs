@@ -53,7 +53,8 @@ public static class Program
 
     /// <summary>
     /// Delivers one line as the touch screen would: <c>&lt;object&gt;.&lt;handler&gt; [value]</c> calls that
-    /// public handler on a component of the active object of that name, as a Button's On Click entry does;
+    /// public handler on a component of the active object of that name, as a Button's On Click entry does
+    /// (a parameter left without a value gets its default);
     /// <c>tap &lt;x&gt; &lt;y&gt;</c> presses and releases the mouse at that screen point; <c>wait &lt;seconds&gt;</c>
     /// gives the seconds to run before the next line, which it returns.
     /// </summary>
@@ -83,14 +84,16 @@ public static class Program
         GameObject target = dot > 0 ? GameObject.Find(line.Substring(0, dot).Trim()) : null;
         var handlers = target == null || call.Length == 0 ? Enumerable.Empty<(Component, MethodInfo)>()
             : target.GetComponents<Component>().SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .Where(m => m.Name == call[0] && m.GetParameters().Length == (call.Length > 1 ? 1 : 0)).Select(m => (c, m)));
+                .Where(m => m.Name == call[0] && m.GetParameters().Length == 1 || m.Name == call[0] && call.Length == 1 && m.GetParameters().Length == 0)
+                .Select(m => (c, m))).OrderBy(h => h.m.GetParameters().Length);
         foreach ((Component component, MethodInfo handler) in handlers)
         {
             try
             {
-                Type type = call.Length > 1 ? handler.GetParameters()[0].ParameterType : null;
+                Type type = handler.GetParameters().Length > 0 ? handler.GetParameters()[0].ParameterType : null;
                 object[] value = type == null ? new object[0]
-                    : new[] { type.IsEnum ? Enum.Parse(type, call[1]) : Convert.ChangeType(call[1], type, CultureInfo.InvariantCulture) };
+                    : new[] { call.Length == 1 ? (type.IsValueType ? Activator.CreateInstance(type) : null)
+                        : type.IsEnum ? Enum.Parse(type, call[1]) : Convert.ChangeType(call[1], type, CultureInfo.InvariantCulture) };
                 handler.Invoke(component, value);
             }
             catch (TargetInvocationException e)

@@ -341,7 +341,6 @@ public class MissionTests : GameTest
         Assert.Single(gm.listCampA, g => g.GetComponent<SoldierController>() != null);
 
         gm = Battle(20, 9, 10, 11);
-        BattleScene.SkillButton<BtnSkill>(1);
         Assert.Null(Overlay());
         Assert.True(Engine.RunUntil(() => Overlay() != null, 5f));
         Tap(21);

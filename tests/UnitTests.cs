@@ -176,7 +176,7 @@ public class UnitTests : GameTest
     {
         GameManager gm = Battle();
         PlayerController hero = Units<PlayerController>(gm).Single();
-        BtnSkill skill = BattleScene.SkillButton<BtnSkill>(2);
+        BtnSkill skill = GameObject.Find("BtnSkill2").GetComponent<BtnSkill>();
         Button button = (Button)Scene.Get(skill, "button");
         gm.LockMission(12);
         skill.OnClickSkill(2);
@@ -200,7 +200,7 @@ public class UnitTests : GameTest
     {
         GameManager gm = Battle();
         PlayerController hero = Units<PlayerController>(gm).Single();
-        BtnSkill skill = BattleScene.SkillButton<BtnSkill>(2);
+        BtnSkill skill = GameObject.Find("BtnSkill2").GetComponent<BtnSkill>();
         Tap(new Vector2(8f, -1f));
         Assert.True(Engine.RunUntil(() => hero.currentState == PlayerController.State.Attacking && !hero.isAnimationRunning
             && (float)Scene.Get(hero, "timeUpdate") + Time.deltaTime > hero.atkSpeed, 20f));
@@ -214,7 +214,7 @@ public class UnitTests : GameTest
     {
         GameManager gm = Battle();
         PlayerController hero = Units<PlayerController>(gm).Single();
-        Button button = (Button)Scene.Get(BattleScene.SkillButton<BtnSkill>(1), "button");
+        Button button = (Button)Scene.Get(GameObject.Find("BtnSkill1").GetComponent<BtnSkill>(), "button");
         hero.iEffect.Silent(2f);
         Assert.False(button.interactable);
         Engine.Run(2.1f);
@@ -227,7 +227,7 @@ public class UnitTests : GameTest
         GameManager gm = Battle();
         UIManager ui = gm.uiManager;
         PlayerController hero = Units<PlayerController>(gm).Single();
-        Button skill = (Button)Scene.Get(BattleScene.SkillButton<BtnSkill>(1), "button");
+        Button skill = (Button)Scene.Get(GameObject.Find("BtnSkill1").GetComponent<BtnSkill>(), "button");
         GameStatic.Diamond = 49;
         hero.iHealth.ApplyDamage(100000);
         Assert.False(skill.interactable);
@@ -277,7 +277,7 @@ public class UnitTests : GameTest
         SoldierController soldier = gm.PoolSpawnSoldier(Resources.Load<GameObject>("npc/soldier/61001"), new Vector3(-2f, -1f, -1f),
             Quaternion.identity, null).GetComponent<SoldierController>();
         int armor = soldier.armor;
-        BtnSkillMap mist = BattleScene.SkillButton<BtnSkillMap>();
+        BtnSkillMap mist = GameObject.Find("BtnSkillMap2").GetComponent<BtnSkillMap>();
         Button button = (Button)Scene.Get(mist, "button");
         gm.LockMission(14);
         mist.OnClickSkill(2);
@@ -300,12 +300,7 @@ public class UnitTests : GameTest
     {
         GameManager gm = Battle();
         MonsterController monster = Monsters(gm)[0];
-        BtnItemBag freeze = Scene.Dialog<BtnItemBag>(b =>
-        {
-            b.index = 2;
-            b.cost = 60;
-        });
-        freeze.gameObject.SetActive(true);
+        BtnItemBag freeze = GameObject.Find("BtnItemBag2").GetComponent<BtnItemBag>();
         GameStatic.Diamond = 59;
         freeze.OnClickItemBag();
         Assert.Equal(0, GameStatic.ItemBagPrefs[2].Quantity);
@@ -339,8 +334,7 @@ public class UnitTests : GameTest
     {
         GameManager gm = Battle();
         MonsterController monster = Monsters(gm)[0];
-        BtnItemBag poison = Scene.Dialog<BtnItemBag>(b => b.index = 5);
-        poison.gameObject.SetActive(true);
+        BtnItemBag poison = GameObject.Find("BtnItemBag5").GetComponent<BtnItemBag>();
         GameStatic.ItemBagPrefs[5].Quantity = 1;
         poison.OnClickItemBag();
         Tap(monster.centerPoint);
