@@ -124,8 +124,10 @@ public static class MapScene
                 Scene.Set(treasure, "sceneWidget", widget);
                 break;
             case Dialog_Achievement achievement:
-                Scene.Set(achievement, "achievementPrefab", Scene.Dialog<AchievementItem>().gameObject);
-                Scene.Set(achievement, "dailyAchievementPrefab", Scene.Dialog<DailyAchievementItem>().gameObject);
+                GameObject rows = new GameObject("Achievement rows");
+                rows.SetActive(false);
+                Scene.Set(achievement, "achievementPrefab", Row<AchievementItem>(rows.transform));
+                Scene.Set(achievement, "dailyAchievementPrefab", Row<DailyAchievementItem>(rows.transform));
                 Scene.Set(achievement, "rewardIconSprites", new[] { new IconReward { name = "diamond" }, new IconReward { name = "potion" } });
                 Scene.Set(achievement, "achievementIconSprites", new Sprite[1]);
                 achievement.scrollMissions = new GameObject[2];
@@ -176,6 +178,17 @@ public static class MapScene
         Scene.Set(d, "imgBorderIcons", new Image[15]);
         Scene.Set(d, "spriteIconDetails", new Sprite[15]);
         Scene.Set(d, "spriteIconSouls", new Sprite[15]);
+    }
+
+    /// <summary>
+    /// A row prefab of a list: an active object kept out of the scene under the inactive holder.
+    /// </summary>
+    private static GameObject Row<T>(Transform holder) where T : Component
+    {
+        GameObject row = Scene.Dialog<T>().gameObject;
+        row.transform.SetParent(holder);
+        row.SetActive(true);
+        return row;
     }
 
     /// <summary>

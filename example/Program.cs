@@ -53,9 +53,11 @@ public static class Program
 
     /// <summary>
     /// Delivers one line as the touch screen would: <c>&lt;object&gt;.&lt;handler&gt; [value]</c> calls that
-    /// public handler on a component of the active object of that name, as a Button's On Click entry does
+    /// public handler on a component of the active object of that name (<c>name#n</c>: the n-th of several), as a
+    /// Button's On Click entry does
     /// (a parameter left without a value gets its default);
-    /// <c>tap &lt;x&gt; &lt;y&gt;</c> presses and releases the mouse at that screen point; <c>wait &lt;seconds&gt;</c>
+    /// <c>tap &lt;x&gt; &lt;y&gt;</c> presses and releases the mouse at that screen point; <c>drag &lt;x1&gt; &lt;y1&gt;
+    /// &lt;x2&gt; &lt;y2&gt;</c> presses at the first, moves to the second and releases; <c>wait &lt;seconds&gt;</c>
     /// gives the seconds to run before the next line, which it returns.
     /// </summary>
     public static float Do(string line)
@@ -72,16 +74,18 @@ public static class Program
         if (words.Length == 3 && words[0] == "tap" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
             && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
         {
-            Input.mousePosition = new Vector3(x, y, 0f);
-            Input.SetMouseButton(0, true);
-            Engine.Run(0f);
-            Input.SetMouseButton(0, false);
-            Engine.Run(0f);
+            Press(x, y, x, y);
+            return 0f;
+        }
+        float[] points = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float p) ? p : float.NaN).ToArray();
+        if (words.Length == 5 && words[0] == "drag" && !points.Any(float.IsNaN))
+        {
+            Press(points[0], points[1], points[2], points[3]);
             return 0f;
         }
         int dot = line.IndexOf('.');
         string[] call = dot > 0 ? line.Substring(dot + 1).Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries) : new string[0];
-        GameObject target = dot > 0 ? GameObject.Find(line.Substring(0, dot).Trim()) : null;
+        GameObject target = dot > 0 ? Find(line.Substring(0, dot).Trim()) : null;
         var handlers = target == null || call.Length == 0 ? Enumerable.Empty<(Component, MethodInfo)>()
             : target.GetComponents<Component>().SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .Where(m => m.Name == call[0] && m.GetParameters().Length == 1 || m.Name == call[0] && call.Length == 1 && m.GetParameters().Length == 0)
@@ -108,6 +112,40 @@ public static class Program
         }
         Console.WriteLine("Skipped: " + line);
         return 0f;
+    }
+
+    /// <summary>
+    /// Presses the mouse at the first screen point, moves the held press to the second over a few frames,
+    /// then releases it, as a finger does; a tap when the two points are one.
+    /// </summary>
+    private static void Press(float x1, float y1, float x2, float y2)
+    {
+        const int Frames = 10;
+        Input.mousePosition = new Vector3(x1, y1, 0f);
+        Input.SetMouseButton(0, true);
+        Engine.Run(0f);
+        for (int i = 1; i <= Frames && (x1 != x2 || y1 != y2); i++)
+        {
+            Input.mousePosition = new Vector3(Mathf.Lerp(x1, x2, i / (float)Frames), Mathf.Lerp(y1, y2, i / (float)Frames), 0f);
+            Engine.Run(0f);
+        }
+        Input.SetMouseButton(0, false);
+        Engine.Run(0f);
+    }
+
+    /// <summary>
+    /// The active object of that name; <c>name#n</c> the n-th of those that share it (from 1), in the order
+    /// the scene holds them.
+    /// </summary>
+    private static GameObject Find(string name)
+    {
+        int hash = name.LastIndexOf('#');
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out int n))
+        {
+            return GameObject.Find(name);
+        }
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+            .Where(g => g.name == name.Substring(0, hash)).ElementAtOrDefault(n - 1);
     }
 }
 

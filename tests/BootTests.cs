@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -50,6 +51,36 @@ public class BootTests : GameTest
         Program.Do("tap 1440 540");
         Vector3 tapped = Camera.main.ScreenToWorldPoint(new Vector3(1440f, 540f, 0f));
         Assert.Equal((Vector2)tapped, Object.FindObjectOfType<PlayerController>().goal);
+        Program.Do("drag 1800 540 200 540");
+        Assert.InRange(Camera.main.transform.position.x, 14f, 15f);
+        Assert.Equal((Vector2)tapped, Object.FindObjectOfType<PlayerController>().goal);
+    }
+
+    [Fact]
+    public void The_readme_session_wins_stage_0_by_lines_returns_to_the_map_and_claims_achievement_0_once()
+    {
+        StartServer();
+        FirstScene.RegisterScenes();
+        SceneManager.LoadScene("loadingFirst");
+        string readme = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "README.md"));
+        string[] lines = Regex.Match(readme, @"printf '(.*?)' \| dotnet run --project example").Groups[1].Value.Split("\\n", System.StringSplitOptions.RemoveEmptyEntries);
+        Assert.StartsWith("AchievementItem(Clone)#", lines[^1]);
+        foreach (string line in lines[..^1])
+        {
+            Engine.Run(Program.Do(line));
+        }
+        Assert.Equal("map", SceneManager.GetActiveScene().name);
+        Assert.InRange(GameStatic.StagePrefs[0].level, 1, 3);
+
+        int diamonds = GameStatic.Diamond;
+        Program.Do(lines[^1]);
+        Assert.Equal(diamonds + 5, (int)GameStatic.Diamond);
+        Program.Do(lines[^1]);
+        Assert.Equal(diamonds + 5, (int)GameStatic.Diamond);
+
+        NewProcess();
+        FirstScene.Make<DataManager>();
+        Assert.InRange(GameStatic.StagePrefs[0].level, 1, 3);
     }
 
     [Fact]

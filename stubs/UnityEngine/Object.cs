@@ -106,6 +106,12 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return StandIn.Engine.SceneObjects().Where(go => go.activeInHierarchy)
+                .SelectMany(go => go.components.OfType<T>().Where(c => !c.destroyed)).ToArray();
+        }
+
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in StandIn.Engine.SceneObjects())
