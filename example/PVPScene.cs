@@ -24,6 +24,11 @@ public static class PVPScene
             Scene.Set(d, "uiManager", ui);
         });
         Scene.Set(ui, "dialogGameWined", win.gameObject);
+        // No unit can hurt camp A or tower A in PVP: they stand on a layer no unit aims at.
+        CampAController campA = Object.FindObjectOfType<CampAController>();
+        campA.layerMask = 1 << LayerMask.NameToLayer("Default");
+        campA.GetComponentInChildren<BoxCollider2D>().gameObject.layer = LayerMask.NameToLayer("Default");
+        Object.FindObjectOfType<TowerA>().gameObject.layer = LayerMask.NameToLayer("Default");
 
         GameObject prefabs = new GameObject("PVP prefabs");
         prefabs.SetActive(false);

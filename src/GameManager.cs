@@ -159,12 +159,17 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The selected hero appears in front of camp A; a revive hands out the same hero again.
+    /// The selected hero appears in front of camp A; a revive hands out the same hero again. In PVP
+    /// he stands on the soldiers' layer, where the opponent's soldiers look for the player's units.
     /// </summary>
     public virtual void SpawnPlayer(bool isEnemy)
     {
         GameObject prefab = Resources.Load<GameObject>("npc/hero/" + ((int)EnumID.PlayerID.ID_90001 + (int)GameStatic.heroSelected));
         GameObject player = PoolManager.instance.ReuseObject(prefab, campAPos + new Vector3(2f, 0f, campAPos.y), Quaternion.identity);
+        if (GameStatic.isPVPMode)
+        {
+            player.layer = LayerMask.NameToLayer("Soldier_Layer");
+        }
         player.GetComponent<SoldierBase>().gameManager = this;
         player.GetComponent<PlayerController>().isEnemy = isEnemy;
         AddToSoldierContainer(player);
@@ -370,11 +375,13 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// The nearest unit of the other side within range, in PVP the opponent's units for the
-    /// player's side; null when none is.
+    /// player's side and the player's units, not camp A or tower A, for the opponent's; null when
+    /// none is.
     /// </summary>
     public GameObject FindClosesEnemyWithRange(GameObject self, float range, bool isEnemy)
     {
-        return FindClosest(self, isEnemy ? listCampA : GameStatic.isPVPMode ? listPVPEnemy : listCampB, range);
+        return FindClosest(self, isEnemy ? listCampA.FindAll(g => !GameStatic.isPVPMode || !g.GetComponent<SoldierBase>().isTower)
+            : GameStatic.isPVPMode ? listPVPEnemy : listCampB, range);
     }
 
     private GameObject FindClosest(GameObject self, List<GameObject> list, float range)

@@ -14,13 +14,15 @@ public class MonsterBase : MonoBehaviour, IReusable, IDeath, IEffect
 
     public Transform selfTransform;
     /// <summary>
-    /// This class never assigns these references; they stay null until set elsewhere.
+    /// This class never assigns these references; they stay null until set elsewhere, but iEffect
+    /// is this object's own hooks until then, which do nothing on a camp or tower.
     /// </summary>
     public IReusable iReusable { get; set; }
     public IDeath iDeath { get; set; }
     public IHealth iHealth { get; set; }
     public IAttack iAttack { get; set; }
-    public IEffect iEffect { get; set; }
+    public IEffect iEffect { get { return _iEffect ?? this; } set { _iEffect = value; } }
+    private IEffect _iEffect;
 
     public GameManager gameManager { get; set; }
     public float useableHeight { get; set; }

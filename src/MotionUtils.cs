@@ -29,11 +29,11 @@ public static class MotionUtils
     private static IEnumerator Move(Vector3 from, Func<Vector3> to, Action<Vector3> onUpdate, Action onComplete, float speed)
     {
         Vector3 position = from;
-        while (position != to())
+        for (Vector3 end = to(); position != end; end = to())
         {
-            position = Vector3.MoveTowards(position, to(), speed * Time.deltaTime);
+            position = Vector3.MoveTowards(position, end, speed * Time.deltaTime);
             onUpdate(position);
-            yield return null;
+            if (position != end) yield return null;
         }
         onComplete();
     }

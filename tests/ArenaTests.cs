@@ -158,6 +158,26 @@ public class ArenaTests : GameTest
         Assert.True(Engine.RunUntil(() => team.All(u => u.isDead), 90f));
         Assert.Equal(1, GameStatic.IsWinOrLose);
     }
+
+    /// <summary>
+    /// The player's hero is left to himself against a team at level 30: the team kills him, waits at
+    /// camp A while he is dead and kills him again when he is back.
+    /// </summary>
+    [Theory]
+    [InlineData(new[] { 90001, 90002, 90003 }, new int[0])]
+    [InlineData(new int[0], new[] { 61001, 61002, 62001 })]
+    public void A_strong_team_fights_the_player_s_hero_not_camp_A_or_tower_A_and_empties_his_bar(int[] heroes, int[] soldiers)
+    {
+        StartServer();
+        GameManager gm = Battle(heroes.Select(id => new HeroPrefs((EnumID.PlayerID)id, 1, 30, 0, 0)).ToArray(),
+            soldiers.Select(id => new SoldierPrefs(id, id.ToString(), 1, 1, 30, 0)).ToArray())._gameManager;
+        Transform[] team = gm.listPVPEnemy.Select(g => g.transform).ToArray();
+        Assert.True(Engine.RunUntil(() => gm.listCampA.Any(g => g.GetComponent<PlayerController>() != null), 10f));
+
+        Assert.True(Engine.RunUntil(() => !gm.listCampA.Any(g => g.GetComponent<PlayerController>() != null)
+            && team.All(t => t.position.x < gm.campAPos.x + 0.5f), 30f));
+        Assert.True(Engine.RunUntil(() => GameStatic.IsWinOrLose == 0, 40f));
+    }
     #endregion
 
     #region Arena

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -79,14 +80,15 @@ public class UnitTests : GameTest
     }
 
     /// <summary>
-    /// Camp B is left a few hits. The crossbowmen (61003) set out far enough to come with their
-    /// skill's longer range; the hunters (62001) stop beyond the 3-unit search circle.
+    /// Camp B is left a few hits. The soldiers that set out from x 1 come with their skill ready,
+    /// which the hunters (62001) cast on the camp.
     /// </summary>
     [Theory]
     [InlineData(61001, 12f)]
     [InlineData(61003, 1f)]
     [InlineData(62001, 12f)]
-    public void Soldiers_bring_camp_B_down_on_a_clear_field(int id, float x)
+    [InlineData(62001, 1f)]
+    public void Soldiers_bring_camp_B_down_on_a_clear_field_without_an_exception(int id, float x)
     {
         GameManager gm = Battle();
         Object.FindObjectOfType<PlayerController>().gameObject.SetActive(false);
@@ -99,7 +101,47 @@ public class UnitTests : GameTest
         {
             gm.PoolSpawnSoldier(Resources.Load<GameObject>("npc/soldier/" + id), new Vector3(x, -0.5f * i, -1f), Quaternion.identity, null);
         }
-        Assert.True(Engine.RunUntil(() => GameStatic.IsWinOrLose == 1, 25f));
+        var log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            Assert.True(Engine.RunUntil(() => GameStatic.IsWinOrLose == 1, 25f));
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    /// <summary>
+    /// The first wave is gone, tower B and camp B are left a few hits; the soldier walks from camp A
+    /// long enough to come with its skill ready.
+    /// </summary>
+    [Theory]
+    [InlineData(61003)]
+    [InlineData(62001)]
+    public void A_soldier_summoned_from_its_button_brings_tower_B_down_then_hits_camp_B(int id)
+    {
+        GameManager gm = Battle();
+        Object.FindObjectOfType<PlayerController>().gameObject.SetActive(false);
+        foreach (MonsterController monster in Monsters(gm))
+        {
+            monster.iHealth.ApplyDamage(100000);
+        }
+        GameObject towerB = gm.listCampB.Single(g => g.GetComponent<TowerB>() != null);
+        towerB.GetComponent<IHealth>().ApplyDamage(450);
+        GameStatic.CurrentHpCampB = 50;
+        BtnSummon summon = BattleScene.UnlockSummon(0).arrBtnSummon[0];
+        summon.InitView(0, (EnumID.SoldierID)id);
+        Engine.Run(0.1f);
+        GameStatic.CurrentGold = 1000;
+        summon.OnClickSummon();
+
+        Assert.True(Engine.RunUntil(() => !gm.listCampB.Contains(towerB), 40f));
+        Assert.Equal(50, GameStatic.CurrentHpCampB);
+        Assert.True(Engine.RunUntil(() => GameStatic.CurrentHpCampB < 50, 30f));
     }
 
     [Fact]
@@ -169,6 +211,23 @@ public class UnitTests : GameTest
         Assert.DoesNotContain(hero.gameObject, gm.listCampA);
         Engine.Run(1f);
         Assert.False(hero.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Hero_90005_s_fireball_hits_a_walking_monster_in_the_frame_it_reaches_it()
+    {
+        GameStatic.heroSelected = 4;
+        GameManager gm = Battle();
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        Fire__90005 fire = null;
+        Assert.True(Engine.RunUntil(() => (fire = PoolManager.instance.GetComponentsInChildren<Fire__90005>().FirstOrDefault()) != null, 40f));
+        MonsterController monster = (MonsterController)hero.monsterBase;
+        Assert.Equal(MonsterController.State.Chasing, monster.currentState);
+        float hp = monster.currentHp;
+
+        Assert.True(Engine.RunUntil(() => fire.transform.position == monster.transform.position || !fire.gameObject.activeSelf, 3f));
+        Assert.False(fire.gameObject.activeSelf);
+        Assert.True(monster.currentHp < hp);
     }
 
     [Fact]
