@@ -54,8 +54,7 @@ public static class Program
     /// <summary>
     /// Delivers one line as the touch screen would: <c>&lt;object&gt;.&lt;handler&gt; [value]</c> calls that
     /// public handler on a component of the active object of that name (<c>name#n</c>: the n-th of several), as a
-    /// Button's On Click entry does
-    /// (a parameter left without a value gets its default);
+    /// Button's On Click entry does (a parameter left without a value gets its default);
     /// <c>tap &lt;x&gt; &lt;y&gt;</c> presses and releases the mouse at that screen point; <c>drag &lt;x1&gt; &lt;y1&gt;
     /// &lt;x2&gt; &lt;y2&gt;</c> presses at the first, moves to the second and releases; <c>wait &lt;seconds&gt;</c>
     /// gives the seconds to run before the next line, which it returns.
@@ -71,13 +70,12 @@ public static class Program
         {
             return wait;
         }
-        if (words.Length == 3 && words[0] == "tap" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
-            && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+        float[] points = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float p) ? p : float.NaN).ToArray();
+        if (words.Length == 3 && words[0] == "tap" && !points.Any(float.IsNaN))
         {
-            Press(x, y, x, y);
+            Press(points[0], points[1], points[0], points[1]);
             return 0f;
         }
-        float[] points = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float p) ? p : float.NaN).ToArray();
         if (words.Length == 5 && words[0] == "drag" && !points.Any(float.IsNaN))
         {
             Press(points[0], points[1], points[2], points[3]);

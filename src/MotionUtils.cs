@@ -33,7 +33,10 @@ public static class MotionUtils
         {
             position = Vector3.MoveTowards(position, end, speed * Time.deltaTime);
             onUpdate(position);
-            if (position != end) yield return null;
+            if (position != end)
+            {
+                yield return null;
+            }
         }
         onComplete();
     }
