@@ -48,6 +48,7 @@ public class Attack62004 : SoldierAttackBase {
 				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
 				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
 				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
+				bull.GetComponent<BulletLauncher> ().targetTag = soldier.monsterBase.tag;
 			} 
 		}
 	}

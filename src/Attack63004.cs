@@ -32,7 +32,6 @@ public class Attack63004 : SoldierAttackBase {
 				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
 				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
 				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier._soldierBase.centerPoint);
-				// Only the PVP branch sets targetTag, copied from the target's own tag.
 				bull.GetComponent<BulletLauncher>().targetTag = soldier._soldierBase.tag;
 			}
 		} else {
@@ -40,6 +39,7 @@ public class Attack63004 : SoldierAttackBase {
 				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
 				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
 				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
+				bull.GetComponent<BulletLauncher> ().targetTag = soldier.monsterBase.tag;
 			} 
 		}
 	}

@@ -122,6 +122,7 @@ public class UnitTests : GameTest
     [Theory]
     [InlineData(61003)]
     [InlineData(62001)]
+    [InlineData(62004)]
     public void A_soldier_summoned_from_its_button_brings_tower_B_down_then_hits_camp_B(int id)
     {
         GameManager gm = Battle();
