@@ -21,6 +21,7 @@ public class DataManager : MonoBehaviour
         else if (this != Instance)
         {
             Destroy(gameObject);
+            return;
         }
         GameLaunch();
     }

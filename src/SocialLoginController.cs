@@ -98,7 +98,7 @@ public class SocialLoginController : MonoBehaviour
         form.AddField("DataJson", jsonData);
         form.AddField("VersionData", version);
 
-        string uploadUrl = "http://savedata.example/FrontierWar/SaveDataUser.php";
+        string uploadUrl = "https://savedata.example/FrontierWar/SaveDataUser.php";
         WWW w = new WWW(uploadUrl, form);
 
         yield return w;
@@ -106,6 +106,11 @@ public class SocialLoginController : MonoBehaviour
         if (w.error != null)
         {
             Debug.Log(w.error);
+            _loadingDialog.SetActive(false);
+            MNPopup popup = new MNPopup("Login Failed", "Please check your connection and try again!");
+            popup.AddAction("Ok", () => { });
+            popup.AddDismissListener(() => { });
+            popup.Show();
         }
         else
         {
@@ -117,7 +122,7 @@ public class SocialLoginController : MonoBehaviour
 
     private IEnumerator GetDataUser(string userID)
     {
-        string uploadUrl = "http://savedata.example/FrontierWar/SaveDataUser.php?GetUserData&userID=" + userID;
+        string uploadUrl = "https://savedata.example/FrontierWar/SaveDataUser.php?GetUserData&userID=" + userID;
         WWW w = new WWW(uploadUrl);       // gửi & chờ lấy dữ liệu
 
         yield return w;
@@ -125,6 +130,12 @@ public class SocialLoginController : MonoBehaviour
         if (w.error != null)
         {
             Debug.Log(w.error);
+            _myFile = "Default";
+            _loadingDialog.SetActive(false);
+            MNPopup popup = new MNPopup("Login Failed", "Please check your connection and try again!");
+            popup.AddAction("Ok", () => { });
+            popup.AddDismissListener(() => { });
+            popup.Show();
         }
         else if (w.text == "0")
         {

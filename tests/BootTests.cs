@@ -108,6 +108,13 @@ public class BootTests : GameTest
         Assert.Equal(1, GameStatic.StagePrefs[1].unlock);
         Assert.Equal(1, GameStatic.Tutorials[0]);
         Assert.Equal(0, (int)GameStatic.blockUser);
+
+        DataManager data = DataManager.Instance;
+        GameStatic.Diamond = 400;
+        FirstScene.Make<DataManager>();
+        Engine.Run(0.1f);
+        Assert.Same(data, DataManager.Instance);
+        Assert.Equal(400, (int)GameStatic.Diamond);
     }
 
     [Fact]

@@ -181,6 +181,35 @@ public class MenuTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void A_failed_upload_or_fetch_of_the_cloud_save_hides_the_loading_dialog_shows_the_failure_popup_and_keeps_no_sign_in()
+    {
+        GameServer server = StartServer();
+        Environment.SetEnvironmentVariable(FacebookUser, "fb-1");
+        SceneMenu menu = MenuScene.Build();
+        Engine.Run(0.1f);
+        SocialLoginController login = MenuScene.Login(menu);
+        string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+
+        login.LoginWithFacebook();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        Engine.Run(0.5f);
+        Assert.False(login._loadingDialog.activeSelf);
+        Assert.Equal("Please check your connection and try again!", MNPopup.Last?.Message);
+        Assert.Null(server.GetUserData("fb-1"));
+
+        login.LoginWithFacebook();
+        Assert.True(login._loadingDialog.activeSelf);
+        Engine.Run(0.5f);
+        Assert.False(login._loadingDialog.activeSelf);
+        Assert.NotEqual("map", SceneManager.GetActiveScene().name);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        login.LoginWithGuest();
+        Assert.True(InScene("map"));
+        Engine.Run(0.1f);
+        Assert.Null(server.GetUserData("fb-1"));
+    }
+
+    [Fact]
     public void Start_closes_the_doors_loads_the_map_and_the_map_load_saves_and_uploads_both_records()
     {
         GameServer server = StartServer();
