@@ -11,6 +11,8 @@ public class DialogCreateNamePVP : MonoBehaviour
     public GameObject Loading;
     public GameObject dialogPVP;
 
+    private bool uploadFailed;
+
     private char[] delimiters = new[]{'[', ']','{','}','!','@','#','$','%','^','&','*','(', ')', '-', '+', '_', '=', '<', '>',
         '?', '`', '~', ':', ';', ',', '.', '/', '|','"', '\'', '\\'};
     private void OnEnable()
@@ -153,6 +155,12 @@ public class DialogCreateNamePVP : MonoBehaviour
 
         Destroy(loadingIns);
 
+        if(uploadFailed)
+        {
+            Utils.ShowToast("Have an error occurred please check your network connection and restart game", 480, 50);
+            yield break;
+        }
+
         GameStatic.refreshPVP = 1;
 
         dialogPVP.SetActive(true);
@@ -209,11 +217,13 @@ public class DialogCreateNamePVP : MonoBehaviour
         form.AddField("isBlock", isBlock);
         form.AddField("version", version);
 
-        string uploadUrl = "http://game-server.example/FrontierWar/SaveDataUser.php";
+        string uploadUrl = "https://game-server.example/FrontierWar/SaveDataUser.php";
 
         WWW w = new WWW(uploadUrl, form);
 
         yield return w;
+
+        uploadFailed = w.error != null;
 
         if(w.error != null)
         {

@@ -228,7 +228,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
 
         teamFormation.soldierFormation = soldierFormation;
 
-        Dialog_PVP._myTeamFormation = this.teamFormation;
+        Dialog_PVP._myTeamFormation = teamFormation;
 
         power = 0;
         for (int i = 0; i < heroFormation.Length; i++)

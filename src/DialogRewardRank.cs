@@ -152,7 +152,7 @@ public class DialogRewardRank : MonoBehaviour
         }
         if (_endSprite == string.Empty)
             _endSprite = "usa";
-        StartCoroutine(SetAvatar(_country, "http://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
+        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
     }
     private IEnumerator SetAvatar(Image _avatar, string url)
     {
@@ -167,7 +167,7 @@ public class DialogRewardRank : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("GetRewardUser", "");
         form.AddField("userID", userID);
-        string uploadUrl = "http://games.example/FrontierWar/PVPController.php";
+        string uploadUrl = "https://games.example/FrontierWar/PVPController.php";
 
         WWW w = new WWW(uploadUrl, form);
         yield return w;

@@ -56,13 +56,13 @@ public class DialogTopRank : MonoBehaviour
         }
         if (_endSprite == string.Empty)
             _endSprite = "usa";
-        StartCoroutine(SetAvatar(_country, "http://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
+        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
     }
     IEnumerator GetTopRank(int count)
     {
         GameObject loadingIns = Instantiate(_loading);
         SetUpPlayerInfo();
-        string uploadUrl = "http://games.example/FrontierWar/PVPController.php?GetTop" + "&count=" + count;
+        string uploadUrl = "https://games.example/FrontierWar/PVPController.php?GetTop" + "&count=" + count;
 
         WWW w = new WWW(uploadUrl);
         yield return w;

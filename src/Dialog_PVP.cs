@@ -59,7 +59,7 @@ public class Dialog_PVP : MonoBehaviour
     IEnumerator GetCompetitorInRank(string userID)
     {
         // The user ID goes into the query unescaped.
-        string uploadUrl = "http://games.example/FrontierWar/PVPController.php?GetCompetitor" + "&userID=" + userID + "&refresh=0";
+        string uploadUrl = "https://games.example/FrontierWar/PVPController.php?GetCompetitor" + "&userID=" + userID + "&refresh=0";
 
         WWW w = new WWW(uploadUrl);
         yield return w;
@@ -95,7 +95,7 @@ public class Dialog_PVP : MonoBehaviour
     /// <param name="userID">userID người chơi</param>
     IEnumerator GetPlayerPVPInfor(string userID)
     {
-        string uploadUrl = "http://games.example/FrontierWar/PVPController.php?GetUserPVP" + "&userID=" + userID;
+        string uploadUrl = "https://games.example/FrontierWar/PVPController.php?GetUserPVP" + "&userID=" + userID;
 
         WWW w = new WWW(uploadUrl);
         yield return w;

@@ -167,8 +167,8 @@ public class GameManagerArena : GameManager, IPunObservable
                         go.GetComponent<SoldierBase>().OnObjectReuse();
                         listCampB.Add(go);
                         listIDCampB.Add(go.GetPhotonView().viewID);
+                        amountMonsters++;
                     }
-                    amountMonsters++;
                 }
             }
         }
@@ -190,7 +190,8 @@ public class GameManagerArena : GameManager, IPunObservable
                 listCampB.Clear();
                 foreach (int i in listIDCampB)
                 {
-                    listCampB.Add(PhotonView.Find(i).gameObject);
+                    if (PhotonView.Find(i) != null)
+                        listCampB.Add(PhotonView.Find(i).gameObject);
                 }
             }
             else
@@ -198,7 +199,8 @@ public class GameManagerArena : GameManager, IPunObservable
                 listCampA.Clear();
                 foreach (int i in listIDCampA)
                 {
-                    listCampA.Add(PhotonView.Find(i).gameObject);
+                    if (PhotonView.Find(i) != null)
+                        listCampA.Add(PhotonView.Find(i).gameObject);
                 }
             }
             Debug.Log(listCampA.Count());

@@ -22,9 +22,7 @@ public class HeroPVPSelect : MonoBehaviour
 
     void Awake()
     {
-        // A hero with no stored pref falls into the unlocked branch, which then reads m_level from
-        // that same pref.
-        if (GameStatic.getHeroPref(idHero) != null && GameStatic.getHeroPref(idHero).m_unlock == 0)
+        if (GameStatic.getHeroPref(idHero) == null || GameStatic.getHeroPref(idHero).m_unlock == 0)
         {
             avatar.sprite = _iconDeactive;
             isLocked = true;

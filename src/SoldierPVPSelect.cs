@@ -22,7 +22,7 @@ public class SoldierPVPSelect : MonoBehaviour
 
     void Awake()
     {
-        if (GameStatic.getSoldierPref(idSoldier) != null && GameStatic.getSoldierPref(idSoldier).m_unlock == 0)
+        if (GameStatic.getSoldierPref(idSoldier) == null || GameStatic.getSoldierPref(idSoldier).m_unlock == 0)
         {
             avatar.material = _grayMat;
             isLocked = true;

@@ -55,7 +55,7 @@ public class TopRankPlayer : MonoBehaviour
         }
         if (_endSprite == string.Empty)
             _endSprite = "usa";
-        StartCoroutine(SetAvatar(_country, "http://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
+        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
     }
 
     private IEnumerator SetAvatar(Image _avatar, string url)

@@ -223,6 +223,10 @@ public class ArenaTests : GameTest
     {
         GameManagerArena gm = PVPScene.Arena();
         gm.isEnemy = true;
+        // The walkable area ends at camp B's height, so part of the spawn area beside it is off it.
+        Engine.Run(0.1f);
+        Vector2[] walkable = gm.mapObject.polyNav2D.GetComponent<PolyNav2D>().points;
+        walkable[2].y = walkable[3].y = gm.campBPos.y;
         Assert.True(Engine.RunUntil(() => gm.listCampB.Any(g => g.GetComponent<PlayerControllerArena>() != null), 5f));
 
         PlayerControllerArena hero = gm.listCampB.Select(g => g.GetComponent<PlayerControllerArena>()).Single(p => p != null);
@@ -233,6 +237,7 @@ public class ArenaTests : GameTest
         Assert.All(units, u => Assert.Equal(("Monster", true, "Soldier_Layer", 1 << LayerMask.NameToLayer("Monster_Layer")),
             (u.tag, u.isEnemy, u._nameLayerMask, (int)u.selfLayerMask)));
         Assert.All(units, u => Assert.InRange(u.transform.position.x, gm.campBPos.x - 1.5f, gm.campBPos.x - 1f));
+        Assert.All(units, u => Assert.True(u.transform.position.y <= gm.campBPos.y));
         Assert.DoesNotContain(gm.listCampA, g => g.GetComponent<SoldierControllerArena>() != null);
 
         SoldierControllerArena unit = units[0];
@@ -243,6 +248,14 @@ public class ArenaTests : GameTest
         Engine.Run(1f);
         Assert.True(unit == null);
         Assert.Null(PhotonView.Find(viewID));
+
+        // Read back as the opponent's client: its camp B is rebuilt from the view ids still in the scene.
+        var stream = new PhotonStream(true);
+        gm.OnPhotonSerializeView(stream, new PhotonMessageInfo());
+        stream.isWriting = false;
+        gm.isEnemy = false;
+        gm.OnPhotonSerializeView(stream, new PhotonMessageInfo());
+        Assert.Equal(units.Skip(1).Select(u => u.gameObject), gm.listCampB);
     }
     #endregion
 }

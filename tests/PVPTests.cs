@@ -70,6 +70,15 @@ public class PVPTests : GameTest
             Assert.Equal(toast, ToastText());
             Engine.Run(3f);
         }
+
+        // The geo lookup answers, but the server cannot keep the record: the upload gets a 500.
+        Environment.SetEnvironmentVariable("GAME_SERVER_DATA", Path.GetTempPath());
+        StartServer();
+        Environment.SetEnvironmentVariable("GAME_SERVER_DATA", null);
+        dialog.SubmitName();
+        Engine.Run(0.1f);
+        Assert.Equal("Have an error occurred please check your network connection and restart game", ToastText());
+        Assert.Equal(0, GameStatic.refreshPVP);
         Assert.False(hub.gameObject.activeSelf);
         Assert.True(dialog.gameObject.activeSelf);
     }
@@ -119,6 +128,9 @@ public class PVPTests : GameTest
         GameStatic.getSoldierPref(61001).Unlock = 1;
         GameStatic.getSoldierPref(61002).Unlock = 1;
         GameStatic.getSoldierPref(61003).Unlock = 1;
+        // A save that holds no record of hero 90007 or soldier 61004.
+        GameStatic.HeroPrefs = GameStatic.HeroPrefs.Take(6).ToArray();
+        GameStatic.SoldierPrefs = GameStatic.SoldierPrefs.Where(s => s.Id != 61004).ToArray();
         Player("p1", "Alpha", 4000);
         Player("Default", "Me", 100);
         DialogPlayerTeamInfo team = Scene.Dialog<DialogPlayerTeamInfo>(t =>
@@ -136,7 +148,7 @@ public class PVPTests : GameTest
         DialogSoldierSelectPVPController soldiers = Scene.Dialog<DialogSoldierSelectPVPController>(p =>
         {
             p._dialogPlayTeam = team;
-            p.listSoldier = new[] { (61001, 1000), (61002, 1500), (61003, 800) }
+            p.listSoldier = new[] { (61001, 1000), (61002, 1500), (61003, 800), (61004, 500) }
                 .Select(s => Child<SoldierPVPSelect>(p, t => { t.idSoldier = s.Item1; t.cost = s.Item2; t._dialogController = p; })).ToArray();
         });
         team._heroSelectionDialog = heroes.gameObject;
@@ -151,6 +163,7 @@ public class PVPTests : GameTest
         team.OpenHeroSelection();
         Engine.Run(0.1f);
         Assert.True(heroes.listHeroes[0].isSelected);
+        Assert.Equal((true, "0"), (heroes.listHeroes[6].isLocked, heroes.listHeroes[6]._levelTxt.text));
         foreach (int i in new[] { 1, 3, 2, 4 })
         {
             heroes.listHeroes[i].SelectHero();
@@ -162,12 +175,15 @@ public class PVPTests : GameTest
         JObject record = Record(server, "Default");
         Assert.Equal("3890", (string)record["power"]);
         Assert.Equal(new[] { 90001, 90002, 90003 }, record["infoPVP"]["heroFormation"].Select(h => (int)h["m_ID"]));
+        Assert.Equal(new[] { 90001, 90002, 90003 }, Dialog_PVP._myTeamFormation.heroFormation.Select(h => h.m_ID));
 
         team.OpenSoldierSelection();
         Engine.Run(0.1f);
         soldiers.listSoldier[1].SelectSoldier();
         soldiers.listSoldier[2].SelectSoldier();
+        soldiers.listSoldier[3].SelectSoldier();
         Engine.Run(0.1f);
+        Assert.Equal((true, "0"), (soldiers.listSoldier[3].isLocked, soldiers.listSoldier[3]._levelTxt.text));
         Assert.Equal("Select Soldier: (<color=green>2500</color> / <color=red>3000</color>)", soldiers.txt_cost.text);
         soldiers.CloseDialog();
         Engine.Run(0.1f);
