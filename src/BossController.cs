@@ -897,6 +897,8 @@ public class BossController : MonsterBase
     public void TargetableObject(GameObject obj)
     {
         target      = obj;
+        if (target == null)
+            return;
         soldierBase = target.GetComponent<SoldierBase>();
         soldierBase.OnKilled -= OnTargetDeath;
         soldierBase.OnKilled += OnTargetDeath;
@@ -952,6 +954,7 @@ public class BossController : MonsterBase
         if (target == null)
         {
             currentState = State.Standing;
+            return;
         }
         animator.SetBool("run", true);
         if (typeTarget == 1)
@@ -1325,7 +1328,8 @@ public class BossController : MonsterBase
         objFreeze.transform.parent = selfTransform;
         objFreeze.transform.localScale = new Vector3(useableHeight, useableHeight, 1);
         // The speeds are zeroed again on every tick for 4 seconds. The end sets them to the base
-        // values (1, _lookAheadDistance, moveSpeed), not to the values held before the freeze.
+        // values (1, _lookAheadDistance, moveSpeed), not to the values held before the freeze,
+        // halved while a slow runs so that its end restores them.
         ctFreeze = StartCoroutine(CoroutineUtils.Blink(4, 1f, delegate(bool result)
         {
             if (!isDead)
@@ -1339,6 +1343,17 @@ public class BossController : MonsterBase
             animator.speed = 1;
             navAgent.lookAheadDistance = _lookAheadDistance;
             navAgent.maxSpeed = moveSpeed;
+            if (ctSlow != null)
+            {
+                animator.speed /= 2;
+                navAgent.lookAheadDistance /= 2;
+                navAgent.maxSpeed /= 2;
+            }
+            if (objFreeze != null)
+            {
+                objFreeze.GetComponent<IReusable>().Destroy();
+                objFreeze = null;
+            }
             ctFreeze = null;
         }));
     }
@@ -1373,8 +1388,8 @@ public class BossController : MonsterBase
         }
         
         
-        // Clearing a handle does not stop its coroutine. Only ctRecoverHp is actually stopped
-        // here.
+        // Clearing a handle does not stop its coroutine. Only ctHypnotize, whose end would put the
+        // dead boss back in listCampB, and ctRecoverHp are actually stopped here.
         if(ctPush != null)
             ctPush = null;
         if(ctSlow != null)
@@ -1383,8 +1398,17 @@ public class BossController : MonsterBase
             ctStun = null;
         if(ctPoison != null)
             ctPoison = null;
+        if(ctFreeze != null)
+            ctFreeze = null;
+        if(ctDamage != null)
+            ctDamage = null;
         if(ctHypnotize != null)
+        {
+            StopCoroutine(ctHypnotize);
             ctHypnotize = null;
+            targetLayerMask.value = 1 << LayerMask.NameToLayer("Soldier_Layer") | 1 << LayerMask.NameToLayer("Player_Layer");
+            gameObject.layer = LayerMask.NameToLayer("Monster_Layer");
+        }
         if(ctRope != null)
             ctRope = null;
         if(ctRecoverHp != null)

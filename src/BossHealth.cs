@@ -60,7 +60,7 @@ public class BossHealth : HealthBase
             // still count toward the overall totals below.
             if (id == 61001 || id == 61002 || id == 61003 || id == 61004 || id == 61005
                 || id == 62001 || id == 62002 || id == 62003 || id == 62004 || id == 62005
-                || id == 63001 || id == 62002 || id == 62003 || id == 62004 || id == 62005)
+                || id == 63001 || id == 63002 || id == 63003 || id == 63004 || id == 63005)
             {
                 GameStatic.TrackingEnemiesDestroyedBySoldier++;
             }

@@ -11,6 +11,7 @@ public class MonsterBullet : BulletBase, IReusable
 	public Animator _anim;
 
 	Coroutine ctLaunch;
+    Tween tweenLaunch;
 
     System.Action<Vector3> callback;
 
@@ -22,6 +23,8 @@ public class MonsterBullet : BulletBase, IReusable
     public void OnObjectReuse()
     {
 		boxCollider.enabled = true;
+        callback = null;
+        CancelInvoke("Destroy");
 		Invoke("Destroy", 1.2f);
     }
 
@@ -31,6 +34,11 @@ public class MonsterBullet : BulletBase, IReusable
         {
             StopCoroutine(ctLaunch);
             ctLaunch = null;
+        }
+        if (tweenLaunch != null)
+        {
+            tweenLaunch.Kill();
+            tweenLaunch = null;
         }
         boxCollider.enabled = false;
         gameObject.SetActive(false);
@@ -84,7 +92,7 @@ public class MonsterBullet : BulletBase, IReusable
         base.LinearLaunch(from, to, speed);
         boxCollider.enabled = false;
         // Speed-based: speed is units per second. z again copies y.
-        transform.DOMove(new Vector3(to.x, to.y, to.y), speed).SetEase(Ease.Linear).SetSpeedBased().OnComplete(() =>
+        tweenLaunch = transform.DOMove(new Vector3(to.x, to.y, to.y), speed).SetEase(Ease.Linear).SetSpeedBased().OnComplete(() =>
         {
             boxCollider.enabled = true;
 			if (_anim != null)

@@ -1161,7 +1161,7 @@ public class MonsterController : MonsterBase
         if (!isHypnotize)
         {
           // A special hit on a non-tower halves its armor for 12 s.
-          if (isSpecialAtk && !soldierBase.isTower)
+          if (isSpecialAtk && soldierBase != null && !soldierBase.isTower)
           {
             gameManager.addArmorBreakingEffect(target.transform.position);
             soldierBase.iEffect.ArmorBreaking(12f);
@@ -1170,7 +1170,7 @@ public class MonsterController : MonsterBase
         }
         else
         {
-          if (isSpecialAtk && !monsterBase.isTower)
+          if (isSpecialAtk && monsterBase != null && !monsterBase.isTower)
           {
             gameManager.addArmorBreakingEffect(target.transform.position);
             monsterBase.iEffect.ArmorBreaking(12f);
@@ -1243,6 +1243,7 @@ public class MonsterController : MonsterBase
   {
     target = null;
     soldierBase = null;
+    monsterBase = null;
     hasTarget = false;
     navAgent.avoidRadius = _avoidRadius;
     navAgent.lookAheadDistance = _lookAheadDistance;
@@ -1310,6 +1311,7 @@ public class MonsterController : MonsterBase
       navAgent.maxSpeed *= 2;
       ctSlow = null;
       objSlow.GetComponent<IReusable>().Destroy();
+      objSlow = null;
     }));
     txtCode = "Slow";
   }
@@ -1391,7 +1393,7 @@ public class MonsterController : MonsterBase
 
   /// <summary>
   /// On expiry it restores speed 1 and the base move values, not the values that were active before
-  /// the stun.
+  /// the stun, halved while a slow runs so that its end restores them.
   /// </summary>
   public override void Stun(float time)
   {
@@ -1408,11 +1410,18 @@ public class MonsterController : MonsterBase
       animator.speed = 1;
       navAgent.lookAheadDistance = _lookAheadDistance;
       navAgent.maxSpeed = moveSpeed;
+      if (ctSlow != null)
+      {
+        animator.speed /= 2;
+        navAgent.lookAheadDistance /= 2;
+        navAgent.maxSpeed /= 2;
+      }
       if (objStun != null)
       {
         objStun.GetComponent<IReusable>().Destroy();
-        ctStun = null;
+        objStun = null;
       }
+      ctStun = null;
     }));
 
     txtCode = "Stun";
@@ -1439,11 +1448,12 @@ public class MonsterController : MonsterBase
     gameManager.listCampB.Remove(gameObject);
 
 
-    StartCoroutine(CoroutineUtils.WaitSeconds(10f, () =>
+    ctHypnotize = StartCoroutine(CoroutineUtils.WaitSeconds(10f, () =>
     {
       isHypnotize = false;
       target = null;
       soldierBase = null;
+      monsterBase = null;
       hasTarget = false;
       currentState = State.Standing;
       targetLayerMask = (1 << LayerMask.NameToLayer("Soldier_Layer") | (1 << LayerMask.NameToLayer("Player_Layer")));
@@ -1506,7 +1516,8 @@ public class MonsterController : MonsterBase
     objFreeze.transform.parent = selfTransform;
     objFreeze.transform.localScale = new Vector3(useableHeight, useableHeight, 1f);
     // Re-zeroes the speeds on every tick, so anything restoring them mid-freeze is overridden. It
-    // ends with speed 1 and the base values.
+    // ends with speed 1 and the base values, halved while a slow runs so that its end restores
+    // them.
     ctFreeze = StartCoroutine(CoroutineUtils.Blink(4f, 1f, (result) =>
     {
       if (!isDead)
@@ -1520,8 +1531,15 @@ public class MonsterController : MonsterBase
       animator.speed = 1;
       navAgent.lookAheadDistance = _lookAheadDistance;
       navAgent.maxSpeed = moveSpeed;
+      if (ctSlow != null)
+      {
+        animator.speed /= 2;
+        navAgent.lookAheadDistance /= 2;
+        navAgent.maxSpeed /= 2;
+      }
       ctFreeze = null;
       objFreeze.GetComponent<IReusable>().Destroy();
+      objFreeze = null;
     }));
 
     txtCode = "Freeze";
@@ -1615,6 +1633,11 @@ public class MonsterController : MonsterBase
       objSlow.GetComponent<IReusable>().Destroy();
       objSlow = null;
     }
+    if (objBuffDef != null)
+    {
+      objBuffDef.GetComponent<IReusable>().Destroy();
+      objBuffDef = null;
+    }
     if (ctPush != null)
     {
       StopCoroutine(ctPush);
@@ -1632,7 +1655,7 @@ public class MonsterController : MonsterBase
     if (objStun != null)
     {
       objStun.GetComponent<IReusable>().Destroy();
-      ctStun = null;
+      objStun = null;
     }
     if (ctStun != null)
     {
@@ -1644,10 +1667,27 @@ public class MonsterController : MonsterBase
       StopCoroutine(ctPoison);
       ctPoison = null;
     }
+    if (ctFreeze != null)
+    {
+      StopCoroutine(ctFreeze);
+      ctFreeze = null;
+    }
+    if (ctDamage != null)
+    {
+      StopCoroutine(ctDamage);
+      ctDamage = null;
+    }
+    if (ctBuffDef != null)
+    {
+      StopCoroutine(ctBuffDef);
+      ctBuffDef = null;
+    }
     if (ctHypnotize != null)
     {
       StopCoroutine(ctHypnotize);
       ctHypnotize = null;
+      targetLayerMask = (1 << LayerMask.NameToLayer("Soldier_Layer") | (1 << LayerMask.NameToLayer("Player_Layer")));
+      gameObject.layer = LayerMask.NameToLayer("Monster_Layer");
     }
     if (ctRope != null)
     {
@@ -1675,7 +1715,7 @@ public class MonsterController : MonsterBase
   public void DoExplosive()
   {
     isBomb = true;
-    atkRange = 0.25f;
+    rangeNormal = 0.25f;
     moveSpeed *= 2f;
     target = null;
     soldierBase = null;

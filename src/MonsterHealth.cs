@@ -108,10 +108,10 @@ public class MonsterHealth : HealthBase {
                 || id == 62004
                 || id == 62005
                 || id == 63001
-                || id == 62002
-                || id == 62003
-                || id == 62004
-                || id == 62005
+                || id == 63002
+                || id == 63003
+                || id == 63004
+                || id == 63005
                 )
                 GameStatic.TrackingEnemiesDestroyedBySoldier++;
             else if(id == 7003)

@@ -108,8 +108,8 @@ public class SpiderEgg : MonsterBase, IHealth
     {
         if (isDead) return;
 
-        // Armor raises damage taken: with armor 20, 10 damage becomes 12.
-        float calcDamage = damage * ((100 + armor) / 100f);
+        // Armor lowers damage taken: with armor 25, 10 damage becomes 8.
+        float calcDamage = damage * (100f / (100 + armor));
         currentHp -= calcDamage;
 
         // The bar is updated only while alive; reaching zero or below kills instead.
@@ -135,6 +135,7 @@ public class SpiderEgg : MonsterBase, IHealth
 
     public void ApplyDamage(int id, float damage)
     {
+        ApplyDamage(damage);
     }
 
     public void ApplyDamageToNeighbourOject(int id, float damage, float radius)

@@ -193,6 +193,80 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void A_hypnotized_monster_drops_a_dead_target_and_dying_under_hypnosis_stays_dead_and_comes_back_on_its_side()
+    {
+        GameManager gm = BattleScene.Build();
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        MonsterController monster = Monsters(gm)[0];
+        MonsterController other = Monsters(gm)[1];
+        monster.Hypnotize();
+        Engine.Run(1f);
+        Assert.Same(other, monster.monsterBase);
+        other.iHealth.ApplyDamage(100000);
+        Assert.Null(monster.monsterBase);
+
+        Engine.Run(8.5f);
+        monster.Hypnotize();
+        monster.iHealth.ApplyDamage(100000);
+        Engine.Run(1f);
+        Assert.DoesNotContain(monster.gameObject, gm.listCampB);
+        gm.PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/11001"), BattleScene.CampBPosition, Quaternion.identity);
+        gm.PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/11001"), BattleScene.CampBPosition, Quaternion.identity);
+        Assert.Contains(monster.gameObject, gm.listCampB);
+        Assert.Equal(LayerMask.NameToLayer("Monster_Layer"), monster.gameObject.layer);
+        Assert.Equal(1 << LayerMask.NameToLayer("Soldier_Layer") | 1 << LayerMask.NameToLayer("Player_Layer"), monster.targetLayerMask.value);
+    }
+
+    [Fact]
+    public void A_dead_monster_s_effects_end_with_it_and_leave_the_pooled_effects_that_others_wear()
+    {
+        GameManager gm = BattleScene.Build();
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        MonsterController monster = Monsters(gm)[0];
+        MonsterController other = Monsters(gm)[1];
+        monster.Slow();
+        Engine.Run(3.5f);
+        monster.Stun(0.5f);
+        monster.Freeze();
+        monster.IncreaseDef(20f, 10f);
+        other.Slow();
+        monster.iHealth.ApplyDamage(100000);
+        other.Stun(5f);
+        Engine.Run(1f);
+        Assert.Equal(2, other.GetComponentsInChildren<PoolObject>().Length);
+
+        gm.PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/11001"), BattleScene.CampBPosition, Quaternion.identity);
+        Assert.True(monster.gameObject.activeSelf);
+        Assert.Empty(monster.GetComponentsInChildren<PoolObject>());
+        monster.Freeze();
+        Engine.Run(1.1f);
+        Assert.Equal(0f, monster.navAgent.maxSpeed);
+        Engine.Run(0.5f);
+        monster.Slow();
+        Engine.Run(3.5f);
+        Assert.Equal(monster.moveSpeed, monster.navAgent.maxSpeed);
+        monster.Stun(0.5f);
+        monster.Slow();
+        Engine.Run(3.5f);
+        Assert.Equal(monster.moveSpeed, monster.navAgent.maxSpeed);
+        other.Freeze();
+        monster.iHealth.ApplyDamage(100000);
+        Assert.Single(other.GetComponentsInChildren<FreezeEffect>());
+    }
+
+    [Fact]
+    public void A_bomber_low_on_health_closes_in_to_a_quarter_unit_before_it_strikes()
+    {
+        GameManager gm = BattleScene.Build();
+        Engine.Run(0.1f);
+        gm.PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/12012"), new Vector3(15f, -1f, 0f), Quaternion.identity);
+        MonsterController bomber = Monsters(gm).Single(m => m.selfID == EnumID.MonsterID.ID_12012);
+        bomber.iHealth.ApplyDamage(bomber.hp * 0.7f * (100 + bomber.armor) / 100f);
+        Engine.Run(0.1f);
+        Assert.Equal(0.25f, bomber.atkRange);
+    }
+
+    [Fact]
     public void The_boss_guards_its_post_until_the_last_wave_shows_on_the_minimap_and_its_death_is_counted()
     {
         GameStatic.curStageNum = 4;
@@ -214,6 +288,35 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void A_boss_leaves_a_freeze_at_its_own_speed_counts_a_63002_kill_and_comes_back_from_the_pool_unchanged()
+    {
+        GameStatic.curStageNum = 4;
+        GameManager gm = BattleScene.Build();
+        Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        BossController boss = gm.listCampB.Select(g => g.GetComponent<BossController>()).Single(b => b != null);
+        boss.Freeze();
+        Engine.Run(1.5f);
+        boss.Slow();
+        Engine.Run(2.6f);
+        Assert.Empty(boss.GetComponentsInChildren<FreezeEffect>());
+        Engine.Run(1f);
+        Assert.Equal(boss.moveSpeed, boss.navAgent.maxSpeed);
+
+        boss.Freeze();
+        boss.Hypnotize();
+        boss.iHealth.ApplyDamage(63002, 100000);
+        Assert.Equal(1, GameStatic.TrackingEnemiesDestroyedBySoldier);
+        Engine.Run(1.5f);
+        gm.PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/12018"), BattleScene.CampBPosition, Quaternion.identity);
+        Assert.True(boss.gameObject.activeSelf);
+        Assert.Equal(LayerMask.NameToLayer("Monster_Layer"), boss.gameObject.layer);
+        Assert.Equal(1 << LayerMask.NameToLayer("Soldier_Layer") | 1 << LayerMask.NameToLayer("Player_Layer"), boss.targetLayerMask.value);
+        boss.Freeze();
+        Engine.Run(1.1f);
+        Assert.Equal(0f, boss.navAgent.maxSpeed);
+    }
+
+    [Fact]
     public void A_spider_egg_hatches_ten_spiders_unless_it_is_killed()
     {
         GameManager gm = BattleScene.Build();
@@ -222,6 +325,10 @@ public class BattleTests : GameTest
         gm.PoolSpawnMonster(egg, new Vector3(15f, -1f, 0f), Quaternion.identity);
         gm.PoolSpawnMonster(egg, new Vector3(14f, -1f, 0f), Quaternion.identity);
         SpiderEgg[] eggs = gm.listCampB.Select(g => g.GetComponent<SpiderEgg>()).Where(e => e != null).ToArray();
+        eggs[1].armor = 25;
+        eggs[1].ApplyDamage(10f);
+        eggs[1].ApplyDamage(61001, 10f);
+        Assert.Equal(eggs[1].hp - 16f, eggs[1].currentHp, 3);
         eggs[1].ApplyDamage(100000);
 
         Engine.Run(7f);
@@ -229,6 +336,33 @@ public class BattleTests : GameTest
         Assert.All(Monsters(gm), m => Assert.InRange(m.transform.position.x, 13f, 17f));
         Assert.False(eggs[0].gameObject.activeSelf);
         Assert.False(eggs[1].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void A_reused_arrow_keeps_neither_the_flight_nor_the_explosion_of_its_last_shot()
+    {
+        GameManager gm = BattleScene.Build();
+        Engine.Run(0.1f);
+        GameObject prefab = Resources.Load<GameObject>("npc/bullet/arrow");
+        MonsterBullet arrow = PoolManager.instance.ReuseObject(prefab, new Vector3(0f, 6f, 0f), Quaternion.identity).GetComponent<MonsterBullet>();
+        arrow.CurveLaunch(new Vector2(0f, 6f), new Vector2(1f, 6f), 2.5f, 5f, pos => { });
+        Engine.Run(1.5f);
+        Assert.Same(arrow, PoolManager.instance.ReuseObject(prefab, new Vector3(0f, 6f, 0f), Quaternion.identity).GetComponent<MonsterBullet>());
+        arrow.LinearLaunch(new Vector3(0f, 6f, 6f), new Vector3(30f, 6f, 6f), 2f);
+        Engine.Run(1.5f);
+
+        Vector3 from = BattleScene.CampAPosition + new Vector3(1f, 0f, 0f);
+        Assert.Same(arrow, PoolManager.instance.ReuseObject(prefab, from, Quaternion.identity).GetComponent<MonsterBullet>());
+        Engine.Run(0.2f);
+        Assert.Equal(from.x, arrow.transform.position.x);
+        arrow.damage = 10;
+        arrow.CurveLaunch(from, BattleScene.CampAPosition, 2.5f, 5f);
+        Engine.Run(0.7f);
+        Assert.True(GameStatic.CurrentHpCampA < GameStatic.HpCampA);
+        Assert.DoesNotContain(PoolManager.instance.transform.Cast<Transform>(), t => t.name == "explosive(Clone)");
+        Assert.Same(arrow, PoolManager.instance.ReuseObject(prefab, from, Quaternion.identity).GetComponent<MonsterBullet>());
+        Engine.Run(0.5f);
+        Assert.True(arrow.gameObject.activeSelf);
     }
     #endregion
 
