@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
 using UnityEngine;
@@ -53,7 +54,7 @@ public class Dialog_DailyLogin : MonoBehaviour
         root.position = new Vector2(end.x, root.position.y);
         root.gameObject.SetActive(true);
         panel.color = color;
-        root.DOMove(end, 0.5f).From().SetEase(Ease.OutCubic).OnComplete(() =>
+        root.DOMove(end, 0.5f).From().SetEase(Ease.OutCubic).SetUpdate(true).OnComplete(() =>
         {
             panel.DOFade(0.5f, 0.5f).SetUpdate(true);
         });
@@ -64,12 +65,12 @@ public class Dialog_DailyLogin : MonoBehaviour
     /// </summary>
     private void CloseDialog()
     {
-        // SetUpdate(true) lets the close tween run even when the time scale is 0.
+        // SetUpdate(true) lets the close tween and its fade run even when the time scale is 0.
         root.DOMove(end, 0.5f).SetEase(Ease.InCubic).SetUpdate(true).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
             root.position = Vector2.zero;
-            panel.DOFade(0f, 0.5f).OnComplete(() =>
+            panel.DOFade(0f, 0.5f).SetUpdate(true).OnComplete(() =>
             {
                 gameObject.SetActive(false);
             });
@@ -96,9 +97,8 @@ public class Dialog_DailyLogin : MonoBehaviour
     private void Save()
     {
         PlayerPrefs.SetInt("DaysCount", _daysCount);
-        // Stored as a long date string and read back with DateTime.Parse, so the round trip
-        // depends on the current culture's date format.
-        PlayerPrefs.SetString("LastLoginDateTime",_dailyLoginDateTime.ToLongDateString());
+        // Stored in the sortable form, which DateTime.Parse reads back in any culture.
+        PlayerPrefs.SetString("LastLoginDateTime",_dailyLoginDateTime.ToString("s", CultureInfo.InvariantCulture));
         // The claim flags are stored under an encrypted key name; Load reads them back under the
         // same encrypted key.
         PlayerPrefsX.SetIntArray(Xxtea.Encrypt("DailyLogin"),GameStatic.DailyLogin);
@@ -190,13 +190,12 @@ public class Dialog_DailyLogin : MonoBehaviour
                 yield return new WaitForSeconds(0.25f);
             }
 
-            // Passes if either there is no error or some body text came back, so a response with
-            // text is used even when an error is reported.
-            if (string.IsNullOrEmpty(www.error) || !string.IsNullOrEmpty(www.text))
+            // Passes if either there is no error or some body text came back, and that text parses
+            // as a date; any other reply is handled as a failed request and keeps the device time.
+            DateTime online;
+            if ((string.IsNullOrEmpty(www.error) || !string.IsNullOrEmpty(www.text)) && DateTime.TryParse(www.text, out online))
             {
-                // If parsing fails, TryParse sets now to DateTime.MinValue, which never matches a
-                // saved date, so the gift becomes claimable.
-                DateTime.TryParse(www.text, out now);
+                now = online;
                 HideLoadingPanel();
             }
             else

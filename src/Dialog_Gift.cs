@@ -26,7 +26,7 @@ public class Dialog_Gift : MonoBehaviour
         panel.color = color;
         // From() makes end the starting point, so the panel slides from end to the position it was
         // just given.
-        root.DOMove(end, 0.5f).From().SetEase(Ease.OutCubic).OnComplete(() =>
+        root.DOMove(end, 0.5f).From().SetEase(Ease.OutCubic).SetUpdate(true).OnComplete(() =>
         {
             panel.DOFade(0.5f, 0.5f).SetUpdate(true);
         });
@@ -38,7 +38,7 @@ public class Dialog_Gift : MonoBehaviour
         {
             root.gameObject.SetActive(false);
             root.position = Vector2.zero;
-            panel.DOFade(0f, 0.5f).OnComplete(() =>
+            panel.DOFade(0f, 0.5f).SetUpdate(true).OnComplete(() =>
             {
                 gameObject.SetActive(false);
             });

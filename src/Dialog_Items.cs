@@ -38,7 +38,7 @@ public class Dialog_Items : MonoBehaviour
         panel.color = color;
         // From() runs the tween from end to the root's current position, so the dialog ends where
         // line 38 placed it.
-        root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).SetUpdate(true).OnComplete(() =>
         {
             panel.DOFade(0.5f, 0.5f).SetUpdate(true); // hiệu ứng mờ nền
         });
@@ -56,7 +56,7 @@ public class Dialog_Items : MonoBehaviour
             // Reset so the next OpenDialog starts from a known position before line 38 overrides
             // x.
             root.position = Vector2.zero;
-            panel.DOFade(0f, 0.5f).OnComplete(() =>
+            panel.DOFade(0f, 0.5f).SetUpdate(true).OnComplete(() =>
             {
                 this.gameObject.SetActive(false);
             });

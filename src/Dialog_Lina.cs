@@ -39,7 +39,7 @@ public class Dialog_Lina : MonoBehaviour
         panel.color = color;
 
         // From() animates from end back to the position set above.
-        root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).SetUpdate(true).OnComplete(() =>
         {
             panel.DOFade(0.5f, 0.5f).SetUpdate(true); // hiệu ứng mờ nền
         });
@@ -49,12 +49,12 @@ public class Dialog_Lina : MonoBehaviour
     // Su dung doTween
     void CloseDialog()
     {
-        // SetUpdate(true) lets the close tween run even while the game is paused.
+        // SetUpdate(true) lets the close tween and its fade run even while the game is paused.
         root.DOMove(end, 0.5f).SetEase(Ease.InBack).SetUpdate(true).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
             root.position = Vector2.zero;
-            panel.DOFade(0f, 0.5f).OnComplete(() =>
+            panel.DOFade(0f, 0.5f).SetUpdate(true).OnComplete(() =>
             {
                 this.gameObject.SetActive(false);
             });

@@ -20,21 +20,22 @@ public class Dialog_Setting : MonoBehaviour {
         panel.color = color;
 
         root.DOMove(end, 0.5f, false).From()
-            .SetEase(Ease.OutBack)
+            .SetEase(Ease.OutBack).SetUpdate(true)
             .OnComplete(delegate {
-                // Unscaled fade so the panel still dims if opened while time is frozen elsewhere.
+                // Unscaled, as the slide-in, so the panel still dims if opened while time is frozen
+                // elsewhere.
                 panel.DOFade(0.5f, 0.5f).SetUpdate(true);
             });
     }
 
     void CloseDialog() {
-        // Unscaled so closing works even when timeScale is 0.
+        // Unscaled, the fade too, so closing works even when timeScale is 0.
         root.DOMove(end, 0.5f, false)   .SetUpdate(true)
             .SetEase(Ease.InBack)
             .OnComplete(delegate {
                 root.gameObject.SetActive(false);
                 root.position = Vector2.zero;
-                panel.DOFade(0, 0.5f).OnComplete(delegate () { gameObject.SetActive(false); });
+                panel.DOFade(0, 0.5f).SetUpdate(true).OnComplete(delegate () { gameObject.SetActive(false); });
             });
     }
 

@@ -321,7 +321,7 @@ public class Dialog_Skill : MonoBehaviour
         }        
 
         if (_seedPref.seed >= _seedCost)
-            txt_seed_cost.text = "<color=red>" + _seedPref.seed + "</color><color=green> / " + _seedCost + "</color>";
+            txt_seed_cost.text = "<color=green>" + _seedPref.seed + "</color><color=green> / " + _seedCost + "</color>";
         else
             txt_seed_cost.text = "<color=red>" + _seedPref.seed + " / </color><color=green>" + _seedCost + "</color>";
 

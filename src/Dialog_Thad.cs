@@ -28,6 +28,7 @@ public class Dialog_Thad : MonoBehaviour
         root.DOMove(end, 0.5f)
             .From()
             .SetEase(Ease.OutBack)
+            .SetUpdate(true)
             .OnComplete(() =>
             {
                 panel.DOFade(0.5f, 0.5f)
@@ -36,7 +37,7 @@ public class Dialog_Thad : MonoBehaviour
     }
     void CloseDialog()
     {
-        // SetUpdate(true) lets the close animation run even when timeScale is zero.
+        // SetUpdate(true) lets the close animation and its fade run even when timeScale is zero.
         root.DOMove(end, 0.5f)
             .SetEase(Ease.InBack)
             .SetUpdate(true)
@@ -47,6 +48,7 @@ public class Dialog_Thad : MonoBehaviour
                 // Next open keeps this y of 0 as the resting height.
                 root.position = Vector2.zero;
                 panel.DOFade(0, 0.5f)
+                .SetUpdate(true)
                 .OnComplete(() =>
                 {
                     this.gameObject.SetActive(false);

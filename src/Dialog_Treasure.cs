@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using DG.Tweening;
 using System;
+using System.Globalization;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -47,7 +48,7 @@ public class Dialog_Treasure : MonoBehaviour
     private bool _isReady;
     /// <summary>
     /// Seconds: 360 = 6 min ("06:00") and 72000 = 20 h ("20:00:00"). Update lowers both by frame
-    /// time while the countdown is running.
+    /// time while the countdown is running; ResetTime1 and ResetTime2 restore them for a new wait.
     /// </summary>
     private float maxTime1 = 360;
     private float maxTime2 = 72000;
@@ -65,7 +66,7 @@ public class Dialog_Treasure : MonoBehaviour
         panel.color = color;
         // From() makes the slide start at end and arrive at root's current position. The backdrop
         // fades to half alpha only after arrival.
-        root.DOMove(end, .5f).From().SetEase(Ease.OutBack).OnComplete(() =>
+        root.DOMove(end, .5f).From().SetEase(Ease.OutBack).SetUpdate(true).OnComplete(() =>
         {
             panel.DOFade(.5f, .5f).SetUpdate(true);
         });
@@ -73,13 +74,13 @@ public class Dialog_Treasure : MonoBehaviour
 
     private void CloseDialog()
     {
-        // SetUpdate(true) runs the slide-out on unscaled time, so it still plays while
-        // Time.timeScale is 0.
+        // SetUpdate(true) runs the slide-out and its fade on unscaled time, so they still play
+        // while Time.timeScale is 0.
         root.DOMove(end, .5f).SetEase(Ease.InBack).SetUpdate(true).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
             root.position = Vector2.zero;
-            panel.DOFade(0, .5f).OnComplete(() =>
+            panel.DOFade(0, .5f).SetUpdate(true).OnComplete(() =>
             {
                 this.gameObject.SetActive(false);
             });
@@ -93,9 +94,8 @@ public class Dialog_Treasure : MonoBehaviour
     #region Utilitys
     private void Save1(DateTime _time1)
     {
-        // Written with the current culture's default format and read back by DateTime.Parse. Both
-        // sides must use the same culture to round-trip.
-        PlayerPrefs.SetString("_lastDateTime1", _time1.ToString());
+        // Written in the sortable form, which DateTime.Parse reads back in any culture.
+        PlayerPrefs.SetString("_lastDateTime1", _time1.ToString("s", CultureInfo.InvariantCulture));
     }
     private void Load1()
     {
@@ -108,7 +108,7 @@ public class Dialog_Treasure : MonoBehaviour
     }
     private void Save2(DateTime _time2)
     {
-        PlayerPrefs.SetString("_lastDateTime2", _time2.ToString());
+        PlayerPrefs.SetString("_lastDateTime2", _time2.ToString("s", CultureInfo.InvariantCulture));
     }
     private void Load2()
     {
@@ -206,10 +206,9 @@ public class Dialog_Treasure : MonoBehaviour
                 txtMessage.text = PREFIX_LOADING + text;
                 yield return new WaitForSeconds(.25f);
             }
-            if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
+            // A body that is not a date takes the failed-request branch.
+            if (string.IsNullOrEmpty(www.error) && DateTime.TryParse(www.text, out _))
             {
-                // DateTime.Parse throws FormatException if the response body isn't a date it can
-                // read.
                 _nowDateTime1 = DateTime.Parse(www.text);
                 _nowDateTime2 = DateTime.Parse(www.text);
                 // Time since the last free claim. Example: saved 10:00:00, now 10:04:00 gives 240
@@ -256,7 +255,7 @@ public class Dialog_Treasure : MonoBehaviour
             txtMessage.text = PREFIX_LOADING + text;
             yield return new WaitForSeconds(.25f);
         }
-        if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
+        if (string.IsNullOrEmpty(www.error) && DateTime.TryParse(www.text, out _))
         {
             DateTime _getTime = DateTime.Parse(www.text);
             if (type == 1)
@@ -276,7 +275,8 @@ public class Dialog_Treasure : MonoBehaviour
         else {
             if (type == 1)
             {
-                // Device clock is stored in place of server time when the request fails.
+                // Device clock is stored in place of server time when the request fails or its
+                // body is not a date.
                 Save1(DateTime.Now);
                 txtTime1.text = "06:00";
             }
@@ -333,6 +333,7 @@ public class Dialog_Treasure : MonoBehaviour
 
     private void ResetTime1()
     {
+        maxTime1 = 360;
         _isFree1 = false;
         txtButton1.text = "(diamond)60";
         txtTime1.gameObject.SetActive(true);
@@ -340,6 +341,7 @@ public class Dialog_Treasure : MonoBehaviour
 
     private void ResetTime2()
     {
+        maxTime2 = 72000;
         _isFree2 = false;
         txtButton2.text = "(diamond)150";
         txtTime2.gameObject.SetActive(true);
@@ -431,7 +433,7 @@ public class Dialog_Treasure : MonoBehaviour
     private void GetTreasureGaren()
     {
         GameStruct.CardRerward[] _cards = new GameStruct.CardRerward[1];
-        _cards[0] = new GameStruct.CardRerward(5, "Hero Soul", sceneWidget.GetHeroSoulObjects[0], 1);
+        _cards[0] = new GameStruct.CardRerward(5, "Hero Soul", sceneWidget.GetHeroSoulObjects[0], 2);
         GameStatic.HeroPrefs[0].Soul += 2;
         GameObject _panel = Instantiate(Resources.Load<GameObject>("ui/Dialog_View"));
         _panel.transform.SetParent(canvasParent, false);

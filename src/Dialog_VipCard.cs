@@ -28,7 +28,7 @@ public class Dialog_VipCard : MonoBehaviour
 
         // From() plays the tween from end to the root's current position, so the card slides in
         // and the dim fades in after it lands.
-        this.root.DOMove (this.end, 0.5f).From ().SetEase (Ease.OutBack).OnComplete (delegate () {
+        this.root.DOMove (this.end, 0.5f).From ().SetEase (Ease.OutBack).SetUpdate (true).OnComplete (delegate () {
 
             this.panel.DOFade (0.5f, 0.5f).SetUpdate (true);
 
@@ -47,13 +47,14 @@ public class Dialog_VipCard : MonoBehaviour
     }
     private void CloseDialog ()
     {
-        // SetUpdate(true) lets the close animation run even while the game's time scale is zero.
+        // SetUpdate(true) lets the close animation and its fade run even while the game's time
+        // scale is zero.
         this.root.DOMove (this.end, 0.5f).SetEase (Ease.InBack).SetUpdate (true).OnComplete (delegate () {
 
             this.root.gameObject.SetActive (false);
 
             this.root.position = Vector2.zero;
-            this.panel.DOFade (0.0f, 0.5f).OnComplete (delegate () {
+            this.panel.DOFade (0.0f, 0.5f).SetUpdate (true).OnComplete (delegate () {
 
                 // The whole dialog is deactivated, so the next OnEnable plays the opening again.
                 this.gameObject.SetActive (false);

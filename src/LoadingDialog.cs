@@ -6,13 +6,20 @@ public class LoadingDialog : MonoBehaviour
 {
     public Image loadingTask;
 
+    private Tweener _tweener;
+
     private void OnEnable()
     {
         RotateLoading();
     }
 
+    private void OnDisable()
+    {
+        _tweener.Kill();
+    }
+
     void RotateLoading()
     {
-        loadingTask.gameObject.transform.DORotate(new Vector3(0, 0, 359), 1, RotateMode.FastBeyond360);
+        _tweener = loadingTask.gameObject.transform.DORotate(new Vector3(0, 0, 359), 1, RotateMode.WorldAxisAdd).SetLoops(-1).SetEase(Ease.Linear);
     }
 }

@@ -20,14 +20,14 @@ public class NotiOfAchievement : MonoBehaviour {
     #region CONCRETE METHODS - MONOBEHAVIOUR.
     private void Start()
     {
-        // The stamp is written with DateTime.ToString and read back with Convert.ToDateTime, both
-        // in the current culture.
+        // The stamp is written in the sortable form, which Convert.ToDateTime reads back in any
+        // culture.
         if (PlayerPrefs.HasKey("DailyAchievementTime"))
             startDate = System.Convert.ToDateTime(PlayerPrefs.GetString("DailyAchievementTime"));
         else
         {
             startDate = System.DateTime.Now;
-            PlayerPrefs.SetString("DailyAchievementTime", startDate.ToString());
+            PlayerPrefs.SetString("DailyAchievementTime", startDate.ToString("s", System.Globalization.CultureInfo.InvariantCulture));
         }
         // The day count is fractional and measured from the stamp, not from midnight. At 23 hours
         // it is 0.96, so no reset happens.
@@ -43,7 +43,7 @@ public class NotiOfAchievement : MonoBehaviour {
             GameStatic.DailyAchievementPrefs = GameStatic.NewDailyAchievements();
             // The new stamp is the reset moment itself, so the next reset comes 24 hours or more
             // after this one.
-            PlayerPrefs.SetString("DailyAchievementTime", System.DateTime.Now.ToString());
+            PlayerPrefs.SetString("DailyAchievementTime", System.DateTime.Now.ToString("s", System.Globalization.CultureInfo.InvariantCulture));
         }
 
     }

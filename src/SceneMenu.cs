@@ -2,6 +2,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using Firebase;
 using Firebase.Analytics;
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -43,11 +44,11 @@ public class SceneMenu : MonoBehaviour
 
         if (!PlayerPrefs.HasKey("_lastDateTime1"))
         {
-            PlayerPrefs.SetString("_lastDateTime1", DateTime.UtcNow.ToString());
+            PlayerPrefs.SetString("_lastDateTime1", DateTime.UtcNow.ToString("s", CultureInfo.InvariantCulture));
         }
         if (!PlayerPrefs.HasKey("_lastDateTime2"))
         {
-            PlayerPrefs.SetString("_lastDateTime2", DateTime.UtcNow.ToString());
+            PlayerPrefs.SetString("_lastDateTime2", DateTime.UtcNow.ToString("s", CultureInfo.InvariantCulture));
         }
         SoundManager.PlayMusic("menu");
 

@@ -351,6 +351,28 @@ public class MapTests : GameTest
         Assert.Equal("Coming soon....", ToastText());
     }
 
+    [Theory]
+    [InlineData("Dialog_Setting", typeof(Dialog_Setting))]
+    [InlineData("Dialog_DailyLogin", typeof(Dialog_DailyLogin))]
+    [InlineData("Dialog_Thad", typeof(Dialog_Thad))]
+    [InlineData("Dialog_VIPCard", typeof(Dialog_VipCard))]
+    [InlineData("Dialog_Treasure", typeof(Dialog_Treasure))]
+    [InlineData("Dialog_Gift", typeof(Dialog_Gift))]
+    [InlineData("Dialog_Items", typeof(Dialog_Items))]
+    [InlineData("Dialog_Lina", typeof(Dialog_Lina))]
+    public void A_map_dialog_slides_in_dims_and_closes_while_time_stands_still(string field, Type type)
+    {
+        SceneWidget widget = MapScene.Build();
+        Engine.Run(0.1f);
+        Time.timeScale = 0f;
+        GameObject dialog = Field<GameObject>(widget, field);
+        dialog.SetActive(true);
+        Engine.Run(1.1f);
+        Assert.Equal(0.5f, Field<Image>(dialog.GetComponent(type), "panel").color.a, 3);
+        dialog.SendMessage("OnClickClose");
+        Assert.True(Engine.RunUntil(() => !dialog.activeSelf, 3f));
+    }
+
     /// <summary>
     /// The map as the player comes back to it, with the screens the tutorial opens set up as the scene holds them.
     /// </summary>

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using StandIn;
@@ -296,12 +298,97 @@ public class ShopTests : GameTest
         Assert.True(RewardShown());
         int loot = Loot();
         Assert.True(loot > 0);
-        Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString("_lastDateTime1") == now.ToString() && PlayerPrefs.GetString("_lastDateTime2") == now.ToString()));
+        string stamp = now.ToString("s", CultureInfo.InvariantCulture);
+        Assert.True(Engine.RunUntil(() => PlayerPrefs.GetString("_lastDateTime1") == stamp && PlayerPrefs.GetString("_lastDateTime2") == stamp));
         Assert.Equal("(diamond)60", Field<Text>(treasure, "txtButton1").text);
 
         treasure.OnClickTreasure1();
         Assert.Equal(loot, Loot());
         Assert.Equal(0, (int)GameStatic.Diamond);
+
+        // The wait counted down in the open dialog; the next free claim waits the whole 6 minutes again.
+        Assert.True(Engine.RunUntil(() => Field<Text>(treasure, "txtButton1").text == "Free", 370f));
+        treasure.OnClickTreasure1();
+        Assert.True(Engine.RunUntil(() => !loading.activeSelf));
+        Engine.Run(1f);
+        Assert.Equal("(diamond)60", Field<Text>(treasure, "txtButton1").text);
+        Assert.StartsWith("05:5", Field<Text>(treasure, "txtTime1").text);
+    }
+
+    [Fact]
+    public void A_time_reply_that_is_not_a_date_is_taken_as_a_failed_request()
+    {
+        StartServer();
+        SceneWidget widget = Map();
+        Dialog_DailyLogin daily = MapScene.Dialog<Dialog_DailyLogin>(widget, "Dialog_DailyLogin");
+        OpenDaily(widget, daily);
+        ClaimDaily(daily);
+        Scene.Set(daily, "OnlineTimeUrl", "https://goo.gl/missing");
+        widget.OnClickDaily();
+        Engine.Run(1f);
+        Assert.StartsWith("No internet", Field<Text>(daily, "txtMessage").text);
+        ClaimDaily(daily);
+        Assert.Equal(1, PlayerPrefs.GetInt("DaysCount"));
+        Assert.Equal(0, GameStatic.HeroPrefs[2].Soul);
+
+        Dialog_Treasure treasure = MapScene.Dialog<Dialog_Treasure>(widget, "Dialog_Treasure");
+        GameObject loading = Field<GameObject>(treasure, "LoadingPanel");
+        widget.OnClickTreasure();
+        Assert.True(Engine.RunUntil(() => !loading.activeSelf));
+        Scene.Set(treasure, "OnlineTimeUrl", "https://goo.gl/json/");
+        treasure.OnClickTreasure1();
+        Assert.True(Engine.RunUntil(() => !loading.activeSelf, 5f));
+        Assert.Equal("06:00", Field<Text>(treasure, "txtTime1").text);
+        Assert.True(PlayerPrefs.HasKey("_lastDateTime1"));
+        treasure.OnClickClose();
+        Assert.True(Engine.RunUntil(() => !treasure.gameObject.activeSelf, 5f));
+        widget.OnClickTreasure();
+        Assert.True(Engine.RunUntil(() => !loading.activeSelf, 5f));
+        Assert.Equal("(diamond)60", Field<Text>(treasure, "txtButton1").text);
+    }
+
+    [Fact]
+    public void Days_saved_in_one_language_are_read_in_another()
+    {
+        GameServer server = StartServer();
+        server.Now = new DateTime(2030, 3, 15, 10, 0, 0);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+            MenuScene.Build();
+            Engine.Run(0.1f);
+            NewProcess();
+            SceneWidget widget = Map();
+            Dialog_DailyLogin daily = MapScene.Dialog<Dialog_DailyLogin>(widget, "Dialog_DailyLogin");
+            OpenDaily(widget, daily);
+            ClaimDaily(daily);
+            widget.OnClickTreasure();
+            Engine.Run(1f);
+            MapScene.Dialog<Dialog_Treasure>(widget, "Dialog_Treasure").OnClickTreasure1();
+            Assert.True(Engine.RunUntil(() => PlayerPrefs.HasKey("_lastDateTime1")));
+
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            NewProcess();
+            Console.SetOut(log);
+            widget = Map();
+            daily = MapScene.Dialog<Dialog_DailyLogin>(widget, "Dialog_DailyLogin");
+            OpenDaily(widget, daily);
+            Assert.True(Field<GameObject>(Field<DayItem[]>(daily, "dayItems")[0], "icoChecked").activeSelf);
+            Dialog_Treasure treasure = MapScene.Dialog<Dialog_Treasure>(widget, "Dialog_Treasure");
+            widget.OnClickTreasure();
+            Engine.Run(1f);
+            Assert.Equal("(diamond)60", Field<Text>(treasure, "txtButton1").text);
+            Assert.Equal("Free", Field<Text>(treasure, "txtButton2").text);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]
@@ -349,6 +436,8 @@ public class ShopTests : GameTest
         Engine.Run(1f);
         dialog.ClickMissionMain();
         List<AchievementItem> items = Field<List<GameObject>>(dialog, "listItems").Select(i => i.GetComponent<AchievementItem>()).ToList();
+        float[] progress = items.Select(i => Field<BaseAchievement>(i, "_achievement").Progress()).ToArray();
+        Assert.Equal(progress.OrderByDescending(p => p), progress);
         AchievementItem first = items.Single(i => Field<BaseAchievement>(i, "_achievement").Id == 0);
         AchievementItem second = items.Single(i => Field<BaseAchievement>(i, "_achievement").Id == 1);
 
