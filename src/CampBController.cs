@@ -70,6 +70,10 @@ public class CampBController : MonsterBase, IHealth
 
     public void ApplyDamage(float damage)
     {
+        if (GameStatic.CurrentHpCampB <= 0)
+        {
+            return;
+        }
         GameStatic.CurrentHpCampB -= damage;
         if (GameStatic.CurrentHpCampB > 0)
         {
@@ -90,8 +94,7 @@ public class CampBController : MonsterBase, IHealth
         {
             imgFillHp.fillAmount = 0f;
             animator.SetTrigger(fall);
-            // Disabling the collider stops further hits on the base, so the destroyed counter is
-            // not incremented again.
+            // Disabling the collider keeps the fallen base out of further searches.
             boxCollider.enabled = false;
             GameStatic.TrackingTowerDestroyed++;
         }

@@ -94,6 +94,20 @@ public class Dialog_Reward : MonoBehaviour
     private void Init()
     {
         _canExit = false;
+        _canClaimAll = false;
+        btnCard1.interactable = true;
+        btnCard2.interactable = true;
+        btnCard3.interactable = true;
+        btnCard4.interactable = true;
+        // The rewards and counts of an earlier opening go before this opening's are made.
+        if (_rewardObjs != null)
+        {
+            for (int i = 0; i < _rewardObjs.Length; i++)
+            {
+                Destroy(_rewardObjs[i]);
+                Destroy(_txtObjs[i]);
+            }
+        }
         _rewardObjs = new GameObject[4];
         _txtObjs = new GameObject[4];
         _rewards = new int[4] {-1, -1, -1, -1};
@@ -149,8 +163,9 @@ public class Dialog_Reward : MonoBehaviour
         {
             int heroCurrentId = (int) GameStatic.curStageNum / 5;
             // Integer division happens before FloorToInt. For example, stage 20 gives
-            // heroCurrentId 4, then 4 - (2 + 0) = index 2.
-            _heroSoulID = heroCurrentId - (2 + Mathf.FloorToInt(heroCurrentId / 9) * (7 + heroCurrentId / 7));
+            // heroCurrentId 4, then 4 - (2 + 0) = index 2; stages 5 and 45 come to -1, which wraps
+            // round the seven heroes to index 6.
+            _heroSoulID = (heroCurrentId + 7 - (2 + Mathf.FloorToInt(heroCurrentId / 9) * (7 + heroCurrentId / 7))) % 7;
         }
         else
         {

@@ -16,9 +16,16 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 
 	private ObscuredInt _value;
 
+	private Vector3 _diamondPosition;
+
 	private Tweener _tweener1;
 
 	private Tweener _tweener2;
+
+	private void Awake()
+	{
+		_diamondPosition = diamond.localPosition;
+	}
 
 	public void Destroy()
 	{
@@ -28,11 +35,14 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 	}
 
 	/// <summary>
-	/// Both loops run forever in yoyo mode, so they must be killed on pick; the diamond bobs 8
-	/// units up and back every 1.5 seconds while the shadow scales to 0.7.
+	/// A picked pile comes back with its shadow and the diamond where it started. Both loops run
+	/// forever in yoyo mode, so they must be killed on pick; the diamond bobs 8 units up and back
+	/// every 1.5 seconds while the shadow scales to 0.7.
 	/// </summary>
 	public void OnObjectReuse()
 	{
+		shadow.gameObject.SetActive(value: true);
+		diamond.localPosition = _diamondPosition;
 		_tweener1 = diamond.DOLocalMoveY(diamond.localPosition.y + 8f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 		_tweener2 = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 	}
@@ -45,11 +55,14 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 
 	public void OnClickPick()
 	{
+		// The shadow is hidden once the pile is picked, until it is reused.
+		if (!shadow.gameObject.activeSelf)
+		{
+			return;
+		}
 		SoundManager.Play("DiamondDropSFX");
 		_tweener1.Kill();
 		_tweener2.Kill();
-		// Adds the stored value once per tap; the looping tweens are already killed, but nothing
-		// here blocks a second tap within the 0.5 seconds before Destroy.
 		GameStatic.Diamond = (int)GameStatic.Diamond + (int)_value;
 		shadow.gameObject.SetActive(value: false);
 		txtGold.gameObject.SetActive(value: true);

@@ -11,6 +11,10 @@ public class HeapOfGold : MonoBehaviour, IReusable
 {
     /*------------------------------------------------------------------*/
     #region CONCRETE METHODS - MONOBEHAVIOUR
+	private void Awake()
+	{
+		_goldPosition = gold.localPosition;
+	}
 
     #endregion
 
@@ -33,6 +37,9 @@ public class HeapOfGold : MonoBehaviour, IReusable
 
 	public void OnObjectReuse()
 	{
+		// A picked pile comes back with its shadow and the gold where it started.
+		shadow.gameObject.SetActive(true);
+		gold.localPosition = _goldPosition;
 		// Both loops repeat without end (-1) until OnClickPick kills them. The gold rises 8 units
 		// over 1.5 s and comes back.
 		_tweener1 = gold.DOLocalMoveY(gold.localPosition.y + 8, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
@@ -47,6 +54,11 @@ public class HeapOfGold : MonoBehaviour, IReusable
 
 	public void OnClickPick()
 	{
+		// The shadow is hidden once the pile is picked, until it is reused.
+		if (!shadow.gameObject.activeSelf)
+		{
+			return;
+		}
 		SoundManager.Play("CoinDropSFX");
 		// The endless bob is killed first, so it does not fight the 25-unit rise started below on
 		// the same transform.
@@ -84,6 +96,8 @@ public class HeapOfGold : MonoBehaviour, IReusable
 	[SerializeField] private Text txtGold;
 
 	private ObscuredInt _value;
+
+	private Vector3 _goldPosition;
 
 	private Tweener _tweener1;
 	private Tweener _tweener2;

@@ -55,8 +55,8 @@ internal class MissionType9 : BaseMissionType
             _value += Time.deltaTime;
             if (mBody != null)
                 mBody.UpdateProgress(Progress());
-            // Checked every frame, including after the time ends, so a win after the limit still
-            // marks it met.
+            // Checked every frame, including after the time ends, when a win no longer marks it
+            // met.
             CheckComplete();
         }
         else
@@ -68,15 +68,15 @@ internal class MissionType9 : BaseMissionType
 
     void CheckComplete()
     {
-        // A result of 1 is taken as the win condition here.
-        if (GameStatic.IsWinOrLose == 1)
+        // A result of 1 is taken as the win condition here; it counts only before the limit.
+        if (GameStatic.IsWinOrLose == 1 && _value < _duration)
         {
             mBody.ActiveComplete(true);
             hasCompleted = true;
         }
         else if (_value >= _duration)
         {
-            // Shows failure but leaves hasCompleted unchanged, so a later win still overrides it.
+            // Shows failure; a win from here on no longer marks it met.
             mBody.ActiveComplete(false);
         }
     }

@@ -80,6 +80,10 @@ public class TowerA : SoldierBase, IHealth
 
 	public void ApplyDamage(float damage)
 	{
+		if (this._dead)
+		{
+			return;
+		}
 		// Rounded damage is subtracted; Mathf.RoundToInt rounds halves to even, so 12.5 becomes
 		// 12.
 		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
@@ -108,8 +112,8 @@ public class TowerA : SoldierBase, IHealth
 		}
 		else
 		{
-			// Turning the collider off and leaving listCampA keeps the dying tower from taking
-			// more hits or being counted.
+			// Turning the collider off and leaving listCampA keeps the dying tower from being
+			// targeted or counted.
 			this._dead = true;
 			this.animator.SetTrigger("dead");
 			this.box2D.enabled = false;

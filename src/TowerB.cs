@@ -76,6 +76,10 @@ public class TowerB : MonsterBase, IHealth
 
 	public void ApplyDamage(float damage)
 	{
+		if (this._dead)
+		{
+			return;
+		}
 		// Rounded damage is subtracted; a hit of 0.4 rounds to 0 and changes nothing.
 		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
 		if (this._curHP > 0)
@@ -97,7 +101,7 @@ public class TowerB : MonsterBase, IHealth
 			this.animator.SetTrigger("dead");
 			this.box2D.enabled = false;
 			GameManager.Instance.listCampB.Remove(base.gameObject);
-			// Counted only here, on the killing hit, because _curHP can only reach zero once.
+			// Counted only here, on the killing hit; a dead tower ignores later hits.
 			GameStatic.TrackingTowerDestroyed++;
 			if (this.OnKilled != null)
 			{

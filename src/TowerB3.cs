@@ -61,6 +61,10 @@ public class TowerB3 : MonsterBase, IHealth
 
 	public void ApplyDamage(float damage)
 	{
+		if (this._dead)
+		{
+			return;
+		}
 		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
 		if (this._curHP > 0)
 		{

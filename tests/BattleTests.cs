@@ -153,7 +153,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void Killed_monsters_leave_heaps_that_pay_when_picked()
+    public void Killed_monsters_leave_heaps_that_pay_once_when_picked_and_come_back_unpicked()
     {
         GameManager gm = BattleScene.Build();
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
@@ -172,10 +172,15 @@ public class BattleTests : GameTest
         int gold = GameStatic.CurrentGold;
         int earned = GameStatic.TrackingGoldEarned;
         heaps[0].OnClickPick();
+        heaps[0].OnClickPick();
         Assert.InRange(GameStatic.CurrentGold - gold, 10, 30);
         Assert.Equal(GameStatic.CurrentGold - gold, GameStatic.TrackingGoldEarned - earned);
         Engine.Run(1f);
         Assert.False(heaps[0].gameObject.activeSelf);
+
+        Assert.Same(heaps[0].gameObject, PoolManager.instance.ReuseObject(BattleScene.Effect("heapOfGold"), Vector3.zero, Quaternion.identity));
+        Assert.True(((Transform)Scene.Get(heaps[0], "shadow")).gameObject.activeSelf);
+        Assert.Equal(0f, ((Transform)Scene.Get(heaps[0], "gold")).localPosition.y);
     }
 
     [Fact]
@@ -234,19 +239,28 @@ public class BattleTests : GameTest
 
     #region Towers and camps
     [Fact]
-    public void Tower_A_shoots_monsters_and_enemy_towers_fall_or_spawn()
+    public void Tower_A_shoots_monsters_and_towers_fall_once_or_spawn()
     {
         GameManager gm = BattleScene.Build();
-        BattleScene.Tower<TowerB3>(new Vector3(18f, 0.5f, 0f));
+        TowerB3 spawner = BattleScene.Tower<TowerB3>(new Vector3(18f, 0.5f, 0f));
         Assert.True(Engine.RunUntil(() => GameStatic.TrackingEnemiesDestroyedByTower == 2, 40f));
         Assert.Equal(GameStatic.CurrentHpCampA, GameStatic.HpCampA);
         Assert.True(gm.idxWave < 3);
         Assert.True(Monsters(gm).Count(m => m.selfID == EnumID.MonsterID.ID_11003) >= 2);
 
         GameObject towerB = gm.listCampB.First(g => g.GetComponent<TowerB>() != null);
-        FallCamp(towerB);
+        TowerA towerA = gm.listCampA.First(g => g.GetComponent<TowerA>() != null).GetComponent<TowerA>();
+        int killed = 0;
+        towerA.OnKilled += () => killed++;
+        GameObject[] towers = { towerB, BattleScene.Tower<TowerB2>(new Vector3(18f, -1.5f, 0f)).gameObject, spawner.gameObject, towerA.gameObject };
+        Engine.Run(0.1f);
+        foreach (GameObject tower in towers)
+        {
+            FallCamp(tower);
+            FallCamp(tower);
+        }
         Assert.DoesNotContain(towerB, gm.listCampB);
-        Assert.Equal(1, GameStatic.TrackingTowerDestroyed);
+        Assert.Equal((3, 1), (GameStatic.TrackingTowerDestroyed, killed));
         Engine.Run(1f);
         Assert.True(towerB == null);
     }
@@ -259,6 +273,7 @@ public class BattleTests : GameTest
         GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
+        FallCamp(gm._campB);
         FallCamp(gm._campB);
         Assert.Equal(1, GameStatic.TrackingTowerDestroyed);
         Assert.Equal(-1, GameStatic.IsWinOrLose);
@@ -288,10 +303,15 @@ public class BattleTests : GameTest
         Assert.Equal(1, GameStatic.Star);
     }
 
-    [Fact]
-    public void A_win_from_stage_index_nine_offers_reward_cards()
+    /// <summary>
+    /// Stage index 45 is a fifth stage won for the first time: all four cards are one hero's souls.
+    /// </summary>
+    [Theory]
+    [InlineData(9)]
+    [InlineData(45)]
+    public void A_win_from_stage_index_nine_offers_reward_cards_each_time_the_dialog_opens(int stage)
     {
-        GameStatic.curStageNum = 9;
+        GameStatic.curStageNum = stage;
         GameManager gm = BattleScene.Build();
         UIManager ui = gm.uiManager;
         Assert.True(Engine.RunUntil(() => gm.idxWave == 1, 5f));
@@ -315,6 +335,19 @@ public class BattleTests : GameTest
         GameObject[] counts = (GameObject[])Scene.Get(reward, "_txtObjs");
         Assert.All(counts, c => Assert.True(c.activeSelf));
         Assert.Equal(before - 200 + counts.Skip(1).Sum(c => int.Parse(c.GetComponent<Text>().text.Substring(1))), Owned());
+
+        reward.OnClickExit();
+        Assert.True(Engine.RunUntil(() => !reward.gameObject.activeSelf, 2f));
+        ui.ShowDialogReward();
+        Engine.Run(0.1f);
+        Assert.All(counts, c => Assert.True(c == null));
+        Assert.True(((Button)Scene.Get(reward, "btnCard4")).interactable);
+        reward.OnClickCardOpen(3);
+        Engine.Run(1f);
+        GameStatic.Diamond = 200;
+        reward.OnClickClaimAll();
+        Engine.Run(1f);
+        Assert.All((GameObject[])Scene.Get(reward, "_txtObjs"), c => Assert.True(c.activeSelf));
     }
 
     [Fact]

@@ -186,6 +186,17 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void A_win_after_mission_nine_s_time_limit_does_not_meet_it()
+    {
+        Dialog_Mission dialog = Briefing(23, 3, out GameManager gm);
+        Start(gm, dialog);
+        GameStatic.HpCampA = GameStatic.CurrentHpCampA = 1e7f;
+        Engine.Run(281f);
+        Assert.Equal(-1, GameStatic.IsWinOrLose);
+        Assert.False(Result(WinAndShowResult(gm, dialog)[2]));
+    }
+
+    [Fact]
     public void A_hit_on_tower_A_or_on_a_weakened_castle_loses_while_missions_two_and_five_hold()
     {
         Dialog_Mission dialog = Briefing(9, 3, out GameManager gm);
@@ -208,6 +219,11 @@ public class MissionTests : GameTest
         Assert.Equal(-1, GameStatic.IsWinOrLose);
         gm._campA.GetComponent<IHealth>().ApplyDamage(1);
         Assert.Equal(0, GameStatic.IsWinOrLose);
+
+        NewProcess();
+        dialog = Briefing(14, 3, out gm);
+        Start(gm, dialog);
+        Assert.True(Result(WinAndShowResult(gm, dialog)[3]));
     }
 
     [Fact]

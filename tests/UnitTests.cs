@@ -404,15 +404,20 @@ public class UnitTests : GameTest
     }
 
     [Fact]
-    public void A_diamond_heap_pays_its_diamond_when_picked()
+    public void A_diamond_heap_pays_its_diamond_once_when_picked_and_comes_back_unpicked()
     {
         BattleScene.Build();
         HeapOfDiamond heap = PoolManager.instance.ReuseObject(BattleScene.Effect("heapOfDiamond"), Vector3.zero, Quaternion.identity).GetComponent<HeapOfDiamond>();
         heap.SetGoldToText(1);
         GameStatic.Diamond = 5;
         heap.OnClickPick();
+        heap.OnClickPick();
         Assert.Equal(6, (int)GameStatic.Diamond);
         Engine.Run(1f);
         Assert.False(heap.gameObject.activeSelf);
+
+        Assert.Same(heap.gameObject, PoolManager.instance.ReuseObject(BattleScene.Effect("heapOfDiamond"), Vector3.zero, Quaternion.identity));
+        Assert.True(((Transform)Scene.Get(heap, "shadow")).gameObject.activeSelf);
+        Assert.Equal(0f, ((Transform)Scene.Get(heap, "diamond")).localPosition.y);
     }
 }
