@@ -28,14 +28,14 @@ public class Attack11006 : MonsterAttackBase {
 	}
 	
 	/// <summary>
-	/// Spawns exactly five skeletons within one unit of the monster.
+	/// Spawns up to five skeletons within one unit of the monster.
 	/// </summary>
 	public override void Skill1 ()
 	{
         int i = 0;
-        // Retries until five valid points are found. If none are walkable nearby, the loop never
-        // ends.
-        while(i < 5) {
+        // Retries until five valid points are found, for at most 50 tries; fewer spawn if the map
+        // rejects the rest.
+        for(int tries = 0; i < 5 && tries < 50; tries++) {
             // insideUnitCircle gives x and y only, so z comes from the monster's position.
             Vector3 pos = (Vector3)monster.selfTransform.position + (Vector3)Random.insideUnitCircle;
             if(monster.navAgent.map.PointIsValid(pos)) {

@@ -17,9 +17,8 @@ public class Attack11007 : MonsterAttackBase {
 	{
 		if(monster.target != null) {
 			if(monster.soldierBase!=null || monster.monsterBase != null) {
-				// Repeats the outer condition, so this branch always runs and the poison branch
-				// below is never reached.
-				if(monster.soldierBase!=null || monster.monsterBase != null) {
+				// A plain strike, or on a special attack the toxic area that poisons those near.
+				if(!monster.isSpecialAtk) {
 					float damage = Random.Range(monster.atkMin, monster.atkMax);
 					if(!monster.isHypnotize && monster.soldierBase != null) {
 						monster.soldierBase.iHealth.ApplyDamage(damage);

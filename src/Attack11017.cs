@@ -30,21 +30,20 @@ public class Attack11017 : MonsterAttackBase
 	}
 
 	/// <summary>
-	/// The skill keeps trying random points within one unit until the map accepts one, so an egg is
-	/// always spawned.
+	/// The skill tries up to ten random points within one unit until the map accepts one, where the
+	/// egg is spawned; with none accepted no egg is laid this time.
 	/// </summary>
 	public override void Skill1()
 	{
-		Vector3 pos;
-		while (true)
+		for (int tries = 0; tries < 10; tries++)
 		{
 			// Each try picks a new offset inside the unit circle around the creature.
-			pos = monster.selfTransform.position + (Vector3)Random.insideUnitCircle;
+			Vector3 pos = monster.selfTransform.position + (Vector3)Random.insideUnitCircle;
 			if (monster.navAgent.map.PointIsValid(pos))
 			{
+				GameManager.Instance.PoolSpawnMonster(eggPrefab, pos, Quaternion.identity);
 				break;
 			}
 		}
-		GameManager.Instance.PoolSpawnMonster(eggPrefab, pos, Quaternion.identity);
 	}
 }

@@ -30,24 +30,23 @@ public class Attack11019 : MonsterAttackBase
 	}
 
 	/// <summary>
-	/// Five zombies are spawned, each at its own valid point found by retrying within one unit of
-	/// the creature.
+	/// Five zombies are spawned, each at its own valid point found within ten tries within one unit
+	/// of the creature; a zombie with no valid point found is not spawned.
 	/// </summary>
 	public override void Skill1()
 	{
 		for (int i = 0; i < 5; i++)
 		{
-			Vector3 pos;
-			while (true)
+			for (int tries = 0; tries < 10; tries++)
 			{
 				// Here base.transform is used rather than monster.selfTransform as the centre.
-				pos = base.transform.position + (Vector3)Random.insideUnitCircle;
+				Vector3 pos = base.transform.position + (Vector3)Random.insideUnitCircle;
 				if (monster.navAgent.map.PointIsValid(pos))
 				{
+					GameManager.Instance.PoolSpawnMonster(zombiePrefab, pos, Quaternion.identity);
 					break;
 				}
 			}
-			GameManager.Instance.PoolSpawnMonster(zombiePrefab, pos, Quaternion.identity);
 		}
 	}
 }

@@ -11,9 +11,8 @@ public class Attack12009 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                // Without parentheses, && binds tighter than ||, so towers on either side are
-                // excluded from the debuff roll.
-                if (this.monster.soldierBase != null && !this.monster.soldierBase.isTower || this.monster.monsterBase != null && !this.monster.monsterBase.isTower)
+                // The side that takes the debuff below must not be a tower.
+                if (!this.monster.isHypnotize && this.monster.soldierBase != null ? !this.monster.soldierBase.isTower : this.monster.monsterBase != null && !this.monster.monsterBase.isTower)
                     if (Random.value < 0.3f)
                     {
                         // The effect is drawn at target.transform.position even when the damage
@@ -57,7 +56,7 @@ public class Attack12009 : MonsterAttackBase
             {
                 // Same debuff roll as Attack1; the splash that follows uses 0.25f instead of a 1.4
                 // multiplier.
-                if (this.monster.soldierBase != null && !this.monster.soldierBase.isTower || this.monster.monsterBase != null && !this.monster.monsterBase.isTower)
+                if (!this.monster.isHypnotize && this.monster.soldierBase != null ? !this.monster.soldierBase.isTower : this.monster.monsterBase != null && !this.monster.monsterBase.isTower)
                     if (Random.value < 0.3f)
                     {
                         this.monster.gameManager.addArmorBreakingEffect(this.monster.target.transform.position);

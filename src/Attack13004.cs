@@ -13,10 +13,9 @@ public class Attack13004 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                // Because && binds tighter than ||, any non-tower monsterBase takes the dash even
-                // when isSpecialAtk is false.
-                if (this.monster.isSpecialAtk && this.monster.soldierBase != null && !this.monster.soldierBase.isTower ||
-                    this.monster.monsterBase != null && !this.monster.monsterBase.isTower)
+                // Only a special attack on a non-tower soldier or monster takes the dash.
+                if (this.monster.isSpecialAtk && (this.monster.soldierBase != null && !this.monster.soldierBase.isTower ||
+                    this.monster.monsterBase != null && !this.monster.monsterBase.isTower))
                 {
 
                     // The end point is taken once, so the dash does not follow a target that

@@ -66,9 +66,9 @@ public class Attack13006 : MonsterAttackBase
             SoundManager.Play("90005Skill2SFX");
 
             int i = 0;
-            // Only points that land on a valid map cell count, so exactly three bullets are sent
-            // out.
-            while (i < 3)
+            // Only points that land on a valid map cell count, so up to three bullets are sent out
+            // in at most 30 tries.
+            for (int tries = 0; i < 3 && tries < 30; tries++)
             {
                 var r2 = (Vector3)UnityEngine.Random.insideUnitCircle;
                 // The x offset is made positive before the facing sign is applied, so every point

@@ -84,11 +84,11 @@ public class Attack13017 : MonsterAttackBase
     }
 
     /// <summary>
-    /// This returns the monster to its normal animation and state loop. It can be called more than
-    /// once per lock.
+    /// This stops the lock's ticks and returns the monster to its normal animation and state loop.
+    /// It can be called more than once per lock.
     /// </summary>
     public void DoUnlock() {
-        if(ctLock != null) { ctLock = null; }
+        if(ctLock != null) { StopCoroutine(ctLock); ctLock = null; }
         monster.OnAnimationEnd();
         monster.animator.Play("stand");
     }

@@ -34,11 +34,11 @@ public class Attack20002 : MonsterAttackBase
                 }
                 else
                 {
-                    for (int i = 0; i < 8; )
+                    for (int i = 0, tries = 0; i < 8 && tries < 80; tries++)
                     {
                         // Each try picks a point within one unit of the boss, and only a point the
-                        // nav map accepts counts toward the eight skeletons. When no nearby point
-                        // is valid, the loop keeps going with no limit.
+                        // nav map accepts counts toward the eight skeletons. After 80 tries fewer
+                        // spawn if the map rejects the rest.
                         Vector3 randomPos = boss.selfTransform.position + (Vector3)Random.insideUnitCircle;
                         if (boss.navAgent.map.PointIsValid(randomPos))
                         {

@@ -26,9 +26,9 @@ public class Attack20003 : MonsterAttackBase
             }
             else
             {
-                // The loop exits only after it finds a point that the nav map accepts. If no point
-                // within one unit is valid, it never ends.
-                while (true)
+                // The loop exits once it finds a point that the nav map accepts. If none of ten
+                // points within one unit is valid, no egg is laid.
+                for (int tries = 0; tries < 10; tries++)
                 {
                     Vector3 randomPos = boss.selfTransform.position + (Vector3)Random.insideUnitCircle;
                     if (boss.navAgent.map.PointIsValid(randomPos))

@@ -27,9 +27,9 @@ public class Attack20005 : MonsterAttackBase
 
     public override void Skill1()
     {
-        // The loop ends only when the nav map accepts a point within one unit. Otherwise it spins
-        // for ever.
-        while (true)
+        // The loop ends when the nav map accepts a point within one unit, or after ten tries
+        // without an egg.
+        for (int tries = 0; tries < 10; tries++)
         {
             Vector3 randomPos = monster.selfTransform.position + (Vector3)Random.insideUnitCircle;
             if (monster.navAgent.map.PointIsValid(randomPos))

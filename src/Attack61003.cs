@@ -75,7 +75,7 @@ public class Attack61003 : SoldierAttackBase
                 {
                     soldier.selfTransform.position = soldier.monsterBase.transform.position;
                     // 15 percent dmg crit
-                    if (Random.Range(0, 100) > 15 || soldier.monsterBase.isBoss)
+                    if (Random.Range(0, 100) >= 15 || soldier.monsterBase.isBoss)
                     {
                         soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.30f);
                     }
@@ -101,7 +101,7 @@ public class Attack61003 : SoldierAttackBase
                     
                         soldier.selfTransform.position = soldier._soldierBase.transform.position;
                     // 15 percent dmg crit
-                    if (Random.Range(0, 100) > 15)
+                    if (Random.Range(0, 100) >= 15)
                     {
                         soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.30f);
                     }

@@ -32,8 +32,8 @@ public class Attack90002 : PlayerAttackBase {
         if (player.target != null && player.RaycastChecking()) {
             GameObject go = PoolManager.instance.ReuseObject (arrowAtk1, posAtk1.position, Quaternion.identity);
             BulletBase _bullet = go.GetComponent<BulletBase> ();
-            // An enemy-side hero's arrows look for "Soldier" and the player's look for "Enemy".
-            _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Enemy";
+            // An enemy-side hero's arrows look for "Soldier" and the player's look for "Monster".
+            _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
             _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
             _bullet.id = (int) player.selfID;
             _bullet.damage = Random.Range(player.atkMin, player.atkMax);
@@ -66,7 +66,7 @@ public class Attack90002 : PlayerAttackBase {
             if (i < 7) {
                 GameObject go = PoolManager.instance.ReuseObject (arrowSkill1, posSkill1.position, Quaternion.identity);
                 BulletBase _bullet = go.GetComponent<BulletBase> ();
-                _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Enemy";
+                _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
                 _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
                 _bullet.id = (int) player.selfID;
                 _bullet.damage = player.atk;
@@ -82,7 +82,7 @@ public class Attack90002 : PlayerAttackBase {
         Vector3 pos = target.transform.position + (Vector3) Random.insideUnitCircle * 0.15f;
         GameObject go = PoolManager.instance.ReuseObject (arrowSkill1, posSkill1.position, Quaternion.identity);
         BulletBase _bullet = go.GetComponent<BulletBase> ();
-        _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Enemy";
+        _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
             _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
         _bullet.damage = Random.Range(player.atkMin, player.atkMin) * 2.5f;
         _bullet.CurveLaunch (posSkill1.position, pos, Random.Range (1.0f, 2.0f), Random.Range (9.81f, 9.81f * 2));
@@ -120,9 +120,9 @@ public class Attack90002 : PlayerAttackBase {
                     
                 }
                 else{
-                    _bullet.GetComponent<Skill3__90002>().targetLayerMask = 1 << LayerMask.NameToLayer("Enemy_Layer");
+                    _bullet.GetComponent<Skill3__90002>().targetLayerMask = 1 << LayerMask.NameToLayer("Monster_Layer");
                 }
-                _bullet.GetComponent<Skill3__90002>().targetTag = player.isEnemy ? "Soldier" : "Enemy";
+                _bullet.GetComponent<Skill3__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
             } 
             // Mirrors the effect on x to match the hero's facing.
             go.transform.localScale = new Vector3 ((player.isFacing ? -1 : 1), 1, 1);

@@ -169,22 +169,24 @@ public class Attack90003 : PlayerAttackBase
         SoundManager.Play("90003Skill4SFX");
         skin = 1;
         // Each stat grows by its own rounded 30%, so atk 100 becomes 130.
-        player.atk += Mathf.RoundToInt(player.atk * 0.3f);
-        player.atkMin += Mathf.RoundToInt(player.atkMin * 0.3f);
-        player.atkMax += Mathf.RoundToInt(player.atkMax * 0.3f);
-        player.def += Mathf.RoundToInt(player.def * 0.5f);
+        int atk = Mathf.RoundToInt(player.atk * 0.3f), atkMin = Mathf.RoundToInt(player.atkMin * 0.3f), atkMax = Mathf.RoundToInt(player.atkMax * 0.3f);
+        int def = Mathf.RoundToInt(player.def * 0.5f);
+        float atkSpeed = player.atkSpeed;
+        player.atk += atk;
+        player.atkMin += atkMin;
+        player.atkMax += atkMax;
+        player.def += def;
         player.atkSpeed += Mathf.RoundToInt(player.atkSpeed * 0.3f);
 
-        // The revert takes 30% of the boosted value, so 130 drops to 91, not back to 100; a second
-        // cast inside 10 s stacks on top.
+        // The revert takes back what was added, so 130 drops back to 100.
         StartCoroutine(CoroutineUtils.WaitSeconds(10f, () =>
         {
             skin = 0;
-            player.atk -= Mathf.RoundToInt(player.atk * 0.3f);
-            player.atkMin -= Mathf.RoundToInt(player.atkMin * 0.3f);
-            player.atkMax -= Mathf.RoundToInt(player.atkMax * 0.3f);
-            player.def -= Mathf.RoundToInt(player.def * 0.5f);
-            player.atkSpeed -= Mathf.RoundToInt(player.atkSpeed * 0.3f);
+            player.atk -= atk;
+            player.atkMin -= atkMin;
+            player.atkMax -= atkMax;
+            player.def -= def;
+            player.atkSpeed = atkSpeed;
         }));
     }
 }

@@ -197,9 +197,11 @@ public class Attack90004 : PlayerAttackBase
     public override void Skill4()
     {
         SoundManager.Play("90004Skill4SFX");
-        player.atk += Mathf.RoundToInt(0.35f * player.atk);
-        player.atkMin += Mathf.RoundToInt(0.35f * player.atkMin);
-        player.atkMax += Mathf.RoundToInt(0.35f * player.atkMax);
+        int atk = Mathf.RoundToInt(0.35f * player.atk), atkMin = Mathf.RoundToInt(0.35f * player.atkMin), atkMax = Mathf.RoundToInt(0.35f * player.atkMax);
+        float moveSpeed = player.moveSpeed, atkRange = player.atkRange;
+        player.atk += atk;
+        player.atkMin += atkMin;
+        player.atkMax += atkMax;
         player.moveSpeed += player.moveSpeed * 0.3f;
         player.atkRange = 0.5f;
         
@@ -207,17 +209,16 @@ public class Attack90004 : PlayerAttackBase
         // redraw its display.
         player.CurrentHp = player.hp;
         player.GetComponent<PlayerHealth>().ApplyDamage(0);
-        // After 20 s the trigger starts the return animation; the revert subtracts 35% of boosted
-        // stats, so atk 100 goes 135 then 88.
+        // After 20 s the trigger starts the return animation; the revert takes back what was added
+        // and restores speed and range, so atk 100 goes 135 then back to 100.
         StartCoroutine(CoroutineUtils.WaitSeconds(20f, () =>
         {
             player.animator.SetTrigger("skill4_wolf");
-            player.atk -= Mathf.RoundToInt(0.35f * player.atk);
-            player.atkMin -= Mathf.RoundToInt(0.35f * player.atkMin);
-            player.atkMax -= Mathf.RoundToInt(0.35f * player.atkMax);
-            player.moveSpeed -= player.moveSpeed * 0.3f;
-            // Range is fixed to 0.35 on expiry, not to the value held before the skill.
-            player.atkRange = 0.35f;
+            player.atk -= atk;
+            player.atkMin -= atkMin;
+            player.atkMax -= atkMax;
+            player.moveSpeed = moveSpeed;
+            player.atkRange = atkRange;
         }));
     }
 

@@ -138,9 +138,9 @@ public class Attack90005 : PlayerAttackBase
     public override void Skill4()
     {
         SoundManager.Play("90005Skill2SFX");
-        // i only advances on a valid map point, so this loops until three points are found and
-        // never exits if the map rejects every sample.
-        for (int i = 0; i < 3;)
+        // i only advances on a valid map point; after 30 samples the loop ends with fewer than three
+        // meteors if the map rejects the rest.
+        for (int i = 0, tries = 0; i < 3 && tries < 30; tries++)
         {
             Vector3 pos = (Vector3)Random.insideUnitCircle;
             // Abs on x keeps every point in front of the hero up to 2 units, and the sign flip

@@ -14,9 +14,8 @@ public class Attack90006 : PlayerAttackBase
     {
         base.Start();
         PoolManager.instance.CreatePool(skill1Prefab, 3);
-        PoolManager.instance.CreatePool(skill2Prefab, 6);
-        // skill3Prefab is pooled via Skill2 and skill2Prefab is instantiated by Skill3, so only
-        // the prefabs with pools may go through ReuseObject.
+        // Skill2 reuses skill3Prefab from its pool, and Skill3 instantiates skill2Prefab.
+        PoolManager.instance.CreatePool(skill3Prefab, 6);
         PoolManager.instance.CreatePool(skill4Prefab, 3);
     }
     public override void Attack1()

@@ -116,6 +116,7 @@ public class BtnSkill : MonoBehaviour
         {
             StopCoroutine(ctCooldown);
             ctCooldown = null;
+            isPicked = false;
         }
 
         // After death the mask stays full and the button disabled until Player.ACTIVE resets them.
@@ -191,7 +192,7 @@ public class BtnSkill : MonoBehaviour
                     mask.fillAmount = 1;
 
                     EventManager.TriggerEvent(EventID.Player.SKILL_BLOCK, gameObject);
-                    StartCoroutine(CoroutineUtils.Blink(cooldown, binkRate, (resultBool) => mask.fillAmount -= binkRate / cooldown, () =>
+                    ctCooldown = StartCoroutine(CoroutineUtils.Blink(cooldown, binkRate, (resultBool) => mask.fillAmount -= binkRate / cooldown, () =>
                     {
                         EventManager.TriggerEvent(EventID.Player.SKILL_UNBLOCK, gameObject);
                         isPicked = false;

@@ -333,7 +333,6 @@ public class CameraManager : MonoBehaviour
                         {
                             StartCoroutine(waitFireSupport());
                         }
-                        GameStatic.TrackingDailyUsedSkillMap++;
                         break;
 
                     case 1: // hp

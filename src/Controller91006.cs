@@ -76,9 +76,10 @@ public class Controller91006 : MonoBehaviour, IReusable
         }
         if (target == null)
         {
-            overlapCircle = Physics2D.OverlapCircle(centerPivot.position, lookRange, targetLayerMask);
-            // OverlapCircle returns a single collider. If it is tagged CampB, no target is set
-            // this frame and the search repeats next frame.
+            // The first collider in range that is not CampB and carries what this mode hits: a
+            // SoldierBase in PvP, otherwise a MonsterBase that is not a tower.
+            overlapCircle = System.Array.Find(Physics2D.OverlapCircleAll(centerPivot.position, lookRange, targetLayerMask), c => !c.CompareTag("CampB")
+                && (GameStatic.isPVPMode ? c.GetComponent<SoldierBase>() != null : c.GetComponent<MonsterBase>() != null && !c.GetComponent<MonsterBase>().isTower));
             if (overlapCircle && !overlapCircle.CompareTag("CampB"))
             {
                 target = overlapCircle.gameObject;

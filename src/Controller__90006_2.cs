@@ -66,9 +66,8 @@ public class Controller__90006_2 : MonoBehaviour
                     monsterBase.iHealth.ApplyDamage(dmg);
                 }
                 count++;
-                // OverlapCircle returns a single collider, and it must differ from the target just
-                // hit.
-                overlap2D = Physics2D.OverlapCircle(centerPivot.position, radiusRange, targetLayerMask);
+                // The first collider in range other than the target just hit.
+                overlap2D = System.Array.Find(Physics2D.OverlapCircleAll(centerPivot.position, radiusRange, targetLayerMask), c => c.gameObject != target);
                 if (overlap2D && overlap2D.gameObject != target)
                 {
                     // Caps the chain at 8 hits; the eighth destroys the strike in place instead of

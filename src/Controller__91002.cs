@@ -71,7 +71,10 @@ public class Controller__91002 : MonoBehaviour, IReusable
         }
         if (target == null)
         {
-            overlapCircle = Physics2D.OverlapCircle(centerPivot.position, data.lookRange, targetLayerMask);
+            // The first collider in range that carries what this mode hits: a SoldierBase in PvP,
+            // otherwise a MonsterBase.
+            overlapCircle = System.Array.Find(Physics2D.OverlapCircleAll(centerPivot.position, data.lookRange, targetLayerMask),
+                c => GameStatic.isPVPMode ? c.GetComponent<SoldierBase>() != null : c.GetComponent<MonsterBase>() != null);
             if (overlapCircle)
             {
                 target = overlapCircle.gameObject;
@@ -152,8 +155,8 @@ public class Controller__91002 : MonoBehaviour, IReusable
                 var _bullet = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
                 var arrow = _bullet.GetComponent<BulletBase>();
                 // In PvP the arrow's target tag depends on side: the enemy player's arrows seek
-                // "Soldier" and the other side's seek "Enemy".
-                arrow.GetComponent<Arrow__91002>().targetTag = _player.isEnemy ? "Soldier" : "Enemy";
+                // "Soldier" and the other side's seek "Monster".
+                arrow.GetComponent<Arrow__91002>().targetTag = _player.isEnemy ? "Soldier" : "Monster";
                 arrow.damage = atk;
                 arrow.CurveLaunchObject(posAtk1.position, target.gameObject, 2f);
                 // The layer mask comes from _player in both modes, so _player must be set before

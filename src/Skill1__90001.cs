@@ -56,7 +56,7 @@ public class Skill1__90001 : ReusableBase
                     SoldierBase scevenger = c.gameObject.GetComponent<SoldierBase>();
                     IHealth health = c.gameObject.GetComponent<IHealth>();
                     IEffect effect = c.gameObject.GetComponent<IEffect>();
-                    if (health != null && effect != null && !scevenger.isTower)
+                    if (health != null && effect != null && scevenger != null && !scevenger.isTower)
                     {
                         effect.Stun(timeStun);
                         health.ApplyDamage(id, damage);
@@ -67,7 +67,7 @@ public class Skill1__90001 : ReusableBase
                     MonsterBase scevenger = c.gameObject.GetComponent<MonsterBase>();
                     IHealth health = c.gameObject.GetComponent<IHealth>();
                     IEffect effect = c.gameObject.GetComponent<IEffect>();
-                    if (health != null && effect != null && !scevenger.isTower)
+                    if (health != null && effect != null && (scevenger == null || !scevenger.isTower))
                     {
                         effect.Stun(timeStun);
                         health.ApplyDamage(id, damage);

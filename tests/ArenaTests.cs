@@ -178,6 +178,29 @@ public class ArenaTests : GameTest
             && team.All(t => t.position.x < gm.campAPos.x + 0.5f), 30f));
         Assert.True(Engine.RunUntil(() => GameStatic.IsWinOrLose == 0, 40f));
     }
+
+    /// <summary>
+    /// Skill 4 of heroes 90002 (two archers) and 90006 (a spirit), cast by camp B and tower B with an
+    /// opponent's soldier in the helper's reach.
+    /// </summary>
+    [Theory]
+    [InlineData(1)]
+    [InlineData(5)]
+    public void A_hero_s_helper_passes_over_camp_B_and_tower_B_to_the_opponent_s_soldier_in_its_reach(int hero)
+    {
+        StartServer();
+        GameStatic.heroSelected = hero;
+        GameManager gm = Battle(new HeroPrefs[0], new SoldierPrefs(61001, "Swordsman", 1, 1, 1, 0))._gameManager;
+        SoldierBase soldier = gm.listPVPEnemy.Single().GetComponent<SoldierBase>();
+        Assert.True(Engine.RunUntil(() => gm.listCampA.Any(g => g.GetComponent<PlayerController>() != null), 10f));
+        PlayerController player = gm.listCampA.Select(g => g.GetComponent<PlayerController>()).Single(p => p != null);
+        soldier.transform.position = new Vector3(18f, -1f, -1f);
+        soldier.iEffect.Stun(10f);
+        player.transform.position = new Vector3(16.5f, -1f, -1f);
+        player.iAttack.Skill4();
+        player.gameObject.SetActive(false);
+        Assert.True(Engine.RunUntil(() => soldier.isDead, 5f));
+    }
     #endregion
 
     #region Arena

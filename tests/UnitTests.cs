@@ -31,6 +31,12 @@ public class UnitTests : GameTest
         return gm.listCampB.Select(g => g.GetComponent<MonsterController>()).Where(m => m != null).ToArray();
     }
 
+    private static MonsterController Spawn(GameManager gm, int id, Vector3 position)
+    {
+        gm.PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/" + id), position, Quaternion.identity);
+        return gm.listCampB.Last().GetComponent<MonsterController>();
+    }
+
     /// <summary>
     /// A tap on a world point of the battle camera (at 0, 0, size 5, 1920 x 1080).
     /// </summary>
@@ -232,6 +238,51 @@ public class UnitTests : GameTest
     }
 
     [Fact]
+    public void Hero_90006_s_chain_strike_jumps_from_the_monster_it_hits_to_the_one_beside_it()
+    {
+        GameStatic.heroSelected = 5;
+        GameManager gm = Battle();
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        hero.transform.position = new Vector3(6f, -1f, -1f);
+        MonsterController first = Spawn(gm, 13017, new Vector3(8f, -1f, 0f));
+        MonsterController next = Spawn(gm, 13017, new Vector3(8.3f, -1f, 0f));
+        first.iEffect.Stun(5f);
+        next.iEffect.Stun(5f);
+        hero.target = first.gameObject;
+        hero.iAttack.Skill3();
+        Assert.False(hero.gameObject.activeSelf);
+        Assert.True(Engine.RunUntil(() => hero.gameObject.activeSelf, 3f));
+        Assert.True(first.currentHp < first.hp);
+        Assert.True(next.currentHp < next.hp);
+    }
+
+    /// <summary>
+    /// Skills that place what they bring within reach of their caster on the map, cast where no
+    /// point in reach is on it: they end, with nothing brought.
+    /// </summary>
+    [Theory]
+    [InlineData(11017)]
+    [InlineData(11019)]
+    [InlineData(90005)]
+    public void A_skill_that_spawns_near_its_caster_ends_where_no_point_near_is_on_the_map(int id)
+    {
+        GameStatic.heroSelected = 4;
+        GameManager gm = Battle();
+        Component caster = id == 90005 ? Units<PlayerController>(gm).Single() : Spawn(gm, id, Vector3.zero);
+        caster.transform.position = new Vector3(0f, 10f, 0f);
+        int units = gm.listCampB.Count;
+        if (id == 90005)
+        {
+            caster.GetComponent<IAttack>().Skill4();
+        }
+        else
+        {
+            caster.GetComponent<IAttack>().Skill1();
+        }
+        Assert.Equal(units, gm.listCampB.Count);
+    }
+
+    [Fact]
     public void A_hero_skill_is_cast_from_its_button_then_cools_down_and_a_mission_lock_refuses_it()
     {
         GameManager gm = Battle();
@@ -269,6 +320,25 @@ public class UnitTests : GameTest
         Assert.True(hero.isReflect);
     }
 
+    /// <summary>
+    /// Heroes 90003 (10 s) and 90004 (20 s): skill 4 raises his stats for a time, then puts them back.
+    /// </summary>
+    [Theory]
+    [InlineData(2, 10f)]
+    [InlineData(3, 20f)]
+    public void A_hero_s_timed_boost_ends_with_his_stats_as_before_it(int hero, float time)
+    {
+        GameStatic.heroSelected = hero;
+        GameManager gm = Battle();
+        PlayerController p = Units<PlayerController>(gm).Single();
+        var stats = (p.atk, p.atkMin, p.atkMax, p.def, p.atkSpeed, p.moveSpeed, p.atkRange);
+        GameObject.Find("BtnSkill4").GetComponent<BtnSkill>().OnClickSkill(4);
+        Engine.Run(1f);
+        Assert.True(p.atk > stats.atk);
+        Engine.Run(time);
+        Assert.Equal(stats, (p.atk, p.atkMin, p.atkMax, p.def, p.atkSpeed, p.moveSpeed, p.atkRange));
+    }
+
     [Fact]
     public void A_silenced_hero_s_skills_are_blocked_until_the_silence_ends()
     {
@@ -289,9 +359,12 @@ public class UnitTests : GameTest
         PlayerController hero = Units<PlayerController>(gm).Single();
         Button skill = (Button)Scene.Get(GameObject.Find("BtnSkill1").GetComponent<BtnSkill>(), "button");
         GameStatic.Diamond = 49;
+        GameObject.Find("BtnSkill1").GetComponent<BtnSkill>().OnClickSkill(1);
+        Engine.Run(1f);
         hero.iHealth.ApplyDamage(100000);
         Assert.False(skill.interactable);
-        Engine.Run(1f);
+        Engine.Run(13f);
+        Assert.False(skill.interactable);
         ui.OnClickRebornPlayer();
         Assert.Equal(49, (int)GameStatic.Diamond);
         Assert.False(hero.gameObject.activeSelf);
@@ -301,6 +374,9 @@ public class UnitTests : GameTest
         Assert.Contains(hero.gameObject, gm.listCampA);
         Assert.False(Shown(ui, "priceReborn"));
         Assert.True(skill.interactable);
+        GameObject.Find("BtnSkill1").GetComponent<BtnSkill>().OnClickSkill(1);
+        Engine.Run(1f);
+        Assert.False(skill.interactable);
 
         hero.iHealth.ApplyDamage(100000);
         Engine.Run(1f);
@@ -327,6 +403,56 @@ public class UnitTests : GameTest
         gm.PercentRecoverOfHero = 50f;
         hero.iHealth.AdditionHealth(100);
         Assert.Equal(hero.hp - 60f, hero.CurrentHp, 3);
+    }
+
+    /// <summary>
+    /// 11007 walks to the stunned hero long enough for its first strike to be its special one.
+    /// </summary>
+    [Fact]
+    public void The_poison_monster_s_special_strike_poisons_the_hero_beside_it()
+    {
+        GameManager gm = Battle();
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        hero.transform.position = new Vector3(4f, -1f, -1f);
+        hero.iEffect.Stun(30f);
+        MonsterController monster = Spawn(gm, 11007, new Vector3(14f, -1f, 0f));
+        Assert.True(Engine.RunUntil(() => monster.currentState == MonsterController.State.Attacking, 15f));
+        hero.transform.position = monster.transform.position - new Vector3(0.3f, 0f, 0f);
+        Engine.Run(0.5f);
+        Assert.NotNull(Scene.Get(hero, "ctPoison"));
+    }
+
+    [Fact]
+    public void A_hypnotized_13004_strikes_a_monster_where_it_stands_without_its_special_dash()
+    {
+        GameManager gm = Battle();
+        MonsterController target = Spawn(gm, 11001, new Vector3(8f, -1f, 0f));
+        MonsterController monster = Spawn(gm, 13004, new Vector3(8.6f, -1f, 0f));
+        target.iEffect.Stun(20f);
+        monster.Hypnotize();
+        Assert.True(Engine.RunUntil(() => target.currentHp < 50f, 4f));
+        Assert.True(monster.transform.position.x > 8.5f);
+    }
+
+    /// <summary>
+    /// 13017 dashes at a soldier and holds him; he dies, and it turns to the hero far away.
+    /// </summary>
+    [Fact]
+    public void The_13017_hold_ends_with_the_held_soldier_s_death()
+    {
+        GameManager gm = Battle();
+        PlayerController hero = Units<PlayerController>(gm).Single();
+        SoldierController soldier = gm.PoolSpawnSoldier(Resources.Load<GameObject>("npc/soldier/61001"), new Vector3(8f, -1f, -1f),
+            Quaternion.identity, null).GetComponent<SoldierController>();
+        MonsterController monster = Spawn(gm, 13017, new Vector3(8.6f, -1f, 0f));
+        monster.TargetableObject(soldier.gameObject);
+        monster.GetComponent<Attack13017>().Skill1();
+        Assert.True(Engine.RunUntil(() => soldier.currentHp < soldier.hp, 1.5f));
+        soldier.iHealth.ApplyDamage(100000);
+        Engine.Run(0.1f);
+        monster.TargetableObject(hero.gameObject);
+        Engine.Run(3f);
+        Assert.Equal(hero.hp, hero.CurrentHp);
     }
 
     [Fact]
