@@ -1710,10 +1710,12 @@ public class MonsterController : MonsterBase
 
   /// <summary>
   /// Marks the unit so ManualAttack uses skill1, doubles the moveSpeed field, and drops the target.
-  /// It then starts again from Standing.
+  /// It then starts again from Standing. A unit already marked is left as it is.
   /// </summary>
   public void DoExplosive()
   {
+    if (isBomb)
+      return;
     isBomb = true;
     rangeNormal = 0.25f;
     moveSpeed *= 2f;

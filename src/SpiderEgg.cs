@@ -86,9 +86,9 @@ public class SpiderEgg : MonsterBase, IHealth
     {
         // An egg killed by damage breaks without hatching.
         if (isKill) return;
-        // Loops until 10 spiders spawn; i only advances on a valid nav point, so it keeps retrying
-        // when points fall off the map.
-        for (int i = 0; i < 10;)
+        // Loops until 10 spiders spawn; i only advances on a valid nav point, and after 100 tries
+        // fewer spawn if the map rejects the rest.
+        for (int i = 0, tries = 0; i < 10 && tries < 100; tries++)
         {
             Vector3 randPos = transform.position + (Vector3)Random.insideUnitCircle;
             if (navAgent.map.PointIsValid(randPos))

@@ -266,9 +266,12 @@ public class BattleTests : GameTest
         Engine.Run(0.1f);
         gm.PoolSpawnMonster(Resources.Load<GameObject>("npc/monster/12012"), new Vector3(15f, -1f, 0f), Quaternion.identity);
         MonsterController bomber = Monsters(gm).Single(m => m.selfID == EnumID.MonsterID.ID_12012);
+        float speed = bomber.moveSpeed;
         bomber.iHealth.ApplyDamage(bomber.hp * 0.7f * (100 + bomber.armor) / 100f);
+        bomber.iHealth.ApplyDamage(1f);
         Engine.Run(0.1f);
         Assert.Equal(0.25f, bomber.atkRange);
+        Assert.Equal(speed * 2f, bomber.moveSpeed);
     }
 
     [Fact]
@@ -341,6 +344,10 @@ public class BattleTests : GameTest
         Assert.All(Monsters(gm), m => Assert.InRange(m.transform.position.x, 13f, 17f));
         Assert.False(eggs[0].gameObject.activeSelf);
         Assert.False(eggs[1].gameObject.activeSelf);
+
+        eggs[0].transform.position = new Vector3(0f, 10f, 0f);
+        eggs[0].EventDeadTrigger();
+        Assert.Equal(10, Monsters(gm).Count(m => m.selfID == EnumID.MonsterID.ID_11015));
     }
 
     [Fact]
