@@ -76,7 +76,7 @@ public class DataManager : MonoBehaviour
 
         if (scene.name == "map")
         {            
-            UploadData(SocialLoginController._myFile);
+            UploadData(SocialLoginController._userID);
         }
     }
 
@@ -143,7 +143,7 @@ public class DataManager : MonoBehaviour
         GameStatic.TrackingDailyVideoWatched = Convert.ToInt32(Xxtea.Decrypt(ObscuredPrefs.GetString(Xxtea.Encrypt("TrackingDailyVideoWatched"))));
         GameStatic.TrackingDailyWined = Convert.ToInt32(Xxtea.Decrypt(ObscuredPrefs.GetString(Xxtea.Encrypt("TrackingDailyWined"))));
 
-        SocialLoginController._myFile = ObscuredPrefs.GetString("userID");
+        SocialLoginController._userID = ObscuredPrefs.GetString("userID");
         GameStatic.vipExpire = ObscuredPrefs.GetInt("VIPExpire");
         GameStatic.DayViking = ObscuredPrefs.GetInt("DayViking");
         GameStatic.blockUser = ObscuredPrefs.GetInt("blockUser");
@@ -195,7 +195,7 @@ public class DataManager : MonoBehaviour
         ObscuredPrefs.SetString(Xxtea.Encrypt("TrackingDailyVideoWatched"), Xxtea.Encrypt(GameStatic.TrackingDailyVideoWatched.ToString()));
         ObscuredPrefs.SetString(Xxtea.Encrypt("TrackingDailyWined"), Xxtea.Encrypt(GameStatic.TrackingDailyWined.ToString()));
 
-        ObscuredPrefs.SetString("userID", SocialLoginController._myFile);
+        ObscuredPrefs.SetString("userID", SocialLoginController._userID);
         ObscuredPrefs.SetInt("VIPExpire", GameStatic.vipExpire);
         ObscuredPrefs.SetInt("DayViking", GameStatic.DayViking);
         ObscuredPrefs.SetInt("blockUser", GameStatic.blockUser);

@@ -137,19 +137,19 @@ public class DialogCreateNamePVP : MonoBehaviour
 
         #endregion
 
-        if (SocialLoginController._myFile.Length == 16 && SocialLoginController._avatar == string.Empty)
+        if (SocialLoginController._userID.Length == 16 && SocialLoginController._avatar == string.Empty)
         {
-            SocialLoginController._avatar = "graph.facebook.com/" + SocialLoginController._myFile + "/picture?type=normal";
+            SocialLoginController._avatar = "graph.facebook.com/" + SocialLoginController._userID + "/picture?type=normal";
         }
         else
         {
-            if(SocialLoginController._myFile != string.Empty && SocialLoginController._avatar == string.Empty)
+            if(SocialLoginController._userID != string.Empty && SocialLoginController._avatar == string.Empty)
             {
                 SocialLoginController._avatar = "http://game-server.example/FrontierWar/icon.png";
             }
         }
 
-        yield return StartCoroutine(UploadDataUserPVP(SocialLoginController._myFile, nameKingdom.text,
+        yield return StartCoroutine(UploadDataUserPVP(SocialLoginController._userID, nameKingdom.text,
             SocialLoginController._avatar, countryCode,
            power, MakeInfoPlayer(), JsonUtility.ToJson(teamFormation), string.Empty, string.Empty, timeZone, string.Empty, 5, 0, 0, Application.version));
 

@@ -314,7 +314,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
 
         this.powerTXT.text = power + "";
         if (FindObjectOfType<DataManager>() != null)
-            FindObjectOfType<DataManager>().GetComponent<DataManager>().SetFormationTeam(JsonUtility.ToJson(teamFormation), power, SocialLoginController._myFile, Application.version);
+            FindObjectOfType<DataManager>().GetComponent<DataManager>().SetFormationTeam(JsonUtility.ToJson(teamFormation), power, SocialLoginController._userID, Application.version);
 
     }
 

@@ -29,8 +29,8 @@ public class Dialog_PVP : MonoBehaviour
     public void GetDataPVP()
     {
         // Both requests run at once; their order of completion is not fixed.
-        StartCoroutine(GetCompetitorInRank(SocialLoginController._myFile));
-        StartCoroutine(GetPlayerPVPInfor(SocialLoginController._myFile));
+        StartCoroutine(GetCompetitorInRank(SocialLoginController._userID));
+        StartCoroutine(GetPlayerPVPInfor(SocialLoginController._userID));
     }
     /// <summary>
     /// Hiển thị thông tin đối thủ lên dialog

@@ -33,7 +33,7 @@ public class Dialog_PVPInfoHero : MonoBehaviour
         if (GameObject.FindObjectOfType<DataManager>() != null)
         {
             var _sendData = GameObject.FindObjectOfType<DataManager>().GetComponent<DataManager>();
-            _sendData.SetFormationTeam(JsonUtility.ToJson(team), SocialLoginController._myFile, Application.version);
+            _sendData.SetFormationTeam(JsonUtility.ToJson(team), SocialLoginController._userID, Application.version);
         }
     }
 

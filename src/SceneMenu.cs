@@ -55,7 +55,7 @@ public class SceneMenu : MonoBehaviour
         // CHeck ID login if it does not exist, show login dialog
 
 
-        if (PlayerPrefs.GetInt("login", 0) == 0 || SocialLoginController._myFile == "Default" || SocialLoginController._myFile == string.Empty)
+        if (PlayerPrefs.GetInt("login", 0) == 0 || SocialLoginController._userID == "Default" || SocialLoginController._userID == string.Empty)
         {
             _loginDialog.SetActive(true);
 			_loginButton.SetActive(true);

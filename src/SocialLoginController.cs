@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 public class SocialLoginController : MonoBehaviour
 {
 	public GameObject _loadingDialog;
-    public static string _myFile = "Default";
+    public static string _userID = "Default";
     public static string _avatar = string.Empty;
     #region Login Facebook
 
@@ -26,9 +26,9 @@ public class SocialLoginController : MonoBehaviour
             if (success)
             {
 				_loadingDialog.SetActive(true);
-				_myFile = Social.localUser.id;
+				_userID = Social.localUser.id;
                 PlayerPrefs.SetInt("login", 2);
-                DownloadDataFromServer(_myFile);
+                DownloadDataFromServer(_userID);
             }
             else
             {
@@ -50,10 +50,10 @@ public class SocialLoginController : MonoBehaviour
 			_loadingDialog.SetActive(true);
             // AccessToken class will have session details
             Facebook.Unity.AccessToken aToken = AccessToken.CurrentAccessToken;
-            _myFile = aToken.UserId;
-            Debug.Log(_myFile + "ID");
+            _userID = aToken.UserId;
+            Debug.Log(_userID + "ID");
             PlayerPrefs.SetInt("login", 1);
-            DownloadDataFromServer(_myFile);
+            DownloadDataFromServer(_userID);
         }
 		else
         {
@@ -130,7 +130,7 @@ public class SocialLoginController : MonoBehaviour
         if (w.error != null)
         {
             Debug.Log(w.error);
-            _myFile = "Default";
+            _userID = "Default";
             _loadingDialog.SetActive(false);
             MNPopup popup = new MNPopup("Login Failed", "Please check your connection and try again!");
             popup.AddAction("Ok", () => { });

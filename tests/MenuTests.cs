@@ -105,7 +105,7 @@ public class MenuTests : GameTest, IDisposable
         NewProcess();
         menu = MenuScene.Build();
         Engine.Run(0.1f);
-        Assert.Equal("fb-1", SocialLoginController._myFile);
+        Assert.Equal("fb-1", SocialLoginController._userID);
         Assert.False(Shown(menu, "_loginDialog"));
         Assert.False(Shown(menu, "_loginButton"));
     }
@@ -137,7 +137,7 @@ public class MenuTests : GameTest, IDisposable
     {
         PlayerPrefs.SetInt("login", login);
         SceneMenu menu = MenuScene.Build();
-        SocialLoginController._myFile = userId;
+        SocialLoginController._userID = userId;
         Engine.Run(0.1f);
         Assert.Equal(dialog, Shown(menu, "_loginDialog"));
         Assert.Equal(button, Shown(menu, "_loginButton"));
@@ -176,7 +176,7 @@ public class MenuTests : GameTest, IDisposable
         login.LoginWithGoogle();
         Assert.True(InScene("map"));
         Assert.Equal(2, PlayerPrefs.GetInt("login"));
-        Assert.Equal("g-1", SocialLoginController._myFile);
+        Assert.Equal("g-1", SocialLoginController._userID);
         Assert.NotNull(server.GetUserData("g-1"));
     }
 
