@@ -196,50 +196,50 @@ public class SocialLoginController : MonoBehaviour
         {
             Debug.Log("Lay du lieu thanh cong" + w.text);
 
-            UserSaveData UD = JsonUtility.FromJson<UserSaveData>(w.text);
+            UserSaveData userData = JsonUtility.FromJson<UserSaveData>(w.text);
 
-            GameStatic.DaySaved = UD.DaySaved;
-            GameStatic.heroSelected = UD.heroSelected;
-            GameStatic.Vip = UD.Vip;
-            GameStatic.Diamond = UD.Diamond;
-            GameStatic.diamondIAPCount = UD.diamondIAPCount;
-            GameStatic.Star = UD.Star;
-            GameStatic.Potion = UD.Potion;
-            GameStatic.StagePrefs = UD.StagePrefs;
-            GameStatic.HeroPrefs = UD.HeroPrefs;
-            GameStatic.SoldierPrefs = UD.SoldierPrefs;
-            GameStatic.SkillPrefs = UD.SkillPrefs;
-            GameStatic.ItemBagPrefs = UD.ItemBagPrefs;
-            GameStatic.SeedPrefs = UD.SeedPrefs;
-            GameStatic.AchievementPrefs = UD.AchievementPrefs;
-            GameStatic.DailyAchievementPrefs = UD.DailyAchievementPrefs;
+            GameStatic.DaySaved = userData.DaySaved;
+            GameStatic.heroSelected = userData.heroSelected;
+            GameStatic.Vip = userData.Vip;
+            GameStatic.Diamond = userData.Diamond;
+            GameStatic.diamondIAPCount = userData.diamondIAPCount;
+            GameStatic.Star = userData.Star;
+            GameStatic.Potion = userData.Potion;
+            GameStatic.StagePrefs = userData.StagePrefs;
+            GameStatic.HeroPrefs = userData.HeroPrefs;
+            GameStatic.SoldierPrefs = userData.SoldierPrefs;
+            GameStatic.SkillPrefs = userData.SkillPrefs;
+            GameStatic.ItemBagPrefs = userData.ItemBagPrefs;
+            GameStatic.SeedPrefs = userData.SeedPrefs;
+            GameStatic.AchievementPrefs = userData.AchievementPrefs;
+            GameStatic.DailyAchievementPrefs = userData.DailyAchievementPrefs;
             // tracking
-            GameStatic.TrackingEnemiesDestroyed = UD.TrackingEnemiesDestroyed;
-            GameStatic.TrackingEnemiesDestroyedBySoldier = UD.TrackingEnemiesDestroyedBySoldier;
-            GameStatic.TrackingEnemiesDestroyedByTower = UD.TrackingEnemiesDestroyedByTower;
-            GameStatic.TrackingEnemiesDestroyedByHero = UD.TrackingEnemiesDestroyedByHero;
-            GameStatic.TrackingTowerDestroyed = UD.TrackingTowerDestroyed;
-            GameStatic.TrackingHeroUpgrade = UD.TrackingHeroUpgrade;
-            GameStatic.TrackingStarEarned = UD.TrackingStarEarned;
-            GameStatic.TrackingBossDestroyed = UD.TrackingBossDestroyed;
-            GameStatic.TrackingGoldEarned = UD.TrackingGoldEarned;
-            GameStatic.TrackingCastleUpgrade = UD.TrackingCastleUpgrade;
-            GameStatic.TrackingWined = UD.TrackingWined;
-            GameStatic.TrackingLosed = UD.TrackingLosed;
+            GameStatic.TrackingEnemiesDestroyed = userData.TrackingEnemiesDestroyed;
+            GameStatic.TrackingEnemiesDestroyedBySoldier = userData.TrackingEnemiesDestroyedBySoldier;
+            GameStatic.TrackingEnemiesDestroyedByTower = userData.TrackingEnemiesDestroyedByTower;
+            GameStatic.TrackingEnemiesDestroyedByHero = userData.TrackingEnemiesDestroyedByHero;
+            GameStatic.TrackingTowerDestroyed = userData.TrackingTowerDestroyed;
+            GameStatic.TrackingHeroUpgrade = userData.TrackingHeroUpgrade;
+            GameStatic.TrackingStarEarned = userData.TrackingStarEarned;
+            GameStatic.TrackingBossDestroyed = userData.TrackingBossDestroyed;
+            GameStatic.TrackingGoldEarned = userData.TrackingGoldEarned;
+            GameStatic.TrackingCastleUpgrade = userData.TrackingCastleUpgrade;
+            GameStatic.TrackingWined = userData.TrackingWined;
+            GameStatic.TrackingLosed = userData.TrackingLosed;
             // Tracking daily
-            GameStatic.TrackingDailySoldierCalled = UD.TrackingDailySoldierCalled;
-            GameStatic.TrackingDailyUsedItemMap = UD.TrackingDailyUsedItemMap;
-            GameStatic.TrackingDailyUsedSkillMap = UD.TrackingDailyUsedSkillMap;
-            GameStatic.TrackingDailyVideoWatched = UD.TrackingDailyVideoWatched;
-            GameStatic.TrackingDailyWined = UD.TrackingDailyWined;
+            GameStatic.TrackingDailySoldierCalled = userData.TrackingDailySoldierCalled;
+            GameStatic.TrackingDailyUsedItemMap = userData.TrackingDailyUsedItemMap;
+            GameStatic.TrackingDailyUsedSkillMap = userData.TrackingDailyUsedSkillMap;
+            GameStatic.TrackingDailyVideoWatched = userData.TrackingDailyVideoWatched;
+            GameStatic.TrackingDailyWined = userData.TrackingDailyWined;
 
             // Vip
-            GameStatic.vipExpire = UD.vipExpire;
-            GameStatic.DayViking = UD.DayViking;
-            GameStatic.Tutorials = UD.Tutorials;
-            GameStatic.blockUser = UD.blockUser;
-            GameStatic.countInappMoney = UD.countInappMoney;
-            GameStatic.isLoginPVP = UD.isLoginPVP;
+            GameStatic.vipExpire = userData.vipExpire;
+            GameStatic.DayViking = userData.DayViking;
+            GameStatic.Tutorials = userData.Tutorials;
+            GameStatic.blockUser = userData.blockUser;
+            GameStatic.countInappMoney = userData.countInappMoney;
+            GameStatic.isLoginPVP = userData.isLoginPVP;
 
             SceneManager.LoadScene("map");
         }
