@@ -49,8 +49,8 @@ public class SocialLoginController : MonoBehaviour
         {
 			_loadingDialog.SetActive(true);
             // AccessToken class will have session details
-            Facebook.Unity.AccessToken aToken = AccessToken.CurrentAccessToken;
-            _userID = aToken.UserId;
+            Facebook.Unity.AccessToken accessToken = AccessToken.CurrentAccessToken;
+            _userID = accessToken.UserId;
             Debug.Log(_userID + "ID");
             PlayerPrefs.SetInt("login", 1);
             DownloadDataFromServer(_userID);
