@@ -114,9 +114,9 @@ public class SceneMenu : MonoBehaviour
    		SoundManager.Play("ButtonClickSFX");
 
         // load level
-        GameObject loading = Resources.Load<GameObject>("ui/loading");
-        GameObject t_loading = Instantiate(loading);
-        t_loading.GetComponent<Dialog_Loading>().PrepareLoad(1);
-        t_loading.GetComponent<Dialog_Loading>().DoLoadIn("map");
+        GameObject loadingPrefab = Resources.Load<GameObject>("ui/loading");
+        GameObject loading = Instantiate(loadingPrefab);
+        loading.GetComponent<Dialog_Loading>().PrepareLoad(1);
+        loading.GetComponent<Dialog_Loading>().DoLoadIn("map");
     }
 }
