@@ -52,15 +52,15 @@ public static class SoundManager
         music.Play();
     }
 
-    public static void SetPlayerPrefsMusicVolume(int v)
+    public static void SetPlayerPrefsMusicVolume(int volume)
     {
-        PlayerPrefs.SetInt(MusicVolumeKey, v);
+        PlayerPrefs.SetInt(MusicVolumeKey, volume);
         Init();
     }
 
-    public static void SetPlayerPrefsSFXVolume(int v)
+    public static void SetPlayerPrefsSFXVolume(int volume)
     {
-        PlayerPrefs.SetInt(SFXVolumeKey, v);
+        PlayerPrefs.SetInt(SFXVolumeKey, volume);
         Init();
     }
 }
