@@ -101,7 +101,7 @@ public class AdsController : MonoBehaviour {
 						popup.AddDismissListener(delegate () { });
 						popup.Show ();
 					}
-					GameStatic.Diamond = (int)GameStatic.Diamond + 20;
+					GameStatic.Diamond = GameStatic.Diamond + 20;
 					Firebase.Analytics.FirebaseAnalytics.LogEvent ("GiftVideoSuccess", "Successful", 1);
 				}
 
