@@ -56,7 +56,7 @@ public class Dialog_Achievement : MonoBehaviour
         root.gameObject.SetActive(true);
         panel.color = color;
         // From() plays the tween backwards, so the root travels from end to where it is now.
-        root.DOMove((Vector2)end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
         {
             ShortcutExtensions46.DOFade(panel, 0.5f, 0.5f);
         });
@@ -82,7 +82,7 @@ public class Dialog_Achievement : MonoBehaviour
 
     void CloseDialog()
     {
-        root.DOMove((Vector2)end, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
             root.position = Vector2.zero;
@@ -147,11 +147,10 @@ public class Dialog_Achievement : MonoBehaviour
             achievementList.Add(temp);
         }
 
-        // Higher Progress comes first; casting CompareTo to int changes nothing, since it already
-        // returns an int.
+        // Higher Progress comes first.
         achievementList.Sort(delegate (BaseAchievement x, BaseAchievement y)
         {
-            int num = (int)y.Progress().CompareTo(x.Progress());
+            int num = y.Progress().CompareTo(x.Progress());
             if (num != 0)
                 return num;
             return x.Earned().CompareTo(y.Earned());
@@ -178,7 +177,7 @@ public class Dialog_Achievement : MonoBehaviour
 
         dailyAchievementList.Sort(delegate (BaseAchievementDaily x, BaseAchievementDaily y)
         {
-            int num = (int)y.Progress().CompareTo(x.Progress());
+            int num = y.Progress().CompareTo(x.Progress());
             if (num != 0)
                 return num;
             return x.Earned().CompareTo(y.Earned());
