@@ -167,7 +167,7 @@ public class Dialog_Skill : MonoBehaviour
         {
             // Rune cost grows slightly faster than linearly. Level 0 costs 12, level 1 costs 26
             // (12 × 2^1.1 ≈ 25.7), and level 9 costs 151.
-            int costSeed = Mathf.RoundToInt(12f * Mathf.Pow((float)(GameStatic.SeedPrefs[i].level + 1), 1.1f));
+            int costSeed = Mathf.RoundToInt(12f * Mathf.Pow(GameStatic.SeedPrefs[i].level + 1, 1.1f));
             if (GameStatic.SeedPrefs[i].unlock == 0)
             {
                 if (GameStatic.SeedPrefs[i].seed >= costSeed)
@@ -282,7 +282,7 @@ public class Dialog_Skill : MonoBehaviour
         _curIdxSeed = idx;
         _seedPref = GameStatic.SeedPrefs[_curIdxSeed];
         // Same curve as in OnNotificationSeed, priced at the current level.
-        _seedCost = Mathf.RoundToInt(12f * Mathf.Pow((float)(_seedPref.level + 1), 1.1f));
+        _seedCost = Mathf.RoundToInt(12f * Mathf.Pow(_seedPref.level + 1, 1.1f));
 
         if (idx == 0)
         {
