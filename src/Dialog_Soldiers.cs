@@ -146,7 +146,7 @@ public class Dialog_Soldiers : MonoBehaviour
 			{
 				// This uses the same cost formula as setSummonDetail, so the badge agrees with the
 				// cost the dialog shows.
-				int num = Mathf.RoundToInt((float)arrSoldierItems[i].baseSoul * Mathf.Pow(1.08f, GameStatic.SoldierPrefs[i].Level));
+				int num = Mathf.RoundToInt(arrSoldierItems[i].baseSoul * Mathf.Pow(1.08f, GameStatic.SoldierPrefs[i].Level));
 				if (GameStatic.SoldierPrefs[i].Soul >= num)
 				{
 					return true;
@@ -271,9 +271,9 @@ public class Dialog_Soldiers : MonoBehaviour
 			}
 			setProperties();
 		}
-		else if ((int)GameStatic.Diamond >= Mathf.RoundToInt((float)soulCost * soldierBase.ratioDiamond))
+		else if ((int)GameStatic.Diamond >= Mathf.RoundToInt(soulCost * soldierBase.ratioDiamond))
 		{
-			GameStatic.Diamond -= Mathf.RoundToInt((float)soulCost * soldierBase.ratioDiamond);
+			GameStatic.Diamond -= Mathf.RoundToInt(soulCost * soldierBase.ratioDiamond);
 			soldierPref.Level++;
 			if (soldierPref.Id == 62003)
 			{
@@ -307,7 +307,7 @@ public class Dialog_Soldiers : MonoBehaviour
 		soldierPref = GameStatic.getSoldierPref((int)guiIconSoldier[currentIdx].summonID);
 		// Soul cost grows by 8% per level and is rounded to the nearest whole number; for example
 		// a base of 10 at level 5 gives 10 × 1.08^5 ≈ 14.69, which rounds to 15.
-		soulCost = Mathf.RoundToInt((float)soldierBase.baseSoul * Mathf.Pow(1.08f, soldierPref.Level));
+		soulCost = Mathf.RoundToInt(soldierBase.baseSoul * Mathf.Pow(1.08f, soldierPref.Level));
 		for (int i = 0; i < 15; i++)
 		{
 			if (i == idx)
@@ -377,11 +377,11 @@ public class Dialog_Soldiers : MonoBehaviour
 		txtTipDiamond.gameObject.SetActive(value: true);
 		if (Application.systemLanguage == SystemLanguage.Vietnamese)
 		{
-			txtTipDiamond.text = "Sử dụng <color=lime>" + Mathf.RoundToInt((float)soulCost * soldierBase.ratioDiamond) + "</color> (diamond) để nâng cấp";
+			txtTipDiamond.text = "Sử dụng <color=lime>" + Mathf.RoundToInt(soulCost * soldierBase.ratioDiamond) + "</color> (diamond) để nâng cấp";
 		}
 		else
 		{
-			txtTipDiamond.text = "Use <color=lime>" + Mathf.RoundToInt((float)soulCost * soldierBase.ratioDiamond) + "</color> (diamond) to upgrade this soldier";
+			txtTipDiamond.text = "Use <color=lime>" + Mathf.RoundToInt(soulCost * soldierBase.ratioDiamond) + "</color> (diamond) to upgrade this soldier";
 		}
 		txtSoul.text = "<color=red>" + soldierPref.Soul + "/</color><color=lime>" + soulCost + "</color>";
 	}
