@@ -218,7 +218,7 @@ public class Dialog_Achievement : MonoBehaviour
     /// Returns true as soon as one achievement is Locked and not Earned; Locked() here means ready
     /// to claim, and each check also calls Update.
     /// </summary>
-    public bool OnNofiticationAchievement()
+    public bool OnNotificationAchievement()
     {
         if (_achievement == null)
             _achievement = new Achievements();

@@ -69,7 +69,7 @@ public class NotiOfAchievement : MonoBehaviour {
 
     private void DetectNotification()
     {
-        if (dialogAchievement.OnNofiticationAchievement())
+        if (dialogAchievement.OnNotificationAchievement())
         {
             notiObject.SetActive(true);
         }
