@@ -142,7 +142,7 @@ public class Dialog_Skill : MonoBehaviour
     /// True as soon as any skill can be unlocked or levelled with the potions held. Locked skills
     /// count at their unlock cost, and skills at level 60 never count.
     /// </summary>
-    public bool OnNofiticationSkill()
+    public bool OnNotificationSkill()
     {
         for (int i = 0; i < GameStatic.SkillPrefs.Length; i++)
         {

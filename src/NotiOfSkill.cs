@@ -53,7 +53,7 @@ public class NotiOfSkill : MonoBehaviour {
         if (dialogSkill != null)
         {
             // Either a skill or a seed notification turns the badge on.
-            if (dialogSkill.OnNofiticationSkill()|| dialogSkill.OnNotificationSeed())
+            if (dialogSkill.OnNotificationSkill()|| dialogSkill.OnNotificationSeed())
             {
                 notiObject.SetActive(true);
             }
