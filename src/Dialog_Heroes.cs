@@ -119,7 +119,7 @@ public class Dialog_Heroes : MonoBehaviour
         CloseDialog();
     }
 
-    public bool OnNofitication()
+    public bool OnNotification()
     {
         for (int i = 0; i < GameStatic.HeroPrefs.Length; i++)
         {

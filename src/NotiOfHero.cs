@@ -69,7 +69,7 @@ public class NotiOfHero : MonoBehaviour
     /// </summary>
     private void DetectNotification()
     {
-        if (dialogHero.OnNofitication())
+        if (dialogHero.OnNotification())
         {
             notiObject.SetActive(true);
         }
