@@ -127,7 +127,7 @@ public class Dialog_Soldiers : MonoBehaviour
 		setSummonDetail(0);
 	}
 
-	public bool OnNofitication()
+	public bool OnNotification()
 	{
 		// Returns true as soon as one soldier could be unlocked with the current stars or upgraded
 		// with its own souls. Diamonds and the star thresholds for levels are not taken into

@@ -65,7 +65,7 @@ public class NotiOfSoldier : MonoBehaviour
     /// </summary>
     private void DetectNotification()
     {
-        if (dialogSoldier.OnNofitication())
+        if (dialogSoldier.OnNotification())
         {
             notiObject.SetActive(true);
         }
