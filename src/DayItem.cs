@@ -41,7 +41,7 @@ public class DayItem : MonoBehaviour
     /// Highlights only the tile whose idx equals today; every other tile goes back to the normal
     /// sprite, so the calls are safe to repeat.
     /// </summary>
-    public void SetTotay(int today)
+    public void SetToday(int today)
     {
         if (idx == today)
         {

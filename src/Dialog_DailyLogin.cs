@@ -215,18 +215,18 @@ public class Dialog_DailyLogin : MonoBehaviour
             // _daysCount - 1 because claiming advances the counter.
             if (_daysCount > 0)
             {
-                dayItems[_daysCount - 1].SetTotay(_daysCount - 1);
+                dayItems[_daysCount - 1].SetToday(_daysCount - 1);
             }
             else
             {
-                dayItems[_daysCount].SetTotay(_daysCount);
+                dayItems[_daysCount].SetToday(_daysCount);
             }
         }
         else
         {
             _canGetGift = true;
             // _daysCount indexes the next unclaimed day, so it must stay below dayItems.Length.
-            dayItems[_daysCount].SetTotay(_daysCount);
+            dayItems[_daysCount].SetToday(_daysCount);
         }
 
         SetInfos();
