@@ -34,7 +34,7 @@ public class NotiOfHero : MonoBehaviour
     {
         // A diamond change can alter what the hero dialog reports, so the badge is rechecked.
         EventManager.RegisterListener(EventID.Currency.diamond, UpdateDiamond);
-        EventManager.RegisterListener(EventID.Notification.Hero, OnHeroNotificaton);
+        EventManager.RegisterListener(EventID.Notification.Hero, OnHeroNotification);
     }
 
     /// <summary>
@@ -43,14 +43,14 @@ public class NotiOfHero : MonoBehaviour
     private void OnDisable()
     {
         EventManager.RemoveListener(EventID.Currency.diamond, UpdateDiamond);
-        EventManager.RemoveListener(EventID.Notification.Hero, OnHeroNotificaton);
+        EventManager.RemoveListener(EventID.Notification.Hero, OnHeroNotification);
     }
 
     private void UpdateDiamond(EventParam param)
     {
         DetectNotification();
     }
-    private void OnHeroNotificaton(EventParam arg0)
+    private void OnHeroNotification(EventParam arg0)
     {
         DetectNotification();
     }
