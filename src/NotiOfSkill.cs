@@ -30,14 +30,14 @@ public class NotiOfSkill : MonoBehaviour {
 	#region CONCRETE METHODS - EVENT
 	private void OnEnable()
     {
-        EventManager.RegisterListener(EventID.Notification.Skill, OnSkillNotificaton);
+        EventManager.RegisterListener(EventID.Notification.Skill, OnSkillNotification);
     }
 
     private void OnDisable()
     {
-        EventManager.RemoveListener(EventID.Notification.Skill, OnSkillNotificaton);
+        EventManager.RemoveListener(EventID.Notification.Skill, OnSkillNotification);
     }
-    private void OnSkillNotificaton(EventParam arg0)
+    private void OnSkillNotification(EventParam arg0)
     {
         DetectNotification();
     }
