@@ -33,7 +33,7 @@ public class NotiOfSoldier : MonoBehaviour
     {
         // Diamond changes trigger a recheck, as in the hero badge.
         EventManager.RegisterListener(EventID.Currency.diamond, UpdateDiamond);
-        EventManager.RegisterListener(EventID.Notification.Soldier, OnSoldierNotificaton);
+        EventManager.RegisterListener(EventID.Notification.Soldier, OnSoldierNotification);
     }
 
     /// <summary>
@@ -42,14 +42,14 @@ public class NotiOfSoldier : MonoBehaviour
     private void OnDisable()
     {
         EventManager.RemoveListener(EventID.Currency.diamond, UpdateDiamond);
-        EventManager.RemoveListener(EventID.Notification.Soldier, OnSoldierNotificaton);
+        EventManager.RemoveListener(EventID.Notification.Soldier, OnSoldierNotification);
     }
 
     private void UpdateDiamond(EventParam param)
     {
         DetectNotification();
     }
-    private void OnSoldierNotificaton(EventParam arg0)
+    private void OnSoldierNotification(EventParam arg0)
     {
         DetectNotification();
     }
