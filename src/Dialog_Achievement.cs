@@ -150,9 +150,9 @@ public class Dialog_Achievement : MonoBehaviour
         // Higher Progress comes first.
         achievementList.Sort(delegate (BaseAchievement x, BaseAchievement y)
         {
-            int num = y.Progress().CompareTo(x.Progress());
-            if (num != 0)
-                return num;
+            int byProgress = y.Progress().CompareTo(x.Progress());
+            if (byProgress != 0)
+                return byProgress;
             return x.Earned().CompareTo(y.Earned());
         });
 
@@ -177,9 +177,9 @@ public class Dialog_Achievement : MonoBehaviour
 
         dailyAchievementList.Sort(delegate (BaseAchievementDaily x, BaseAchievementDaily y)
         {
-            int num = y.Progress().CompareTo(x.Progress());
-            if (num != 0)
-                return num;
+            int byProgress = y.Progress().CompareTo(x.Progress());
+            if (byProgress != 0)
+                return byProgress;
             return x.Earned().CompareTo(y.Earned());
         });
 
