@@ -142,9 +142,9 @@ public class Dialog_Achievement : MonoBehaviour
 
         for (int i = 0; i < _achievement.GetAchievements.Length; i++)
         {
-            BaseAchievement temp = _achievement.GetAchievements[i];
-            temp.Update();
-            achievementList.Add(temp);
+            BaseAchievement achievement = _achievement.GetAchievements[i];
+            achievement.Update();
+            achievementList.Add(achievement);
         }
 
         // Higher Progress comes first.
@@ -169,9 +169,9 @@ public class Dialog_Achievement : MonoBehaviour
 
         for (int i = 0; i < _dailyAchievement.GetDailyAchievements.Length; i++)
         {
-            BaseAchievementDaily temp = _dailyAchievement.GetDailyAchievements[i];
-            temp.Update();
-            dailyAchievementList.Add(temp);
+            BaseAchievementDaily achievement = _dailyAchievement.GetDailyAchievements[i];
+            achievement.Update();
+            dailyAchievementList.Add(achievement);
         }
 
 
@@ -202,15 +202,15 @@ public class Dialog_Achievement : MonoBehaviour
     {
         for (int i = 0; i < _dailyAchievement.GetDailyAchievements.Length; i++)
         {
-            BaseAchievementDaily temp = _dailyAchievement.GetDailyAchievements[i];
-            temp.Update();
+            BaseAchievementDaily achievement = _dailyAchievement.GetDailyAchievements[i];
+            achievement.Update();
         }
 
         for (int i = 0; i < listDailyItems.Count; i++)
         {
-            BaseAchievementDaily _daily = dailyAchievementList[i];
+            BaseAchievementDaily achievement = dailyAchievementList[i];
             listDailyItems[i].GetComponent<DailyAchievementItem>().indexMission = i + 1;
-            listDailyItems[i].GetComponent<DailyAchievementItem>().SetAchievementInfo(this, _daily);
+            listDailyItems[i].GetComponent<DailyAchievementItem>().SetAchievementInfo(this, achievement);
         }
     }
 
