@@ -244,11 +244,11 @@ public class Dialog_Achievement : MonoBehaviour
         return false;
     }
 
-    public void GuiUnlockAchievement(string name, int num)
+    public void GuiUnlockAchievement(string name, int amount)
     {
         GameObject rewardPrefab = Instantiate(Resources.Load<GameObject>("ui/Dialog_View"));
         rewardPrefab.transform.SetParent(canvas, false);
-        rewardPrefab.GetComponent<Dialog_View>().InitReward(new GameStruct.CardRerward(0, String.Empty, GetGuiByName(name), num));
+        rewardPrefab.GetComponent<Dialog_View>().InitReward(new GameStruct.CardRerward(0, String.Empty, GetGuiByName(name), amount));
     }
 
 
