@@ -59,7 +59,7 @@ public class DayItem : MonoBehaviour
     /// </summary>
     public void OnAward(Transform canvasParent,int _numAward)
     {
-        GameStruct.CardRerward[] scriptableObjectList = {
+        GameStruct.CardRerward[] rewards = {
                new GameStruct.CardRerward(0,nameAward, objAward,_numAward)
             };
 
@@ -67,6 +67,6 @@ public class DayItem : MonoBehaviour
         // worldPositionStays false keeps the dialog's own layout values under the canvas instead
         // of working out a new world position.
         rewardPrefab.transform.SetParent(canvasParent, false);
-        rewardPrefab.GetComponent<Dialog_View>().InitReward(scriptableObjectList);
+        rewardPrefab.GetComponent<Dialog_View>().InitReward(rewards);
     }
 }
