@@ -57,10 +57,10 @@ public class DayItem : MonoBehaviour
     /// The amount passed in is shown instead of the serialized numAward; the reward name and object
     /// still come from this tile.
     /// </summary>
-    public void OnAward(Transform canvasParent,int _numAward)
+    public void OnAward(Transform canvasParent,int amount)
     {
         GameStruct.CardRerward[] rewards = {
-               new GameStruct.CardRerward(0,nameAward, objAward,_numAward)
+               new GameStruct.CardRerward(0,nameAward, objAward,amount)
             };
 
         GameObject rewardPrefab = Instantiate(Resources.Load<GameObject>("ui/Dialog_View"));
