@@ -56,14 +56,14 @@ internal class DailyAchievement7 : BaseAchievementDaily
 
     private int CheckAllDailyAchievement()
     {
-        int num = 0;
+        int earnedCount = 0;
         for (int i = 0; i < GameStatic.DailyAchievementPrefs.Length; i++)
         {
             if (GameStatic.DailyAchievementPrefs[i].earned == 1)
             {
-                num++;
+                earnedCount++;
             }
         }
-        return num;
+        return earnedCount;
     }
 }
