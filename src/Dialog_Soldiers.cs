@@ -146,8 +146,8 @@ public class Dialog_Soldiers : MonoBehaviour
 			{
 				// This uses the same cost formula as setSummonDetail, so the badge agrees with the
 				// cost the dialog shows.
-				int num = Mathf.RoundToInt(arrSoldierItems[i].baseSoul * Mathf.Pow(1.08f, GameStatic.SoldierPrefs[i].Level));
-				if (GameStatic.SoldierPrefs[i].Soul >= num)
+				int soulNeeded = Mathf.RoundToInt(arrSoldierItems[i].baseSoul * Mathf.Pow(1.08f, GameStatic.SoldierPrefs[i].Level));
+				if (GameStatic.SoldierPrefs[i].Soul >= soulNeeded)
 				{
 					return true;
 				}
