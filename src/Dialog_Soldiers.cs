@@ -329,8 +329,8 @@ public class Dialog_Soldiers : MonoBehaviour
 		}
 		// The prefab path is built from the icon index, so the resource folder has to contain one
 		// prefab for each index from 0 to 14.
-		GameObject original = Resources.Load<GameObject>("ui/npc/summon/" + idx);
-		GameObject gameObject = UnityEngine.Object.Instantiate(original);
+		GameObject prefab = Resources.Load<GameObject>("ui/npc/summon/" + idx);
+		GameObject gameObject = UnityEngine.Object.Instantiate(prefab);
 		gameObject.transform.SetParent(preview);
 		gameObject.transform.localPosition = Vector3.zero;
 		gameObject.transform.localScale = Vector3.one;
