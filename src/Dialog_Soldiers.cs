@@ -330,10 +330,10 @@ public class Dialog_Soldiers : MonoBehaviour
 		// The prefab path is built from the icon index, so the resource folder has to contain one
 		// prefab for each index from 0 to 14.
 		GameObject prefab = Resources.Load<GameObject>("ui/npc/summon/" + idx);
-		GameObject gameObject = UnityEngine.Object.Instantiate(prefab);
-		gameObject.transform.SetParent(preview);
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
+		GameObject model = UnityEngine.Object.Instantiate(prefab);
+		model.transform.SetParent(preview);
+		model.transform.localPosition = Vector3.zero;
+		model.transform.localScale = Vector3.one;
 		setProperties();
 		setDetailBtnUpgrade();
 	}
