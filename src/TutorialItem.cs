@@ -117,8 +117,8 @@ public class BaseTutorial
 			action();
 			this.Hide();
 		} else {
-			GameObject original = Resources.Load<GameObject>("ui/UITutorial");
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
+			GameObject prefab = Resources.Load<GameObject>("ui/UITutorial");
+			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(prefab);
 			this._UITutorial = gameObject.GetComponent<UITutorial>();
 			this._UITutorial.SetPosition(this, action, position, size);
 		}
