@@ -118,8 +118,8 @@ public class BaseTutorial
 			this.Hide();
 		} else {
 			GameObject prefab = Resources.Load<GameObject>("ui/UITutorial");
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(prefab);
-			this._UITutorial = gameObject.GetComponent<UITutorial>();
+			GameObject overlay = UnityEngine.Object.Instantiate<GameObject>(prefab);
+			this._UITutorial = overlay.GetComponent<UITutorial>();
 			this._UITutorial.SetPosition(this, action, position, size);
 		}
 	}
