@@ -266,10 +266,10 @@ public class Dialog_Heroes : MonoBehaviour
         }
         else
         {
-            int value = arrHeroItems[_idxHero].diamondToSoulPrice * soulCost.upgradeCost[heroPref.Level - 1];
-            if ((int)GameStatic.Diamond >= value)
+            int diamondCost = arrHeroItems[_idxHero].diamondToSoulPrice * soulCost.upgradeCost[heroPref.Level - 1];
+            if ((int)GameStatic.Diamond >= diamondCost)
             {
-                GameStatic.Diamond = (int)GameStatic.Diamond - value;
+                GameStatic.Diamond = (int)GameStatic.Diamond - diamondCost;
                 heroPref.Level++;
                 GameStatic.TrackingHeroUpgrade++;
                 if (heroPref.Id == EnumID.PlayerID.ID_90005)
