@@ -444,11 +444,11 @@ public class Dialog_Skill : MonoBehaviour
                     // from the list until a selected one is found.
                     if (CheckSelectedSkillMaximum())
                     {
-                        List<int> _array = Enumerable.Range(0, 4).ToList<int>();
+                        List<int> candidates = Enumerable.Range(0, 4).ToList<int>();
 
-                        while(_array.Count != 0)
+                        while(candidates.Count != 0)
                         {
-                            int _random = _array[Random.Range(0, _array.Count)];
+                            int _random = candidates[Random.Range(0, candidates.Count)];
                             if (_random != idx && GameStatic.SkillPrefs[_random].Selected == 1)
                             {
                                 GameStatic.SkillPrefs[_random].Selected = 0;
@@ -456,7 +456,7 @@ public class Dialog_Skill : MonoBehaviour
                                 ico_selected[_random].SetActive(false);
                                 break;
                             }
-                            _array.Remove(_random);
+                            candidates.Remove(_random);
                         }
                     }
 
