@@ -448,15 +448,15 @@ public class Dialog_Skill : MonoBehaviour
 
                         while(candidates.Count != 0)
                         {
-                            int _random = candidates[Random.Range(0, candidates.Count)];
-                            if (_random != idx && GameStatic.SkillPrefs[_random].Selected == 1)
+                            int candidate = candidates[Random.Range(0, candidates.Count)];
+                            if (candidate != idx && GameStatic.SkillPrefs[candidate].Selected == 1)
                             {
-                                GameStatic.SkillPrefs[_random].Selected = 0;
-                                img_select[_random].sprite = ui_unselect;
-                                ico_selected[_random].SetActive(false);
+                                GameStatic.SkillPrefs[candidate].Selected = 0;
+                                img_select[candidate].sprite = ui_unselect;
+                                ico_selected[candidate].SetActive(false);
                                 break;
                             }
-                            candidates.Remove(_random);
+                            candidates.Remove(candidate);
                         }
                     }
 
