@@ -146,14 +146,14 @@ public class Dialog_Skill : MonoBehaviour
     {
         for (int i = 0; i < GameStatic.SkillPrefs.Length; i++)
         {
-            int _skillCost = Formula.CalcPotionSkill(GameStatic.SkillPrefs[i].Level);
+            int skillCost = Formula.CalcPotionSkill(GameStatic.SkillPrefs[i].Level);
             if (GameStatic.SkillPrefs[i].Unlock == 0)
             {
-                if (GameStatic.Potion >= _skillCost)
+                if (GameStatic.Potion >= skillCost)
                     return true;
             }
             else
-            if (GameStatic.SkillPrefs[i].Level < 60 && GameStatic.Potion >= _skillCost)
+            if (GameStatic.SkillPrefs[i].Level < 60 && GameStatic.Potion >= skillCost)
             {
                 return true;
             }            
