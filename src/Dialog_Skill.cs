@@ -617,16 +617,16 @@ public class Dialog_Skill : MonoBehaviour
     /// </summary>
     bool CheckSelectedSkillMaximum()
     {
-        int _count = 0;
+        int selectedCount = 0;
         for (int i = 0; i < GameStatic.SkillPrefs.Length; i++)
         {
             if (GameStatic.SkillPrefs[i].Selected == 1)
             {
-                _count += 1;
+                selectedCount += 1;
             }
         }
 
-        if (_count >= 2)
+        if (selectedCount >= 2)
         {
             return true;
         }
