@@ -182,13 +182,13 @@ public class Dialog_Skill : MonoBehaviour
         return false;
     }
 
-    void SetTextName(string _text)
+    void SetTextName(string label)
     {
         // Level 60 is the cap and is shown as "Max" instead of a number.
         if (_skillPref.Level < 60)
-            txt_name.text = _text + _skillPref.Level;
+            txt_name.text = label + _skillPref.Level;
         else
-            txt_name.text = _text + "Max";
+            txt_name.text = label + "Max";
     }
 
     /// <summary>
@@ -269,12 +269,12 @@ public class Dialog_Skill : MonoBehaviour
         }
     }
 
-    void SetTextNameSeed(string _text)
+    void SetTextNameSeed(string label)
     {
         if (_seedPref.level < 60)
-            txt_name_seed.text = _text + _seedPref.level;
+            txt_name_seed.text = label + _seedPref.level;
         else
-            txt_name_seed.text = _text + "Max";
+            txt_name_seed.text = label + "Max";
     }
 
     void SetDetailSeeds(int idx)
