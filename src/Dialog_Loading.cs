@@ -41,12 +41,12 @@ public class Dialog_Loading : MonoBehaviour
     {
         // Ratio of the 960x640 base aspect to the screen aspect, e.g. 1920x1080 gives
         // 960*1080/(640*1920) = 0.84375.
-        float m_width = (BASE_WIDTH * Screen.height) / (BASE_HEIGHT * Screen.width);
+        float aspectRatio = (BASE_WIDTH * Screen.height) / (BASE_HEIGHT * Screen.width);
         // Stretches the doors by the inverse ratio, about 1.185 in that example, so they span a
         // wider screen.
-        doorLeft.localScale = new Vector3(1 / m_width, 1, 1);
+        doorLeft.localScale = new Vector3(1 / aspectRatio, 1, 1);
         // The negative x mirrors the right door.
-        doorRight.localScale = new Vector3(-1 / m_width, 1, 1);
+        doorRight.localScale = new Vector3(-1 / aspectRatio, 1, 1);
 
         _logo.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         _txtLoading.transform.localScale = Vector3.one;
