@@ -234,7 +234,7 @@ public class Dialog_Treasure : MonoBehaviour
     /// Restarts one chest's wait after a free claim. It uses server time, or the device clock if
     /// the request fails. It never sets _isReady, so ticking depends on Init having run.
     /// </summary>
-    IEnumerator Init2(int type)
+    IEnumerator RestartChestWait(int type)
     {
         ShowLoadingPanel();
         if (type == 1)
@@ -379,10 +379,10 @@ public class Dialog_Treasure : MonoBehaviour
     {
         if (_isFree1)
         {
-            // The reward is granted first. Init2 then resets the chest to paid and restarts its
+            // The reward is granted first. RestartChestWait then resets the chest to paid and restarts its
             // wait.
             GetTreasure1();
-            StartCoroutine(Init2(1));
+            StartCoroutine(RestartChestWait(1));
         }
         else if (GameStatic.Diamond >= 60)
         {
@@ -401,7 +401,7 @@ public class Dialog_Treasure : MonoBehaviour
         if (_isFree2)
         {
             GetTreasure2();
-            StartCoroutine(Init2(2));
+            StartCoroutine(RestartChestWait(2));
         }
         else if (GameStatic.Diamond >= 150)
         {
