@@ -400,7 +400,7 @@ public class SceneWidget : MonoBehaviour {
                 // This is the pointer's offset from the camera. origin stays fixed for the whole
                 // drag, so camera x = origin.x - offset.x keeps the grabbed world point under the
                 // finger. With origin 10, if the offset grows to 6, the camera moves to 4.
-                diference = (Camera.main.ScreenToWorldPoint(Input.mousePosition)) - mainCamera.transform.position;
+                dragOffset = (Camera.main.ScreenToWorldPoint(Input.mousePosition)) - mainCamera.transform.position;
                 if (!isDrag)
                 {
                     isDrag = true;
@@ -416,7 +416,7 @@ public class SceneWidget : MonoBehaviour {
         if (isDrag)
         {
             // Only x follows the drag. y and z stay at the map's fixed camera plane.
-            mainCamera.transform.position = new Vector3(Mathf.Clamp(origin.x - diference.x, minValue, maxValue), 0, -10f);
+            mainCamera.transform.position = new Vector3(Mathf.Clamp(origin.x - dragOffset.x, minValue, maxValue), 0, -10f);
         }
     }
 
@@ -610,7 +610,7 @@ public class SceneWidget : MonoBehaviour {
 	private float mainCameraWidth, mainCameraHeight;
 	private bool isDrag;
 	private Vector3 origin;
-	private Vector3 diference;
+	private Vector3 dragOffset;
 	private float minValue;
 	private float maxValue;
 
