@@ -38,14 +38,14 @@ public class SceneWidget : MonoBehaviour {
 		mainCameraHeight = 2f * mainCamera.orthographicSize;
 		mainCameraWidth = mainCameraHeight * mainCamera.aspect;
 		// These bounds keep the camera's view inside the two maps. With orthographicSize 5 and a
-		// 16:9 aspect, the width is 17.78, so minValue is map1's left edge + 8.89. tiledMap1 must
+		// 16:9 aspect, the width is 17.78, so minCameraX is map1's left edge + 8.89. tiledMap1 must
 		// lie left of tiledMap2.
-		minValue = tiledMap1.GetAnchorTiledMap(TiledMap.Anchor_TiledMap.MiddleLeft).x + (mainCameraWidth / 2);
-		maxValue = tiledMap2.GetAnchorTiledMap(TiledMap.Anchor_TiledMap.MiddleRight).x - (mainCameraWidth / 2);
+		minCameraX = tiledMap1.GetAnchorTiledMap(TiledMap.Anchor_TiledMap.MiddleLeft).x + (mainCameraWidth / 2);
+		maxCameraX = tiledMap2.GetAnchorTiledMap(TiledMap.Anchor_TiledMap.MiddleRight).x - (mainCameraWidth / 2);
 
 		// The camera centres 1.25 units left of the current flag. A flag at x 20 puts the camera
 		// at 18.75 before clamping.
-		mainCamera.transform.position = new Vector3(Mathf.Clamp(_curFlagPos.x - 1.25f, minValue, maxValue), 0, -10f);
+		mainCamera.transform.position = new Vector3(Mathf.Clamp(_curFlagPos.x - 1.25f, minCameraX, maxCameraX), 0, -10f);
 		
 		tutorials.GetTutorial(4).Show(OnClickSoldier, tfSoldierButton.position, new Vector2(110, 180));
         tutorials.GetTutorial(12).Show(OnClickTreasure, tfTreasureButton.position, new Vector2(110, 100));
@@ -232,7 +232,7 @@ public class SceneWidget : MonoBehaviour {
 			// param.data must be a boxed Vector3, or the cast throws.
 			_curFlagPos = (Vector3) param.data;
 			var effect = Instantiate (effectFlag, _curFlagPos, Quaternion.identity);
-			mainCamera.transform.position = new Vector3 (Mathf.Clamp (_curFlagPos.x - 1.25f, minValue, maxValue), 0, -10f);
+			mainCamera.transform.position = new Vector3 (Mathf.Clamp (_curFlagPos.x - 1.25f, minCameraX, maxCameraX), 0, -10f);
 		}
 	}
 
@@ -416,7 +416,7 @@ public class SceneWidget : MonoBehaviour {
         if (isDrag)
         {
             // Only x follows the drag. y and z stay at the map's fixed camera plane.
-            mainCamera.transform.position = new Vector3(Mathf.Clamp(origin.x - dragOffset.x, minValue, maxValue), 0, -10f);
+            mainCamera.transform.position = new Vector3(Mathf.Clamp(origin.x - dragOffset.x, minCameraX, maxCameraX), 0, -10f);
         }
     }
 
@@ -611,8 +611,8 @@ public class SceneWidget : MonoBehaviour {
 	private bool isDrag;
 	private Vector3 origin;
 	private Vector3 dragOffset;
-	private float minValue;
-	private float maxValue;
+	private float minCameraX;
+	private float maxCameraX;
 
 	private float stepValue;
 	private int _idxLevel;
