@@ -11,7 +11,7 @@ public class BaseAchievement
     /// The target count. It is compared against a GameStatic tracking counter and is also the
     /// divisor in Progress.
     /// </summary>
-    protected int _value;
+    protected int target;
 
     protected string icon;
     protected string iconReward;
@@ -96,7 +96,7 @@ class Achievement1 : BaseAchievement
     public Achievement1(string icon, string iconReward, int id, int enemyKilled, int diamondReward)
     {
         this.id = id;
-        _value = enemyKilled;
+        target = enemyKilled;
         rewardValue = diamondReward;
 
         this.icon = icon;
@@ -104,8 +104,8 @@ class Achievement1 : BaseAchievement
         // Names derive from the id: id 0 shows "Achievement 1" and id 49 shows "Achievement 50".
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Giết " + _value + " kẻ địch";
-        description_en = "Kill " + _value + " enemies";
+        description = "Giết " + target + " kẻ địch";
+        description_en = "Kill " + target + " enemies";
     }
     /// <summary>
     /// The result is not clamped: 600 kills against a 500 target gives 1.2. Callers drawing a bar
@@ -113,7 +113,7 @@ class Achievement1 : BaseAchievement
     /// </summary>
     public override float Progress()
     {
-        return (float)GameStatic.TrackingEnemiesDestroyed / _value;
+        return (float)GameStatic.TrackingEnemiesDestroyed / target;
     }
 
     /// <summary>
@@ -121,7 +121,7 @@ class Achievement1 : BaseAchievement
     /// </summary>
     public override string ProgressText()
     {
-        return GameStatic.TrackingEnemiesDestroyed + " / " + _value;
+        return GameStatic.TrackingEnemiesDestroyed + " / " + target;
     }
 
     /// <summary>
@@ -129,7 +129,7 @@ class Achievement1 : BaseAchievement
     /// </summary>
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingEnemiesDestroyed >= _value)
+        if (!Locked() && GameStatic.TrackingEnemiesDestroyed >= target)
         {
             GameStatic.UnlockAchievement(id);
         }
@@ -149,29 +149,29 @@ class Achievement2 : BaseAchievement
     public Achievement2(string icon, string iconReward, int id, int bossKilled, int diamondReward)
     {
         this.id = id;
-        _value = bossKilled;
+        target = bossKilled;
         rewardValue = diamondReward;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Giết " + _value + " boss";
-        description_en = "Kill " + _value + " bosses";
+        description = "Giết " + target + " boss";
+        description_en = "Kill " + target + " bosses";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingBossDestroyed / _value;
+        return (float)GameStatic.TrackingBossDestroyed / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingBossDestroyed + " / " + _value;
+        return GameStatic.TrackingBossDestroyed + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingBossDestroyed >= _value)
+        if (!Locked() && GameStatic.TrackingBossDestroyed >= target)
         {
             GameStatic.UnlockAchievement(id);
         }
@@ -188,29 +188,29 @@ class Achievement3 : BaseAchievement
     public Achievement3(string icon, string iconReward, int id, int goldEarned, int diamondReward)
     {
         this.id = id;
-        _value = goldEarned;
+        target = goldEarned;
         rewardValue = diamondReward;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Kiếm " + _value + " vàng";
-        description_en = "Earn " + _value + " gold";
+        description = "Kiếm " + target + " vàng";
+        description_en = "Earn " + target + " gold";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingGoldEarned / _value;
+        return (float)GameStatic.TrackingGoldEarned / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingGoldEarned + " / " + _value;
+        return GameStatic.TrackingGoldEarned + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingGoldEarned >= _value)
+        if (!Locked() && GameStatic.TrackingGoldEarned >= target)
         {
             GameStatic.UnlockAchievement(id);
         }
@@ -227,29 +227,29 @@ class Achievement4 : BaseAchievement
     public Achievement4(string icon, string iconReward, int id, int castleUpgraded, int diamondReward)
     {
         this.id = id;
-        _value = castleUpgraded;
+        target = castleUpgraded;
         rewardValue = diamondReward;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Nâng cấp thành " + _value + " lần";
-        description_en = "Upgrade castle " + _value + " times";
+        description = "Nâng cấp thành " + target + " lần";
+        description_en = "Upgrade castle " + target + " times";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingCastleUpgrade / _value;
+        return (float)GameStatic.TrackingCastleUpgrade / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingCastleUpgrade + " / " + _value;
+        return GameStatic.TrackingCastleUpgrade + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingCastleUpgrade >= _value)
+        if (!Locked() && GameStatic.TrackingCastleUpgrade >= target)
         {
             GameStatic.UnlockAchievement(id);
         }
@@ -270,7 +270,7 @@ class Achievement5 : BaseAchievement
     public Achievement5(string icon, string iconReward, int id, int wined, int soulReward, int idHero)
     {
         this.id = id;
-        _value = wined;
+        target = wined;
         rewardValue = soulReward;
         this.idHero = idHero;
 
@@ -278,22 +278,22 @@ class Achievement5 : BaseAchievement
         this.iconReward = iconReward;
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Chiến thắng " + _value + " lần";
-        description_en = "Win " + _value + " times";
+        description = "Chiến thắng " + target + " lần";
+        description_en = "Win " + target + " times";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingWined / _value;
+        return (float)GameStatic.TrackingWined / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingWined + " / " + _value;
+        return GameStatic.TrackingWined + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingWined >= _value)
+        if (!Locked() && GameStatic.TrackingWined >= target)
         {
             GameStatic.UnlockAchievement(id);
         }
@@ -312,7 +312,7 @@ class Achievement6 : BaseAchievement
     public Achievement6(string icon, string iconReward, int id, int losed, int soulReward, int idSoldier)
     {
         this.id = id;
-        _value = losed;
+        target = losed;
         rewardValue = soulReward;
         this.idSoldier = idSoldier;
 
@@ -320,22 +320,22 @@ class Achievement6 : BaseAchievement
         this.iconReward = iconReward;
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Thua " + _value + " lần";
-        description_en = "Lose " + _value + " times";
+        description = "Thua " + target + " lần";
+        description_en = "Lose " + target + " times";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingLosed / _value;
+        return (float)GameStatic.TrackingLosed / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingLosed + " / " + _value;
+        return GameStatic.TrackingLosed + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingLosed >= _value)
+        if (!Locked() && GameStatic.TrackingLosed >= target)
         {
             GameStatic.UnlockAchievement(id);
         }
@@ -353,29 +353,29 @@ class Achievement7 : BaseAchievement
     public Achievement7(string icon, string iconReward, int id, int heroUpgraded, int diamondReward)
     {
         this.id = id;
-        _value = heroUpgraded;
+        target = heroUpgraded;
         rewardValue = diamondReward;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Tăng cấp anh hùng " + _value + " lần";
-        description_en = "Upgrade hero " + _value + " times";
+        description = "Tăng cấp anh hùng " + target + " lần";
+        description_en = "Upgrade hero " + target + " times";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingHeroUpgrade / _value;
+        return (float)GameStatic.TrackingHeroUpgrade / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingHeroUpgrade + " / " + _value;
+        return GameStatic.TrackingHeroUpgrade + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingHeroUpgrade >= _value)
+        if (!Locked() && GameStatic.TrackingHeroUpgrade >= target)
         {
             GameStatic.UnlockAchievement(id);
         }
@@ -392,26 +392,26 @@ class Achievement8 : BaseAchievement
     public Achievement8(string icon, string iconReward, int id, int heroLevel, int diamondReward)
     {
         this.id = id;
-        _value = heroLevel;
+        target = heroLevel;
         rewardValue = diamondReward;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Có một anh hùng cấp " + _value;
-        description_en = "A hero reachs level " + _value;
+        description = "Có một anh hùng cấp " + target;
+        description_en = "A hero reachs level " + target;
     }
     public override float Progress()
     {
         // All-or-nothing: with target 20 it returns 0 until some hero is level 20, then 20 / 20 =
         // 1.
-        return (CheckLevelHighest() ? _value : 0f) / _value;
+        return (CheckLevelHighest() ? target : 0f) / target;
     }
 
     public override string ProgressText()
     {
-        return (CheckLevelHighest() ? _value : 0) + " / " + _value;
+        return (CheckLevelHighest() ? target : 0) + " / " + target;
     }
 
     public override void Update()
@@ -429,14 +429,14 @@ class Achievement8 : BaseAchievement
     }
 
     /// <summary>
-    /// True as soon as any hero's Level reaches _value. An empty HeroPrefs gives false.
+    /// True as soon as any hero's Level reaches target. An empty HeroPrefs gives false.
     /// </summary>
     private bool CheckLevelHighest()
     {
       
         for (int i = 0; i < GameStatic.HeroPrefs.Length; i++)
         {
-            if (GameStatic.HeroPrefs[i].Level >= _value)
+            if (GameStatic.HeroPrefs[i].Level >= target)
             {
                 return true;
             }
@@ -455,7 +455,7 @@ class Achievement9 : BaseAchievement
     public Achievement9(string icon,string iconReward, int id, int starAchive, int rewardValue,int idReward,int type)
     {
         this.id = id;
-        _value = starAchive;
+        target = starAchive;
         this.rewardValue = rewardValue;
         this.idReward = idReward;
         this.type = type;
@@ -464,22 +464,22 @@ class Achievement9 : BaseAchievement
         this.iconReward = iconReward;
         name = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        description = "Nhận " + _value + " sao";
-        description_en = "Achive " + _value + " stars";
+        description = "Nhận " + target + " sao";
+        description_en = "Achive " + target + " stars";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingStarEarned / _value;
+        return (float)GameStatic.TrackingStarEarned / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingStarEarned + " / " + _value;
+        return GameStatic.TrackingStarEarned + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingStarEarned >= _value)
+        if (!Locked() && GameStatic.TrackingStarEarned >= target)
         {
             GameStatic.UnlockAchievement(id);
         }
