@@ -8,7 +8,7 @@ internal class DailyAchievement7 : BaseAchievementDaily
     {
         this.id = id;
         this.rewardValue = rewardValue;
-        this.value = questComplete;
+        this.target = questComplete;
         this.icon = icon;
         this.iconReward = iconReward;
         this.name_vn = "Thành tích " + (id + 1);
@@ -19,14 +19,14 @@ internal class DailyAchievement7 : BaseAchievementDaily
 
     public override float Progress()
     {
-        // The cast keeps the division from truncating: 7 of 15 gives 0.4667, not 0. A zero value
+        // The cast keeps the division from truncating: 7 of 15 gives 0.4667, not 0. A zero target
         // gives infinity or NaN.
-        return (float)this.CheckAllDailyAchievement() / this.value;
+        return (float)this.CheckAllDailyAchievement() / this.target;
     }
 
     public override string ProgressText()
     {
-        return this.CheckAllDailyAchievement() + " / " + this.value;
+        return this.CheckAllDailyAchievement() + " / " + this.target;
     }
 
     public override void Update()
@@ -35,7 +35,7 @@ internal class DailyAchievement7 : BaseAchievementDaily
         {
             return;
         }
-        // The unlock threshold is the fixed 15, not this.value, so progress can read under 1 while
+        // The unlock threshold is the fixed 15, not this.target, so progress can read under 1 while
         // already unlocked, or pass 1 while still locked.
         if (this.CheckAllDailyAchievement() < 15)
         {

@@ -11,7 +11,7 @@ public class BaseAchievementDaily
     /// The target, compared against a daily tracking counter. It is also the Progress divisor, so
     /// it must stay above zero.
     /// </summary>
-    protected int value;
+    protected int target;
     protected int rewardValue;
 
     protected string icon;
@@ -87,7 +87,7 @@ class DailyAchievement1 : BaseAchievementDaily
     public DailyAchievement1(string icon, string iconReward, int id, int enemyKilled, int diamondReward)
     {
         this.id = id;
-        value = enemyKilled;
+        target = enemyKilled;
         rewardValue = diamondReward;
 
         this.icon = icon;
@@ -96,24 +96,24 @@ class DailyAchievement1 : BaseAchievementDaily
         // id 0 are both named "Achievement 1".
         name_vn = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        desc_vn = "Giết " + value + " kẻ địch";
-        desc_en = "Kill " + value + " enemies";
+        desc_vn = "Giết " + target + " kẻ địch";
+        desc_en = "Kill " + target + " enemies";
     }
     public override float Progress()
     {
         // Not clamped: 300 kills against a target of 200 gives 1.5.
-        return (float)GameStatic.TrackingEnemiesDailyDestroyed / value;
+        return (float)GameStatic.TrackingEnemiesDailyDestroyed / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingEnemiesDailyDestroyed + " / " + value;
+        return GameStatic.TrackingEnemiesDailyDestroyed + " / " + target;
     }
 
     public override void Update()
     {
         // Unlocks as soon as the daily counter equals or passes the target.
-        if (!Locked() && GameStatic.TrackingEnemiesDailyDestroyed >= value)
+        if (!Locked() && GameStatic.TrackingEnemiesDailyDestroyed >= target)
         {
             GameStatic.UnlockDailyAchievement(id);
         }
@@ -130,29 +130,29 @@ class DailyAchievement2 : BaseAchievementDaily
     public DailyAchievement2(string icon, string iconReward, int id, int wined, int diamondReward)
     {
         this.id = id;
-        value = wined;
+        target = wined;
         rewardValue = diamondReward;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name_vn = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        desc_vn = "Chiến thắng " + value + " lần";
-        desc_en = "Win " + value + " times";
+        desc_vn = "Chiến thắng " + target + " lần";
+        desc_en = "Win " + target + " times";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingDailyWined / value;
+        return (float)GameStatic.TrackingDailyWined / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingDailyWined + " / " + value;
+        return GameStatic.TrackingDailyWined + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingDailyWined >= value)
+        if (!Locked() && GameStatic.TrackingDailyWined >= target)
         {
             GameStatic.UnlockDailyAchievement(id);
         }
@@ -169,29 +169,29 @@ class DailyAchievement3 : BaseAchievementDaily
     public DailyAchievement3(string icon, string iconReward, int id, int skillMapUsed, int rewardValue)
     {
         this.id = id;
-        value = skillMapUsed;
+        target = skillMapUsed;
         this.rewardValue = rewardValue;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name_vn = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        desc_vn = "Sử dụng skill map " + value + " lần";
-        desc_en = "Use skill of castle " + value + " times";
+        desc_vn = "Sử dụng skill map " + target + " lần";
+        desc_en = "Use skill of castle " + target + " times";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingDailyUsedSkillMap / value;
+        return (float)GameStatic.TrackingDailyUsedSkillMap / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingDailyUsedSkillMap + " / " + value;
+        return GameStatic.TrackingDailyUsedSkillMap + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingDailyUsedSkillMap >= value)
+        if (!Locked() && GameStatic.TrackingDailyUsedSkillMap >= target)
         {
             GameStatic.UnlockDailyAchievement(id);
         }
@@ -209,29 +209,29 @@ class DailyAchievement4 : BaseAchievementDaily
     public DailyAchievement4(string icon, string iconReward, int id, int itemMapUsed, int rewardValue)
     {
         this.id = id;
-        value = itemMapUsed;
+        target = itemMapUsed;
         this.rewardValue = rewardValue;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name_vn = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        desc_vn = "Sử dụng item map " + value + " lần";
-        desc_en = "Use item in battle " + value + " times";
+        desc_vn = "Sử dụng item map " + target + " lần";
+        desc_en = "Use item in battle " + target + " times";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingDailyUsedItemMap / value;
+        return (float)GameStatic.TrackingDailyUsedItemMap / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingDailyUsedItemMap + " / " + value;
+        return GameStatic.TrackingDailyUsedItemMap + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingDailyUsedItemMap >= value)
+        if (!Locked() && GameStatic.TrackingDailyUsedItemMap >= target)
         {
             GameStatic.UnlockDailyAchievement(id);
         }
@@ -250,7 +250,7 @@ class DailyAchievement5 : BaseAchievementDaily
     public DailyAchievement5(string icon, string iconReward, int id, int calledSoldier, int rewardValue,int type)
     {
         this.id = id;
-        value = calledSoldier;
+        target = calledSoldier;
         this.rewardValue = rewardValue;
         this.type = type;
 
@@ -258,22 +258,22 @@ class DailyAchievement5 : BaseAchievementDaily
         this.iconReward = iconReward;
         name_vn = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        desc_vn = "Gọi " + value + " lính đánh thuê";
-        desc_en = "Call " + value + " soldiers";
+        desc_vn = "Gọi " + target + " lính đánh thuê";
+        desc_en = "Call " + target + " soldiers";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingDailySoldierCalled / value;
+        return (float)GameStatic.TrackingDailySoldierCalled / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingDailySoldierCalled + " / " + value;
+        return GameStatic.TrackingDailySoldierCalled + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingDailySoldierCalled >= value)
+        if (!Locked() && GameStatic.TrackingDailySoldierCalled >= target)
         {
             GameStatic.UnlockDailyAchievement(id);
         }
@@ -291,29 +291,29 @@ class DailyAchievement6 : BaseAchievementDaily
     public DailyAchievement6(string icon, string iconReward, int id, int videoWatched, int rewardValue)
     {
         this.id = id;
-        value = videoWatched;
+        target = videoWatched;
         this.rewardValue = rewardValue;
 
         this.icon = icon;
         this.iconReward = iconReward;
         name_vn = "Thành tích " + (id + 1);
         name_en = "Achievement " + (id + 1);
-        desc_vn = "Xem video quảng cáo "+ value +" lần";
-        desc_en = "Watch " + value +" video ADS";
+        desc_vn = "Xem video quảng cáo "+ target +" lần";
+        desc_en = "Watch " + target +" video ADS";
     }
     public override float Progress()
     {
-        return (float)GameStatic.TrackingDailyVideoWatched / value;
+        return (float)GameStatic.TrackingDailyVideoWatched / target;
     }
 
     public override string ProgressText()
     {
-        return GameStatic.TrackingDailyVideoWatched + " / " + value;
+        return GameStatic.TrackingDailyVideoWatched + " / " + target;
     }
 
     public override void Update()
     {
-        if (!Locked() && GameStatic.TrackingDailyVideoWatched >= value)
+        if (!Locked() && GameStatic.TrackingDailyVideoWatched >= target)
         {
             GameStatic.UnlockDailyAchievement(id);
         }
