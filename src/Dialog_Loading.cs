@@ -83,7 +83,7 @@ public class Dialog_Loading : MonoBehaviour
     /// Co dãn các của
     /// </summary>
     /// <param name="sceneName">Scene load</param>
-    public void DoLoadIn(string sceneName, System.Action OnComplete = null)
+    public void DoLoadIn(string sceneName, System.Action onComplete = null)
     {
         _logo.transform.DOScale(new Vector3(0.7f, 0.7f, 0.7f), 1f).SetEase(Ease.OutBack).SetDelay(0.5f);
         _txtLoading.transform.DOScale(Vector3.one, 1f).SetEase(Ease.OutBack).SetDelay(0.5f);
@@ -106,11 +106,11 @@ public class Dialog_Loading : MonoBehaviour
         seq.SetUpdate(true);
         seq.OnComplete(() =>
         {
-            // OnComplete runs after LoadScene is requested; this object must survive the load for
+            // onComplete runs after LoadScene is requested; this object must survive the load for
             // the later steps to matter.
             SceneManager.LoadScene(sceneName);
-            if (OnComplete != null)
-                OnComplete();
+            if (onComplete != null)
+                onComplete();
         });
     }
 
