@@ -117,7 +117,7 @@ public class Dialog_Loading : MonoBehaviour
     /// <summary>
     /// Đóng lại dialog
     /// </summary>
-    public void DoLoadOut(System.Action OnFinish = null)
+    public void DoLoadOut(System.Action onFinish = null)
     {
         _logo.transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.Linear).SetDelay(0.5f);
         _txtLoading.transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.Linear).SetDelay(0.5f);
@@ -132,8 +132,8 @@ public class Dialog_Loading : MonoBehaviour
             {
                 // The dialog is destroyed, so every load needs a new instance.
                 Destroy(this.gameObject);
-                if (OnFinish != null)
-                    OnFinish();
+                if (onFinish != null)
+                    onFinish();
             });
         }));
     }
