@@ -165,11 +165,11 @@ public class Dialog_Shop : MonoBehaviour
         tab1.SetActive(true);
         tab2.SetActive(false);
         tab3.SetActive(false);
-        SettxtItem();
+        SetItemDescriptions();
         UpdateItemNum();
     }
 
-    private void SettxtItem()
+    private void SetItemDescriptions()
     {
         string[] items;
         // Every system language other than Vietnamese gets the English texts.
