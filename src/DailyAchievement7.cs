@@ -21,12 +21,12 @@ internal class DailyAchievement7 : BaseAchievementDaily
     {
         // The cast keeps the division from truncating: 7 of 15 gives 0.4667, not 0. A zero target
         // gives infinity or NaN.
-        return (float)this.CheckAllDailyAchievement() / this.target;
+        return (float)this.CountEarnedDailyAchievements() / this.target;
     }
 
     public override string ProgressText()
     {
-        return this.CheckAllDailyAchievement() + " / " + this.target;
+        return this.CountEarnedDailyAchievements() + " / " + this.target;
     }
 
     public override void Update()
@@ -37,7 +37,7 @@ internal class DailyAchievement7 : BaseAchievementDaily
         }
         // The unlock threshold is the fixed 15, not this.target, so progress can read under 1 while
         // already unlocked, or pass 1 while still locked.
-        if (this.CheckAllDailyAchievement() < 15)
+        if (this.CountEarnedDailyAchievements() < 15)
         {
             this.Progress();
             this.ProgressText();
@@ -54,7 +54,7 @@ internal class DailyAchievement7 : BaseAchievementDaily
         GameStatic.EarnDailyAchievement(this.id);
     }
 
-    private int CheckAllDailyAchievement()
+    private int CountEarnedDailyAchievements()
     {
         int earnedCount = 0;
         for (int i = 0; i < GameStatic.DailyAchievementPrefs.Length; i++)
