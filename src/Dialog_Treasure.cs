@@ -257,18 +257,18 @@ public class Dialog_Treasure : MonoBehaviour
         }
         if (string.IsNullOrEmpty(www.error) && DateTime.TryParse(www.text, out _))
         {
-            DateTime _getTime = DateTime.Parse(www.text);
+            DateTime serverTime = DateTime.Parse(www.text);
             if (type == 1)
             {
-                Save1(_getTime);
+                Save1(serverTime);
                 // Zero elapsed, so the remaining time equals the whole of maxTime1.
-                _diffTime1 = _getTime.Subtract(_getTime);
+                _diffTime1 = serverTime.Subtract(serverTime);
                 SetTimeToText1();
             }
             else if (type == 2)
             {
-                Save2(_getTime);
-                _diffTime2 = _getTime.Subtract(_getTime);
+                Save2(serverTime);
+                _diffTime2 = serverTime.Subtract(serverTime);
                 SetTimeToText2();
             }
         }
