@@ -41,7 +41,7 @@ public class DayItem : MonoBehaviour
     /// Highlights only the tile whose idx equals today; every other tile goes back to the normal
     /// sprite, so the calls are safe to repeat.
     /// </summary>
-    public void SetTotay(int today)
+    public void SetToday(int today)
     {
         if (idx == today)
         {
@@ -57,16 +57,16 @@ public class DayItem : MonoBehaviour
     /// The amount passed in is shown instead of the serialized numAward; the reward name and object
     /// still come from this tile.
     /// </summary>
-    public void OnAward(Transform canvasParent,int _numAward)
+    public void OnAward(Transform canvasParent,int amount)
     {
-        GameStruct.CardRerward[] scriptableObjectList = {
-               new GameStruct.CardRerward(0,nameAward, objAward,_numAward)
+        GameStruct.CardRerward[] rewards = {
+               new GameStruct.CardRerward(0,nameAward, objAward,amount)
             };
 
         GameObject rewardPrefab = Instantiate(Resources.Load<GameObject>("ui/Dialog_View"));
         // worldPositionStays false keeps the dialog's own layout values under the canvas instead
         // of working out a new world position.
         rewardPrefab.transform.SetParent(canvasParent, false);
-        rewardPrefab.GetComponent<Dialog_View>().InitReward(scriptableObjectList);
+        rewardPrefab.GetComponent<Dialog_View>().InitReward(rewards);
     }
 }

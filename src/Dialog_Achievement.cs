@@ -56,7 +56,7 @@ public class Dialog_Achievement : MonoBehaviour
         root.gameObject.SetActive(true);
         panel.color = color;
         // From() plays the tween backwards, so the root travels from end to where it is now.
-        root.DOMove((Vector2)end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
         {
             ShortcutExtensions46.DOFade(panel, 0.5f, 0.5f);
         });
@@ -82,7 +82,7 @@ public class Dialog_Achievement : MonoBehaviour
 
     void CloseDialog()
     {
-        root.DOMove((Vector2)end, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
             root.position = Vector2.zero;
@@ -142,18 +142,17 @@ public class Dialog_Achievement : MonoBehaviour
 
         for (int i = 0; i < _achievement.GetAchievements.Length; i++)
         {
-            BaseAchievement temp = _achievement.GetAchievements[i];
-            temp.Update();
-            achievementList.Add(temp);
+            BaseAchievement achievement = _achievement.GetAchievements[i];
+            achievement.Update();
+            achievementList.Add(achievement);
         }
 
-        // Higher Progress comes first; casting CompareTo to int changes nothing, since it already
-        // returns an int.
+        // Higher Progress comes first.
         achievementList.Sort(delegate (BaseAchievement x, BaseAchievement y)
         {
-            int num = (int)y.Progress().CompareTo(x.Progress());
-            if (num != 0)
-                return num;
+            int byProgress = y.Progress().CompareTo(x.Progress());
+            if (byProgress != 0)
+                return byProgress;
             return x.Earned().CompareTo(y.Earned());
         });
 
@@ -170,17 +169,17 @@ public class Dialog_Achievement : MonoBehaviour
 
         for (int i = 0; i < _dailyAchievement.GetDailyAchievements.Length; i++)
         {
-            BaseAchievementDaily temp = _dailyAchievement.GetDailyAchievements[i];
-            temp.Update();
-            dailyAchievementList.Add(temp);
+            BaseAchievementDaily achievement = _dailyAchievement.GetDailyAchievements[i];
+            achievement.Update();
+            dailyAchievementList.Add(achievement);
         }
 
 
         dailyAchievementList.Sort(delegate (BaseAchievementDaily x, BaseAchievementDaily y)
         {
-            int num = (int)y.Progress().CompareTo(x.Progress());
-            if (num != 0)
-                return num;
+            int byProgress = y.Progress().CompareTo(x.Progress());
+            if (byProgress != 0)
+                return byProgress;
             return x.Earned().CompareTo(y.Earned());
         });
 
@@ -203,15 +202,15 @@ public class Dialog_Achievement : MonoBehaviour
     {
         for (int i = 0; i < _dailyAchievement.GetDailyAchievements.Length; i++)
         {
-            BaseAchievementDaily temp = _dailyAchievement.GetDailyAchievements[i];
-            temp.Update();
+            BaseAchievementDaily achievement = _dailyAchievement.GetDailyAchievements[i];
+            achievement.Update();
         }
 
         for (int i = 0; i < listDailyItems.Count; i++)
         {
-            BaseAchievementDaily _daily = dailyAchievementList[i];
+            BaseAchievementDaily achievement = dailyAchievementList[i];
             listDailyItems[i].GetComponent<DailyAchievementItem>().indexMission = i + 1;
-            listDailyItems[i].GetComponent<DailyAchievementItem>().SetAchievementInfo(this, _daily);
+            listDailyItems[i].GetComponent<DailyAchievementItem>().SetAchievementInfo(this, achievement);
         }
     }
 
@@ -219,7 +218,7 @@ public class Dialog_Achievement : MonoBehaviour
     /// Returns true as soon as one achievement is Locked and not Earned; Locked() here means ready
     /// to claim, and each check also calls Update.
     /// </summary>
-    public bool OnNofiticationAchievement()
+    public bool OnNotificationAchievement()
     {
         if (_achievement == null)
             _achievement = new Achievements();
@@ -245,11 +244,11 @@ public class Dialog_Achievement : MonoBehaviour
         return false;
     }
 
-    public void GuiUnlockAchievement(string name, int num)
+    public void GuiUnlockAchievement(string name, int amount)
     {
         GameObject rewardPrefab = Instantiate(Resources.Load<GameObject>("ui/Dialog_View"));
         rewardPrefab.transform.SetParent(canvas, false);
-        rewardPrefab.GetComponent<Dialog_View>().InitReward(new GameStruct.CardRerward(0, String.Empty, GetGuiByName(name), num));
+        rewardPrefab.GetComponent<Dialog_View>().InitReward(new GameStruct.CardRerward(0, String.Empty, GetGuiByName(name), amount));
     }
 
 

@@ -41,12 +41,12 @@ public class Dialog_Loading : MonoBehaviour
     {
         // Ratio of the 960x640 base aspect to the screen aspect, e.g. 1920x1080 gives
         // 960*1080/(640*1920) = 0.84375.
-        float m_width = (BASE_WIDTH * Screen.height) / (BASE_HEIGHT * Screen.width);
+        float aspectRatio = (BASE_WIDTH * Screen.height) / (BASE_HEIGHT * Screen.width);
         // Stretches the doors by the inverse ratio, about 1.185 in that example, so they span a
         // wider screen.
-        doorLeft.localScale = new Vector3(1 / m_width, 1, 1);
+        doorLeft.localScale = new Vector3(1 / aspectRatio, 1, 1);
         // The negative x mirrors the right door.
-        doorRight.localScale = new Vector3(-1 / m_width, 1, 1);
+        doorRight.localScale = new Vector3(-1 / aspectRatio, 1, 1);
 
         _logo.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         _txtLoading.transform.localScale = Vector3.one;
@@ -83,7 +83,7 @@ public class Dialog_Loading : MonoBehaviour
     /// Co dãn các của
     /// </summary>
     /// <param name="sceneName">Scene load</param>
-    public void DoLoadIn(string sceneName, System.Action OnComplete = null)
+    public void DoLoadIn(string sceneName, System.Action onComplete = null)
     {
         _logo.transform.DOScale(new Vector3(0.7f, 0.7f, 0.7f), 1f).SetEase(Ease.OutBack).SetDelay(0.5f);
         _txtLoading.transform.DOScale(Vector3.one, 1f).SetEase(Ease.OutBack).SetDelay(0.5f);
@@ -106,18 +106,18 @@ public class Dialog_Loading : MonoBehaviour
         seq.SetUpdate(true);
         seq.OnComplete(() =>
         {
-            // OnComplete runs after LoadScene is requested; this object must survive the load for
+            // onComplete runs after LoadScene is requested; this object must survive the load for
             // the later steps to matter.
             SceneManager.LoadScene(sceneName);
-            if (OnComplete != null)
-                OnComplete();
+            if (onComplete != null)
+                onComplete();
         });
     }
 
     /// <summary>
     /// Đóng lại dialog
     /// </summary>
-    public void DoLoadOut(System.Action OnFinish = null)
+    public void DoLoadOut(System.Action onFinish = null)
     {
         _logo.transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.Linear).SetDelay(0.5f);
         _txtLoading.transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.Linear).SetDelay(0.5f);
@@ -132,8 +132,8 @@ public class Dialog_Loading : MonoBehaviour
             {
                 // The dialog is destroyed, so every load needs a new instance.
                 Destroy(this.gameObject);
-                if (OnFinish != null)
-                    OnFinish();
+                if (onFinish != null)
+                    onFinish();
             });
         }));
     }

@@ -142,18 +142,18 @@ public class Dialog_Skill : MonoBehaviour
     /// True as soon as any skill can be unlocked or levelled with the potions held. Locked skills
     /// count at their unlock cost, and skills at level 60 never count.
     /// </summary>
-    public bool OnNofiticationSkill()
+    public bool OnNotificationSkill()
     {
         for (int i = 0; i < GameStatic.SkillPrefs.Length; i++)
         {
-            int _skillCost = Formula.CalcPotionSkill(GameStatic.SkillPrefs[i].Level);
+            int skillCost = Formula.CalcPotionSkill(GameStatic.SkillPrefs[i].Level);
             if (GameStatic.SkillPrefs[i].Unlock == 0)
             {
-                if (GameStatic.Potion >= _skillCost)
+                if (GameStatic.Potion >= skillCost)
                     return true;
             }
             else
-            if (GameStatic.SkillPrefs[i].Level < 60 && GameStatic.Potion >= _skillCost)
+            if (GameStatic.SkillPrefs[i].Level < 60 && GameStatic.Potion >= skillCost)
             {
                 return true;
             }            
@@ -167,7 +167,7 @@ public class Dialog_Skill : MonoBehaviour
         {
             // Rune cost grows slightly faster than linearly. Level 0 costs 12, level 1 costs 26
             // (12 × 2^1.1 ≈ 25.7), and level 9 costs 151.
-            int costSeed = Mathf.RoundToInt(12f * Mathf.Pow((float)(GameStatic.SeedPrefs[i].level + 1), 1.1f));
+            int costSeed = Mathf.RoundToInt(12f * Mathf.Pow(GameStatic.SeedPrefs[i].level + 1, 1.1f));
             if (GameStatic.SeedPrefs[i].unlock == 0)
             {
                 if (GameStatic.SeedPrefs[i].seed >= costSeed)
@@ -182,13 +182,13 @@ public class Dialog_Skill : MonoBehaviour
         return false;
     }
 
-    void SetTextName(string _text)
+    void SetTextName(string label)
     {
         // Level 60 is the cap and is shown as "Max" instead of a number.
         if (_skillPref.Level < 60)
-            txt_name.text = _text + _skillPref.Level;
+            txt_name.text = label + _skillPref.Level;
         else
-            txt_name.text = _text + "Max";
+            txt_name.text = label + "Max";
     }
 
     /// <summary>
@@ -269,12 +269,12 @@ public class Dialog_Skill : MonoBehaviour
         }
     }
 
-    void SetTextNameSeed(string _text)
+    void SetTextNameSeed(string label)
     {
         if (_seedPref.level < 60)
-            txt_name_seed.text = _text + _seedPref.level;
+            txt_name_seed.text = label + _seedPref.level;
         else
-            txt_name_seed.text = _text + "Max";
+            txt_name_seed.text = label + "Max";
     }
 
     void SetDetailSeeds(int idx)
@@ -282,7 +282,7 @@ public class Dialog_Skill : MonoBehaviour
         _curIdxSeed = idx;
         _seedPref = GameStatic.SeedPrefs[_curIdxSeed];
         // Same curve as in OnNotificationSeed, priced at the current level.
-        _seedCost = Mathf.RoundToInt(12f * Mathf.Pow((float)(_seedPref.level + 1), 1.1f));
+        _seedCost = Mathf.RoundToInt(12f * Mathf.Pow(_seedPref.level + 1, 1.1f));
 
         if (idx == 0)
         {
@@ -444,19 +444,19 @@ public class Dialog_Skill : MonoBehaviour
                     // from the list until a selected one is found.
                     if (CheckSelectedSkillMaximum())
                     {
-                        List<int> _array = Enumerable.Range(0, 4).ToList<int>();
+                        List<int> candidates = Enumerable.Range(0, 4).ToList<int>();
 
-                        while(_array.Count != 0)
+                        while(candidates.Count != 0)
                         {
-                            int _random = _array[Random.Range(0, _array.Count)];
-                            if (_random != idx && GameStatic.SkillPrefs[_random].Selected == 1)
+                            int candidate = candidates[Random.Range(0, candidates.Count)];
+                            if (candidate != idx && GameStatic.SkillPrefs[candidate].Selected == 1)
                             {
-                                GameStatic.SkillPrefs[_random].Selected = 0;
-                                img_select[_random].sprite = ui_unselect;
-                                ico_selected[_random].SetActive(false);
+                                GameStatic.SkillPrefs[candidate].Selected = 0;
+                                img_select[candidate].sprite = ui_unselect;
+                                ico_selected[candidate].SetActive(false);
                                 break;
                             }
-                            _array.Remove(_random);
+                            candidates.Remove(candidate);
                         }
                     }
 
@@ -617,16 +617,16 @@ public class Dialog_Skill : MonoBehaviour
     /// </summary>
     bool CheckSelectedSkillMaximum()
     {
-        int _count = 0;
+        int selectedCount = 0;
         for (int i = 0; i < GameStatic.SkillPrefs.Length; i++)
         {
             if (GameStatic.SkillPrefs[i].Selected == 1)
             {
-                _count += 1;
+                selectedCount += 1;
             }
         }
 
-        if (_count >= 2)
+        if (selectedCount >= 2)
         {
             return true;
         }

@@ -30,14 +30,14 @@ public class NotiOfSkill : MonoBehaviour {
 	#region CONCRETE METHODS - EVENT
 	private void OnEnable()
     {
-        EventManager.RegisterListener(EventID.Notification.Skill, OnSkillNotificaton);
+        EventManager.RegisterListener(EventID.Notification.Skill, OnSkillNotification);
     }
 
     private void OnDisable()
     {
-        EventManager.RemoveListener(EventID.Notification.Skill, OnSkillNotificaton);
+        EventManager.RemoveListener(EventID.Notification.Skill, OnSkillNotification);
     }
-    private void OnSkillNotificaton(EventParam arg0)
+    private void OnSkillNotification(EventParam arg0)
     {
         DetectNotification();
     }
@@ -53,7 +53,7 @@ public class NotiOfSkill : MonoBehaviour {
         if (dialogSkill != null)
         {
             // Either a skill or a seed notification turns the badge on.
-            if (dialogSkill.OnNofiticationSkill()|| dialogSkill.OnNotificationSeed())
+            if (dialogSkill.OnNotificationSkill()|| dialogSkill.OnNotificationSeed())
             {
                 notiObject.SetActive(true);
             }

@@ -117,9 +117,9 @@ public class BaseTutorial
 			action();
 			this.Hide();
 		} else {
-			GameObject original = Resources.Load<GameObject>("ui/UITutorial");
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-			this._UITutorial = gameObject.GetComponent<UITutorial>();
+			GameObject prefab = Resources.Load<GameObject>("ui/UITutorial");
+			GameObject overlay = UnityEngine.Object.Instantiate<GameObject>(prefab);
+			this._UITutorial = overlay.GetComponent<UITutorial>();
 			this._UITutorial.SetPosition(this, action, position, size);
 		}
 	}
