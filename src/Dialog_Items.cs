@@ -37,7 +37,7 @@ public class Dialog_Items : MonoBehaviour
         root.gameObject.SetActive(true);//active true dialogWin
         panel.color = color;
         // From() runs the tween from end to the root's current position, so the dialog ends where
-        // line 38 placed it.
+        // OpenDialog placed it.
         root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).SetUpdate(true).OnComplete(() =>
         {
             panel.DOFade(0.5f, 0.5f).SetUpdate(true); // hiệu ứng mờ nền
@@ -53,7 +53,7 @@ public class Dialog_Items : MonoBehaviour
         root.DOMove(end, 0.5f).SetEase(Ease.InBack).SetUpdate(true).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
-            // Reset so the next OpenDialog starts from a known position before line 38 overrides
+            // Reset so the next OpenDialog starts from a known position before OpenDialog overrides
             // x.
             root.position = Vector2.zero;
             panel.DOFade(0f, 0.5f).SetUpdate(true).OnComplete(() =>
