@@ -62,7 +62,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
             var soldierItem = (GameObject)Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
             soldierItem.transform.parent = _soldierListPos;
             soldierItem.transform.localScale = Vector3.one;
-            soldierItem.GetComponent<SoldierPVPItemShow>().SettingHeroItem(GameStatic.getSoldierPref(teamFormation.soldierFormation[i].m_ID));
+            soldierItem.GetComponent<SoldierPVPItemShow>().SettingSoldierItem(GameStatic.getSoldierPref(teamFormation.soldierFormation[i].m_ID));
         }
 
         heroFormation = tmpHeroes.ToArray();
@@ -185,7 +185,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
             var soldierItem = (GameObject)Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
             soldierItem.transform.parent = _soldierListPos;
             soldierItem.transform.localScale = Vector3.one;
-            soldierItem.GetComponent<SoldierPVPItemShow>().SettingHeroItem(GameStatic.getSoldierPref(soldierFormation[i].m_ID));
+            soldierItem.GetComponent<SoldierPVPItemShow>().SettingSoldierItem(GameStatic.getSoldierPref(soldierFormation[i].m_ID));
         }
 
         SetTextPlayer();

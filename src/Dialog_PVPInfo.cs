@@ -45,7 +45,7 @@ public class Dialog_PVPInfo : MonoBehaviour
             _info.transform.parent = _soldierListPos;
             _info.transform.localScale = Vector3.one;
 
-            _info.GetComponent<SoldierPVPItemShow>().SettingHeroItem(_playerInfo.infoPlayer.SoldierPrefs[i]);
+            _info.GetComponent<SoldierPVPItemShow>().SettingSoldierItem(_playerInfo.infoPlayer.SoldierPrefs[i]);
         }
     }
 

@@ -11,7 +11,7 @@ public class SoldierPVPItemShow : MonoBehaviour
     /// <summary>
     /// Setting data to item
     /// </summary>
-    public void SettingHeroItem(SoldierPrefs soldierInfo)
+    public void SettingSoldierItem(SoldierPrefs soldierInfo)
     {
         switch (soldierInfo.m_id)
         {
