@@ -46,9 +46,9 @@ public class DialogTopRank : MonoBehaviour
     private void GetFlag(Image _country, string _nameAnh)
     {
         string _endSprite = string.Empty;
-        for (int i = 0; i < TopRankPlayer.namecountry.Length; i++)
+        for (int i = 0; i < TopRankPlayer.countryCodes.Length; i++)
         {
-            if (_nameAnh.ToLower() == TopRankPlayer.namecountry[i])
+            if (_nameAnh.ToLower() == TopRankPlayer.countryCodes[i])
             {
                 _endSprite = TopRankPlayer.nameEndsprite[i];
                 break;

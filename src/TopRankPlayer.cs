@@ -3,12 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One row of the top rank list. namecountry holds the country codes of the geo lookup in lower case,
+/// One row of the top rank list. countryCodes holds the country codes of the geo lookup in lower case,
 /// nameEndsprite the flag file of each; a country not listed shows "usa".
 /// </summary>
 public class TopRankPlayer : MonoBehaviour
 {
-    public static string[] namecountry =
+    public static string[] countryCodes =
     {
         "us", "vn", "gb", "ca", "au", "de", "fr", "it", "es", "pt", "br", "mx", "ar", "ru", "ua", "pl", "nl", "be",
         "se", "no", "dk", "fi", "tr", "in", "id", "th", "my", "sg", "ph", "cn", "jp", "kr", "tw", "hk", "sa", "ae",
@@ -45,9 +45,9 @@ public class TopRankPlayer : MonoBehaviour
     private void GetFlag(Image _country, string _nameAnh)
     {
         string _endSprite = string.Empty;
-        for (int i = 0; i < namecountry.Length; i++)
+        for (int i = 0; i < countryCodes.Length; i++)
         {
-            if (_nameAnh.ToLower() == namecountry[i])
+            if (_nameAnh.ToLower() == countryCodes[i])
             {
                 _endSprite = nameEndsprite[i];
                 break;
