@@ -146,7 +146,7 @@ public class DialogRewardRank : MonoBehaviour
         {
             if (_nameAnh.ToLower() == TopRankPlayer.countryCodes[i])
             {
-                _endSprite = TopRankPlayer.nameEndsprite[i];
+                _endSprite = TopRankPlayer.flagNames[i];
                 break;
             }
         }

@@ -50,7 +50,7 @@ public class DialogTopRank : MonoBehaviour
         {
             if (_nameAnh.ToLower() == TopRankPlayer.countryCodes[i])
             {
-                _endSprite = TopRankPlayer.nameEndsprite[i];
+                _endSprite = TopRankPlayer.flagNames[i];
                 break;
             }
         }

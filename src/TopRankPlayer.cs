@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One row of the top rank list. countryCodes holds the country codes of the geo lookup in lower case,
-/// nameEndsprite the flag file of each; a country not listed shows "usa".
+/// flagNames the flag file of each; a country not listed shows "usa".
 /// </summary>
 public class TopRankPlayer : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class TopRankPlayer : MonoBehaviour
         "se", "no", "dk", "fi", "tr", "in", "id", "th", "my", "sg", "ph", "cn", "jp", "kr", "tw", "hk", "sa", "ae",
         "eg", "za"
     };
-    public static string[] nameEndsprite =
+    public static string[] flagNames =
     {
         "usa", "vietnam", "uk", "canada", "australia", "germany", "france", "italy", "spain", "portugal", "brazil",
         "mexico", "argentina", "russia", "ukraine", "poland", "netherlands", "belgium", "sweden", "norway", "denmark",
@@ -49,7 +49,7 @@ public class TopRankPlayer : MonoBehaviour
         {
             if (_nameAnh.ToLower() == countryCodes[i])
             {
-                _endSprite = nameEndsprite[i];
+                _endSprite = flagNames[i];
                 break;
             }
         }
