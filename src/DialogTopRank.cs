@@ -43,12 +43,12 @@ public class DialogTopRank : MonoBehaviour
         _rank.text = Dialog_PVP._playerInfoPVP.rank;
         _power.text = Dialog_PVP._playerInfoPVP.power;
     }
-    private void GetFlag(Image _country, string _nameAnh)
+    private void GetFlag(Image _country, string countryCode)
     {
         string _endSprite = string.Empty;
         for (int i = 0; i < TopRankPlayer.countryCodes.Length; i++)
         {
-            if (_nameAnh.ToLower() == TopRankPlayer.countryCodes[i])
+            if (countryCode.ToLower() == TopRankPlayer.countryCodes[i])
             {
                 _endSprite = TopRankPlayer.flagNames[i];
                 break;

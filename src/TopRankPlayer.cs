@@ -42,12 +42,12 @@ public class TopRankPlayer : MonoBehaviour
         _power.text = info.power;
     }
 
-    private void GetFlag(Image _country, string _nameAnh)
+    private void GetFlag(Image _country, string countryCode)
     {
         string _endSprite = string.Empty;
         for (int i = 0; i < countryCodes.Length; i++)
         {
-            if (_nameAnh.ToLower() == countryCodes[i])
+            if (countryCode.ToLower() == countryCodes[i])
             {
                 _endSprite = flagNames[i];
                 break;
