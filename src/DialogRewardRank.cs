@@ -141,18 +141,18 @@ public class DialogRewardRank : MonoBehaviour
 	}
     private void GetFlag(Image _country, string countryCode)
     {
-        string _endSprite = string.Empty;
+        string flagName = string.Empty;
         for (int i = 0; i < TopRankPlayer.countryCodes.Length; i++)
         {
             if (countryCode.ToLower() == TopRankPlayer.countryCodes[i])
             {
-                _endSprite = TopRankPlayer.flagNames[i];
+                flagName = TopRankPlayer.flagNames[i];
                 break;
             }
         }
-        if (_endSprite == string.Empty)
-            _endSprite = "usa";
-        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
+        if (flagName == string.Empty)
+            flagName = "usa";
+        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + flagName + ".png"));
     }
     private IEnumerator SetAvatar(Image _avatar, string url)
     {

@@ -44,18 +44,18 @@ public class TopRankPlayer : MonoBehaviour
 
     private void GetFlag(Image _country, string countryCode)
     {
-        string _endSprite = string.Empty;
+        string flagName = string.Empty;
         for (int i = 0; i < countryCodes.Length; i++)
         {
             if (countryCode.ToLower() == countryCodes[i])
             {
-                _endSprite = flagNames[i];
+                flagName = flagNames[i];
                 break;
             }
         }
-        if (_endSprite == string.Empty)
-            _endSprite = "usa";
-        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
+        if (flagName == string.Empty)
+            flagName = "usa";
+        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + flagName + ".png"));
     }
 
     private IEnumerator SetAvatar(Image _avatar, string url)
