@@ -22,14 +22,14 @@ public class DialogSoldierSelectPVPController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        List<int> collectioIdSoldier = new List<int>();
+        List<int> listSoldierIDSelected = new List<int>();
         // Collects the ids already in the team so those tiles start selected.
         for(int i=0; i<_team.soldierFormation.Length; i++){
-            collectioIdSoldier.Add(_team.soldierFormation[i].m_ID);
+            listSoldierIDSelected.Add(_team.soldierFormation[i].m_ID);
         }
 
         for(int i=0; i<listSoldier.Length; i++){
-            if(collectioIdSoldier.Contains(listSoldier[i].idSoldier)){
+            if(listSoldierIDSelected.Contains(listSoldier[i].idSoldier)){
                 // SelectSoldier toggles, so this relies on the tile starting unselected and on the
                 // saved team fitting the cost cap.
                 listSoldier[i].SelectSoldier();
