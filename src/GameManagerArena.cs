@@ -96,33 +96,33 @@ public class GameManagerArena : GameManager, IPunObservable
         int amountSoldiers = 0;
         int amountMonsters = 0;
 
-        int maxAmountSolider = 0;
+        int maxAmountSoldier = 0;
 
         switch ((int)GameStatic.levelCampA)
         {
             case 0:
-                maxAmountSolider = 3;
+                maxAmountSoldier = 3;
                 break;
             case 1:
-                maxAmountSolider = 3;
+                maxAmountSoldier = 3;
                 break;
             case 2:
-                maxAmountSolider = 4;
+                maxAmountSoldier = 4;
                 break;
             case 3:
-                maxAmountSolider = 4;
+                maxAmountSoldier = 4;
                 break;
             case 4:
-                maxAmountSolider = 5;
+                maxAmountSoldier = 5;
                 break;
             case 5:
-                maxAmountSolider = 6;
+                maxAmountSoldier = 6;
                 break;
 
         }
         if (!isEnemy)
         {
-            while (amountSoldiers < maxAmountSolider)                                        // so luong linh spawn
+            while (amountSoldiers < maxAmountSoldier)                                        // so luong linh spawn
             {
                 Vector2 pos = Random.insideUnitCircle * 1.5f;
 
@@ -145,7 +145,7 @@ public class GameManagerArena : GameManager, IPunObservable
         }
         else
         {
-            while (amountMonsters < maxAmountSolider)                                        // monster spawn
+            while (amountMonsters < maxAmountSoldier)                                        // monster spawn
             {
 
                 Vector2 soldierPosition;
