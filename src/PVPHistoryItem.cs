@@ -82,10 +82,10 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.myTeam.idSoldier[i]) > 90000)
                 {
-                    var heroSoldier = (GameObject)Instantiate(this.heroItem);
-                    heroSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
-                    heroSoldier.transform.parent = _myHeroesTransform;
-                    heroSoldier.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var myHero = (GameObject)Instantiate(this.heroItem);
+                    myHero.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
+                    myHero.transform.parent = _myHeroesTransform;
+                    myHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
@@ -142,10 +142,10 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.yourTeam.idSoldier[i]) > 90000)
                 {
-                    var heroSoldier = (GameObject)Instantiate(this.heroItem);
-                    heroSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
-                    heroSoldier.transform.parent = _myHeroesTransform;
-                    heroSoldier.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var myHero = (GameObject)Instantiate(this.heroItem);
+                    myHero.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
+                    myHero.transform.parent = _myHeroesTransform;
+                    myHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
