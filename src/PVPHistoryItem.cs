@@ -89,10 +89,10 @@ public class PVPHistoryItem : MonoBehaviour
                 }
                 else
                 {
-                    var userTeamSoldier = (GameObject)Instantiate(this.soldierItem);
-                    userTeamSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
-                    userTeamSoldier.transform.parent = _mySoldierTransform;
-                    userTeamSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+                    var mySoldier = (GameObject)Instantiate(this.soldierItem);
+                    mySoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
+                    mySoldier.transform.parent = _mySoldierTransform;
+                    mySoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
                 }
             }
 
@@ -149,10 +149,10 @@ public class PVPHistoryItem : MonoBehaviour
                 }
                 else
                 {
-                    var userTeamSoldier = (GameObject)Instantiate(this.soldierItem);
-                    userTeamSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
-                    userTeamSoldier.transform.parent = _mySoldierTransform;
-                    userTeamSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+                    var mySoldier = (GameObject)Instantiate(this.soldierItem);
+                    mySoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
+                    mySoldier.transform.parent = _mySoldierTransform;
+                    mySoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
                 }
             }
         }
