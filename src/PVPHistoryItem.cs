@@ -100,17 +100,17 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.yourTeam.idSoldier[i]) > 90000)
                 {
-                    var comperitTeam = (GameObject)Instantiate(this.heroItem);
-                    comperitTeam.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
-                    comperitTeam.transform.parent = _opponentHeroTransform;
-                    comperitTeam.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var opponentHero = (GameObject)Instantiate(this.heroItem);
+                    opponentHero.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
+                    opponentHero.transform.parent = _opponentHeroTransform;
+                    opponentHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var comperitTeam = (GameObject)Instantiate(this.soldierItem);
-                    comperitTeam.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
-                    comperitTeam.transform.parent = _opponentSoldierTransform;
-                    comperitTeam.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+                    var opponentSoldier = (GameObject)Instantiate(this.soldierItem);
+                    opponentSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
+                    opponentSoldier.transform.parent = _opponentSoldierTransform;
+                    opponentSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
                 }
             }
         }
@@ -125,17 +125,17 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.myTeam.idSoldier[i]) > 90000)
                 {
-                    var comperitTeam = (GameObject)Instantiate(this.heroItem);
-                    comperitTeam.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
-                    comperitTeam.transform.parent = _opponentHeroTransform;
-                    comperitTeam.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var opponentHero = (GameObject)Instantiate(this.heroItem);
+                    opponentHero.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
+                    opponentHero.transform.parent = _opponentHeroTransform;
+                    opponentHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var comperitTeam = (GameObject)Instantiate(this.soldierItem);
-                    comperitTeam.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
-                    comperitTeam.transform.parent = _opponentSoldierTransform;
-                    comperitTeam.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+                    var opponentSoldier = (GameObject)Instantiate(this.soldierItem);
+                    opponentSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
+                    opponentSoldier.transform.parent = _opponentSoldierTransform;
+                    opponentSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
                 }
             }
             for (int i = 0; i < _history.yourTeam.idSoldier.Length; i++)
