@@ -44,23 +44,23 @@ public class PVPHistoryItem : MonoBehaviour
             avatarUser = "https://" + Dialog_PVP._playerInfoPVP.avatar;
         }
 
-        string avatarCompet = _history.avatarComperit;
+        string avatarOpponent = _history.avatarComperit;
 
-        if (avatarCompet.Contains("graph") && !avatarCompet.Contains("https"))
+        if (avatarOpponent.Contains("graph") && !avatarOpponent.Contains("https"))
         {
-            avatarCompet = "https://" + _history.avatarComperit;
+            avatarOpponent = "https://" + _history.avatarComperit;
         }
 
         if (_history.isAttack == 1)
         {
             StartCoroutine(SetAvatar(avatarMyTeam, avatarUser));
-            StartCoroutine(SetAvatar(avatarOpponentTeam, avatarCompet));
+            StartCoroutine(SetAvatar(avatarOpponentTeam, avatarOpponent));
         }
 
         else
         {
             StartCoroutine(SetAvatar(avatarOpponentTeam, avatarUser));
-            StartCoroutine(SetAvatar(avatarMyTeam, avatarCompet));
+            StartCoroutine(SetAvatar(avatarMyTeam, avatarOpponent));
         }
 
         if (_history.victory == 1)
