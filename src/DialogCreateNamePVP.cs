@@ -47,7 +47,7 @@ public class DialogCreateNamePVP : MonoBehaviour
     }
     IEnumerator GetLocalTime()
     {
-        var loadingIns = (GameObject)Instantiate(Loading);
+        var loadingIns = Instantiate(Loading);
         string uploadUrl = "http://freegeoip.net/json/";
 
         WWW w = new WWW(uploadUrl);

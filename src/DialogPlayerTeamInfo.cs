@@ -49,7 +49,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         {
             tmpHeroes.Add(new HeroFormation(teamFormation.heroFormation[i].m_ID));
 
-            var heroItem = (GameObject)Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
+            var heroItem = Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
             heroItem.transform.parent = _heroListPos;
             heroItem.transform.localScale = Vector3.one;
             heroItem.GetComponent<HeroPVPItemShow>().SettingHeroItem(GameStatic.getHeroPref(teamFormation.heroFormation[i].m_ID));
@@ -59,7 +59,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         {
             tmpSoldiers.Add(new SoldierFormation(teamFormation.soldierFormation[i].m_ID));
 
-            var soldierItem = (GameObject)Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
+            var soldierItem = Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
             soldierItem.transform.parent = _soldierListPos;
             soldierItem.transform.localScale = Vector3.one;
             soldierItem.GetComponent<SoldierPVPItemShow>().SettingSoldierItem(GameStatic.getSoldierPref(teamFormation.soldierFormation[i].m_ID));
@@ -173,7 +173,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
 
         for (int i = 0; i < heroFormation.Length; i++)
         {
-            var heroItem = (GameObject)Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
+            var heroItem = Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
             heroItem.transform.parent = _heroListPos;
             heroItem.transform.localScale = Vector3.one;
             heroItem.GetComponent<HeroPVPItemShow>().SettingHeroItem(GameStatic.getHeroPref(heroFormation[i].m_ID));
@@ -182,7 +182,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         for (int i = 0; i < soldierFormation.Length; i++)
         {
 
-            var soldierItem = (GameObject)Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
+            var soldierItem = Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
             soldierItem.transform.parent = _soldierListPos;
             soldierItem.transform.localScale = Vector3.one;
             soldierItem.GetComponent<SoldierPVPItemShow>().SettingSoldierItem(GameStatic.getSoldierPref(soldierFormation[i].m_ID));

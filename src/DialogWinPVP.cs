@@ -68,7 +68,7 @@ public class DialogWinPVP : MonoBehaviour {
     /// </summary>
     public void OnClickBackMap(){
         GameObject gb = (GameObject)Resources.Load("ui/loading");
-		GameObject prefab = Instantiate(gb) as GameObject;
+		GameObject prefab = Instantiate(gb);
 		prefab.GetComponent<Dialog_Loading>().PrepareLoad(1);
 		prefab.GetComponent<Dialog_Loading>().DoLoadIn("map",null);
     }

@@ -17,7 +17,7 @@ public class HistoryPVPDialog : MonoBehaviour
 
         for (int i = Dialog_PVP._pvpHistory.PVPHistory.Length-1; i >= 0; i--)
         {
-            var historyItem = (GameObject)Instantiate(_pvpHistoryBattle);
+            var historyItem = Instantiate(_pvpHistoryBattle);
             historyItem.transform.parent = _contentTransform;
             historyItem.GetComponent<PVPHistoryItem>().SetUpDialog(Dialog_PVP._pvpHistory.PVPHistory[i]);
             historyItem.transform.localScale = Vector3.one;

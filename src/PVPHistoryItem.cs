@@ -82,14 +82,14 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.myTeam.idSoldier[i]) > 90000)
                 {
-                    var myHero = (GameObject)Instantiate(this.heroItem);
+                    var myHero = Instantiate(this.heroItem);
                     myHero.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
                     myHero.transform.parent = _myHeroesTransform;
                     myHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var mySoldier = (GameObject)Instantiate(this.soldierItem);
+                    var mySoldier = Instantiate(this.soldierItem);
                     mySoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
                     mySoldier.transform.parent = _mySoldierTransform;
                     mySoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
@@ -100,14 +100,14 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.yourTeam.idSoldier[i]) > 90000)
                 {
-                    var opponentHero = (GameObject)Instantiate(this.heroItem);
+                    var opponentHero = Instantiate(this.heroItem);
                     opponentHero.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
                     opponentHero.transform.parent = _opponentHeroTransform;
                     opponentHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var opponentSoldier = (GameObject)Instantiate(this.soldierItem);
+                    var opponentSoldier = Instantiate(this.soldierItem);
                     opponentSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
                     opponentSoldier.transform.parent = _opponentSoldierTransform;
                     opponentSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
@@ -125,14 +125,14 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.myTeam.idSoldier[i]) > 90000)
                 {
-                    var opponentHero = (GameObject)Instantiate(this.heroItem);
+                    var opponentHero = Instantiate(this.heroItem);
                     opponentHero.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
                     opponentHero.transform.parent = _opponentHeroTransform;
                     opponentHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var opponentSoldier = (GameObject)Instantiate(this.soldierItem);
+                    var opponentSoldier = Instantiate(this.soldierItem);
                     opponentSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
                     opponentSoldier.transform.parent = _opponentSoldierTransform;
                     opponentSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
@@ -142,14 +142,14 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.yourTeam.idSoldier[i]) > 90000)
                 {
-                    var myHero = (GameObject)Instantiate(this.heroItem);
+                    var myHero = Instantiate(this.heroItem);
                     myHero.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
                     myHero.transform.parent = _myHeroesTransform;
                     myHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var mySoldier = (GameObject)Instantiate(this.soldierItem);
+                    var mySoldier = Instantiate(this.soldierItem);
                     mySoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
                     mySoldier.transform.parent = _mySoldierTransform;
                     mySoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
