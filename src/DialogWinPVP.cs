@@ -67,9 +67,9 @@ public class DialogWinPVP : MonoBehaviour {
     /// The loading prefab is loaded from Resources and then given the map scene to load.
     /// </summary>
     public void OnClickBackMap(){
-        GameObject gb = (GameObject)Resources.Load("ui/loading");
-		GameObject prefab = Instantiate(gb);
-		prefab.GetComponent<Dialog_Loading>().PrepareLoad(1);
-		prefab.GetComponent<Dialog_Loading>().DoLoadIn("map",null);
+        GameObject dialogLoadingPrefab = (GameObject)Resources.Load("ui/loading");
+		GameObject loadingGO = Instantiate(dialogLoadingPrefab);
+		loadingGO.GetComponent<Dialog_Loading>().PrepareLoad(1);
+		loadingGO.GetComponent<Dialog_Loading>().DoLoadIn("map",null);
     }
 }
