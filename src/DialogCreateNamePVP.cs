@@ -175,9 +175,7 @@ public class DialogCreateNamePVP : MonoBehaviour
         var listSoldier = new System.Collections.Generic.List<SoldierFormation>();
         listSoldier.Add(new SoldierFormation(61001));
 
-        var team = new TeamFormation { heroFormation = listHeroes.ToArray(), soldierFormation = listSoldier.ToArray() };
-
-        return team;
+        return new TeamFormation { heroFormation = listHeroes.ToArray(), soldierFormation = listSoldier.ToArray() };
     }
 
     private string MakeInfoPlayer()
@@ -191,9 +189,7 @@ public class DialogCreateNamePVP : MonoBehaviour
             SeedPrefs = GameStatic.SeedPrefs
         };
 
-        var jasonInfo = JsonUtility.ToJson(infoPlayerSave);
-
-        return jasonInfo;
+        return JsonUtility.ToJson(infoPlayerSave);
     }
 
     IEnumerator UploadDataUserPVP(string userID, string _name, string avatar, string country, int power, string infoPlayer, string teamFormation, string pvpHistory, string rankReward,
