@@ -152,8 +152,7 @@ public class GameManagerArena : GameManager, IPunObservable
                 Vector2 pos = new Vector2(Mathf.Abs(Random.insideUnitCircle.x * 1.5f), Random.insideUnitCircle.y * 1.5f);
                 if (pos.x > 1f)
                 {
-                    Vector2 posBase = (Vector2)campBPos - pos;
-                    soldierPosition = posBase;
+                    soldierPosition = (Vector2)campBPos - pos;
                     if (polyNav2D.PointIsValid(soldierPosition))
                     {
                         // Pool effect when soldier spawning
