@@ -187,19 +187,19 @@ public class GameManagerArena : GameManager, IPunObservable
             if (!isEnemy)
             {
                 listCampB.Clear();
-                foreach (int i in listIDCampB)
+                foreach (int viewID in listIDCampB)
                 {
-                    if (PhotonView.Find(i) != null)
-                        listCampB.Add(PhotonView.Find(i).gameObject);
+                    if (PhotonView.Find(viewID) != null)
+                        listCampB.Add(PhotonView.Find(viewID).gameObject);
                 }
             }
             else
             {
                 listCampA.Clear();
-                foreach (int i in listIDCampA)
+                foreach (int viewID in listIDCampA)
                 {
-                    if (PhotonView.Find(i) != null)
-                        listCampA.Add(PhotonView.Find(i).gameObject);
+                    if (PhotonView.Find(viewID) != null)
+                        listCampA.Add(PhotonView.Find(viewID).gameObject);
                 }
             }
             Debug.Log(listCampA.Count());
