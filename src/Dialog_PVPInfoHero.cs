@@ -14,20 +14,20 @@ public class Dialog_PVPInfoHero : MonoBehaviour
     private void OnEnable()
     {
         TeamFormation team = new TeamFormation();
-        HeroFormation[] heroD = new HeroFormation[3]
+        HeroFormation[] heroes = new HeroFormation[3]
         {
             new HeroFormation("90001"),
             new HeroFormation("90003"),
             new HeroFormation("90004"),
-        }; team.heroFormation = heroD;
+        }; team.heroFormation = heroes;
 
-        SoldierFormation[] soldierD = new SoldierFormation[4]
+        SoldierFormation[] soldiers = new SoldierFormation[4]
         {
             new SoldierFormation("62004"),
             new SoldierFormation("62003"),
             new SoldierFormation("62002"),
             new SoldierFormation("63001"),
-        }; team.soldierFormation = soldierD;
+        }; team.soldierFormation = soldiers;
 
         // Without a DataManager in the scene the team is built but never sent.
         if (GameObject.FindObjectOfType<DataManager>() != null)
