@@ -32,8 +32,8 @@ public class Dialog_PVPInfoHero : MonoBehaviour
         // Without a DataManager in the scene the team is built but never sent.
         if (GameObject.FindObjectOfType<DataManager>() != null)
         {
-            var _sendData = GameObject.FindObjectOfType<DataManager>().GetComponent<DataManager>();
-            _sendData.SetFormationTeam(JsonUtility.ToJson(team), SocialLoginController._myFile, Application.version);
+            var dataManager = GameObject.FindObjectOfType<DataManager>().GetComponent<DataManager>();
+            dataManager.SetFormationTeam(JsonUtility.ToJson(team), SocialLoginController._myFile, Application.version);
         }
     }
 
