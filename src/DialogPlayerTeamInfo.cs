@@ -76,21 +76,21 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         int power = 0;
         for (int i = 0; i < heroFormation.Length; i++)
         {
-            HeroItemBase tmp = null;
+            HeroItemBase heroData = null;
             for (int j = 0; j < datableHeroes.Length; j++)
             {
                 if(heroFormation[i].m_ID == datableHeroes[j].id)
                 {
-                    tmp = datableHeroes[j];
+                    heroData = datableHeroes[j];
                     break;
                 }
             }
 
-            int totalHp = Formula.CalcHpHero(tmp.baseHp,
-                   tmp.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalHp = Formula.CalcHpHero(heroData.baseHp,
+                   heroData.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
 
-            int totalArmor = Formula.CalcArmorHero(tmp.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
-            int totalAtk = Formula.CalcAtkHero(tmp.baseAtk, tmp.baseAtkRatio,
+            int totalArmor = Formula.CalcArmorHero(heroData.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkHero(heroData.baseAtk, heroData.baseAtkRatio,
                 GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
 
             var _seedPref = GameStatic.GetSeedPrefSelected();
@@ -117,18 +117,18 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         }
         for (int i = 0; i < soldierFormation.Length; i++)
         {
-            SoldierItemBase tmp = null;
+            SoldierItemBase soldierData = null;
             for (int j = 0; j < datableSoldieres.Length; j++)
             {
                 if (soldierFormation[i].m_ID == datableSoldieres[j].id)
                 {
-                    tmp = datableSoldieres[j];
+                    soldierData = datableSoldieres[j];
                     break;
                 }
             }
-            int totalHp = Formula.CalcHpSoldier(tmp.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
-            int totalAtk = Formula.CalcAtkSoldier(tmp.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
-            int totalArmor = Formula.CalcArmorSoldier(tmp.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalHp = Formula.CalcHpSoldier(soldierData.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkSoldier(soldierData.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalArmor = Formula.CalcArmorSoldier(soldierData.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
 
             var _seedPref = GameStatic.GetSeedPrefSelected();
 
@@ -233,21 +233,21 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         power = 0;
         for (int i = 0; i < heroFormation.Length; i++)
         {
-            HeroItemBase tmp = null;
+            HeroItemBase heroData = null;
             for (int j = 0; j < datableHeroes.Length; j++)
             {
                 if (heroFormation[i].m_ID == datableHeroes[j].id)
                 {
-                    tmp = datableHeroes[j];
+                    heroData = datableHeroes[j];
                     break;
                 }
             }
 
-            int totalHp = Formula.CalcHpHero(tmp.baseHp,
-                   tmp.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalHp = Formula.CalcHpHero(heroData.baseHp,
+                   heroData.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
 
-            int totalArmor = Formula.CalcArmorHero(tmp.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
-            int totalAtk = Formula.CalcAtkHero(tmp.baseAtk, tmp.baseAtkRatio,
+            int totalArmor = Formula.CalcArmorHero(heroData.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkHero(heroData.baseAtk, heroData.baseAtkRatio,
                 GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
 
             var _seedPref = GameStatic.GetSeedPrefSelected();
@@ -274,18 +274,18 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         }
         for (int i = 0; i < soldierFormation.Length; i++)
         {
-            SoldierItemBase tmp = null;
+            SoldierItemBase soldierData = null;
             for (int j = 0; j < datableSoldieres.Length; j++)
             {
                 if (soldierFormation[i].m_ID == datableSoldieres[j].id)
                 {
-                    tmp = datableSoldieres[j];
+                    soldierData = datableSoldieres[j];
                     break;
                 }
             }
-            int totalHp = Formula.CalcHpSoldier(tmp.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
-            int totalAtk = Formula.CalcAtkSoldier(tmp.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
-            int totalArmor = Formula.CalcArmorSoldier(tmp.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalHp = Formula.CalcHpSoldier(soldierData.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkSoldier(soldierData.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalArmor = Formula.CalcArmorSoldier(soldierData.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
 
 
             var _seedPref = GameStatic.GetSeedPrefSelected();
