@@ -39,14 +39,14 @@ public class DialogHeroSelectPVPController : MonoBehaviour
 
         this.gameObject.SetActive(false);
 
-        var tmpHeroes = new List<HeroFormation>();
+        var heroes = new List<HeroFormation>();
 
         foreach (var item in listHeroesSelected)
         {
-            tmpHeroes.Add(new HeroFormation(item.idHero));
+            heroes.Add(new HeroFormation(item.idHero));
         }
 
-        DialogPlayerTeamInfo.heroFormation = tmpHeroes.ToArray();
+        DialogPlayerTeamInfo.heroFormation = heroes.ToArray();
 
         _dialogPlayTeam.gameObject.SetActive(true);
         _dialogPlayTeam.RefreshData();

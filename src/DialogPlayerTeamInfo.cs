@@ -42,12 +42,12 @@ public class DialogPlayerTeamInfo : MonoBehaviour
 
         teamFormation = JsonUtility.FromJson<TeamFormation>(_playerInfo.teamFormation);
  
-        var tmpHeroes = new System.Collections.Generic.List<HeroFormation>();
-        var tmpSoldiers = new System.Collections.Generic.List<SoldierFormation>();
+        var heroes = new System.Collections.Generic.List<HeroFormation>();
+        var soldiers = new System.Collections.Generic.List<SoldierFormation>();
 
         for (int i = 0; i < teamFormation.heroFormation.Length; i++)
         {
-            tmpHeroes.Add(new HeroFormation(teamFormation.heroFormation[i].m_ID));
+            heroes.Add(new HeroFormation(teamFormation.heroFormation[i].m_ID));
 
             var heroItem = Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
             heroItem.transform.parent = _heroListPos;
@@ -57,7 +57,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
 
         for (int i = 0; i < teamFormation.soldierFormation.Length; i++)
         {
-            tmpSoldiers.Add(new SoldierFormation(teamFormation.soldierFormation[i].m_ID));
+            soldiers.Add(new SoldierFormation(teamFormation.soldierFormation[i].m_ID));
 
             var soldierItem = Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
             soldierItem.transform.parent = _soldierListPos;
@@ -65,8 +65,8 @@ public class DialogPlayerTeamInfo : MonoBehaviour
             soldierItem.GetComponent<SoldierPVPItemShow>().SettingSoldierItem(GameStatic.getSoldierPref(teamFormation.soldierFormation[i].m_ID));
         }
 
-        heroFormation = tmpHeroes.ToArray();
-        soldierFormation = tmpSoldiers.ToArray();
+        heroFormation = heroes.ToArray();
+        soldierFormation = soldiers.ToArray();
 
         SetTextPlayer();
     }
