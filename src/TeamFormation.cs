@@ -10,13 +10,13 @@ public class HeroFormation
     /// <summary>
     /// Only the id is kept, so a formation refers to each unit by id.
     /// </summary>
-    public HeroFormation(string _mLocalID) : this(int.Parse(_mLocalID))
+    public HeroFormation(string id) : this(int.Parse(id))
     {
     }
 
-    public HeroFormation(int _mLocalID)
+    public HeroFormation(int id)
     {
-        m_ID = _mLocalID;
+        m_ID = id;
     }
 }
 
@@ -24,13 +24,13 @@ public class HeroFormation
 public class SoldierFormation
 {
     public int m_ID;
-    public SoldierFormation(string _mLocalID) : this(int.Parse(_mLocalID))
+    public SoldierFormation(string id) : this(int.Parse(id))
     {
     }
 
-    public SoldierFormation(int _mLocalID)
+    public SoldierFormation(int id)
     {
-        m_ID = _mLocalID;
+        m_ID = id;
     }
 }
 
