@@ -21,9 +21,9 @@ public class InforPlayerPVP : MonoBehaviour
         _txtName.text = _playerPVPInfo.name;
         
         _txtRank.text = _playerPVPInfo.rank;
-        string img="https://graph.facebook.com/" + this._playerPVPInfo.idUser + "/picture?type=large";
+        string avatarUrl="https://graph.facebook.com/" + this._playerPVPInfo.idUser + "/picture?type=large";
         // Started by name, so only StopCoroutine with the same name can stop it.
-        StartCoroutine ("SetAvatar",img);
+        StartCoroutine ("SetAvatar",avatarUrl);
     }
 
     /// <summary>
