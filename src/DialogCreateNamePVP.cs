@@ -13,7 +13,7 @@ public class DialogCreateNamePVP : MonoBehaviour
 
     private bool uploadFailed;
 
-    private char[] delimiters = new[]{'[', ']','{','}','!','@','#','$','%','^','&','*','(', ')', '-', '+', '_', '=', '<', '>',
+    private char[] specialCharacters = new[]{'[', ']','{','}','!','@','#','$','%','^','&','*','(', ')', '-', '+', '_', '=', '<', '>',
         '?', '`', '~', ':', ';', ',', '.', '/', '|','"', '\'', '\\'};
     private void OnEnable()
     {
@@ -33,7 +33,7 @@ public class DialogCreateNamePVP : MonoBehaviour
             return;
         }
 
-        if (nameKingdom.text.IndexOfAny(delimiters) >= 0)
+        if (nameKingdom.text.IndexOfAny(specialCharacters) >= 0)
         {
             Utils.ShowToast("Name must not include special character", 480, 50);
             return;
