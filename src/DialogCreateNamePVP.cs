@@ -13,7 +13,7 @@ public class DialogCreateNamePVP : MonoBehaviour
 
     private bool uploadFailed;
 
-    private char[] delimiters = new[]{'[', ']','{','}','!','@','#','$','%','^','&','*','(', ')', '-', '+', '_', '=', '<', '>',
+    private char[] specialCharacters = new[]{'[', ']','{','}','!','@','#','$','%','^','&','*','(', ')', '-', '+', '_', '=', '<', '>',
         '?', '`', '~', ':', ';', ',', '.', '/', '|','"', '\'', '\\'};
     private void OnEnable()
     {
@@ -33,7 +33,7 @@ public class DialogCreateNamePVP : MonoBehaviour
             return;
         }
 
-        if (nameKingdom.text.IndexOfAny(delimiters) >= 0)
+        if (nameKingdom.text.IndexOfAny(specialCharacters) >= 0)
         {
             Utils.ShowToast("Name must not include special character", 480, 50);
             return;
@@ -47,7 +47,7 @@ public class DialogCreateNamePVP : MonoBehaviour
     }
     IEnumerator GetLocalTime()
     {
-        var loadingIns = (GameObject)Instantiate(Loading);
+        var loadingIns = Instantiate(Loading);
         string uploadUrl = "http://freegeoip.net/json/";
 
         WWW w = new WWW(uploadUrl);
@@ -175,9 +175,7 @@ public class DialogCreateNamePVP : MonoBehaviour
         var listSoldier = new System.Collections.Generic.List<SoldierFormation>();
         listSoldier.Add(new SoldierFormation(61001));
 
-        var team = new TeamFormation { heroFormation = listHeroes.ToArray(), soldierFormation = listSoldier.ToArray() };
-
-        return team;
+        return new TeamFormation { heroFormation = listHeroes.ToArray(), soldierFormation = listSoldier.ToArray() };
     }
 
     private string MakeInfoPlayer()
@@ -191,9 +189,7 @@ public class DialogCreateNamePVP : MonoBehaviour
             SeedPrefs = GameStatic.SeedPrefs
         };
 
-        var jasonInfo = JsonUtility.ToJson(infoPlayerSave);
-
-        return jasonInfo;
+        return JsonUtility.ToJson(infoPlayerSave);
     }
 
     IEnumerator UploadDataUserPVP(string userID, string _name, string avatar, string country, int power, string infoPlayer, string teamFormation, string pvpHistory, string rankReward,

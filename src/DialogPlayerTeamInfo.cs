@@ -42,14 +42,14 @@ public class DialogPlayerTeamInfo : MonoBehaviour
 
         teamFormation = JsonUtility.FromJson<TeamFormation>(_playerInfo.teamFormation);
  
-        var tmpHeroes = new System.Collections.Generic.List<HeroFormation>();
-        var tmpSoldiers = new System.Collections.Generic.List<SoldierFormation>();
+        var heroes = new System.Collections.Generic.List<HeroFormation>();
+        var soldiers = new System.Collections.Generic.List<SoldierFormation>();
 
         for (int i = 0; i < teamFormation.heroFormation.Length; i++)
         {
-            tmpHeroes.Add(new HeroFormation(teamFormation.heroFormation[i].m_ID));
+            heroes.Add(new HeroFormation(teamFormation.heroFormation[i].m_ID));
 
-            var heroItem = (GameObject)Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
+            var heroItem = Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
             heroItem.transform.parent = _heroListPos;
             heroItem.transform.localScale = Vector3.one;
             heroItem.GetComponent<HeroPVPItemShow>().SettingHeroItem(GameStatic.getHeroPref(teamFormation.heroFormation[i].m_ID));
@@ -57,16 +57,16 @@ public class DialogPlayerTeamInfo : MonoBehaviour
 
         for (int i = 0; i < teamFormation.soldierFormation.Length; i++)
         {
-            tmpSoldiers.Add(new SoldierFormation(teamFormation.soldierFormation[i].m_ID));
+            soldiers.Add(new SoldierFormation(teamFormation.soldierFormation[i].m_ID));
 
-            var soldierItem = (GameObject)Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
+            var soldierItem = Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
             soldierItem.transform.parent = _soldierListPos;
             soldierItem.transform.localScale = Vector3.one;
-            soldierItem.GetComponent<SoldierPVPItemShow>().SettingHeroItem(GameStatic.getSoldierPref(teamFormation.soldierFormation[i].m_ID));
+            soldierItem.GetComponent<SoldierPVPItemShow>().SettingSoldierItem(GameStatic.getSoldierPref(teamFormation.soldierFormation[i].m_ID));
         }
 
-        heroFormation = tmpHeroes.ToArray();
-        soldierFormation = tmpSoldiers.ToArray();
+        heroFormation = heroes.ToArray();
+        soldierFormation = soldiers.ToArray();
 
         SetTextPlayer();
     }
@@ -76,21 +76,21 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         int power = 0;
         for (int i = 0; i < heroFormation.Length; i++)
         {
-            HeroItemBase tmp = null;
+            HeroItemBase heroData = null;
             for (int j = 0; j < datableHeroes.Length; j++)
             {
                 if(heroFormation[i].m_ID == datableHeroes[j].id)
                 {
-                    tmp = datableHeroes[j];
+                    heroData = datableHeroes[j];
                     break;
                 }
             }
 
-            int totalHp = Formula.CalcHpHero(tmp.baseHp,
-                   tmp.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalHp = Formula.CalcHpHero(heroData.baseHp,
+                   heroData.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
 
-            int totalArmor = Formula.CalcArmorHero(tmp.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
-            int totalAtk = Formula.CalcAtkHero(tmp.baseAtk, tmp.baseAtkRatio,
+            int totalArmor = Formula.CalcArmorHero(heroData.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkHero(heroData.baseAtk, heroData.baseAtkRatio,
                 GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
 
             var _seedPref = GameStatic.GetSeedPrefSelected();
@@ -117,18 +117,18 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         }
         for (int i = 0; i < soldierFormation.Length; i++)
         {
-            SoldierItemBase tmp = null;
+            SoldierItemBase soldierData = null;
             for (int j = 0; j < datableSoldieres.Length; j++)
             {
                 if (soldierFormation[i].m_ID == datableSoldieres[j].id)
                 {
-                    tmp = datableSoldieres[j];
+                    soldierData = datableSoldieres[j];
                     break;
                 }
             }
-            int totalHp = Formula.CalcHpSoldier(tmp.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
-            int totalAtk = Formula.CalcAtkSoldier(tmp.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
-            int totalArmor = Formula.CalcArmorSoldier(tmp.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalHp = Formula.CalcHpSoldier(soldierData.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkSoldier(soldierData.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalArmor = Formula.CalcArmorSoldier(soldierData.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
 
             var _seedPref = GameStatic.GetSeedPrefSelected();
 
@@ -173,7 +173,7 @@ public class DialogPlayerTeamInfo : MonoBehaviour
 
         for (int i = 0; i < heroFormation.Length; i++)
         {
-            var heroItem = (GameObject)Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
+            var heroItem = Instantiate(_heroInfo, Vector3.zero, this.transform.rotation);
             heroItem.transform.parent = _heroListPos;
             heroItem.transform.localScale = Vector3.one;
             heroItem.GetComponent<HeroPVPItemShow>().SettingHeroItem(GameStatic.getHeroPref(heroFormation[i].m_ID));
@@ -182,10 +182,10 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         for (int i = 0; i < soldierFormation.Length; i++)
         {
 
-            var soldierItem = (GameObject)Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
+            var soldierItem = Instantiate(_soldierInfo, Vector3.zero, this.transform.rotation);
             soldierItem.transform.parent = _soldierListPos;
             soldierItem.transform.localScale = Vector3.one;
-            soldierItem.GetComponent<SoldierPVPItemShow>().SettingHeroItem(GameStatic.getSoldierPref(soldierFormation[i].m_ID));
+            soldierItem.GetComponent<SoldierPVPItemShow>().SettingSoldierItem(GameStatic.getSoldierPref(soldierFormation[i].m_ID));
         }
 
         SetTextPlayer();
@@ -233,21 +233,21 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         power = 0;
         for (int i = 0; i < heroFormation.Length; i++)
         {
-            HeroItemBase tmp = null;
+            HeroItemBase heroData = null;
             for (int j = 0; j < datableHeroes.Length; j++)
             {
                 if (heroFormation[i].m_ID == datableHeroes[j].id)
                 {
-                    tmp = datableHeroes[j];
+                    heroData = datableHeroes[j];
                     break;
                 }
             }
 
-            int totalHp = Formula.CalcHpHero(tmp.baseHp,
-                   tmp.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalHp = Formula.CalcHpHero(heroData.baseHp,
+                   heroData.baseHpRatio, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
 
-            int totalArmor = Formula.CalcArmorHero(tmp.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
-            int totalAtk = Formula.CalcAtkHero(tmp.baseAtk, tmp.baseAtkRatio,
+            int totalArmor = Formula.CalcArmorHero(heroData.baseArmor, GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkHero(heroData.baseAtk, heroData.baseAtkRatio,
                 GameStatic.getHeroPref(heroFormation[i].m_ID).Level);
 
             var _seedPref = GameStatic.GetSeedPrefSelected();
@@ -274,18 +274,18 @@ public class DialogPlayerTeamInfo : MonoBehaviour
         }
         for (int i = 0; i < soldierFormation.Length; i++)
         {
-            SoldierItemBase tmp = null;
+            SoldierItemBase soldierData = null;
             for (int j = 0; j < datableSoldieres.Length; j++)
             {
                 if (soldierFormation[i].m_ID == datableSoldieres[j].id)
                 {
-                    tmp = datableSoldieres[j];
+                    soldierData = datableSoldieres[j];
                     break;
                 }
             }
-            int totalHp = Formula.CalcHpSoldier(tmp.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
-            int totalAtk = Formula.CalcAtkSoldier(tmp.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
-            int totalArmor = Formula.CalcArmorSoldier(tmp.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalHp = Formula.CalcHpSoldier(soldierData.baseHp, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalAtk = Formula.CalcAtkSoldier(soldierData.baseAtk, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
+            int totalArmor = Formula.CalcArmorSoldier(soldierData.baseArmor, GameStatic.getSoldierPref(soldierFormation[i].m_ID).Level);
 
 
             var _seedPref = GameStatic.GetSeedPrefSelected();

@@ -96,33 +96,33 @@ public class GameManagerArena : GameManager, IPunObservable
         int amountSoldiers = 0;
         int amountMonsters = 0;
 
-        int maxAmountSolider = 0;
+        int maxAmountSoldier = 0;
 
         switch ((int)GameStatic.levelCampA)
         {
             case 0:
-                maxAmountSolider = 3;
+                maxAmountSoldier = 3;
                 break;
             case 1:
-                maxAmountSolider = 3;
+                maxAmountSoldier = 3;
                 break;
             case 2:
-                maxAmountSolider = 4;
+                maxAmountSoldier = 4;
                 break;
             case 3:
-                maxAmountSolider = 4;
+                maxAmountSoldier = 4;
                 break;
             case 4:
-                maxAmountSolider = 5;
+                maxAmountSoldier = 5;
                 break;
             case 5:
-                maxAmountSolider = 6;
+                maxAmountSoldier = 6;
                 break;
 
         }
         if (!isEnemy)
         {
-            while (amountSoldiers < maxAmountSolider)                                        // so luong linh spawn
+            while (amountSoldiers < maxAmountSoldier)                                        // so luong linh spawn
             {
                 Vector2 pos = Random.insideUnitCircle * 1.5f;
 
@@ -145,15 +145,14 @@ public class GameManagerArena : GameManager, IPunObservable
         }
         else
         {
-            while (amountMonsters < maxAmountSolider)                                        // monster spawn
+            while (amountMonsters < maxAmountSoldier)                                        // monster spawn
             {
 
                 Vector2 soldierPosition;
                 Vector2 pos = new Vector2(Mathf.Abs(Random.insideUnitCircle.x * 1.5f), Random.insideUnitCircle.y * 1.5f);
                 if (pos.x > 1f)
                 {
-                    Vector2 posBase = (Vector2)campBPos - pos;
-                    soldierPosition = posBase;
+                    soldierPosition = (Vector2)campBPos - pos;
                     if (polyNav2D.PointIsValid(soldierPosition))
                     {
                         // Pool effect when soldier spawning
@@ -188,19 +187,19 @@ public class GameManagerArena : GameManager, IPunObservable
             if (!isEnemy)
             {
                 listCampB.Clear();
-                foreach (int i in listIDCampB)
+                foreach (int viewID in listIDCampB)
                 {
-                    if (PhotonView.Find(i) != null)
-                        listCampB.Add(PhotonView.Find(i).gameObject);
+                    if (PhotonView.Find(viewID) != null)
+                        listCampB.Add(PhotonView.Find(viewID).gameObject);
                 }
             }
             else
             {
                 listCampA.Clear();
-                foreach (int i in listIDCampA)
+                foreach (int viewID in listIDCampA)
                 {
-                    if (PhotonView.Find(i) != null)
-                        listCampA.Add(PhotonView.Find(i).gameObject);
+                    if (PhotonView.Find(viewID) != null)
+                        listCampA.Add(PhotonView.Find(viewID).gameObject);
                 }
             }
             Debug.Log(listCampA.Count());

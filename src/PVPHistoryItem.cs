@@ -44,23 +44,23 @@ public class PVPHistoryItem : MonoBehaviour
             avatarUser = "https://" + Dialog_PVP._playerInfoPVP.avatar;
         }
 
-        string avatarCompet = _history.avatarComperit;
+        string avatarOpponent = _history.avatarComperit;
 
-        if (avatarCompet.Contains("graph") && !avatarCompet.Contains("https"))
+        if (avatarOpponent.Contains("graph") && !avatarOpponent.Contains("https"))
         {
-            avatarCompet = "https://" + _history.avatarComperit;
+            avatarOpponent = "https://" + _history.avatarComperit;
         }
 
         if (_history.isAttack == 1)
         {
             StartCoroutine(SetAvatar(avatarMyTeam, avatarUser));
-            StartCoroutine(SetAvatar(avatarOpponentTeam, avatarCompet));
+            StartCoroutine(SetAvatar(avatarOpponentTeam, avatarOpponent));
         }
 
         else
         {
             StartCoroutine(SetAvatar(avatarOpponentTeam, avatarUser));
-            StartCoroutine(SetAvatar(avatarMyTeam, avatarCompet));
+            StartCoroutine(SetAvatar(avatarMyTeam, avatarOpponent));
         }
 
         if (_history.victory == 1)
@@ -82,17 +82,17 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.myTeam.idSoldier[i]) > 90000)
                 {
-                    var heroSoldier = (GameObject)Instantiate(this.heroItem);
-                    heroSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
-                    heroSoldier.transform.parent = _myHeroesTransform;
-                    heroSoldier.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var myHero = Instantiate(this.heroItem);
+                    myHero.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
+                    myHero.transform.parent = _myHeroesTransform;
+                    myHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var userTeamSoldier = (GameObject)Instantiate(this.soldierItem);
-                    userTeamSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
-                    userTeamSoldier.transform.parent = _mySoldierTransform;
-                    userTeamSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+                    var mySoldier = Instantiate(this.soldierItem);
+                    mySoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
+                    mySoldier.transform.parent = _mySoldierTransform;
+                    mySoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
                 }
             }
 
@@ -100,17 +100,17 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.yourTeam.idSoldier[i]) > 90000)
                 {
-                    var comperitTeam = (GameObject)Instantiate(this.heroItem);
-                    comperitTeam.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
-                    comperitTeam.transform.parent = _opponentHeroTransform;
-                    comperitTeam.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var opponentHero = Instantiate(this.heroItem);
+                    opponentHero.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
+                    opponentHero.transform.parent = _opponentHeroTransform;
+                    opponentHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var comperitTeam = (GameObject)Instantiate(this.soldierItem);
-                    comperitTeam.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
-                    comperitTeam.transform.parent = _opponentSoldierTransform;
-                    comperitTeam.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+                    var opponentSoldier = Instantiate(this.soldierItem);
+                    opponentSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
+                    opponentSoldier.transform.parent = _opponentSoldierTransform;
+                    opponentSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
                 }
             }
         }
@@ -125,34 +125,34 @@ public class PVPHistoryItem : MonoBehaviour
             {
                 if (int.Parse(_history.myTeam.idSoldier[i]) > 90000)
                 {
-                    var comperitTeam = (GameObject)Instantiate(this.heroItem);
-                    comperitTeam.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
-                    comperitTeam.transform.parent = _opponentHeroTransform;
-                    comperitTeam.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var opponentHero = Instantiate(this.heroItem);
+                    opponentHero.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
+                    opponentHero.transform.parent = _opponentHeroTransform;
+                    opponentHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var comperitTeam = (GameObject)Instantiate(this.soldierItem);
-                    comperitTeam.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
-                    comperitTeam.transform.parent = _opponentSoldierTransform;
-                    comperitTeam.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+                    var opponentSoldier = Instantiate(this.soldierItem);
+                    opponentSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.myTeam.idSoldier[i], _history.myTeam.levelSoldier[i]);
+                    opponentSoldier.transform.parent = _opponentSoldierTransform;
+                    opponentSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
                 }
             }
             for (int i = 0; i < _history.yourTeam.idSoldier.Length; i++)
             {
                 if (int.Parse(_history.yourTeam.idSoldier[i]) > 90000)
                 {
-                    var heroSoldier = (GameObject)Instantiate(this.heroItem);
-                    heroSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
-                    heroSoldier.transform.parent = _myHeroesTransform;
-                    heroSoldier.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var myHero = Instantiate(this.heroItem);
+                    myHero.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
+                    myHero.transform.parent = _myHeroesTransform;
+                    myHero.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
                 else
                 {
-                    var userTeamSoldier = (GameObject)Instantiate(this.soldierItem);
-                    userTeamSoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
-                    userTeamSoldier.transform.parent = _mySoldierTransform;
-                    userTeamSoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+                    var mySoldier = Instantiate(this.soldierItem);
+                    mySoldier.GetComponent<SoldierTeam>().SetupTeam(_history.yourTeam.idSoldier[i], _history.yourTeam.levelSoldier[i]);
+                    mySoldier.transform.parent = _mySoldierTransform;
+                    mySoldier.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
                 }
             }
         }

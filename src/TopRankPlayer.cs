@@ -3,18 +3,18 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One row of the top rank list. namecountry holds the country codes of the geo lookup in lower case,
-/// nameEndsprite the flag file of each; a country not listed shows "usa".
+/// One row of the top rank list. countryCodes holds the country codes of the geo lookup in lower case,
+/// flagNames the flag file of each; a country not listed shows "usa".
 /// </summary>
 public class TopRankPlayer : MonoBehaviour
 {
-    public static string[] namecountry =
+    public static string[] countryCodes =
     {
         "us", "vn", "gb", "ca", "au", "de", "fr", "it", "es", "pt", "br", "mx", "ar", "ru", "ua", "pl", "nl", "be",
         "se", "no", "dk", "fi", "tr", "in", "id", "th", "my", "sg", "ph", "cn", "jp", "kr", "tw", "hk", "sa", "ae",
         "eg", "za"
     };
-    public static string[] nameEndsprite =
+    public static string[] flagNames =
     {
         "usa", "vietnam", "uk", "canada", "australia", "germany", "france", "italy", "spain", "portugal", "brazil",
         "mexico", "argentina", "russia", "ukraine", "poland", "netherlands", "belgium", "sweden", "norway", "denmark",
@@ -42,20 +42,20 @@ public class TopRankPlayer : MonoBehaviour
         _power.text = info.power;
     }
 
-    private void GetFlag(Image _country, string _nameAnh)
+    private void GetFlag(Image _country, string countryCode)
     {
-        string _endSprite = string.Empty;
-        for (int i = 0; i < namecountry.Length; i++)
+        string flagName = string.Empty;
+        for (int i = 0; i < countryCodes.Length; i++)
         {
-            if (_nameAnh.ToLower() == namecountry[i])
+            if (countryCode.ToLower() == countryCodes[i])
             {
-                _endSprite = nameEndsprite[i];
+                flagName = flagNames[i];
                 break;
             }
         }
-        if (_endSprite == string.Empty)
-            _endSprite = "usa";
-        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + _endSprite + ".png"));
+        if (flagName == string.Empty)
+            flagName = "usa";
+        StartCoroutine(SetAvatar(_country, "https://games.example/DemonWarrior/Flags/" + flagName + ".png"));
     }
 
     private IEnumerator SetAvatar(Image _avatar, string url)
