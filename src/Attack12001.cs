@@ -13,14 +13,14 @@ public class Attack12001 : MonsterAttackBase
 		}
 		// The integer overload of Random.Range excludes the maximum, so for 5 and 10 the damage is
 		// 5 to 9.
-		int num = Random.Range(monster.atkMin, monster.atkMax);
+		int damage = Random.Range(monster.atkMin, monster.atkMax);
 		if (!monster.isHypnotize && monster.soldierBase != null)
 		{
-			monster.soldierBase.iHealth.ApplyDamage(num);
+			monster.soldierBase.iHealth.ApplyDamage(damage);
 		}
 		else if (monster.monsterBase != null)
 		{
-			monster.monsterBase.iHealth.ApplyDamage(num);
+			monster.monsterBase.iHealth.ApplyDamage(damage);
 		}
 	}
 }

@@ -15,14 +15,14 @@ public class Attack12002 : MonsterAttackBase
 		// A normal attack deals the integer roll; the maximum is excluded.
 		if (!monster.isSpecialAtk)
 		{
-			int num = Random.Range(monster.atkMin, monster.atkMax);
+			int damage = Random.Range(monster.atkMin, monster.atkMax);
 			if (!monster.isHypnotize && monster.soldierBase != null)
 			{
-				monster.soldierBase.iHealth.ApplyDamage(num);
+				monster.soldierBase.iHealth.ApplyDamage(damage);
 			}
 			else if (monster.monsterBase != null)
 			{
-				monster.monsterBase.iHealth.ApplyDamage(num);
+				monster.monsterBase.iHealth.ApplyDamage(damage);
 			}
 		}
 		else if ((monster.monsterBase != null && !monster.monsterBase.isTower) || (monster.soldierBase != null && !monster.soldierBase.isTower))
@@ -38,14 +38,14 @@ public class Attack12002 : MonsterAttackBase
 		}
 		else
 		{
-			int num2 = Random.Range(monster.atkMin, monster.atkMax);
+			int damage = Random.Range(monster.atkMin, monster.atkMax);
 			if (!monster.isHypnotize && monster.soldierBase != null)
 			{
-				monster.soldierBase.iHealth.ApplyDamage(num2);
+				monster.soldierBase.iHealth.ApplyDamage(damage);
 			}
 			else if (monster.monsterBase != null)
 			{
-				monster.monsterBase.iHealth.ApplyDamage(num2);
+				monster.monsterBase.iHealth.ApplyDamage(damage);
 			}
 		}
 	}

@@ -11,14 +11,14 @@ public class Attack12003 : MonsterAttackBase
 		{
 			return;
 		}
-		int num = Random.Range(monster.atkMin, monster.atkMax);
+		int damage = Random.Range(monster.atkMin, monster.atkMax);
 		if (!monster.isHypnotize && monster.soldierBase != null)
 		{
-			monster.soldierBase.iHealth.ApplyDamage(num);
+			monster.soldierBase.iHealth.ApplyDamage(damage);
 		}
 		else if (monster.monsterBase != null)
 		{
-			monster.monsterBase.iHealth.ApplyDamage(num);
+			monster.monsterBase.iHealth.ApplyDamage(damage);
 		}
 		// There is a 10% chance to go on to armour breaking; the damage has already been dealt
 		// either way.

@@ -30,17 +30,17 @@ public class Attack12004 : MonsterAttackBase
 		{
 			return;
 		}
-		int num = Random.Range(monster.atkMin, monster.atkMax);
+		int damage = Random.Range(monster.atkMin, monster.atkMax);
 		// Throwing at a non-tower target heals this creature by the full roll; throws at towers
 		// give no heal.
 		if ((monster.soldierBase != null && !monster.soldierBase.isTower) || (monster.monsterBase != null && !monster.monsterBase.isTower))
 		{
-			GameManager.Instance.CreateTextHP(monster.centerPoint, num);
-			monster.iHealth.AdditionHealth(num);
+			GameManager.Instance.CreateTextHP(monster.centerPoint, damage);
+			monster.iHealth.AdditionHealth(damage);
 		}
 		GameObject gameObject = PoolManager.instance.ReuseObject(spear, atk1Pos.position, Quaternion.identity);
 		BulletBase component = gameObject.GetComponent<BulletBase>();
-		component.damage = num;
+		component.damage = damage;
 		// The spear carries the hypnotised state, which decides which side it can hurt.
 		component.isHypnotize = monster.isHypnotize;
 		if (!monster.isHypnotize && monster.soldierBase != null)
@@ -61,17 +61,17 @@ public class Attack12004 : MonsterAttackBase
 		{
 			return;
 		}
-		int num = Random.Range(monster.atkMin, monster.atkMax);
+		int damage = Random.Range(monster.atkMin, monster.atkMax);
 		// The melee strike always heals by the full roll, even against towers.
-		GameManager.Instance.CreateTextHP(monster.centerPoint, num);
-		monster.iHealth.AdditionHealth(num);
+		GameManager.Instance.CreateTextHP(monster.centerPoint, damage);
+		monster.iHealth.AdditionHealth(damage);
 		if (!monster.isHypnotize && monster.soldierBase != null)
 		{
-			monster.soldierBase.iHealth.ApplyDamage(num);
+			monster.soldierBase.iHealth.ApplyDamage(damage);
 		}
 		else if (monster.monsterBase != null)
 		{
-			monster.monsterBase.iHealth.ApplyDamage(num);
+			monster.monsterBase.iHealth.ApplyDamage(damage);
 		}
 	}
 }

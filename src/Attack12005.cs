@@ -21,18 +21,18 @@ public class Attack12005 : MonsterAttackBase
 			return;
 		}
 		// The integer roll excludes atkMax.
-		int num = Random.Range(monster.atkMin, monster.atkMax);
+		int damage = Random.Range(monster.atkMin, monster.atkMax);
 		if ((monster.soldierBase != null && !monster.soldierBase.isTower) || (monster.monsterBase != null && !monster.monsterBase.isTower))
 		{
 			// Integer division rounds down, so a roll of 7 heals 3, and only when the target is
 			// not a tower.
-			GameManager.Instance.CreateTextHP(monster.centerPoint, num / 2);
-			monster.iHealth.AdditionHealth(num / 2);
+			GameManager.Instance.CreateTextHP(monster.centerPoint, damage / 2);
+			monster.iHealth.AdditionHealth(damage / 2);
 		}
 		GameObject gameObject = PoolManager.instance.ReuseObject(hammer, atk1Pos.position, Quaternion.identity);
 		BulletBase component = gameObject.GetComponent<BulletBase>();
 		// The hammer deals the full roll, not the halved heal amount.
-		component.damage = num;
+		component.damage = damage;
 		component.isHypnotize = monster.isHypnotize;
 		if (!monster.isHypnotize && monster.soldierBase != null)
 		{
