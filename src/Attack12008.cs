@@ -12,13 +12,13 @@ public class Attack12008 : MonsterAttackBase
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
                 // Integer Random.Range never returns atkMax itself.
-                int dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                int damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                    this.monster.soldierBase.iHealth.ApplyDamage(damage);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                    this.monster.monsterBase.iHealth.ApplyDamage(damage);
             }
         }
     }
@@ -29,15 +29,15 @@ public class Attack12008 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                int dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                int damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
-                // The 0.3f is passed to ApplyDamageToNeighbourOject together with dmg; how it is
+                // The 0.3f is passed to ApplyDamageToNeighbourOject together with damage; how it is
                 // used is decided by that method.
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.3f);
+                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.3f);
+                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
             }
         }
     }

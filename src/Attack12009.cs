@@ -36,14 +36,14 @@ public class Attack12009 : MonsterAttackBase
 
                 // Damage is rolled after the debuff, so an armour break from this hit may already
                 // change how this damage is taken.
-                int dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                int damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 // Integer damage is scaled by 1.4, for example 10 becomes 14.0f.
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamage(dmg * 1.4f);
+                    this.monster.soldierBase.iHealth.ApplyDamage(damage * 1.4f);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamage(dmg * 1.4f);
+                    this.monster.monsterBase.iHealth.ApplyDamage(damage * 1.4f);
             }
         }
     }
@@ -74,13 +74,13 @@ public class Attack12009 : MonsterAttackBase
                         }
                     }
 
-                int dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                int damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.25f);
+                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.25f);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.25f);
+                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.25f);
             }
         }
     }

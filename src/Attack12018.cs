@@ -19,9 +19,9 @@ public class Attack12018 : MonsterAttackBase
         // Only soldiers are targeted here; hypnosis is not considered.
         if (boss.target != null && boss.soldierBase != null)
         {
-            float dmg = Random.Range(boss.atkMin, boss.atkMax);
+            float damage = Random.Range(boss.atkMin, boss.atkMax);
             // A doubled roll is passed with 0.1f, a lower value than the 0.3f in Attack2.
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg * 2.0f, 0.1f);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage * 2.0f, 0.1f);
         }
     }
 
@@ -29,8 +29,8 @@ public class Attack12018 : MonsterAttackBase
     {
         if (boss.target != null && boss.soldierBase != null)
         {
-            float dmg = Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.3f);
+            float damage = Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
         }
     }
 

@@ -14,13 +14,13 @@ public class Attack13001 : MonsterAttackBase
 
                 // With the float overload, Random.Range can return atkMax, unlike the int rolls in
                 // other attacks.
-                float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                    this.monster.soldierBase.iHealth.ApplyDamage(damage);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                    this.monster.monsterBase.iHealth.ApplyDamage(damage);
             }
         }
     }

@@ -14,25 +14,25 @@ public class Attack13002 : MonsterAttackBase
                 // isSpecialAtk only adds the silence; the damage rule stays nearly the same.
                 if (!this.monster.isSpecialAtk)
                 {
-                    float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                    float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                     if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                        this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                        this.monster.soldierBase.iHealth.ApplyDamage(damage);
                     else
                     if (this.monster.monsterBase != null)
-                        this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                        this.monster.monsterBase.iHealth.ApplyDamage(damage);
                 }
                 else
                 {
                     if (this.monster.soldierBase != null || this.monster.monsterBase != null)
                     {
-                        float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                        float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                         if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                            this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                            this.monster.soldierBase.iHealth.ApplyDamage(damage);
                         else
                         if (this.monster.isHypnotize && this.monster.monsterBase != null)
-                            this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                            this.monster.monsterBase.iHealth.ApplyDamage(damage);
 
                         // Silence lasts 10 seconds and applies only to a non-tower soldier.
                         if (!this.monster.isHypnotize && this.monster.soldierBase != null && !this.monster.soldierBase.isTower)

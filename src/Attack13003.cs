@@ -46,26 +46,26 @@ public class Attack13003 : MonsterAttackBase
                     }
                     else
                     {
-                        float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                        float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                         if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                            this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                            this.monster.soldierBase.iHealth.ApplyDamage(damage);
                         else
                         if (this.monster.monsterBase != null)
-                            this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                            this.monster.monsterBase.iHealth.ApplyDamage(damage);
                     }
                 }
                 else
                 {
                     if (this.monster.soldierBase != null || this.monster.monsterBase != null)
                     {
-                        float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                        float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                         if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                            this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                            this.monster.soldierBase.iHealth.ApplyDamage(damage);
                         else
                         if (this.monster.monsterBase != null)
-                            this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                            this.monster.monsterBase.iHealth.ApplyDamage(damage);
 
                         // Silence in the special branch works the same way as in Attack13002.
                         if (!this.monster.isHypnotize && this.monster.soldierBase != null && !this.monster.soldierBase.isTower)

@@ -28,13 +28,13 @@ public class Attack13004 : MonsterAttackBase
                 else
                 {
                     //================ Normal attack ===================
-                    int dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                    int damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                     if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                        this.monster.soldierBase.iHealth.ApplyDamage(dmg * 1.2f);
+                        this.monster.soldierBase.iHealth.ApplyDamage(damage * 1.2f);
                     else
                     if (this.monster.monsterBase != null)
-                        this.monster.monsterBase.iHealth.ApplyDamage(dmg * 1.2f);
+                        this.monster.monsterBase.iHealth.ApplyDamage(damage * 1.2f);
                 }
             }
         }
@@ -46,13 +46,13 @@ public class Attack13004 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                int dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                int damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.2f);
+                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.2f);
+                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
             }
         }
     }
@@ -63,19 +63,19 @@ public class Attack13004 : MonsterAttackBase
     void MakeDamageSkill()
     {
         // The float roll can be as high as atkMax and is then doubled.
-        float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+        float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
         if (this.monster.target != null && this.monster.soldierBase != null && !this.monster.isHypnotize)
         {
             // The stun is applied before the damage.
             this.monster.soldierBase.iEffect.Stun(2.0f);
-            this.monster.soldierBase.iHealth.ApplyDamage(dmg * 2.0f);
+            this.monster.soldierBase.iHealth.ApplyDamage(damage * 2.0f);
         }
         else
         if (this.monster.target != null && this.monster.monsterBase != null && this.monster.isHypnotize)
         {
             this.monster.monsterBase.iEffect.Stun(2.0f);
-            this.monster.monsterBase.iHealth.ApplyDamage(dmg * 2.0f);
+            this.monster.monsterBase.iHealth.ApplyDamage(damage * 2.0f);
         }
     }
     #endregion

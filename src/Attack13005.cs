@@ -12,14 +12,14 @@ public class Attack13005 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 // The 0.2f here matches Attack13004.Attack2.
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.2f);
+                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.2f);
+                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
             }
         }
     }
@@ -30,13 +30,13 @@ public class Attack13005 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                    this.monster.soldierBase.iHealth.ApplyDamage(damage);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                    this.monster.monsterBase.iHealth.ApplyDamage(damage);
             }
         }
     }

@@ -61,7 +61,7 @@ public class Attack13019 : MonsterAttackBase
     {
         var c = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
         // One roll is shared by every soldier caught in the 1-unit circle.
-        var dmg = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+        var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
         foreach (var col in c)
         {
             if (col.gameObject.CompareTag("Soldier"))
@@ -75,7 +75,7 @@ public class Attack13019 : MonsterAttackBase
 
                 if (col.gameObject.GetComponent<IHealth>() != null)
                 {
-                    col.gameObject.GetComponent<IHealth>().ApplyDamage(dmg);
+                    col.gameObject.GetComponent<IHealth>().ApplyDamage(damage);
                 }
             }
         }

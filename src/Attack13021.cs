@@ -60,7 +60,7 @@ public class Attack13021 : MonsterAttackBase
     {
         var c = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
         // Damage is rolled once and dealt equally to every soldier within 1 unit.
-        var dmg = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+        var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
         foreach (var col in c)
         {
             if (col.gameObject.CompareTag("Soldier"))
@@ -74,7 +74,7 @@ public class Attack13021 : MonsterAttackBase
 
                 if (col.gameObject.GetComponent<IHealth>() != null)
                 {
-                    col.gameObject.GetComponent<IHealth>().ApplyDamage(dmg);
+                    col.gameObject.GetComponent<IHealth>().ApplyDamage(damage);
                 }
             }
         }
