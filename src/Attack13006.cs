@@ -34,8 +34,8 @@ public class Attack13006 : MonsterAttackBase
             }
             else
             {
-                var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
             }
         }
     }
@@ -50,8 +50,8 @@ public class Attack13006 : MonsterAttackBase
             }
             else
             {
-                var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.2f);
+                var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
             }
         }
     }

@@ -35,8 +35,8 @@ public class Attack13007 : MonsterAttackBase
     public override void Attack1()
     {
         if(boss.target != null && boss.soldierBase != null) {
-            var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.25f);
+            var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.25f);
             if(boss.isSpecialAtk) {
                 CallSkill();
             }
@@ -46,8 +46,8 @@ public class Attack13007 : MonsterAttackBase
     public override void Attack2()
     {
         if(boss.target != null && boss.soldierBase != null) {
-            var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.25f);
+            var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.25f);
             if(boss.isSpecialAtk) {
                 CallSkill();
             }

@@ -13,16 +13,16 @@ public class Attack13008 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 // A hypnotized unit skips soldier targets and damages monsterBase, if one is set.
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack1 hits only the single target, with no splash.
-                    monster.soldierBase.iHealth.ApplyDamage(atkValue);
+                    monster.soldierBase.iHealth.ApplyDamage(damage);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamage(atkValue);
+                    monster.monsterBase.iHealth.ApplyDamage(damage);
                 }
             }
         }
@@ -34,16 +34,16 @@ public class Attack13008 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack2 also spreads damage to nearby units, using 0.1f as the second
                     // argument.
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }

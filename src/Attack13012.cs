@@ -21,14 +21,14 @@ public class Attack13012 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }
@@ -40,14 +40,14 @@ public class Attack13012 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }

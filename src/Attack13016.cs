@@ -21,8 +21,8 @@ public class Attack13016 : MonsterAttackBase
     {
         if (boss.target != null && boss.soldierBase != null)
         {
-            var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.3f);
+            var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
 
             if(boss.isSpecialAtk) {
                 CallSkill();
@@ -34,8 +34,8 @@ public class Attack13016 : MonsterAttackBase
     {
         if (boss.target != null && boss.soldierBase != null)
         {
-            var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.3f);
+            var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
 
             if(boss.isSpecialAtk) {
                 CallSkill();

@@ -35,14 +35,14 @@ public class Attack13017 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
-                    monster.soldierBase.iHealth.ApplyDamage(atkValue);
+                    monster.soldierBase.iHealth.ApplyDamage(damage);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamage(atkValue);
+                    monster.monsterBase.iHealth.ApplyDamage(damage);
                 }
             }
         }

@@ -20,8 +20,8 @@ public class Attack13018 : MonsterAttackBase
     {
         if (boss.target != null && boss.soldierBase != null)
         {
-            var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.3f);
+            var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
 
             // With r in 0..99, this gives 19% armour break (81..99) and 20% stun for 4 (61..80).
             var r = UnityEngine.Random.Range(0, 100);
@@ -46,8 +46,8 @@ public class Attack13018 : MonsterAttackBase
     {
         if (boss.target != null && boss.soldierBase != null)
         {
-            var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.3f);
+            var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
 
             var r = UnityEngine.Random.Range(0, 100);
             if(r > 80) {

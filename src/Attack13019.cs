@@ -13,15 +13,15 @@ public class Attack13019 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack1 splashes nearby units at 0.1f.
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }
@@ -33,16 +33,16 @@ public class Attack13019 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack2 hits only the single target, for 1.2 times the rolled damage. For
                     // example, a roll of 50 deals 60.
-                    monster.soldierBase.iHealth.ApplyDamage(atkValue * 1.2f);
+                    monster.soldierBase.iHealth.ApplyDamage(damage * 1.2f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamage(atkValue * 1.2f);
+                    monster.monsterBase.iHealth.ApplyDamage(damage * 1.2f);
                 }
             }
         }

@@ -13,15 +13,15 @@ public class Attack13021 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack1 splashes nearby units at 0.1f.
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }
@@ -33,16 +33,16 @@ public class Attack13021 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack2 deals 1.5 times the roll with wider splash at 0.2f. For example, a
                     // roll of 40 deals 60.
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue * 1.5f, 0.2f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage * 1.5f, 0.2f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue * 1.5f, 0.2f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage * 1.5f, 0.2f);
                 }
             }
         }
