@@ -30,8 +30,7 @@ public class Attack11009 : MonsterAttackBase
 	public override void Skill1()
 	{
 		Collider2D[] array = Physics2D.OverlapCircleAll(monster.centerPoint, 0.75f, monster.targetLayerMask);
-		Collider2D[] array2 = array;
-		foreach (Collider2D collider2D in array2)
+		foreach (Collider2D collider2D in array)
 		{
 			// Only colliders tagged Soldier that carry an IHealth take damage, so hypnotised
 			// monsters in range are untouched.

@@ -52,8 +52,7 @@ public class Attack11010 : MonsterAttackBase
 	public override void Skill1()
 	{
 		Collider2D[] array = Physics2D.OverlapCircleAll(monster.centerPoint, 0.75f, monster.targetLayerMask);
-		Collider2D[] array2 = array;
-		foreach (Collider2D collider2D in array2)
+		foreach (Collider2D collider2D in array)
 		{
 			if (collider2D.gameObject.CompareTag("Soldier") && collider2D.gameObject.GetComponent<IHealth>() != null)
 			{
@@ -72,8 +71,7 @@ public class Attack11010 : MonsterAttackBase
 		float damage = Random.Range(monster.atkMin, monster.atkMax);
 		if (!monster.isHypnotize)
 		{
-			Collider2D[] array = colTargets;
-			foreach (Collider2D collider2D in array)
+			foreach (Collider2D collider2D in colTargets)
 			{
 				// Ahead means at or left of this creature on x; AttackSkillBack takes the strictly
 				// right side, so no soldier is counted in both.
@@ -105,8 +103,7 @@ public class Attack11010 : MonsterAttackBase
 		float damage = Random.Range(monster.atkMin, monster.atkMax);
 		if (!monster.isHypnotize)
 		{
-			Collider2D[] array = colTargets;
-			foreach (Collider2D collider2D in array)
+			foreach (Collider2D collider2D in colTargets)
 			{
 				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x > base.transform.position.x) || collider2D.gameObject.GetComponent<IHealth>() == null)
 				{
@@ -138,8 +135,7 @@ public class Attack11010 : MonsterAttackBase
 			// colTargets is only refreshed when not hypnotised, so a hypnotised run leaves the
 			// previous hits in place.
 			colTargets = Physics2D.OverlapCircleAll(monster.centerPoint, 0.75f, monster.targetLayerMask);
-			Collider2D[] array = colTargets;
-			foreach (Collider2D collider2D in array)
+			foreach (Collider2D collider2D in colTargets)
 			{
 				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x <= base.transform.position.x) || collider2D.gameObject.GetComponent<IHealth>() == null)
 				{
