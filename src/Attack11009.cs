@@ -29,17 +29,17 @@ public class Attack11009 : MonsterAttackBase
 
 	public override void Skill1()
 	{
-		Collider2D[] array = Physics2D.OverlapCircleAll(monster.centerPoint, 0.75f, monster.targetLayerMask);
-		foreach (Collider2D collider2D in array)
+		Collider2D[] colliders = Physics2D.OverlapCircleAll(monster.centerPoint, 0.75f, monster.targetLayerMask);
+		foreach (Collider2D col in colliders)
 		{
 			// Only colliders tagged Soldier that carry an IHealth take damage, so hypnotised
 			// monsters in range are untouched.
-			if (collider2D.gameObject.CompareTag("Soldier") && collider2D.gameObject.GetComponent<IHealth>() != null)
+			if (col.gameObject.CompareTag("Soldier") && col.gameObject.GetComponent<IHealth>() != null)
 			{
 				// The damage is rolled per victim, so each soldier in the circle can take a
 				// different amount.
 				float damage = Random.Range(monster.atkMin, monster.atkMax);
-				collider2D.gameObject.GetComponent<IHealth>().ApplyDamage(damage * 3f);
+				col.gameObject.GetComponent<IHealth>().ApplyDamage(damage * 3f);
 			}
 		}
 	}

@@ -51,13 +51,13 @@ public class Attack11010 : MonsterAttackBase
 
 	public override void Skill1()
 	{
-		Collider2D[] array = Physics2D.OverlapCircleAll(monster.centerPoint, 0.75f, monster.targetLayerMask);
-		foreach (Collider2D collider2D in array)
+		Collider2D[] colliders = Physics2D.OverlapCircleAll(monster.centerPoint, 0.75f, monster.targetLayerMask);
+		foreach (Collider2D col in colliders)
 		{
-			if (collider2D.gameObject.CompareTag("Soldier") && collider2D.gameObject.GetComponent<IHealth>() != null)
+			if (col.gameObject.CompareTag("Soldier") && col.gameObject.GetComponent<IHealth>() != null)
 			{
 				float damage = Random.Range(monster.atkMin, monster.atkMax);
-				collider2D.gameObject.GetComponent<IHealth>().ApplyDamage(damage * 1.5f);
+				col.gameObject.GetComponent<IHealth>().ApplyDamage(damage * 1.5f);
 			}
 		}
 	}
@@ -71,16 +71,16 @@ public class Attack11010 : MonsterAttackBase
 		float damage = Random.Range(monster.atkMin, monster.atkMax);
 		if (!monster.isHypnotize)
 		{
-			foreach (Collider2D collider2D in colTargets)
+			foreach (Collider2D col in colTargets)
 			{
 				// Ahead means at or left of this creature on x; AttackSkillBack takes the strictly
 				// right side, so no soldier is counted in both.
-				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x <= base.transform.position.x) || collider2D.gameObject.GetComponent<IHealth>() == null)
+				if (!col.gameObject.CompareTag("Soldier") || !(col.transform.position.x <= base.transform.position.x) || col.gameObject.GetComponent<IHealth>() == null)
 				{
 					continue;
 				}
 				// Each soldier takes the roll divided by 1.5, so a roll of 9 deals 6.
-				collider2D.gameObject.GetComponent<IHealth>().ApplyDamage(damage / 1.5f);
+				col.gameObject.GetComponent<IHealth>().ApplyDamage(damage / 1.5f);
 			}
 		}
 		else
@@ -103,13 +103,13 @@ public class Attack11010 : MonsterAttackBase
 		float damage = Random.Range(monster.atkMin, monster.atkMax);
 		if (!monster.isHypnotize)
 		{
-			foreach (Collider2D collider2D in colTargets)
+			foreach (Collider2D col in colTargets)
 			{
-				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x > base.transform.position.x) || collider2D.gameObject.GetComponent<IHealth>() == null)
+				if (!col.gameObject.CompareTag("Soldier") || !(col.transform.position.x > base.transform.position.x) || col.gameObject.GetComponent<IHealth>() == null)
 				{
 					continue;
 				}
-				collider2D.gameObject.GetComponent<IHealth>().ApplyDamage(damage / 1.5f);
+				col.gameObject.GetComponent<IHealth>().ApplyDamage(damage / 1.5f);
 			}
 		}
 		else
@@ -135,13 +135,13 @@ public class Attack11010 : MonsterAttackBase
 			// colTargets is only refreshed when not hypnotised, so a hypnotised run leaves the
 			// previous hits in place.
 			colTargets = Physics2D.OverlapCircleAll(monster.centerPoint, 0.75f, monster.targetLayerMask);
-			foreach (Collider2D collider2D in colTargets)
+			foreach (Collider2D col in colTargets)
 			{
-				if (!collider2D.gameObject.CompareTag("Soldier") || !(collider2D.transform.position.x <= base.transform.position.x) || collider2D.gameObject.GetComponent<IHealth>() == null)
+				if (!col.gameObject.CompareTag("Soldier") || !(col.transform.position.x <= base.transform.position.x) || col.gameObject.GetComponent<IHealth>() == null)
 				{
 					continue;
 				}
-				collider2D.gameObject.GetComponent<IHealth>().ApplyDamage(damage / 1.5f);
+				col.gameObject.GetComponent<IHealth>().ApplyDamage(damage / 1.5f);
 			}
 		}
 		else
