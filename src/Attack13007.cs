@@ -14,8 +14,8 @@ public class Attack13007 : MonsterAttackBase
     private void Update() {
         // This runs every frame, so each soldier within 2 units of centerPoint is slowed again
         // while it stays in range.
-        Collider2D[] c = Physics2D.OverlapCircleAll(boss.centerPoint, 2f, (int)boss.targetLayerMask);
-        foreach(Collider2D col in c) {
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(boss.centerPoint, 2f, (int)boss.targetLayerMask);
+        foreach(Collider2D col in colliders) {
             if(col.gameObject.CompareTag("Soldier") && col.gameObject.GetComponent<IEffect>() != null) {
                 col.gameObject.GetComponent<IEffect>().Slow();
             }

@@ -60,8 +60,8 @@ public class Attack13016 : MonsterAttackBase
         // The toxic area is only a visual. Its poison is applied once, below, and not each frame.
         PoolManager.instance.ReuseObject(area_toxic, boss.selfTransform.position, Quaternion.identity);
         // Only soldiers within 0.7 units of centerPoint are poisoned, at 30% of atk.
-        Collider2D[] c = Physics2D.OverlapCircleAll(boss.centerPoint, 0.7f, (int)boss.targetLayerMask);
-        foreach(Collider2D col in c) {
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(boss.centerPoint, 0.7f, (int)boss.targetLayerMask);
+        foreach(Collider2D col in colliders) {
             if(col.gameObject.CompareTag("Soldier") && col.gameObject.GetComponent<IEffect>() != null) {
                 col.gameObject.GetComponent<IEffect>().Poison(boss.atk * 0.3f);
             }

@@ -59,10 +59,10 @@ public class Attack13019 : MonsterAttackBase
 
     private void MakeSlowAndDamage()
     {
-        var c = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
+        var colliders = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
         // One roll is shared by every soldier caught in the 1-unit circle.
         var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
-        foreach (var col in c)
+        foreach (var col in colliders)
         {
             if (col.gameObject.CompareTag("Soldier"))
             {

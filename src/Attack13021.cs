@@ -58,10 +58,10 @@ public class Attack13021 : MonsterAttackBase
 
     private void MakeSlowAndDamage()
     {
-        var c = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
+        var colliders = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
         // Damage is rolled once and dealt equally to every soldier within 1 unit.
         var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
-        foreach (var col in c)
+        foreach (var col in colliders)
         {
             if (col.gameObject.CompareTag("Soldier"))
             {
