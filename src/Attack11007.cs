@@ -30,11 +30,11 @@ public class Attack11007 : MonsterAttackBase {
 				else {
                     PoolManager.instance.ReuseObject (area_toxic, monster.selfTransform.position, Quaternion.identity);
 					Collider2D[] colliders = Physics2D.OverlapCircleAll(monster.centerPoint, 0.5f, monster.targetLayerMask);
-					foreach(Collider2D c in colliders) {
-						if(c.gameObject.CompareTag(monster.isHypnotize ? "Monster" : "Soldier") && c.gameObject.GetComponent<IEffect>() != null) {
+					foreach(Collider2D col in colliders) {
+						if(col.gameObject.CompareTag(monster.isHypnotize ? "Monster" : "Soldier") && col.gameObject.GetComponent<IEffect>() != null) {
 							float damage = Random.Range(monster.atkMin, monster.atkMax);
 							// Poison would be 20% of a rolled hit, e.g. a roll of 10 gives 2.
-							c.gameObject.GetComponent<IEffect>().Poison(damage * 0.2f);
+							col.gameObject.GetComponent<IEffect>().Poison(damage * 0.2f);
 						}
 					}
 				}
