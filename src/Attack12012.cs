@@ -48,15 +48,15 @@ public class Attack12012 : MonsterAttackBase
     public override void Skill1()
     {
         // Hits every collider within 1.2 units on targetLayerMask.
-        Collider2D[] list = Physics2D.OverlapCircleAll(this.monster.centerPoint, 1.2f, (int)this.monster.targetLayerMask);
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(this.monster.centerPoint, 1.2f, (int)this.monster.targetLayerMask);
 
-        foreach (Collider2D item in list)
+        foreach (Collider2D col in colliders)
         {
             // Only objects tagged Soldier are damaged, so hypnosis does not redirect this skill.
-            if (item.gameObject.CompareTag("Soldier") && item.gameObject.GetComponent<IHealth>() != null)
+            if (col.gameObject.CompareTag("Soldier") && col.gameObject.GetComponent<IHealth>() != null)
             {
                 // Each soldier in the circle takes five times atk.
-                item.gameObject.GetComponent<IHealth>().ApplyDamage(this.monster.atk * 5);
+                col.gameObject.GetComponent<IHealth>().ApplyDamage(this.monster.atk * 5);
             }
         }
     }

@@ -38,13 +38,13 @@ public class Attack12018 : MonsterAttackBase
     public override void Skill1()
     {
         // Soldiers within 2 units take 2.2 times atk.
-        Collider2D[] list = Physics2D.OverlapCircleAll(boss.centerPoint, 2.0f, (int)boss.targetLayerMask);
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(boss.centerPoint, 2.0f, (int)boss.targetLayerMask);
 
-        foreach (Collider2D item in list)
+        foreach (Collider2D col in colliders)
         {
-            if (item.CompareTag("Soldier") && item.gameObject.GetComponent<IHealth>() != null)
+            if (col.CompareTag("Soldier") && col.gameObject.GetComponent<IHealth>() != null)
             {
-                item.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk * 2.2f);
+                col.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk * 2.2f);
             }
         }
     }
@@ -78,14 +78,14 @@ public class Attack12018 : MonsterAttackBase
     /// </summary>
     public override void Skill3()
     {
-        Collider2D[] list = Physics2D.OverlapCircleAll(boss.centerPoint, 2.2f, (int)boss.targetLayerMask);
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(boss.centerPoint, 2.2f, (int)boss.targetLayerMask);
 
-        foreach (Collider2D item in list)
+        foreach (Collider2D col in colliders)
         {
-            if (item.CompareTag("Soldier"))
+            if (col.CompareTag("Soldier"))
             {
-                if (item.gameObject.GetComponent<IHealth>() != null) item.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk);
-                if (item.gameObject.GetComponent<IEffect>() != null) item.gameObject.GetComponent<IEffect>().Stun(3.0f);
+                if (col.gameObject.GetComponent<IHealth>() != null) col.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk);
+                if (col.gameObject.GetComponent<IEffect>() != null) col.gameObject.GetComponent<IEffect>().Stun(3.0f);
             }
         }
     }

@@ -57,14 +57,14 @@ public class Attack13012 : MonsterAttackBase
     {
         // The circle search uses selfLayerMask, so it finds allies of this monster and may include
         // the monster itself.
-        var result = Physics2D.OverlapCircleAll(transform.position, 2, monster.selfLayerMask);
-        foreach (var item in result)
+        var colliders = Physics2D.OverlapCircleAll(transform.position, 2, monster.selfLayerMask);
+        foreach (var col in colliders)
         {
             // Only non-tower MonsterBase objects get the +35 defence.
-            if (item && item.GetComponent<MonsterBase>() != null && !item.GetComponent<MonsterBase>().isTower)
+            if (col && col.GetComponent<MonsterBase>() != null && !col.GetComponent<MonsterBase>().isTower)
             {
                 // This call assumes every matching MonsterBase also has an IEffect component.
-                item.GetComponent<IEffect>().IncreaseDef(35f, 1f);
+                col.GetComponent<IEffect>().IncreaseDef(35f, 1f);
             }
         }
     }

@@ -38,14 +38,14 @@ public class Skill2_13006 : MonoBehaviour, IReusable
         }, () =>
         {
             // The box is 1.5 by 0.8 world units, centred on the landing point and unrotated.
-            Collider2D[] col = Physics2D.OverlapBoxAll(transform.position, new Vector2(1.5f, 0.8f), 0, targetLayerMask);
-            foreach (var item in col)
+            Collider2D[] colliders = Physics2D.OverlapBoxAll(transform.position, new Vector2(1.5f, 0.8f), 0, targetLayerMask);
+            foreach (var col in colliders)
             {
-                if (item.gameObject.CompareTag("Soldier"))
+                if (col.gameObject.CompareTag("Soldier"))
                 {
-                    SoldierBase soldier = item.gameObject.GetComponent<SoldierBase>();
-                    IHealth iHealth = item.gameObject.GetComponent<IHealth>();
-                    IEffect iEffect = item.gameObject.GetComponent<IEffect>();
+                    SoldierBase soldier = col.gameObject.GetComponent<SoldierBase>();
+                    IHealth iHealth = col.gameObject.GetComponent<IHealth>();
+                    IEffect iEffect = col.gameObject.GetComponent<IEffect>();
 
                     // Towers are excluded, and each soldier must carry all three components or it
                     // is skipped.
