@@ -60,14 +60,14 @@ public class Attack12018 : MonsterAttackBase
             // verticalDistanceBetweenRays.
             Vector2 pos = new Vector2(boss.selfTransform.position.x, boss.selfTransform.position.y + i * boss.verticalDistanceBetweenRays);
             // A soldier crossed by more than one ray is hit by each of them, up to three times.
-            RaycastHit2D[] hit = Physics2D.RaycastAll(pos, dir, 2.0f, (int)boss.targetLayerMask);
+            RaycastHit2D[] hits = Physics2D.RaycastAll(pos, dir, 2.0f, (int)boss.targetLayerMask);
 
-            foreach (RaycastHit2D item in hit)
+            foreach (RaycastHit2D hit in hits)
             {
-                if (item.collider.CompareTag("Soldier"))
+                if (hit.collider.CompareTag("Soldier"))
                 {
                     // Damage per ray hit is three times atk.
-                    item.collider.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk * 3);
+                    hit.collider.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk * 3);
                 }
             }
         }

@@ -31,16 +31,16 @@ public class Attack13003 : MonsterAttackBase
 
                         // A zero direction means the box is not moved, so only colliders already
                         // overlapping the 2.2 by 1 box are returned.
-                        RaycastHit2D[] list = Physics2D.BoxCastAll(this.monster.centerPoint, new Vector2(2.2f, 1), 0, Vector2.zero, (int)this.monster.targetLayerMask);
+                        RaycastHit2D[] hits = Physics2D.BoxCastAll(this.monster.centerPoint, new Vector2(2.2f, 1), 0, Vector2.zero, (int)this.monster.targetLayerMask);
 
-                        foreach (RaycastHit2D item in list)
+                        foreach (RaycastHit2D hit in hits)
                         {
                             // Hypnosis changes the tag being searched for, so the blast then hits
                             // monsters.
-                            if (item.collider.CompareTag((this.monster.isHypnotize) ? "Monster" : "Soldier"))
+                            if (hit.collider.CompareTag((this.monster.isHypnotize) ? "Monster" : "Soldier"))
                             {
                                 // Each matching collider takes the full atk value.
-                                item.collider.GetComponent<IHealth>().ApplyDamage(this.monster.atk);
+                                hit.collider.GetComponent<IHealth>().ApplyDamage(this.monster.atk);
                             }
                         }
                     }

@@ -55,12 +55,12 @@ public class Attack13005 : MonsterAttackBase
             for (int i = -2; i < 1; i++)
             {
                 // Each ray is 3 units long and uses the layer mask but no tag check.
-                RaycastHit2D[] hit = Physics2D.RaycastAll(new Vector2(this.monster.centerPoint.x, this.monster.centerPoint.y + i/2f), dir, 3, (int)this.monster.targetLayerMask);
+                RaycastHit2D[] hits = Physics2D.RaycastAll(new Vector2(this.monster.centerPoint.x, this.monster.centerPoint.y + i/2f), dir, 3, (int)this.monster.targetLayerMask);
 
-                foreach (RaycastHit2D item in hit)
+                foreach (RaycastHit2D hit in hits)
                 {
                     // A collider crossed by several rays takes atk once for each ray.
-                    item.collider.gameObject.GetComponent<IHealth>().ApplyDamage(this.monster.atk);
+                    hit.collider.gameObject.GetComponent<IHealth>().ApplyDamage(this.monster.atk);
                 }
             }
         }
