@@ -74,10 +74,10 @@ public class MonsterHealth : HealthBase {
         // Only colliders on the monster's own layer mask with its own tag are hit, so the splash
         // reaches fellow monsters around it. Each one takes the full amount before its own armour
         // applies.
-        Collider2D[] ts = Physics2D.OverlapCircleAll (monster.centerPoint, radius, monster.selfLayerMask);
-        for (int i = 0; i < ts.Length; ++i) {
-            if (ts[i].gameObject.CompareTag (monster.selfTag) && ts[i].gameObject.GetComponent<IHealth> () != null) {
-                ts[i].gameObject.GetComponent<IHealth> ().ApplyDamage (damage);
+        Collider2D[] targets = Physics2D.OverlapCircleAll (monster.centerPoint, radius, monster.selfLayerMask);
+        for (int i = 0; i < targets.Length; ++i) {
+            if (targets[i].gameObject.CompareTag (monster.selfTag) && targets[i].gameObject.GetComponent<IHealth> () != null) {
+                targets[i].gameObject.GetComponent<IHealth> ().ApplyDamage (damage);
             }
         }
     }
@@ -131,10 +131,10 @@ public class MonsterHealth : HealthBase {
     }
 
     public override void ApplyDamageToNeighbourOject (int id, float damage, float radius) {
-        Collider2D[] ts = Physics2D.OverlapCircleAll (monster.centerPoint, radius, monster.selfLayerMask);
-        for (int i = 0; i < ts.Length; ++i) {
-            if (ts[i].gameObject.CompareTag (monster.selfTag)) {
-                ts[i].gameObject.GetComponent<IHealth> ().ApplyDamage (id, damage);
+        Collider2D[] targets = Physics2D.OverlapCircleAll (monster.centerPoint, radius, monster.selfLayerMask);
+        for (int i = 0; i < targets.Length; ++i) {
+            if (targets[i].gameObject.CompareTag (monster.selfTag)) {
+                targets[i].gameObject.GetComponent<IHealth> ().ApplyDamage (id, damage);
             }
         }
     }
