@@ -43,12 +43,12 @@ public class FireEffect : MonoBehaviour, IReusable
     {
         if (collision.CompareTag("Soldier"))
         {
-            var iHeatlh = collision.gameObject.GetComponent<IHealth>();
-            if(iHeatlh != null)
+            var iHealth = collision.gameObject.GetComponent<IHealth>();
+            if(iHealth != null)
             {
                 // Disabling the collider first limits each drop to a single target.
                 boxCollider.enabled = false;
-                iHeatlh.ApplyDamage(damage);
+                iHealth.ApplyDamage(damage);
             }
         }
     }
