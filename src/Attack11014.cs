@@ -27,20 +27,20 @@ public class Attack11014 : MonsterAttackBase
 		{
 			return;
 		}
-		GameObject gameObject = PoolManager.instance.ReuseObject(bulletPrefab, bullPosition.position, Quaternion.identity);
+		GameObject bulletObj = PoolManager.instance.ReuseObject(bulletPrefab, bullPosition.position, Quaternion.identity);
 		// The damage is rolled when the bullet is fired, not when it hits.
-		gameObject.GetComponent<BulletLauncher>().atkDamage = Random.Range(monster.atkMin, monster.atkMax);
+		bulletObj.GetComponent<BulletLauncher>().atkDamage = Random.Range(monster.atkMin, monster.atkMax);
 		if (!monster.isHypnotize)
 		{
 			// The tag decides which side the bullet can hit; a hypnotised creature fires at
 			// monsters.
-			gameObject.GetComponent<BulletLauncher>().targetTag = "Soldier";
+			bulletObj.GetComponent<BulletLauncher>().targetTag = "Soldier";
 		}
 		else
 		{
-			gameObject.GetComponent<BulletLauncher>().targetTag = "Monster";
+			bulletObj.GetComponent<BulletLauncher>().targetTag = "Monster";
 		}
-		gameObject.GetComponent<BulletLauncher>().LinearLaunch(monster.target.transform.position);
+		bulletObj.GetComponent<BulletLauncher>().LinearLaunch(monster.target.transform.position);
 	}
 
 	public override void Skill1()

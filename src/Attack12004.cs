@@ -15,11 +15,11 @@ public class Attack12004 : MonsterAttackBase
 	public override void Start()
 	{
 		PoolManager.instance.CreatePool(spear, 10, monster.selfTransform.parent);
-		GameObject gameObject = Object.Instantiate(hpEffect);
-		gameObject.transform.parent = monster.selfTransform;
-		gameObject.transform.localPosition = Vector3.zero;
+		GameObject effect = Object.Instantiate(hpEffect);
+		effect.transform.parent = monster.selfTransform;
+		effect.transform.localPosition = Vector3.zero;
 		// The HP effect is scaled by useableHeight on x and y so it fits the creature's size.
-		gameObject.transform.localScale = new Vector3(monster.useableHeight, monster.useableHeight, 1f);
+		effect.transform.localScale = new Vector3(monster.useableHeight, monster.useableHeight, 1f);
 	}
 
 	public override void Attack1()
@@ -38,20 +38,20 @@ public class Attack12004 : MonsterAttackBase
 			GameManager.Instance.CreateTextHP(monster.centerPoint, damage);
 			monster.iHealth.AdditionHealth(damage);
 		}
-		GameObject gameObject = PoolManager.instance.ReuseObject(spear, atk1Pos.position, Quaternion.identity);
-		BulletBase component = gameObject.GetComponent<BulletBase>();
-		component.damage = damage;
+		GameObject bulletObj = PoolManager.instance.ReuseObject(spear, atk1Pos.position, Quaternion.identity);
+		BulletBase bullet = bulletObj.GetComponent<BulletBase>();
+		bullet.damage = damage;
 		// The spear carries the hypnotised state, which decides which side it can hurt.
-		component.isHypnotize = monster.isHypnotize;
+		bullet.isHypnotize = monster.isHypnotize;
 		if (!monster.isHypnotize && monster.soldierBase != null)
 		{
 			// The throw runs from this creature's centre to the target's centre; 2.5f and 5f are
 			// passed on to CurveLaunch.
-			component.CurveLaunch(monster.centerPoint, monster.soldierBase.centerPoint, 2.5f, 5f);
+			bullet.CurveLaunch(monster.centerPoint, monster.soldierBase.centerPoint, 2.5f, 5f);
 		}
 		else if (monster.monsterBase != null)
 		{
-			component.CurveLaunch(monster.centerPoint, monster.monsterBase.centerPoint, 2.5f, 5f);
+			bullet.CurveLaunch(monster.centerPoint, monster.monsterBase.centerPoint, 2.5f, 5f);
 		}
 	}
 

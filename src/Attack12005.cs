@@ -29,19 +29,19 @@ public class Attack12005 : MonsterAttackBase
 			GameManager.Instance.CreateTextHP(monster.centerPoint, damage / 2);
 			monster.iHealth.AdditionHealth(damage / 2);
 		}
-		GameObject gameObject = PoolManager.instance.ReuseObject(hammer, atk1Pos.position, Quaternion.identity);
-		BulletBase component = gameObject.GetComponent<BulletBase>();
+		GameObject bulletObj = PoolManager.instance.ReuseObject(hammer, atk1Pos.position, Quaternion.identity);
+		BulletBase bullet = bulletObj.GetComponent<BulletBase>();
 		// The hammer deals the full roll, not the halved heal amount.
-		component.damage = damage;
-		component.isHypnotize = monster.isHypnotize;
+		bullet.damage = damage;
+		bullet.isHypnotize = monster.isHypnotize;
 		if (!monster.isHypnotize && monster.soldierBase != null)
 		{
 			// This curve uses 6f as its last value, while the spear uses 5f.
-			component.CurveLaunch(monster.centerPoint, monster.soldierBase.centerPoint, 2.5f, 6f);
+			bullet.CurveLaunch(monster.centerPoint, monster.soldierBase.centerPoint, 2.5f, 6f);
 		}
 		else if (monster.monsterBase != null)
 		{
-			component.CurveLaunch(monster.centerPoint, monster.monsterBase.centerPoint, 2.5f, 6f);
+			bullet.CurveLaunch(monster.centerPoint, monster.monsterBase.centerPoint, 2.5f, 6f);
 		}
 	}
 }
