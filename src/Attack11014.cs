@@ -50,7 +50,7 @@ public class Attack11014 : MonsterAttackBase
 		if (monster.target != null && monster.soldierBase != null && !monster.soldierBase.isTower && !monster.isHypnotize)
 		{
 			monster.soldierBase.iEffect.Slow();
-			GameObject gameObject = PoolManager.instance.ReuseObject(waterPrefab, monster.target.transform.position, Quaternion.identity);
+			PoolManager.instance.ReuseObject(waterPrefab, monster.target.transform.position, Quaternion.identity);
 			float damage = Random.Range(monster.atkMin, monster.atkMax);
 			monster.soldierBase.iHealth.ApplyDamage(damage);
 		}

@@ -39,7 +39,7 @@ public class Attack20007 : MonsterAttackBase
         {
             // The water effect is only visual. The damage is applied at once on the next line,
             // whatever the effect does.
-            var bullet = PoolManager.instance.ReuseObject(waterPrefab, boss.target.transform.position, Quaternion.identity);
+            PoolManager.instance.ReuseObject(waterPrefab, boss.target.transform.position, Quaternion.identity);
 
             float damage = Random.Range(boss.atkMin, boss.atkMax);
             boss.soldierBase.iHealth.ApplyDamage(damage);
