@@ -19,20 +19,20 @@ public class Attack12007 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                GameObject instance = PoolManager.instance.ReuseObject(bulletPrefab, this.monster.centerPoint, Quaternion.identity);
-                BulletBase script = instance.GetComponent<BulletBase>();
+                GameObject bulletObj = PoolManager.instance.ReuseObject(bulletPrefab, this.monster.centerPoint, Quaternion.identity);
+                BulletBase bullet = bulletObj.GetComponent<BulletBase>();
                 // With int arguments Random.Range excludes the maximum, so damage runs from atkMin
                 // to atkMax - 1.
-                script.damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
-                script.isHypnotize = this.monster.isHypnotize;
+                bullet.damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                bullet.isHypnotize = this.monster.isHypnotize;
 
                 // A hypnotized monster aims at monsterBase even when soldierBase is set, and the
                 // bullet carries isHypnotize for its own hit rules.
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    script.LinearLaunch(this.monster.centerPoint, this.monster.soldierBase.centerPoint, 7);
+                    bullet.LinearLaunch(this.monster.centerPoint, this.monster.soldierBase.centerPoint, 7);
                 else
                 if (this.monster.monsterBase != null)
-                    script.LinearLaunch(this.monster.centerPoint, this.monster.monsterBase.centerPoint, 7);
+                    bullet.LinearLaunch(this.monster.centerPoint, this.monster.monsterBase.centerPoint, 7);
             }
         }
     }

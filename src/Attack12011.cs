@@ -21,18 +21,18 @@ public class Attack12011 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                GameObject instance = PoolManager.instance.ReuseObject(bulletPrefab, this.monster.centerPoint, Quaternion.identity);
-                BulletBase script = instance.GetComponent<BulletBase>();
-                script.damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                GameObject bulletObj = PoolManager.instance.ReuseObject(bulletPrefab, this.monster.centerPoint, Quaternion.identity);
+                BulletBase bullet = bulletObj.GetComponent<BulletBase>();
+                bullet.damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
                 // The bullet carries isHypnotize so its hit handling can tell which side it
                 // belongs to.
-                script.isHypnotize = this.monster.isHypnotize;
+                bullet.isHypnotize = this.monster.isHypnotize;
 
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    script.LinearLaunch(this.monster.centerPoint, this.monster.soldierBase.centerPoint, 7);
+                    bullet.LinearLaunch(this.monster.centerPoint, this.monster.soldierBase.centerPoint, 7);
                 else
                 if (this.monster.monsterBase != null)
-                    script.LinearLaunch(this.monster.centerPoint, this.monster.monsterBase.centerPoint, 7);
+                    bullet.LinearLaunch(this.monster.centerPoint, this.monster.monsterBase.centerPoint, 7);
             }
         }
     }

@@ -23,19 +23,19 @@ public class Attack12012 : MonsterAttackBase
                 // stand a little beyond atkRange, for example up to 5.88 for a range of 5.
                 if (MathUtils.GetDistanceX(this.monster.selfTransform.position, this.monster.target.transform.position) * 0.85f < this.monster.atkRange)
                 {
-                    GameObject instance = PoolManager.instance.ReuseObject(bullet, this.monster.centerPoint, Quaternion.identity);
-                    BulletBase script = instance.GetComponent<BulletBase>();
-                    script.damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
-                    script.isHypnotize = this.monster.isHypnotize;
+                    GameObject bulletObj = PoolManager.instance.ReuseObject(this.bullet, this.monster.centerPoint, Quaternion.identity);
+                    BulletBase bullet = bulletObj.GetComponent<BulletBase>();
+                    bullet.damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                    bullet.isHypnotize = this.monster.isHypnotize;
 
                     if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                        script.CurveLaunch(this.monster.centerPoint, this.monster.soldierBase.centerPoint, 2.5f, 5.0f, (pos) =>
+                        bullet.CurveLaunch(this.monster.centerPoint, this.monster.soldierBase.centerPoint, 2.5f, 5.0f, (pos) =>
                         {
                             GameManager.Instance.addExplosive(pos);
                         });
                     else
                     if (this.monster.monsterBase != null)
-                        script.CurveLaunch(this.monster.centerPoint, this.monster.monsterBase.centerPoint, 2.5f, 5.0f, (pos) =>
+                        bullet.CurveLaunch(this.monster.centerPoint, this.monster.monsterBase.centerPoint, 2.5f, 5.0f, (pos) =>
                         {
                             GameManager.Instance.addExplosive(pos);
                         });
