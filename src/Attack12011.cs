@@ -42,11 +42,11 @@ public class Attack12011 : MonsterAttackBase
     /// </summary>
     public override void Skill1()
     {
-        GameObject instance = PoolManager.instance.ReuseObject(areaRecoverHp, this.monster.selfTransform.position, Quaternion.identity);
+        GameObject area = PoolManager.instance.ReuseObject(areaRecoverHp, this.monster.selfTransform.position, Quaternion.identity);
         // Healing is half of atk, rounded, for example atk 15 gives 7.5, which rounds to 8 because
         // Mathf rounds halves to even.
-        instance.GetComponent<AreaRecoverHpEffect>().hp = Mathf.RoundToInt(monster.atk * 0.5f);
+        area.GetComponent<AreaRecoverHpEffect>().hp = Mathf.RoundToInt(monster.atk * 0.5f);
         // The area takes isHypnotize so it can choose which side to heal.
-        instance.GetComponent<AreaRecoverHpEffect>().isHypnotize = this.monster.isHypnotize;
+        area.GetComponent<AreaRecoverHpEffect>().isHypnotize = this.monster.isHypnotize;
     }
 }
