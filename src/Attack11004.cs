@@ -19,8 +19,8 @@ public class Attack11004 : MonsterAttackBase {
 			if(monster.soldierBase!=null || monster.monsterBase != null) {
                 // A pooled object keeps its state from the last shot, so damage and hypnosis are
                 // reset below on every launch.
-                GameObject spawnedArrow = PoolManager.instance.ReuseObject (arrow, monster.centerPoint, Quaternion.identity);
-                BulletBase bullet = spawnedArrow.GetComponent<BulletBase>();
+                GameObject bulletObj = PoolManager.instance.ReuseObject (arrow, monster.centerPoint, Quaternion.identity);
+                BulletBase bullet = bulletObj.GetComponent<BulletBase>();
                 bullet.damage = Random.Range(monster.atkMin, monster.atkMax);
                 // The bullet carries the hypnosis flag so it hits the same side the shooter
                 // targets.

@@ -17,8 +17,8 @@ public class Attack11005 : MonsterAttackBase {
 		if(monster.target != null) {
 			if(monster.soldierBase!=null || monster.monsterBase != null) {
                 // Pooled arrows carry stale values, so damage and hypnosis are set on each shot.
-                GameObject spawnedArrow = PoolManager.instance.ReuseObject (arrow, monster.centerPoint, Quaternion.identity);
-                BulletBase bullet = spawnedArrow.GetComponent<BulletBase>();
+                GameObject bulletObj = PoolManager.instance.ReuseObject (arrow, monster.centerPoint, Quaternion.identity);
+                BulletBase bullet = bulletObj.GetComponent<BulletBase>();
                 bullet.damage = Random.Range(monster.atkMin, monster.atkMax);
                 // Passes the hypnosis state on so the arrow damages the same side as the shooter.
                 bullet.isHypnotize = monster.isHypnotize;

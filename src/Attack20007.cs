@@ -25,10 +25,10 @@ public class Attack20007 : MonsterAttackBase
         if (boss.target != null
             && boss.soldierBase != null)
         {
-            var bullet = PoolManager.instance.ReuseObject(bulletPrefab, bullPosition.position, Quaternion.identity);
+            var bulletObj = PoolManager.instance.ReuseObject(bulletPrefab, bullPosition.position, Quaternion.identity);
             // The bullet carries the damage roll. The hit itself is left to BulletLauncher.
-            bullet.GetComponent<BulletLauncher>().atkDamage = Random.Range(boss.atkMin, boss.atkMax);
-            bullet.GetComponent<BulletLauncher>().LinearLaunch(boss.soldierBase.centerPoint);
+            bulletObj.GetComponent<BulletLauncher>().atkDamage = Random.Range(boss.atkMin, boss.atkMax);
+            bulletObj.GetComponent<BulletLauncher>().LinearLaunch(boss.soldierBase.centerPoint);
         }
     }
 

@@ -32,12 +32,12 @@ public class Attack20016 : MonsterAttackBase
         {
             if (!boss.isSpecialAtk)
             {
-                var bullet = PoolManager.instance.ReuseObject(bulletPrefab, bullPosition.position, Quaternion.identity);
+                var bulletObj = PoolManager.instance.ReuseObject(bulletPrefab, bullPosition.position, Quaternion.identity);
 
-                var bullet_cp = bullet.GetComponent<BulletBase>();
-                bullet_cp.damage = Random.Range(boss.atkMin, boss.atkMax);
+                var bullet = bulletObj.GetComponent<BulletBase>();
+                bullet.damage = Random.Range(boss.atkMin, boss.atkMax);
                 // The bullet flies at speed 7 from the muzzle to the target's centre point.
-                bullet_cp.LinearLaunch(bullPosition.position, boss.soldierBase.centerPoint, speed: 7);
+                bullet.LinearLaunch(bullPosition.position, boss.soldierBase.centerPoint, speed: 7);
             }
             else
             {
