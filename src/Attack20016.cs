@@ -67,29 +67,29 @@ public class Attack20016 : MonsterAttackBase
                     // atk. The pool starts with two and grows only if PoolManager grows it.
                     for (int i = 0; i < 5; i++)
                     {
-                        Vector2 enemyPos = (Vector2)boss.target.transform.position + Random.insideUnitCircle * 0.5f;
-                        var f = PoolManager.instance.ReuseObject(fire_fly, enemyPos, Quaternion.identity);
+                        Vector2 pos = (Vector2)boss.target.transform.position + Random.insideUnitCircle * 0.5f;
+                        var fire = PoolManager.instance.ReuseObject(fire_fly, pos, Quaternion.identity);
 
-                        var f_cp = f.GetComponent<FireEffect>();
-                        f_cp.targetPos = boss.target.transform.position;
-                        f_cp.damage = boss.atk;
+                        var skill = fire.GetComponent<FireEffect>();
+                        skill.targetPos = boss.target.transform.position;
+                        skill.damage = boss.atk;
                     }
                 }
                 else
                 {
                     // When isFacing is true the arrow points left. Flipping localScale.x mirrors
                     // the sprite to match.
-                    Vector2 rightFace = boss.isFacing ? -Vector2.right : Vector2.right;
-                    var p = PoolManager.instance.ReuseObject(push_arrow, bullPosition.position, Quaternion.identity);
-                    p.transform.localScale = new Vector3(rightFace.x, 1, 1);
-                    var p_cp = p.GetComponent<PushArrowEffect>();
+                    Vector2 flipRotate = boss.isFacing ? -Vector2.right : Vector2.right;
+                    var arrow = PoolManager.instance.ReuseObject(push_arrow, bullPosition.position, Quaternion.identity);
+                    arrow.transform.localScale = new Vector3(flipRotate.x, 1, 1);
+                    var pushArrow = arrow.GetComponent<PushArrowEffect>();
 
                     // The arrow stops 5 units past the target in the direction it travels.
-                    p_cp.targetPos = boss.target.transform.position.x + rightFace.x * 5;
-                    p_cp.isFace = !boss.isFacing;
+                    pushArrow.targetPos = boss.target.transform.position.x + flipRotate.x * 5;
+                    pushArrow.isFace = !boss.isFacing;
                     // SetSpeedBased makes the 1 a speed of one unit per second rather than a
                     // duration, so the travel time grows with distance.
-                    p.transform.DOMoveX(p_cp.targetPos, 1).SetEase(Ease.Linear).SetSpeedBased().OnComplete(() => p_cp.Destroy());
+                    arrow.transform.DOMoveX(pushArrow.targetPos, 1).SetEase(Ease.Linear).SetSpeedBased().OnComplete(() => pushArrow.Destroy());
                 }
 
             }
