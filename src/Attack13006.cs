@@ -70,11 +70,11 @@ public class Attack13006 : MonsterAttackBase
             // in at most 30 tries.
             for (int tries = 0; i < 3 && tries < 30; tries++)
             {
-                var r2 = (Vector3)UnityEngine.Random.insideUnitCircle;
+                var offset = (Vector3)UnityEngine.Random.insideUnitCircle;
                 // The x offset is made positive before the facing sign is applied, so every point
-                // lands on one side of the boss. For example, r2 = (-0.5, 0.3) with isFacing false
+                // lands on one side of the boss. For example, offset = (-0.5, 0.3) with isFacing false
                 // gives an offset of (1.0, 0.3, 0).
-                var toPos = boss.selfTransform.position + new Vector3(Mathf.Abs(r2.x) * 2, r2.y, r2.z) * (boss.isFacing ? -1 : 1);
+                var toPos = boss.selfTransform.position + new Vector3(Mathf.Abs(offset.x) * 2, offset.y, offset.z) * (boss.isFacing ? -1 : 1);
 
                 if (boss.navAgent.map.PointIsValid(toPos))
                 {
