@@ -8,7 +8,7 @@ using UnityEngine;
 public class Attack13017 : MonsterAttackBase
 {
     private Coroutine ctLock;
-    private Vector3 loc1;
+    private Vector3 dashStart;
 
     /// <summary>
     /// The stored coroutine handle is cleared whenever the object is enabled again, so a handle
@@ -52,7 +52,7 @@ public class Attack13017 : MonsterAttackBase
     {
         // Towers and missing targets end the skill at once, without a dash.
         if(monster.target != null && monster.soldierBase != null && !monster.soldierBase.isTower) {
-            loc1 = monster.selfTransform.position;
+            dashStart = monster.selfTransform.position;
             var toPos = (Vector2)monster.target.transform.position;
             // The dash moves at 8 units per second to where the target stood when the skill was
             // cast, with z set to -1.
