@@ -118,7 +118,7 @@ public class BossHealth : HealthBase
     /// </summary>
     void SetHealthBar(float current, float total)
     {
-        imgFill.fillAmount = current / (float)total;
+        imgFill.fillAmount = current / total;
         if (!canvasHealth.activeSelf)
         {
             Active();
