@@ -36,11 +36,11 @@ public class BulletBase : BulletBaseClass
 
     public float AngleBetweenVector2(Vector2 vec1, Vector2 vec2)
     {
-        Vector2 diference = vec2 - vec1;
+        Vector2 difference = vec2 - vec1;
         // Vector2.Angle is unsigned (0 to 180), so the sign comes from the vertical direction,
         // giving -180 to 180.
         float sign = (vec2.y < vec1.y) ? -1.0f : 1.0f;
-        return Vector2.Angle(Vector2.right, diference) * sign;
+        return Vector2.Angle(Vector2.right, difference) * sign;
     }
 
     public float AngelRotate(Vector2 a, Vector2 b)
