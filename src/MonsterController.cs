@@ -1345,11 +1345,11 @@ public class MonsterController : MonsterBase
 
     objArmorBreaking = gameManager.addArmorBreakingEffect(selfTransform.position);
     objArmorBreaking.transform.localScale = new Vector3(useableHeight, useableHeight, 1f);
-    int _armor = armor;
-    armor = _armor / 2;
+    int savedArmor = armor;
+    armor = savedArmor / 2;
     ctArmorBreaking = StartCoroutine(CoroutineUtils.WaitSeconds(time, () =>
      {
-       armor = _armor;
+       armor = savedArmor;
        ctArmorBreaking = null;
        objArmorBreaking = null;
      }));
