@@ -16,9 +16,9 @@ public class SnareEffect : MonoBehaviour, IReusable
     /// MakeTimeLive must be called after activation, because coroutines stop when the object is
     /// deactivated.
     /// </summary>
-    public void MakeTimeLive(float _timeLive)
+    public void MakeTimeLive(float timeLive)
     {
-        StartCoroutine(CoroutineUtils.WaitSeconds(_timeLive, delegate
+        StartCoroutine(CoroutineUtils.WaitSeconds(timeLive, delegate
         {
             Destroy();
         })  );
