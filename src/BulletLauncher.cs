@@ -22,7 +22,6 @@ public class BulletLauncher : MonoBehaviour, IReusable
 
     public void CurveLaunch(Vector3 _from, Vector3 to)
     {
-        Vector3 endPosition = to;
         // The arc peak sits above the midpoint by a quarter of the horizontal distance. Going from
         // x=0 to x=8 lifts it 2 units.
         Vector3 MidPoint = (_from + to) / 2f;
@@ -31,7 +30,7 @@ public class BulletLauncher : MonoBehaviour, IReusable
         MidPoint = new Vector3(MidPoint.x, MidPoint.y + height / 4, 0);
         path[0] = _from;
         path[1] = MidPoint;
-        path[2] = endPosition;
+        path[2] = to;
         transform.position = path[0];
         // This is speed-based, so 5 is units per second rather than a duration, and flight time
         // grows with distance.
