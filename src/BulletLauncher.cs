@@ -20,15 +20,15 @@ public class BulletLauncher : MonoBehaviour, IReusable
         boxCollider.enabled = false;
     }
 
-    public void CurveLaunch(Vector3 _from, Vector3 to)
+    public void CurveLaunch(Vector3 from, Vector3 to)
     {
         // The arc peak sits above the midpoint by a quarter of the horizontal distance. Going from
         // x=0 to x=8 lifts it 2 units.
-        Vector3 MidPoint = (_from + to) / 2f;
+        Vector3 MidPoint = (from + to) / 2f;
 
-        float height = Mathf.Abs(to.x - _from.x);
+        float height = Mathf.Abs(to.x - from.x);
         MidPoint = new Vector3(MidPoint.x, MidPoint.y + height / 4, 0);
-        path[0] = _from;
+        path[0] = from;
         path[1] = MidPoint;
         path[2] = to;
         transform.position = path[0];
