@@ -24,12 +24,12 @@ public class BulletLauncher : MonoBehaviour, IReusable
     {
         // The arc peak sits above the midpoint by a quarter of the horizontal distance. Going from
         // x=0 to x=8 lifts it 2 units.
-        Vector3 MidPoint = (from + to) / 2f;
+        Vector3 midPoint = (from + to) / 2f;
 
         float height = Mathf.Abs(to.x - from.x);
-        MidPoint = new Vector3(MidPoint.x, MidPoint.y + height / 4, 0);
+        midPoint = new Vector3(midPoint.x, midPoint.y + height / 4, 0);
         path[0] = from;
-        path[1] = MidPoint;
+        path[1] = midPoint;
         path[2] = to;
         transform.position = path[0];
         // This is speed-based, so 5 is units per second rather than a duration, and flight time
