@@ -60,8 +60,8 @@ public class Attack13006 : MonsterAttackBase
     {
         // Random.value is in [0, 1], which gives about 30% fire bullets, 30% fire swarm, 20%
         // summon and 20% arrow plus heal.
-        var r = UnityEngine.Random.value;
-        if (r > 0.7f)
+        var roll = UnityEngine.Random.value;
+        if (roll > 0.7f)
         {
             SoundManager.Play("90005Skill2SFX");
 
@@ -90,7 +90,7 @@ public class Attack13006 : MonsterAttackBase
                 }
             }
         }
-        else if (r > 0.4f)
+        else if (roll > 0.4f)
         {
             for (int i = 0; i < 5; i++)
             {
@@ -103,7 +103,7 @@ public class Attack13006 : MonsterAttackBase
                 skill.damage = boss.atk;
             }
         }
-        else if (r > 0.2f)
+        else if (roll > 0.2f)
         {
             boss.gameManager.BossSpawnThreeMonster(boss.selfTransform.position);
         }

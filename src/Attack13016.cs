@@ -44,12 +44,12 @@ public class Attack13016 : MonsterAttackBase
     }
 
     public void CallSkill() {
-        // With r in 0..99, this gives 39% toxic area (61..99), 30% arrow (31..60) and 31% summon
+        // With roll in 0..99, this gives 39% toxic area (61..99), 30% arrow (31..60) and 31% summon
         // (0..30).
-        var r = UnityEngine.Random.Range(0, 100);
-        if(r > 60) {
+        var roll = UnityEngine.Random.Range(0, 100);
+        if(roll > 60) {
             CallArena_Toxic();
-        } else if(r > 30) {
+        } else if(roll > 30) {
             CallArrow();
         } else {
             boss.gameManager.BossSpawnThreeMonster(boss.selfTransform.position);

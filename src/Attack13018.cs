@@ -23,14 +23,14 @@ public class Attack13018 : MonsterAttackBase
             var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
             boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
 
-            // With r in 0..99, this gives 19% armour break (81..99) and 20% stun for 4 (61..80).
-            var r = UnityEngine.Random.Range(0, 100);
-            if(r > 80) {
+            // With roll in 0..99, this gives 19% armour break (81..99) and 20% stun for 4 (61..80).
+            var roll = UnityEngine.Random.Range(0, 100);
+            if(roll > 80) {
                 // The effect is skipped if the soldier has no IEffect component.
                 if(boss.soldierBase.GetComponent<IEffect>() != null) {
                     boss.soldierBase.GetComponent<IEffect>().ArmorBreaking(10);
                 }
-            } else if (r > 60) {
+            } else if (roll > 60) {
                 if(boss.soldierBase.GetComponent<IEffect>() != null) {
                     boss.soldierBase.GetComponent<IEffect>().Stun(4);
                 }
@@ -49,12 +49,12 @@ public class Attack13018 : MonsterAttackBase
             var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
             boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
 
-            var r = UnityEngine.Random.Range(0, 100);
-            if(r > 80) {
+            var roll = UnityEngine.Random.Range(0, 100);
+            if(roll > 80) {
                 if(boss.soldierBase.GetComponent<IEffect>() != null) {
                     boss.soldierBase.GetComponent<IEffect>().ArmorBreaking(10);
                 }
-            } else if (r > 60) {
+            } else if (roll > 60) {
                 if(boss.soldierBase.GetComponent<IEffect>() != null) {
                     boss.soldierBase.GetComponent<IEffect>().Stun(4);
                 }
@@ -68,10 +68,10 @@ public class Attack13018 : MonsterAttackBase
 
     private void CallSkill() {
         // This gives 19% summon (81..99), 40% fire swarm (41..80) and 41% push arrow (0..40).
-        var r = UnityEngine.Random.Range(0, 100);
-        if(r > 80) {
+        var roll = UnityEngine.Random.Range(0, 100);
+        if(roll > 80) {
             boss.gameManager.BossSpawnThreeMonster(boss.selfTransform.position);
-        } else if (r > 40) {
+        } else if (roll > 40) {
             CallFireSoldier();
         } else {
             CallArrow();
