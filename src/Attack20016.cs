@@ -41,11 +41,11 @@ public class Attack20016 : MonsterAttackBase
             }
             else
             {
-                // If rate is above 0.66 the boss heals, if it is above 0.33 it drops fire, and
+                // If roll is above 0.66 the boss heals, if it is above 0.33 it drops fire, and
                 // otherwise it fires the push arrow, so each branch has about one third of the
                 // odds.
-                float rate = Random.value;
-                if (rate > 0.66f)
+                float roll = Random.value;
+                if (roll > 0.66f)
                 {
                     // The heal searches the boss's own layer within 2.5 units and heals only
                     // objects tagged Monster. For atk 100, the heal value is 30.
@@ -61,7 +61,7 @@ public class Attack20016 : MonsterAttackBase
                         }
                     }
                 }
-                else if (rate > 0.33f)
+                else if (roll > 0.33f)
                 {
                     // Five fire effects land within 0.5 units of the target, each dealing full
                     // atk. The pool starts with two and grows only if PoolManager grows it.
