@@ -268,8 +268,8 @@ public class BossController : MonsterBase
     /// </summary>
     private void CaseNotLastWave()
     {
-        var _collider2D = Physics2D.OverlapCircle(centerPoint, 3f , targetLayerMask);
-                if (_collider2D == null)
+        var col = Physics2D.OverlapCircle(centerPoint, 3f , targetLayerMask);
+                if (col == null)
                 {
                     timeWait += Time.deltaTime;
                     if (timeWait > 3)
@@ -296,7 +296,7 @@ public class BossController : MonsterBase
                 {
                     if (target == null)
                     {
-                        target      = _collider2D.gameObject;
+                        target      = col.gameObject;
                         soldierBase = target.GetComponent<SoldierBase>();
                         // Removing before adding keeps a single handler if the same soldier is
                         // picked again. This branch listens on iDeath.OnKilled, while
