@@ -39,10 +39,10 @@ public class Attack20002 : MonsterAttackBase
                         // Each try picks a point within one unit of the boss, and only a point the
                         // nav map accepts counts toward the eight skeletons. After 80 tries fewer
                         // spawn if the map rejects the rest.
-                        Vector3 randomPos = boss.selfTransform.position + (Vector3)Random.insideUnitCircle;
-                        if (boss.navAgent.map.PointIsValid(randomPos))
+                        Vector3 pos = boss.selfTransform.position + (Vector3)Random.insideUnitCircle;
+                        if (boss.navAgent.map.PointIsValid(pos))
                         {
-                            GameManager.Instance.PoolSpawnMonster(skeletonPrefab, randomPos, Quaternion.identity);
+                            GameManager.Instance.PoolSpawnMonster(skeletonPrefab, pos, Quaternion.identity);
                             i++;
                         }
                     }

@@ -30,10 +30,10 @@ public class Attack20003 : MonsterAttackBase
                 // points within one unit is valid, no egg is laid.
                 for (int tries = 0; tries < 10; tries++)
                 {
-                    Vector3 randomPos = boss.selfTransform.position + (Vector3)Random.insideUnitCircle;
-                    if (boss.navAgent.map.PointIsValid(randomPos))
+                    Vector3 pos = boss.selfTransform.position + (Vector3)Random.insideUnitCircle;
+                    if (boss.navAgent.map.PointIsValid(pos))
                     {
-                        GameManager.Instance.PoolSpawnMonster(eggPrefab, randomPos, Quaternion.identity);
+                        GameManager.Instance.PoolSpawnMonster(eggPrefab, pos, Quaternion.identity);
                         break;
                     }
                 }

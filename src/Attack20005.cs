@@ -31,10 +31,10 @@ public class Attack20005 : MonsterAttackBase
         // without an egg.
         for (int tries = 0; tries < 10; tries++)
         {
-            Vector3 randomPos = monster.selfTransform.position + (Vector3)Random.insideUnitCircle;
-            if (monster.navAgent.map.PointIsValid(randomPos))
+            Vector3 pos = monster.selfTransform.position + (Vector3)Random.insideUnitCircle;
+            if (monster.navAgent.map.PointIsValid(pos))
             {
-                GameManager.Instance.PoolSpawnMonster(eggPrefab, randomPos, Quaternion.identity);
+                GameManager.Instance.PoolSpawnMonster(eggPrefab, pos, Quaternion.identity);
                 break;
             }
         }

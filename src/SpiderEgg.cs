@@ -90,10 +90,10 @@ public class SpiderEgg : MonsterBase, IHealth
         // fewer spawn if the map rejects the rest.
         for (int i = 0, tries = 0; i < 10 && tries < 100; tries++)
         {
-            Vector3 randPos = transform.position + (Vector3)Random.insideUnitCircle;
-            if (navAgent.map.PointIsValid(randPos))
+            Vector3 pos = transform.position + (Vector3)Random.insideUnitCircle;
+            if (navAgent.map.PointIsValid(pos))
             {
-                GameManager.Instance.PoolSpawnMonster(spiderPrefab, randPos, Quaternion.identity);
+                GameManager.Instance.PoolSpawnMonster(spiderPrefab, pos, Quaternion.identity);
                 i++;
             }
         }
