@@ -21,18 +21,18 @@ public class Attack12011 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                GameObject instance = PoolManager.instance.ReuseObject(bulletPrefab, this.monster.centerPoint, Quaternion.identity);
-                BulletBase script = instance.GetComponent<BulletBase>();
-                script.damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                GameObject bulletObj = PoolManager.instance.ReuseObject(bulletPrefab, this.monster.centerPoint, Quaternion.identity);
+                BulletBase bullet = bulletObj.GetComponent<BulletBase>();
+                bullet.damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
                 // The bullet carries isHypnotize so its hit handling can tell which side it
                 // belongs to.
-                script.isHypnotize = this.monster.isHypnotize;
+                bullet.isHypnotize = this.monster.isHypnotize;
 
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    script.LinearLaunch(this.monster.centerPoint, this.monster.soldierBase.centerPoint, 7);
+                    bullet.LinearLaunch(this.monster.centerPoint, this.monster.soldierBase.centerPoint, 7);
                 else
                 if (this.monster.monsterBase != null)
-                    script.LinearLaunch(this.monster.centerPoint, this.monster.monsterBase.centerPoint, 7);
+                    bullet.LinearLaunch(this.monster.centerPoint, this.monster.monsterBase.centerPoint, 7);
             }
         }
     }
@@ -42,11 +42,11 @@ public class Attack12011 : MonsterAttackBase
     /// </summary>
     public override void Skill1()
     {
-        GameObject instance = PoolManager.instance.ReuseObject(areaRecoverHp, this.monster.selfTransform.position, Quaternion.identity);
+        GameObject area = PoolManager.instance.ReuseObject(areaRecoverHp, this.monster.selfTransform.position, Quaternion.identity);
         // Healing is half of atk, rounded, for example atk 15 gives 7.5, which rounds to 8 because
         // Mathf rounds halves to even.
-        instance.GetComponent<AreaRecoverHpEffect>().hp = Mathf.RoundToInt(monster.atk * 0.5f);
+        area.GetComponent<AreaRecoverHpEffect>().hp = Mathf.RoundToInt(monster.atk * 0.5f);
         // The area takes isHypnotize so it can choose which side to heal.
-        instance.GetComponent<AreaRecoverHpEffect>().isHypnotize = this.monster.isHypnotize;
+        area.GetComponent<AreaRecoverHpEffect>().isHypnotize = this.monster.isHypnotize;
     }
 }

@@ -19,9 +19,9 @@ public class Attack12018 : MonsterAttackBase
         // Only soldiers are targeted here; hypnosis is not considered.
         if (boss.target != null && boss.soldierBase != null)
         {
-            float dmg = Random.Range(boss.atkMin, boss.atkMax);
+            float damage = Random.Range(boss.atkMin, boss.atkMax);
             // A doubled roll is passed with 0.1f, a lower value than the 0.3f in Attack2.
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg * 2.0f, 0.1f);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage * 2.0f, 0.1f);
         }
     }
 
@@ -29,8 +29,8 @@ public class Attack12018 : MonsterAttackBase
     {
         if (boss.target != null && boss.soldierBase != null)
         {
-            float dmg = Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.3f);
+            float damage = Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
         }
     }
 
@@ -38,13 +38,13 @@ public class Attack12018 : MonsterAttackBase
     public override void Skill1()
     {
         // Soldiers within 2 units take 2.2 times atk.
-        Collider2D[] list = Physics2D.OverlapCircleAll(boss.centerPoint, 2.0f, (int)boss.targetLayerMask);
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(boss.centerPoint, 2.0f, (int)boss.targetLayerMask);
 
-        foreach (Collider2D item in list)
+        foreach (Collider2D col in colliders)
         {
-            if (item.CompareTag("Soldier") && item.gameObject.GetComponent<IHealth>() != null)
+            if (col.CompareTag("Soldier") && col.gameObject.GetComponent<IHealth>() != null)
             {
-                item.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk * 2.2f);
+                col.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk * 2.2f);
             }
         }
     }
@@ -60,14 +60,14 @@ public class Attack12018 : MonsterAttackBase
             // verticalDistanceBetweenRays.
             Vector2 pos = new Vector2(boss.selfTransform.position.x, boss.selfTransform.position.y + i * boss.verticalDistanceBetweenRays);
             // A soldier crossed by more than one ray is hit by each of them, up to three times.
-            RaycastHit2D[] hit = Physics2D.RaycastAll(pos, dir, 2.0f, (int)boss.targetLayerMask);
+            RaycastHit2D[] hits = Physics2D.RaycastAll(pos, dir, 2.0f, (int)boss.targetLayerMask);
 
-            foreach (RaycastHit2D item in hit)
+            foreach (RaycastHit2D hit in hits)
             {
-                if (item.collider.CompareTag("Soldier"))
+                if (hit.collider.CompareTag("Soldier"))
                 {
                     // Damage per ray hit is three times atk.
-                    item.collider.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk * 3);
+                    hit.collider.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk * 3);
                 }
             }
         }
@@ -78,14 +78,14 @@ public class Attack12018 : MonsterAttackBase
     /// </summary>
     public override void Skill3()
     {
-        Collider2D[] list = Physics2D.OverlapCircleAll(boss.centerPoint, 2.2f, (int)boss.targetLayerMask);
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(boss.centerPoint, 2.2f, (int)boss.targetLayerMask);
 
-        foreach (Collider2D item in list)
+        foreach (Collider2D col in colliders)
         {
-            if (item.CompareTag("Soldier"))
+            if (col.CompareTag("Soldier"))
             {
-                if (item.gameObject.GetComponent<IHealth>() != null) item.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk);
-                if (item.gameObject.GetComponent<IEffect>() != null) item.gameObject.GetComponent<IEffect>().Stun(3.0f);
+                if (col.gameObject.GetComponent<IHealth>() != null) col.gameObject.GetComponent<IHealth>().ApplyDamage(boss.atk);
+                if (col.gameObject.GetComponent<IEffect>() != null) col.gameObject.GetComponent<IEffect>().Stun(3.0f);
             }
         }
     }

@@ -31,41 +31,41 @@ public class Attack13003 : MonsterAttackBase
 
                         // A zero direction means the box is not moved, so only colliders already
                         // overlapping the 2.2 by 1 box are returned.
-                        RaycastHit2D[] list = Physics2D.BoxCastAll(this.monster.centerPoint, new Vector2(2.2f, 1), 0, Vector2.zero, (int)this.monster.targetLayerMask);
+                        RaycastHit2D[] hits = Physics2D.BoxCastAll(this.monster.centerPoint, new Vector2(2.2f, 1), 0, Vector2.zero, (int)this.monster.targetLayerMask);
 
-                        foreach (RaycastHit2D item in list)
+                        foreach (RaycastHit2D hit in hits)
                         {
                             // Hypnosis changes the tag being searched for, so the blast then hits
                             // monsters.
-                            if (item.collider.CompareTag((this.monster.isHypnotize) ? "Monster" : "Soldier"))
+                            if (hit.collider.CompareTag((this.monster.isHypnotize) ? "Monster" : "Soldier"))
                             {
                                 // Each matching collider takes the full atk value.
-                                item.collider.GetComponent<IHealth>().ApplyDamage(this.monster.atk);
+                                hit.collider.GetComponent<IHealth>().ApplyDamage(this.monster.atk);
                             }
                         }
                     }
                     else
                     {
-                        float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                        float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                         if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                            this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                            this.monster.soldierBase.iHealth.ApplyDamage(damage);
                         else
                         if (this.monster.monsterBase != null)
-                            this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                            this.monster.monsterBase.iHealth.ApplyDamage(damage);
                     }
                 }
                 else
                 {
                     if (this.monster.soldierBase != null || this.monster.monsterBase != null)
                     {
-                        float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                        float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                         if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                            this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                            this.monster.soldierBase.iHealth.ApplyDamage(damage);
                         else
                         if (this.monster.monsterBase != null)
-                            this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                            this.monster.monsterBase.iHealth.ApplyDamage(damage);
 
                         // Silence in the special branch works the same way as in Attack13002.
                         if (!this.monster.isHypnotize && this.monster.soldierBase != null && !this.monster.soldierBase.isTower)

@@ -12,14 +12,14 @@ public class Attack13005 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 // The 0.2f here matches Attack13004.Attack2.
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.2f);
+                    this.monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(dmg, 0.2f);
+                    this.monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
             }
         }
     }
@@ -30,13 +30,13 @@ public class Attack13005 : MonsterAttackBase
         {
             if (this.monster.soldierBase != null || this.monster.monsterBase != null)
             {
-                float dmg = Random.Range(this.monster.atkMin, this.monster.atkMax);
+                float damage = Random.Range(this.monster.atkMin, this.monster.atkMax);
 
                 if (!this.monster.isHypnotize && this.monster.soldierBase != null)
-                    this.monster.soldierBase.iHealth.ApplyDamage(dmg);
+                    this.monster.soldierBase.iHealth.ApplyDamage(damage);
                 else
                 if (this.monster.monsterBase != null)
-                    this.monster.monsterBase.iHealth.ApplyDamage(dmg);
+                    this.monster.monsterBase.iHealth.ApplyDamage(damage);
             }
         }
     }
@@ -55,12 +55,12 @@ public class Attack13005 : MonsterAttackBase
             for (int i = -2; i < 1; i++)
             {
                 // Each ray is 3 units long and uses the layer mask but no tag check.
-                RaycastHit2D[] hit = Physics2D.RaycastAll(new Vector2(this.monster.centerPoint.x, this.monster.centerPoint.y + i/2f), dir, 3, (int)this.monster.targetLayerMask);
+                RaycastHit2D[] hits = Physics2D.RaycastAll(new Vector2(this.monster.centerPoint.x, this.monster.centerPoint.y + i/2f), dir, 3, (int)this.monster.targetLayerMask);
 
-                foreach (RaycastHit2D item in hit)
+                foreach (RaycastHit2D hit in hits)
                 {
                     // A collider crossed by several rays takes atk once for each ray.
-                    item.collider.gameObject.GetComponent<IHealth>().ApplyDamage(this.monster.atk);
+                    hit.collider.gameObject.GetComponent<IHealth>().ApplyDamage(this.monster.atk);
                 }
             }
         }

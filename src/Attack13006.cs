@@ -34,8 +34,8 @@ public class Attack13006 : MonsterAttackBase
             }
             else
             {
-                var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
             }
         }
     }
@@ -50,8 +50,8 @@ public class Attack13006 : MonsterAttackBase
             }
             else
             {
-                var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.2f);
+                var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+                boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.2f);
             }
         }
     }
@@ -60,8 +60,8 @@ public class Attack13006 : MonsterAttackBase
     {
         // Random.value is in [0, 1], which gives about 30% fire bullets, 30% fire swarm, 20%
         // summon and 20% arrow plus heal.
-        var r = UnityEngine.Random.value;
-        if (r > 0.7f)
+        var roll = UnityEngine.Random.value;
+        if (roll > 0.7f)
         {
             SoundManager.Play("90005Skill2SFX");
 
@@ -70,11 +70,11 @@ public class Attack13006 : MonsterAttackBase
             // in at most 30 tries.
             for (int tries = 0; i < 3 && tries < 30; tries++)
             {
-                var r2 = (Vector3)UnityEngine.Random.insideUnitCircle;
+                var offset = (Vector3)UnityEngine.Random.insideUnitCircle;
                 // The x offset is made positive before the facing sign is applied, so every point
-                // lands on one side of the boss. For example, r2 = (-0.5, 0.3) with isFacing false
+                // lands on one side of the boss. For example, offset = (-0.5, 0.3) with isFacing false
                 // gives an offset of (1.0, 0.3, 0).
-                var toPos = boss.selfTransform.position + new Vector3(Mathf.Abs(r2.x) * 2, r2.y, r2.z) * (boss.isFacing ? -1 : 1);
+                var toPos = boss.selfTransform.position + new Vector3(Mathf.Abs(offset.x) * 2, offset.y, offset.z) * (boss.isFacing ? -1 : 1);
 
                 if (boss.navAgent.map.PointIsValid(toPos))
                 {
@@ -90,7 +90,7 @@ public class Attack13006 : MonsterAttackBase
                 }
             }
         }
-        else if (r > 0.4f)
+        else if (roll > 0.4f)
         {
             for (int i = 0; i < 5; i++)
             {
@@ -103,7 +103,7 @@ public class Attack13006 : MonsterAttackBase
                 skill.damage = boss.atk;
             }
         }
-        else if (r > 0.2f)
+        else if (roll > 0.2f)
         {
             boss.gameManager.BossSpawnThreeMonster(boss.selfTransform.position);
         }

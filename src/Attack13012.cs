@@ -21,14 +21,14 @@ public class Attack13012 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }
@@ -40,14 +40,14 @@ public class Attack13012 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }
@@ -57,14 +57,14 @@ public class Attack13012 : MonsterAttackBase
     {
         // The circle search uses selfLayerMask, so it finds allies of this monster and may include
         // the monster itself.
-        var result = Physics2D.OverlapCircleAll(transform.position, 2, monster.selfLayerMask);
-        foreach (var item in result)
+        var colliders = Physics2D.OverlapCircleAll(transform.position, 2, monster.selfLayerMask);
+        foreach (var col in colliders)
         {
             // Only non-tower MonsterBase objects get the +35 defence.
-            if (item && item.GetComponent<MonsterBase>() != null && !item.GetComponent<MonsterBase>().isTower)
+            if (col && col.GetComponent<MonsterBase>() != null && !col.GetComponent<MonsterBase>().isTower)
             {
                 // This call assumes every matching MonsterBase also has an IEffect component.
-                item.GetComponent<IEffect>().IncreaseDef(35f, 1f);
+                col.GetComponent<IEffect>().IncreaseDef(35f, 1f);
             }
         }
     }

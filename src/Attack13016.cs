@@ -21,8 +21,8 @@ public class Attack13016 : MonsterAttackBase
     {
         if (boss.target != null && boss.soldierBase != null)
         {
-            var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.3f);
+            var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
 
             if(boss.isSpecialAtk) {
                 CallSkill();
@@ -34,8 +34,8 @@ public class Attack13016 : MonsterAttackBase
     {
         if (boss.target != null && boss.soldierBase != null)
         {
-            var atkValue = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
-            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.3f);
+            var damage = UnityEngine.Random.Range(boss.atkMin, boss.atkMax);
+            boss.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.3f);
 
             if(boss.isSpecialAtk) {
                 CallSkill();
@@ -44,12 +44,12 @@ public class Attack13016 : MonsterAttackBase
     }
 
     public void CallSkill() {
-        // With r in 0..99, this gives 39% toxic area (61..99), 30% arrow (31..60) and 31% summon
+        // With roll in 0..99, this gives 39% toxic area (61..99), 30% arrow (31..60) and 31% summon
         // (0..30).
-        var r = UnityEngine.Random.Range(0, 100);
-        if(r > 60) {
+        var roll = UnityEngine.Random.Range(0, 100);
+        if(roll > 60) {
             CallArena_Toxic();
-        } else if(r > 30) {
+        } else if(roll > 30) {
             CallArrow();
         } else {
             boss.gameManager.BossSpawnThreeMonster(boss.selfTransform.position);
@@ -60,8 +60,8 @@ public class Attack13016 : MonsterAttackBase
         // The toxic area is only a visual. Its poison is applied once, below, and not each frame.
         PoolManager.instance.ReuseObject(area_toxic, boss.selfTransform.position, Quaternion.identity);
         // Only soldiers within 0.7 units of centerPoint are poisoned, at 30% of atk.
-        Collider2D[] c = Physics2D.OverlapCircleAll(boss.centerPoint, 0.7f, (int)boss.targetLayerMask);
-        foreach(Collider2D col in c) {
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(boss.centerPoint, 0.7f, (int)boss.targetLayerMask);
+        foreach(Collider2D col in colliders) {
             if(col.gameObject.CompareTag("Soldier") && col.gameObject.GetComponent<IEffect>() != null) {
                 col.gameObject.GetComponent<IEffect>().Poison(boss.atk * 0.3f);
             }

@@ -13,15 +13,15 @@ public class Attack13019 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack1 splashes nearby units at 0.1f.
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }
@@ -33,16 +33,16 @@ public class Attack13019 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack2 hits only the single target, for 1.2 times the rolled damage. For
                     // example, a roll of 50 deals 60.
-                    monster.soldierBase.iHealth.ApplyDamage(atkValue * 1.2f);
+                    monster.soldierBase.iHealth.ApplyDamage(damage * 1.2f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamage(atkValue * 1.2f);
+                    monster.monsterBase.iHealth.ApplyDamage(damage * 1.2f);
                 }
             }
         }
@@ -59,10 +59,10 @@ public class Attack13019 : MonsterAttackBase
 
     private void MakeSlowAndDamage()
     {
-        var c = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
+        var colliders = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
         // One roll is shared by every soldier caught in the 1-unit circle.
-        var dmg = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
-        foreach (var col in c)
+        var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+        foreach (var col in colliders)
         {
             if (col.gameObject.CompareTag("Soldier"))
             {
@@ -75,7 +75,7 @@ public class Attack13019 : MonsterAttackBase
 
                 if (col.gameObject.GetComponent<IHealth>() != null)
                 {
-                    col.gameObject.GetComponent<IHealth>().ApplyDamage(dmg);
+                    col.gameObject.GetComponent<IHealth>().ApplyDamage(damage);
                 }
             }
         }

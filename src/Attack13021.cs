@@ -13,15 +13,15 @@ public class Attack13021 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack1 splashes nearby units at 0.1f.
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue, 0.1f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.1f);
                 }
             }
         }
@@ -33,16 +33,16 @@ public class Attack13021 : MonsterAttackBase
         {
             if (monster.soldierBase != null || monster.monsterBase != null)
             {
-                var atkValue = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+                var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
                 if (!monster.isHypnotize && monster.soldierBase != null)
                 {
                     // Attack2 deals 1.5 times the roll with wider splash at 0.2f. For example, a
                     // roll of 40 deals 60.
-                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(atkValue * 1.5f, 0.2f);
+                    monster.soldierBase.iHealth.ApplyDamageToNeighbourOject(damage * 1.5f, 0.2f);
                 }
                 else if (monster.monsterBase != null)
                 {
-                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(atkValue * 1.5f, 0.2f);
+                    monster.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage * 1.5f, 0.2f);
                 }
             }
         }
@@ -58,10 +58,10 @@ public class Attack13021 : MonsterAttackBase
 
     private void MakeSlowAndDamage()
     {
-        var c = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
+        var colliders = Physics2D.OverlapCircleAll(monster.centerPoint, 1f, (int)monster.targetLayerMask);
         // Damage is rolled once and dealt equally to every soldier within 1 unit.
-        var dmg = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
-        foreach (var col in c)
+        var damage = UnityEngine.Random.Range(monster.atkMin, monster.atkMax);
+        foreach (var col in colliders)
         {
             if (col.gameObject.CompareTag("Soldier"))
             {
@@ -74,7 +74,7 @@ public class Attack13021 : MonsterAttackBase
 
                 if (col.gameObject.GetComponent<IHealth>() != null)
                 {
-                    col.gameObject.GetComponent<IHealth>().ApplyDamage(dmg);
+                    col.gameObject.GetComponent<IHealth>().ApplyDamage(damage);
                 }
             }
         }

@@ -32,20 +32,20 @@ public class Attack20016 : MonsterAttackBase
         {
             if (!boss.isSpecialAtk)
             {
-                var bullet = PoolManager.instance.ReuseObject(bulletPrefab, bullPosition.position, Quaternion.identity);
+                var bulletObj = PoolManager.instance.ReuseObject(bulletPrefab, bullPosition.position, Quaternion.identity);
 
-                var bullet_cp = bullet.GetComponent<BulletBase>();
-                bullet_cp.damage = Random.Range(boss.atkMin, boss.atkMax);
+                var bullet = bulletObj.GetComponent<BulletBase>();
+                bullet.damage = Random.Range(boss.atkMin, boss.atkMax);
                 // The bullet flies at speed 7 from the muzzle to the target's centre point.
-                bullet_cp.LinearLaunch(bullPosition.position, boss.soldierBase.centerPoint, speed: 7);
+                bullet.LinearLaunch(bullPosition.position, boss.soldierBase.centerPoint, speed: 7);
             }
             else
             {
-                // If rate is above 0.66 the boss heals, if it is above 0.33 it drops fire, and
+                // If roll is above 0.66 the boss heals, if it is above 0.33 it drops fire, and
                 // otherwise it fires the push arrow, so each branch has about one third of the
                 // odds.
-                float rate = Random.value;
-                if (rate > 0.66f)
+                float roll = Random.value;
+                if (roll > 0.66f)
                 {
                     // The heal searches the boss's own layer within 2.5 units and heals only
                     // objects tagged Monster. For atk 100, the heal value is 30.
@@ -61,35 +61,35 @@ public class Attack20016 : MonsterAttackBase
                         }
                     }
                 }
-                else if (rate > 0.33f)
+                else if (roll > 0.33f)
                 {
                     // Five fire effects land within 0.5 units of the target, each dealing full
                     // atk. The pool starts with two and grows only if PoolManager grows it.
                     for (int i = 0; i < 5; i++)
                     {
-                        Vector2 enemyPos = (Vector2)boss.target.transform.position + Random.insideUnitCircle * 0.5f;
-                        var f = PoolManager.instance.ReuseObject(fire_fly, enemyPos, Quaternion.identity);
+                        Vector2 pos = (Vector2)boss.target.transform.position + Random.insideUnitCircle * 0.5f;
+                        var fire = PoolManager.instance.ReuseObject(fire_fly, pos, Quaternion.identity);
 
-                        var f_cp = f.GetComponent<FireEffect>();
-                        f_cp.targetPos = boss.target.transform.position;
-                        f_cp.damage = boss.atk;
+                        var skill = fire.GetComponent<FireEffect>();
+                        skill.targetPos = boss.target.transform.position;
+                        skill.damage = boss.atk;
                     }
                 }
                 else
                 {
                     // When isFacing is true the arrow points left. Flipping localScale.x mirrors
                     // the sprite to match.
-                    Vector2 rightFace = boss.isFacing ? -Vector2.right : Vector2.right;
-                    var p = PoolManager.instance.ReuseObject(push_arrow, bullPosition.position, Quaternion.identity);
-                    p.transform.localScale = new Vector3(rightFace.x, 1, 1);
-                    var p_cp = p.GetComponent<PushArrowEffect>();
+                    Vector2 flipRotate = boss.isFacing ? -Vector2.right : Vector2.right;
+                    var arrow = PoolManager.instance.ReuseObject(push_arrow, bullPosition.position, Quaternion.identity);
+                    arrow.transform.localScale = new Vector3(flipRotate.x, 1, 1);
+                    var pushArrow = arrow.GetComponent<PushArrowEffect>();
 
                     // The arrow stops 5 units past the target in the direction it travels.
-                    p_cp.targetPos = boss.target.transform.position.x + rightFace.x * 5;
-                    p_cp.isFace = !boss.isFacing;
+                    pushArrow.targetPos = boss.target.transform.position.x + flipRotate.x * 5;
+                    pushArrow.isFace = !boss.isFacing;
                     // SetSpeedBased makes the 1 a speed of one unit per second rather than a
                     // duration, so the travel time grows with distance.
-                    p.transform.DOMoveX(p_cp.targetPos, 1).SetEase(Ease.Linear).SetSpeedBased().OnComplete(() => p_cp.Destroy());
+                    arrow.transform.DOMoveX(pushArrow.targetPos, 1).SetEase(Ease.Linear).SetSpeedBased().OnComplete(() => pushArrow.Destroy());
                 }
 
             }
