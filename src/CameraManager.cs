@@ -311,12 +311,12 @@ public class CameraManager : MonoBehaviour
 
     }
 
-    void OnItemSupportAction(EventParam arg0)
+    void OnItemSupportAction(EventParam param)
     {
-        if (arg0.data != null)
+        if (param.data != null)
         {
 
-            Dictionary<string, object> data = (Dictionary<string, object>)arg0.data;
+            Dictionary<string, object> data = (Dictionary<string, object>)param.data;
             int itemType = (int)data["int"];
             System.Action<int> itemSkill = (System.Action<int>)data["action"];
             queueSupportAction.Clear();
