@@ -385,12 +385,12 @@ public class Dialog_Reward : MonoBehaviour
         }
     }
 
-    IEnumerator WaitToOpen(int param1)
+    IEnumerator WaitToOpen(int idxCard)
     {
         // Matches the 0.6 s flip delay in OnClickCardOpen.
         yield return new WaitForSeconds(0.6f);
-        _rewardObjs[param1].SetActive(true);
-        _txtObjs[param1].SetActive(true);
+        _rewardObjs[idxCard].SetActive(true);
+        _txtObjs[idxCard].SetActive(true);
     }
 
     void LockClickable()
