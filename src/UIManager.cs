@@ -361,9 +361,9 @@ public class UIManager : MonoBehaviour {
 		if (param.data != null) {
 			// The payload must be { float hp, int maxHp }. Unboxing needs these exact types, or
 			// the cast throws.
-			object[] param1 = (object[])param.data;
-			float hp = (float)param1 [0];
-			int maxHp = (int)param1 [1];
+			object[] hpData = (object[])param.data;
+			float hp = (float)hpData [0];
+			int maxHp = (int)hpData [1];
 			imgFillHealthPlayer.fillAmount = hp / maxHp;
 
 			// On death the avatar greys out and a 30-second mask drains by 1/900 per tick. On
