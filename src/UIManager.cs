@@ -126,7 +126,7 @@ public class UIManager : MonoBehaviour {
 		EventManager.RegisterListener (EventID.Player.HP_CHANGED, OnHpPlayerChanged);
 		EventManager.RegisterListener (EventID.CampA.HP_CHANGED, OnHpCampAChanged);
 		EventManager.RegisterListener (EventID.CampA.CURRENT_HP_CHANGED, OnCurrentHpCampAChanged);
-		EventManager.RegisterListener (EventID.GameState.END, OnGameWined);
+		EventManager.RegisterListener (EventID.GameState.END, OnGameEnded);
 	}
 
 	void OnDisable () {
@@ -137,7 +137,7 @@ public class UIManager : MonoBehaviour {
 		EventManager.RemoveListener (EventID.Player.HP_CHANGED, OnHpPlayerChanged);
 		EventManager.RemoveListener (EventID.CampA.HP_CHANGED, OnHpCampAChanged);
 		EventManager.RemoveListener (EventID.CampA.CURRENT_HP_CHANGED, OnCurrentHpCampAChanged);
-		EventManager.RemoveListener (EventID.GameState.END, OnGameWined);
+		EventManager.RemoveListener (EventID.GameState.END, OnGameEnded);
 	}
 
 	void OnGameStart (EventParam param) {
@@ -191,7 +191,7 @@ public class UIManager : MonoBehaviour {
 	/// data 1 means the battle was won; any other value is a loss. The revive countdown is stopped
 	/// first so its completion cannot respawn the hero after the battle is over.
 	/// </summary>
-	void OnGameWined (EventParam param) {
+	void OnGameEnded (EventParam param) {
 		if (ctReborn != null) {
 			StopCoroutine (ctReborn);
 			ctReborn = null;
