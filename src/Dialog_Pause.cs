@@ -108,20 +108,20 @@ public class Dialog_Pause : MonoBehaviour {
 
     public void OnClickRestart() {
         GameObject loading = (GameObject)Resources.Load("ui/loading");
-        GameObject i = Instantiate(loading);
-        i.GetComponent<Dialog_Loading>().LoadOutLogo();
+        GameObject loadingGO = Instantiate(loading);
+        loadingGO.GetComponent<Dialog_Loading>().LoadOutLogo();
         // The loading screen owns resuming time here, since the dialog is never closed on this
         // path.
-        i.GetComponent<Dialog_Loading>().DoLoadIn("game", () => {
+        loadingGO.GetComponent<Dialog_Loading>().DoLoadIn("game", () => {
             Time.timeScale = 1;
         });
     }
 
     public void OnClickHome() {
         GameObject loading = (GameObject)Resources.Load("ui/loading");
-        GameObject i = Instantiate(loading);
-        i.GetComponent<Dialog_Loading>().LoadOutLogo();
-        i.GetComponent<Dialog_Loading>().DoLoadIn("map", () => {
+        GameObject loadingGO = Instantiate(loading);
+        loadingGO.GetComponent<Dialog_Loading>().LoadOutLogo();
+        loadingGO.GetComponent<Dialog_Loading>().DoLoadIn("map", () => {
             Time.timeScale = 1;
         });
     }  
