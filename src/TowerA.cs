@@ -179,11 +179,11 @@ public class TowerA : SoldierBase, IHealth
 			if (this._monsterBase && !this._monsterBase.isTower)
 			{
 				GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.atp1.position, Quaternion.identity);
-				BulletBase component = gameObject.GetComponent<BulletBase>();
-				component.id = 7003;
-				component.damage = this._damage;
-				component.radiusAoe = 0.01f;
-				component.LinearLaunch(this.atp1.position, this._monsterBase.centerPoint, 8f);
+				BulletBase bulletBase = gameObject.GetComponent<BulletBase>();
+				bulletBase.id = 7003;
+				bulletBase.damage = this._damage;
+				bulletBase.radiusAoe = 0.01f;
+				bulletBase.LinearLaunch(this.atp1.position, this._monsterBase.centerPoint, 8f);
 			}
 		}
 	}

@@ -161,9 +161,9 @@ public class TowerB : MonsterBase, IHealth
 			if (this._soldierBase && !this._soldierBase.isTower)
 			{
 				GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
-				BulletBase component = gameObject.GetComponent<BulletBase>();
-				component.damage = this._damage;
-				component.LinearLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 10f);
+				BulletBase bulletBase = gameObject.GetComponent<BulletBase>();
+				bulletBase.damage = this._damage;
+				bulletBase.LinearLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 10f);
 			}
 		}
 	}

@@ -164,9 +164,9 @@ public class TowerB2 : MonsterBase, IHealth
 	public void TriggerAttack()
 	{
 		GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
-		BulletBase component = gameObject.GetComponent<BulletBase>();
-		component.damage = this._damage;
-		component.CurveLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 0.5f, 5f, null);
+		BulletBase bulletBase = gameObject.GetComponent<BulletBase>();
+		bulletBase.damage = this._damage;
+		bulletBase.CurveLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 0.5f, 5f, null);
 	}
 
 	private void Dead()
