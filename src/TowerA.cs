@@ -178,8 +178,8 @@ public class TowerA : SoldierBase, IHealth
 			this._monsterBase = this._target.GetComponent<MonsterBase>();
 			if (this._monsterBase && !this._monsterBase.isTower)
 			{
-				GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.atp1.position, Quaternion.identity);
-				BulletBase bulletBase = gameObject.GetComponent<BulletBase>();
+				GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.atp1.position, Quaternion.identity);
+				BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
 				bulletBase.id = 7003;
 				bulletBase.damage = this._damage;
 				bulletBase.radiusAoe = 0.01f;

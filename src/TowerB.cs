@@ -160,8 +160,8 @@ public class TowerB : MonsterBase, IHealth
 			// Soldier-side towers are skipped, so only units are shot.
 			if (this._soldierBase && !this._soldierBase.isTower)
 			{
-				GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
-				BulletBase bulletBase = gameObject.GetComponent<BulletBase>();
+				GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
+				BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
 				bulletBase.damage = this._damage;
 				bulletBase.LinearLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 10f);
 			}

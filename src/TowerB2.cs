@@ -163,8 +163,8 @@ public class TowerB2 : MonsterBase, IHealth
 
 	public void TriggerAttack()
 	{
-		GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
-		BulletBase bulletBase = gameObject.GetComponent<BulletBase>();
+		GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
+		BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
 		bulletBase.damage = this._damage;
 		bulletBase.CurveLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 0.5f, 5f, null);
 	}
