@@ -127,9 +127,9 @@ public class TowerB2 : MonsterBase, IHealth
 		}
 		// Scans 7.5 units. The first collider more than 1 unit left of the tower becomes the
 		// target; if none qualifies, the target is null.
-		Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, 7.5f, this.layerMask);
+		Collider2D[] colliders = Physics2D.OverlapCircleAll(base.transform.position, 7.5f, this.layerMask);
 		this._target = null;
-		foreach (Collider2D collider2D in array)
+		foreach (Collider2D collider2D in colliders)
 		{
 			if (collider2D != null)
 			{
