@@ -8,10 +8,10 @@ internal class MissionType12 : BaseMissionType
     private float _duration;
     private float _value;
 
-    public MissionType12(float duaration)
+    public MissionType12(float duration)
     {
         type = 12;
-        _duration = duaration;
+        _duration = duration;
         shortDescription = string.Empty;
         if (Application.systemLanguage == SystemLanguage.Vietnamese)
             longDescription = _duration + "s không được sử dụng kỹ năng";
