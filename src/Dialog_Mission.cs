@@ -10,19 +10,19 @@ public class Dialog_Mission : MonoBehaviour
     public void ShowBegin1()
     {
         // The stage number is cast to int to select the mission for the current stage.
-        BaseMission temp = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
-        temp.Package1.Init();
-        temp.Package1.CreateBeginUI(parent);
+        BaseMission mission = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
+        mission.Package1.Init();
+        mission.Package1.CreateBeginUI(parent);
     }
 
     public void ShowBegin2()
     {
-        BaseMission temp = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
+        BaseMission mission = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
         // Package2 may hold several goals; each is initialised and drawn in order.
-        for (int i = 0; i < temp.Package2.Length; i++)
+        for (int i = 0; i < mission.Package2.Length; i++)
         {
-            temp.Package2[i].Init();
-            temp.Package2[i].CreateBeginUI(parent);
+            mission.Package2[i].Init();
+            mission.Package2[i].CreateBeginUI(parent);
         }
     }
 
@@ -54,16 +54,16 @@ public class Dialog_Mission : MonoBehaviour
     public void ShowEnd1()
     {
         // End screens skip Init, so the state from ShowBegin is kept for the result.
-        BaseMission temp = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
-        temp.Package1.CreateEndUI(parent);
+        BaseMission mission = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
+        mission.Package1.CreateEndUI(parent);
     }
 
     public void ShowEnd2()
     {
-        BaseMission temp = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
-        for (int i = 0; i < temp.Package2.Length; i++)
+        BaseMission mission = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
+        for (int i = 0; i < mission.Package2.Length; i++)
         {
-            temp.Package2[i].CreateEndUI(parent);
+            mission.Package2[i].CreateEndUI(parent);
         }
     }
 }
