@@ -106,12 +106,12 @@ public class Dialog_List_View : MonoBehaviour {
             }
             else
             {
-                // Remove and re-add replaces the stored count with temp + 1.
-                int temp = 0;
-                checkReward.TryGetValue(card, out temp);
+                // Remove and re-add replaces the stored count with count + 1.
+                int count = 0;
+                checkReward.TryGetValue(card, out count);
                 checkReward.Remove(card);
 
-                checkReward.Add(card, temp + 1);
+                checkReward.Add(card, count + 1);
             }
         }
 

@@ -107,11 +107,11 @@ public class Dialog_View : MonoBehaviour
             }
             else
             {
-                int num = 0;
-                dic.TryGetValue(_card, out num);
+                int count = 0;
+                dic.TryGetValue(_card, out count);
                 // Removed and re-added to store the increased count.
                 dic.Remove(_card);
-                dic.Add(_card, num + 1);
+                dic.Add(_card, count + 1);
             }
         }
 
