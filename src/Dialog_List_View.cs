@@ -121,11 +121,11 @@ public class Dialog_List_View : MonoBehaviour {
             if(check.Key.gameObject != null)
             {
                 string _text = "x" + check.Key.num * check.Value;
-                var temp = Instantiate(check.Key.gameObject);
-                temp.transform.SetParent(parentGroup, false);
-                temp.transform.localPosition = temp.transform.localPosition + new Vector3(0, 0.25f, 0);
-                temp.SetActive(true);
-                CreateTextView(_text, temp.transform);
+                var cardIcon = Instantiate(check.Key.gameObject);
+                cardIcon.transform.SetParent(parentGroup, false);
+                cardIcon.transform.localPosition = cardIcon.transform.localPosition + new Vector3(0, 0.25f, 0);
+                cardIcon.SetActive(true);
+                CreateTextView(_text, cardIcon.transform);
             }
         }
     }
