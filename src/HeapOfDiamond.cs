@@ -18,7 +18,7 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 
 	private Vector3 _diamondPosition;
 
-	private Tweener _tweener1;
+	private Tweener _bobTweener;
 
 	private Tweener _tweener2;
 
@@ -43,7 +43,7 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 	{
 		shadow.gameObject.SetActive(value: true);
 		diamond.localPosition = _diamondPosition;
-		_tweener1 = diamond.DOLocalMoveY(diamond.localPosition.y + 8f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+		_bobTweener = diamond.DOLocalMoveY(diamond.localPosition.y + 8f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 		_tweener2 = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 	}
 
@@ -61,7 +61,7 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 			return;
 		}
 		SoundManager.Play("DiamondDropSFX");
-		_tweener1.Kill();
+		_bobTweener.Kill();
 		_tweener2.Kill();
 		GameStatic.Diamond = (int)GameStatic.Diamond + (int)_value;
 		shadow.gameObject.SetActive(value: false);

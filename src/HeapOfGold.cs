@@ -42,7 +42,7 @@ public class HeapOfGold : MonoBehaviour, IReusable
 		gold.localPosition = _goldPosition;
 		// Both loops repeat without end (-1) until OnClickPick kills them. The gold rises 8 units
 		// over 1.5 s and comes back.
-		_tweener1 = gold.DOLocalMoveY(gold.localPosition.y + 8, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+		_bobTweener = gold.DOLocalMoveY(gold.localPosition.y + 8, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 		_tweener2 = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 	}
 
@@ -62,7 +62,7 @@ public class HeapOfGold : MonoBehaviour, IReusable
 		SoundManager.Play("CoinDropSFX");
 		// The endless bob is killed first, so it does not fight the 25-unit rise started below on
 		// the same transform.
-		_tweener1.Kill();
+		_bobTweener.Kill();
 		_tweener2.Kill();
 		// The same amount goes to the balance and to the earned-gold tracking total.
 		GameStatic.CurrentGold += _value;
@@ -99,7 +99,7 @@ public class HeapOfGold : MonoBehaviour, IReusable
 
 	private Vector3 _goldPosition;
 
-	private Tweener _tweener1;
+	private Tweener _bobTweener;
 	private Tweener _tweener2;
 
 	#endregion
