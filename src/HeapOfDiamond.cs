@@ -20,7 +20,7 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 
 	private Tweener _bobTweener;
 
-	private Tweener _tweener2;
+	private Tweener _shadowTweener;
 
 	private void Awake()
 	{
@@ -44,7 +44,7 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 		shadow.gameObject.SetActive(value: true);
 		diamond.localPosition = _diamondPosition;
 		_bobTweener = diamond.DOLocalMoveY(diamond.localPosition.y + 8f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-		_tweener2 = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+		_shadowTweener = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 	}
 
 	public void SetGoldToText(ObscuredInt value)
@@ -62,7 +62,7 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 		}
 		SoundManager.Play("DiamondDropSFX");
 		_bobTweener.Kill();
-		_tweener2.Kill();
+		_shadowTweener.Kill();
 		GameStatic.Diamond = (int)GameStatic.Diamond + (int)_value;
 		shadow.gameObject.SetActive(value: false);
 		txtGold.gameObject.SetActive(value: true);

@@ -43,7 +43,7 @@ public class HeapOfGold : MonoBehaviour, IReusable
 		// Both loops repeat without end (-1) until OnClickPick kills them. The gold rises 8 units
 		// over 1.5 s and comes back.
 		_bobTweener = gold.DOLocalMoveY(gold.localPosition.y + 8, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-		_tweener2 = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+		_shadowTweener = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 	}
 
 	public void SetGoldToText(ObscuredInt value)
@@ -63,7 +63,7 @@ public class HeapOfGold : MonoBehaviour, IReusable
 		// The endless bob is killed first, so it does not fight the 25-unit rise started below on
 		// the same transform.
 		_bobTweener.Kill();
-		_tweener2.Kill();
+		_shadowTweener.Kill();
 		// The same amount goes to the balance and to the earned-gold tracking total.
 		GameStatic.CurrentGold += _value;
 		GameStatic.TrackingGoldEarned += _value;
@@ -100,7 +100,7 @@ public class HeapOfGold : MonoBehaviour, IReusable
 	private Vector3 _goldPosition;
 
 	private Tweener _bobTweener;
-	private Tweener _tweener2;
+	private Tweener _shadowTweener;
 
 	#endregion
 
