@@ -38,7 +38,7 @@ public class CameraManager : MonoBehaviour
 
     private RaycastHit2D hit2D;
     private bool isMove = false;
-    private Vector3 Origin;
+    private Vector3 origin;
     private Vector3 difference;
 
     private float minX;
@@ -186,7 +186,7 @@ public class CameraManager : MonoBehaviour
                 if (isMove == false)
                 {
                     isMove = true;
-                    Origin = pos;
+                    origin = pos;
                     startPos = transform.position;
                     if (!hit2D && !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject()) // kiểm tra khi vào vùng ngoài map, UI, thì sẽ trigger close UI của hệ thống
                         EventManager.TriggerEvent(EventID.CampA.CLOSE_UI, null);
@@ -204,9 +204,9 @@ public class CameraManager : MonoBehaviour
 
         if (isMove)
         {
-            // Origin stays fixed while difference follows the finger, so the world point first
+            // origin stays fixed while difference follows the finger, so the world point first
             // touched stays under the finger. The clamp keeps the screen edges inside the map.
-            Camera.main.transform.position = new Vector3(Mathf.Clamp((Origin.x - difference.x), minX, maxX), 0, -10);
+            Camera.main.transform.position = new Vector3(Mathf.Clamp((origin.x - difference.x), minX, maxX), 0, -10);
             offset = transform.position - startPos;
             Vector3 pos = viewportCamera.WorldToViewportPoint(transform.position);
             // Viewport x in the 0..1 range maps across the minimap's width. With miniWidth 4 and
