@@ -35,8 +35,8 @@ public class BtnUnlockSummon : MonoBehaviour
         if (gm == null)
             gm = GameManager.Instance;
 
-        // Writes CurrentGold back through an int cast so it holds its own value again.
-        GameStatic.CurrentGold = (int)GameStatic.CurrentGold;
+        // Writes CurrentGold back so it holds its own value again.
+        GameStatic.CurrentGold = GameStatic.CurrentGold;
 
         // Indexes arrSummonID by the current castle level before any mission check, so levelCampA
         // must already be within the array here.

@@ -61,8 +61,7 @@ internal class MissionType7 : BaseMissionType
         if (_elapsedTime < _duration && !hasCompleted)
         {
             _elapsedTime += Time.deltaTime;
-            // Truncates fractional gold; e.g. 99.9 reads as 99.
-            _value = (int)GameStatic.CurrentGold;
+            _value = GameStatic.CurrentGold;
             if (mBody != null)
             {
                 mBody.SetStringToText(_value + "/"+_gold + "\r\n\r\n" + Mathf.RoundToInt(_duration - _elapsedTime) + "s");

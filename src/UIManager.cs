@@ -98,7 +98,7 @@ public class UIManager : MonoBehaviour {
 		GameStatic.Gold = Mathf.RoundToInt (Formula.CalcMaxGoldInGame ((int)GameStatic.levelCampA));
 		GameStatic.CurrentGold = 0;
 
-		GameStatic.CurrentGold = (int)GameStatic.CurrentGold;
+		GameStatic.CurrentGold = GameStatic.CurrentGold;
 	}
 
 	void Start () {
