@@ -403,8 +403,7 @@ public class UIManager : MonoBehaviour {
 			txtHpCampA.text = 0.ToString () + " / " + GameStatic.HpCampA.ToString ();
 			GameStatic.SetWinOrLose (0, true);
 		} else {
-			// Both casts keep the ratio fractional.
-			imgFillHpCampA.fillAmount = (float)GameStatic.CurrentHpCampA / (float)GameStatic.HpCampA;
+			imgFillHpCampA.fillAmount = GameStatic.CurrentHpCampA / GameStatic.HpCampA;
 			txtHpCampA.text = GameStatic.CurrentHpCampA.ToString () + " / " + GameStatic.HpCampA.ToString ();
 		}
 	}
