@@ -134,7 +134,7 @@ public class TowerA : SoldierBase, IHealth
 	{
 		// HP and damage grow 4% per stage. At stage 10 the factor is 1.04^10 ≈ 1.48, giving 800 →
 		// 1184 HP and 150 → 222 damage.
-		this._hp = (this._curHP = Mathf.RoundToInt(800f * Mathf.Pow(1.04f, (float)((int)GameStatic.curStageNum))));
+		this._hp = (this._curHP = Mathf.RoundToInt(800f * Mathf.Pow(1.04f, (int)GameStatic.curStageNum)));
 		this._damage = Mathf.RoundToInt(150f * Mathf.Pow(1.04f, (int)GameStatic.curStageNum));
 		// Starting at the threshold makes the first shot fire on the first frame a target is seen.
 		this._timeInterval = 1f;

@@ -119,7 +119,7 @@ public class TowerB : MonsterBase, IHealth
 	{
 		// Growth is 3% per stage. At stage 10 (1.03^10 ≈ 1.344) that gives 500 → 672 HP and 100 →
 		// 134 damage.
-		this._hp = (this._curHP = Mathf.RoundToInt(500f * Mathf.Pow(1.03f, (float)((int)GameStatic.curStageNum))));
+		this._hp = (this._curHP = Mathf.RoundToInt(500f * Mathf.Pow(1.03f, (int)GameStatic.curStageNum)));
 		this._damage = Mathf.RoundToInt(100f * Mathf.Pow(1.03f, (int)GameStatic.curStageNum));
 		// Starting at the threshold makes the first shot fire as soon as a target appears.
 		this._timeInterval = 2f;

@@ -106,7 +106,7 @@ public class TowerB2 : MonsterBase, IHealth
 	private void Awake()
 	{
 		// At stage 10 (1.04^10 ≈ 1.48) this gives 400 → 592 HP and 500 → 740 damage.
-		this._hp = (this._curHP = Mathf.RoundToInt(400f * Mathf.Pow(1.04f, (float)((int)GameStatic.curStageNum))));
+		this._hp = (this._curHP = Mathf.RoundToInt(400f * Mathf.Pow(1.04f, (int)GameStatic.curStageNum)));
 		this._damage = Mathf.RoundToInt(500f * Mathf.Pow(1.04f, (int)GameStatic.curStageNum));
 		this._timeInterval = 2f;
 		this.iHealth = base.GetComponent<IHealth>();

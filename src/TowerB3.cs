@@ -99,7 +99,7 @@ public class TowerB3 : MonsterBase, IHealth
 	private void Awake()
 	{
 		// Growth is 5% per stage. At stage 10 (1.05^10 ≈ 1.63) that gives 600 → 977 HP.
-		this._hp = (this._curHP = Mathf.RoundToInt(600f * Mathf.Pow(1.05f, (float)((int)GameStatic.curStageNum))));
+		this._hp = (this._curHP = Mathf.RoundToInt(600f * Mathf.Pow(1.05f, (int)GameStatic.curStageNum)));
 		this.iHealth = base.GetComponent<IHealth>();
 		this.iDeath = base.GetComponent<IDeath>();
 	}
