@@ -48,7 +48,7 @@ class MissionType17 : BaseMissionType {
 	public override float Progress ()
 	{
 		// Ranges from 0 to 1 as kills accrue; a target of 0 would divide by zero, giving NaN.
-		return (float)_value/(float)_enemyKilled;
+		return (float)_value/_enemyKilled;
 	}
 	
 	public override void UpdateMission() {

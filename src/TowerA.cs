@@ -99,7 +99,7 @@ public class TowerA : SoldierBase, IHealth
 			{
 				GameStatic.SetWinOrLose(0, true);
 			}
-			this.imgFill.fillAmount = (float)this._curHP / (float)this._hp;
+			this.imgFill.fillAmount = (float)this._curHP / this._hp;
 			// The bar and obstacle are shown only if currently hidden, and they hide 0.5 s after
 			// that hit. Hits while the bar is visible do not extend the delay.
 			if (!this.canvasHealth.activeSelf)

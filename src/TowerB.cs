@@ -84,7 +84,7 @@ public class TowerB : MonsterBase, IHealth
 		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
 		if (this._curHP > 0)
 		{
-			this.imgFill.fillAmount = (float)this._curHP / (float)this._hp;
+			this.imgFill.fillAmount = (float)this._curHP / this._hp;
 			// The bar is shown only if hidden and hides 0.5 s after that hit. Further hits while
 			// it is visible do not extend it.
 			if (!this.canvasHealth.activeSelf)

@@ -68,7 +68,7 @@ public class TowerB3 : MonsterBase, IHealth
 		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
 		if (this._curHP > 0)
 		{
-			this.imgFill.fillAmount = (float)this._curHP / (float)this._hp;
+			this.imgFill.fillAmount = (float)this._curHP / this._hp;
 			if (!this.canvasHealth.activeSelf)
 			{
 				this.Active();
