@@ -50,7 +50,7 @@ public class Dialog_Battle : MonoBehaviour
         root.position = new Vector2(end.x, root.position.y);
         root.gameObject.SetActive(true);
         mask.color = color;
-        root.DOMove((Vector2)end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
         {
             ShortcutExtensions46.DOFade(mask, 0.5f, 0.5f);
             // Each tutorial id is offered with the same callback and anchor; OnClickBattle runs
@@ -64,7 +64,7 @@ public class Dialog_Battle : MonoBehaviour
 
     void CloseDialog()
     {
-        root.DOMove((Vector2)end, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
             root.position = Vector2.zero;
