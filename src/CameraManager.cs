@@ -86,8 +86,8 @@ public class CameraManager : MonoBehaviour
         // tap.
         yield return new WaitForSeconds(Random.Range(0f, 1.25f));
         Vector2 pos = posItemSupportAction + (Vector3)Random.insideUnitCircle * 0.75f;
-        var obj = PoolManager.instance.ReuseObject(GameManager.Instance.supportFire, (Vector3)pos, Quaternion.identity);
-        obj.GetComponent<SupportFire>().targetPos = (Vector3)pos;
+        var obj = PoolManager.instance.ReuseObject(GameManager.Instance.supportFire, pos, Quaternion.identity);
+        obj.GetComponent<SupportFire>().targetPos = pos;
     }
 
     void Start()
