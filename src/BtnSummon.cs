@@ -50,11 +50,11 @@ public class BtnSummon : MonoBehaviour
         if (!GameManager.Instance.GetMissionStatus(16))
         {
             var mission = GameManager.Instance.GetMissionType(GameStatic.curStageNum);
-            if (GameStatic.curStageMode == 2)
+            if (GameStatic.curStageMode == GameStatic.Mode.Hard)
             {
                 DetectMission1(mission.Package1);
             }
-            else if (GameStatic.curStageMode == 3)
+            else if (GameStatic.curStageMode == GameStatic.Mode.Impossible)
             {
                 DetectMission2(mission.Package2);
             }

@@ -269,7 +269,7 @@ public class Dialog_Battle : MonoBehaviour
         // keeps curStageMode as it was.
         if (_stagePref.level >= 0)
         {
-            GameStatic.curStageMode = 1;
+            GameStatic.curStageMode = GameStatic.Mode.Normal;
             SetMode1(true); SetMode2(false); SetMode3(false);
         }
     }
@@ -278,7 +278,7 @@ public class Dialog_Battle : MonoBehaviour
     {
         if (_stagePref.level >= 1)
         {
-            GameStatic.curStageMode = 2;
+            GameStatic.curStageMode = GameStatic.Mode.Hard;
             SetMode1(false); SetMode2(true); SetMode3(false);
         }
     }
@@ -287,7 +287,7 @@ public class Dialog_Battle : MonoBehaviour
     {
         if (_stagePref.level >= 2)
         {
-            GameStatic.curStageMode = 3;
+            GameStatic.curStageMode = GameStatic.Mode.Impossible;
             SetMode1(false); SetMode2(false); SetMode3(true);
         }
     }

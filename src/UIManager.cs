@@ -165,10 +165,10 @@ public class UIManager : MonoBehaviour {
 	}
 
 	public void ShowMission () {
-		if(GameStatic.curStageMode == 2) {
+		if(GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			dialogMission.SetActive(true);
 			dialogMission.GetComponent<Dialog_Mission>().ShowBegin1();
-		} else if(GameStatic.curStageMode == 3) {
+		} else if(GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			dialogMission.SetActive(true);
 			dialogMission.GetComponent<Dialog_Mission>().ShowBegin2();
 		}
@@ -176,9 +176,9 @@ public class UIManager : MonoBehaviour {
 
 	public void ShowMissionResult() {
 		dialogMission.SetActive (true);
-		if(GameStatic.curStageMode == 2) {
+		if(GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			dialogMission.GetComponent<Dialog_Mission>().ShowEnd1();
-		} else if(GameStatic.curStageMode == 3) {
+		} else if(GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			dialogMission.GetComponent<Dialog_Mission>().ShowEnd2();
 		}
 	}
@@ -262,10 +262,10 @@ public class UIManager : MonoBehaviour {
 	private bool HasCompletedPackage() {
 		BaseMission mission = GameManager.Instance.GetMissionType ((int)GameStatic.curStageNum);
 
-		if (GameStatic.curStageMode == 2) {
+		if (GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			gameManager.UpdateMissionPack1 ();
 			return HasCompletedPackage1 (mission.Package1);
-		} else if (GameStatic.curStageMode == 3) {
+		} else if (GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			gameManager.UpdateMissionPack2 ();
 			return HasCompletedPackage2 (mission.Package2);
 		}
@@ -515,9 +515,9 @@ public class UIManager : MonoBehaviour {
 	bool CheckStatusPackage () {
 		BaseMission mission = GameManager.Instance.GetMissionType ((int)GameStatic.curStageNum);
 
-		if (GameStatic.curStageMode == 2) {
+		if (GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			return CheckStatusPackage1 (mission.Package1);
-		} else if (GameStatic.curStageMode == 3) {
+		} else if (GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			return CheckStatusPackage2 (mission.Package2);
 		}
 
