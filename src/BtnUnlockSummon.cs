@@ -42,7 +42,7 @@ public class BtnUnlockSummon : MonoBehaviour
         // must already be within the array here.
         SoldierPrefs soldierPref = GameStatic.getSoldierPref((int)arrSummonID[(int)GameStatic.levelCampA]);
 
-        if (!gm.GetMissionStatus(11))
+        if (!gm.GetMissionStatus(Mission.MissionKeys.CompletedFullUnit))
         {
             UnActive();
             return;
@@ -64,7 +64,7 @@ public class BtnUnlockSummon : MonoBehaviour
                     // Until mission 3 passes, the unit is only unlockable if the current stage's
                     // mission package lists its ID; when mission 3 is done it is always
                     // unlockable.
-                    if (!gm.GetMissionStatus(3))
+                    if (!gm.GetMissionStatus(Mission.MissionKeys.CompletedPackUnitAssign))
                     {
                         BaseMission mission = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
                         if (GameStatic.curStageMode == GameStatic.Mode.Hard)
