@@ -92,12 +92,12 @@ public class TowerA : SoldierBase, IHealth
 			if (!GameManager.Instance.GetMissionStatus(2))
 			{
 				Debug.Log("vao");
-				GameStatic.SetWinOrLose(0, true);
+				GameStatic.SetWinOrLose((int)WIN_LOSE_TYPE.lose, true);
 			}
 
 			if (!GameManager.Instance.GetMissionStatus(5))
 			{
-				GameStatic.SetWinOrLose(0, true);
+				GameStatic.SetWinOrLose((int)WIN_LOSE_TYPE.lose, true);
 			}
 			this.imgFill.fillAmount = (float)this._curHP / this._hp;
 			// The bar and obstacle are shown only if currently hidden, and they hide 0.5 s after

@@ -205,10 +205,10 @@ public class UIManager : MonoBehaviour {
 			if (GameStatic.curStageNum >= 9) {
 				if (GameStatic.StagePrefs [(int)GameStatic.curStageNum].level > 0) {
 					if (HasCompletedPackage()) {
-						GameStatic.SetWinOrLose (1, false);
+						GameStatic.SetWinOrLose ((int)WIN_LOSE_TYPE.win, false);
 						dialogGameWined.SetActive (true);
 					} else {
-						GameStatic.SetWinOrLose (0, false);
+						GameStatic.SetWinOrLose ((int)WIN_LOSE_TYPE.lose, false);
 						dialogGameEnded.SetActive (true);
 					}
 
@@ -401,7 +401,7 @@ public class UIManager : MonoBehaviour {
 		if (GameStatic.CurrentHpCampA <= 0) {
 			imgFillHpCampA.fillAmount = 0;
 			txtHpCampA.text = 0.ToString () + " / " + GameStatic.HpCampA.ToString ();
-			GameStatic.SetWinOrLose (0, true);
+			GameStatic.SetWinOrLose ((int)WIN_LOSE_TYPE.lose, true);
 		} else {
 			imgFillHpCampA.fillAmount = GameStatic.CurrentHpCampA / GameStatic.HpCampA;
 			txtHpCampA.text = GameStatic.CurrentHpCampA.ToString () + " / " + GameStatic.HpCampA.ToString ();
