@@ -50,8 +50,7 @@ class Mission13 : BaseMission {
 
 class Mission14 : BaseMission {
 	public Mission14(){
-		// The doubled assignment sets package1 once; the result matches a single assignment.
-		package1 = package1 = new MissionType3(new int[]{61001});
+		package1 = new MissionType3(new int[]{61001});
 		package2 = new BaseMissionType[]{new MissionType3(new int[]{61001}), new MissionType1(30), new MissionType0(40)};
 	}
 }
