@@ -86,7 +86,7 @@ public class TowerA : SoldierBase, IHealth
 		}
 		// Rounded damage is subtracted; Mathf.RoundToInt rounds halves to even, so 12.5 becomes
 		// 12.
-		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
+		this._curHP -= Mathf.RoundToInt(damage);
 		if (this._curHP > 0)
 		{
 			if (!GameManager.Instance.GetMissionStatus(2))

@@ -81,7 +81,7 @@ public class TowerB : MonsterBase, IHealth
 			return;
 		}
 		// Rounded damage is subtracted; a hit of 0.4 rounds to 0 and changes nothing.
-		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
+		this._curHP -= Mathf.RoundToInt(damage);
 		if (this._curHP > 0)
 		{
 			this.imgFill.fillAmount = (float)this._curHP / this._hp;

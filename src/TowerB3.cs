@@ -65,7 +65,7 @@ public class TowerB3 : MonsterBase, IHealth
 		{
 			return;
 		}
-		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
+		this._curHP -= Mathf.RoundToInt(damage);
 		if (this._curHP > 0)
 		{
 			this.imgFill.fillAmount = (float)this._curHP / this._hp;
