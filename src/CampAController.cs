@@ -122,7 +122,7 @@ public class CampAController : SoldierBase, IHealth
             // Taps on UI elements are ignored, so the base is not selected through a panel.
             if (PointerUtils.IsPointerOverGameObject())
                 return;
-            Vector2 origin = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 origin = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // A zero-length ray only reports colliders under the point that are on layerMask.
             hitInfo = Physics2D.Raycast(origin, Vector2.zero, 0f, layerMask);
             if (hitInfo)
