@@ -45,7 +45,7 @@ public class Dialog_Mission : MonoBehaviour
         {
             EventManager.TriggerEvent(EventID.GameState.START, null);
         }
-        else if(GameStatic.IsWinOrLose == 1)
+        else if(GameStatic.IsWinOrLose == (int)WIN_LOSE_TYPE.win)
         {
             dialogGameWin.ShowDialogReward();
         }

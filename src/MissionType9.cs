@@ -69,7 +69,7 @@ internal class MissionType9 : BaseMissionType
     void CheckComplete()
     {
         // A result of 1 is taken as the win condition here; it counts only before the limit.
-        if (GameStatic.IsWinOrLose == 1 && _value < _duration)
+        if (GameStatic.IsWinOrLose == (int)WIN_LOSE_TYPE.win && _value < _duration)
         {
             mBody.ActiveComplete(true);
             hasCompleted = true;

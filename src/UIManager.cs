@@ -197,7 +197,7 @@ public class UIManager : MonoBehaviour {
 			ctReborn = null;
 		}
 
-		if ((int)param.data == 1) {
+		if ((int)param.data == (int)WIN_LOSE_TYPE.win) {
 
 			// From stage index 9, a stage whose StagePrefs level is above zero counts as won only
 			// if its mission package is complete; otherwise it is recorded and shown as a loss.
