@@ -98,25 +98,25 @@ public class Dialog_View : MonoBehaviour
     {
         // Counts repeats as the dictionary's key equality decides. Example: a card of x3 seen
         // twice is shown as "x6" with one icon.
-        Dictionary<GameStruct.CardRerward, int> dic = new Dictionary<GameStruct.CardRerward, int>();
+        Dictionary<GameStruct.CardRerward, int> checkReward = new Dictionary<GameStruct.CardRerward, int>();
         foreach (var _card in _cards)
         {
-            if (!dic.ContainsKey(_card))
+            if (!checkReward.ContainsKey(_card))
             {
-                dic.Add(_card, 1);
+                checkReward.Add(_card, 1);
             }
             else
             {
                 int count = 0;
-                dic.TryGetValue(_card, out count);
+                checkReward.TryGetValue(_card, out count);
                 // Removed and re-added to store the increased count.
-                dic.Remove(_card);
-                dic.Add(_card, count + 1);
+                checkReward.Remove(_card);
+                checkReward.Add(_card, count + 1);
             }
         }
 
         StringBuilder text = new StringBuilder();
-        foreach (var _card in dic)
+        foreach (var _card in checkReward)
         {
             // Cards without a gameObject are left out of both the icons and the text.
             if (_card.Key.gameObject != null)
