@@ -35,14 +35,14 @@ public class BtnUnlockSummon : MonoBehaviour
         if (gm == null)
             gm = GameManager.Instance;
 
-        // Writes CurrentGold back through an int cast so it holds its own value again.
-        GameStatic.CurrentGold = (int)GameStatic.CurrentGold;
+        // Writes CurrentGold back so it holds its own value again.
+        GameStatic.CurrentGold = GameStatic.CurrentGold;
 
         // Indexes arrSummonID by the current castle level before any mission check, so levelCampA
         // must already be within the array here.
         SoldierPrefs soldierPref = GameStatic.getSoldierPref((int)arrSummonID[(int)GameStatic.levelCampA]);
 
-        if (!gm.GetMissionStatus(11))
+        if (!gm.GetMissionStatus(Mission.MissionKeys.CompletedFullUnit))
         {
             UnActive();
             return;
@@ -64,7 +64,7 @@ public class BtnUnlockSummon : MonoBehaviour
                     // Until mission 3 passes, the unit is only unlockable if the current stage's
                     // mission package lists its ID; when mission 3 is done it is always
                     // unlockable.
-                    if (!gm.GetMissionStatus(3))
+                    if (!gm.GetMissionStatus(Mission.MissionKeys.CompletedPackUnitAssign))
                     {
                         BaseMission mission = GameManager.Instance.GetMissionType((int)GameStatic.curStageNum);
                         if (GameStatic.curStageMode == GameStatic.Mode.Hard)

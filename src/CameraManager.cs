@@ -38,8 +38,8 @@ public class CameraManager : MonoBehaviour
 
     private RaycastHit2D hit2D;
     private bool isMove = false;
-    private Vector3 Origin;
-    private Vector3 Diference;
+    private Vector3 origin;
+    private Vector3 difference;
 
     private float minX;
     private Vector3 startPos;
@@ -86,8 +86,8 @@ public class CameraManager : MonoBehaviour
         // tap.
         yield return new WaitForSeconds(Random.Range(0f, 1.25f));
         Vector2 pos = posItemSupportAction + (Vector3)Random.insideUnitCircle * 0.75f;
-        var obj = PoolManager.instance.ReuseObject(GameManager.Instance.supportFire, (Vector3)pos, Quaternion.identity);
-        obj.GetComponent<SupportFire>().targetPos = (Vector3)pos;
+        var obj = PoolManager.instance.ReuseObject(GameManager.Instance.supportFire, pos, Quaternion.identity);
+        obj.GetComponent<SupportFire>().targetPos = pos;
     }
 
     void Start()
@@ -182,11 +182,11 @@ public class CameraManager : MonoBehaviour
                 if (hasItemBag || hasItemSupport)
                     return;
 
-                Diference = pos - Camera.main.transform.position;
+                difference = pos - Camera.main.transform.position;
                 if (isMove == false)
                 {
                     isMove = true;
-                    Origin = pos;
+                    origin = pos;
                     startPos = transform.position;
                     if (!hit2D && !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject()) // kiểm tra khi vào vùng ngoài map, UI, thì sẽ trigger close UI của hệ thống
                         EventManager.TriggerEvent(EventID.CampA.CLOSE_UI, null);
@@ -204,9 +204,9 @@ public class CameraManager : MonoBehaviour
 
         if (isMove)
         {
-            // Origin stays fixed while Diference follows the finger, so the world point first
+            // origin stays fixed while difference follows the finger, so the world point first
             // touched stays under the finger. The clamp keeps the screen edges inside the map.
-            Camera.main.transform.position = new Vector3(Mathf.Clamp((Origin.x - Diference.x), minX, maxX), 0, -10);
+            Camera.main.transform.position = new Vector3(Mathf.Clamp((origin.x - difference.x), minX, maxX), 0, -10);
             offset = transform.position - startPos;
             Vector3 pos = viewportCamera.WorldToViewportPoint(transform.position);
             // Viewport x in the 0..1 range maps across the minimap's width. With miniWidth 4 and
@@ -311,12 +311,12 @@ public class CameraManager : MonoBehaviour
 
     }
 
-    void OnItemSupportAction(EventParam arg0)
+    void OnItemSupportAction(EventParam param)
     {
-        if (arg0.data != null)
+        if (param.data != null)
         {
 
-            Dictionary<string, object> data = (Dictionary<string, object>)arg0.data;
+            Dictionary<string, object> data = (Dictionary<string, object>)param.data;
             int itemType = (int)data["int"];
             System.Action<int> itemSkill = (System.Action<int>)data["action"];
             queueSupportAction.Clear();

@@ -50,7 +50,7 @@ public class Dialog_Battle : MonoBehaviour
         root.position = new Vector2(end.x, root.position.y);
         root.gameObject.SetActive(true);
         mask.color = color;
-        root.DOMove((Vector2)end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).From().SetEase(Ease.OutBack).OnComplete(() =>
         {
             ShortcutExtensions46.DOFade(mask, 0.5f, 0.5f);
             // Each tutorial id is offered with the same callback and anchor; OnClickBattle runs
@@ -64,7 +64,7 @@ public class Dialog_Battle : MonoBehaviour
 
     void CloseDialog()
     {
-        root.DOMove((Vector2)end, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
+        root.DOMove(end, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
             root.position = Vector2.zero;
@@ -269,7 +269,7 @@ public class Dialog_Battle : MonoBehaviour
         // keeps curStageMode as it was.
         if (_stagePref.level >= 0)
         {
-            GameStatic.curStageMode = 1;
+            GameStatic.curStageMode = GameStatic.Mode.Normal;
             SetMode1(true); SetMode2(false); SetMode3(false);
         }
     }
@@ -278,7 +278,7 @@ public class Dialog_Battle : MonoBehaviour
     {
         if (_stagePref.level >= 1)
         {
-            GameStatic.curStageMode = 2;
+            GameStatic.curStageMode = GameStatic.Mode.Hard;
             SetMode1(false); SetMode2(true); SetMode3(false);
         }
     }
@@ -287,7 +287,7 @@ public class Dialog_Battle : MonoBehaviour
     {
         if (_stagePref.level >= 2)
         {
-            GameStatic.curStageMode = 3;
+            GameStatic.curStageMode = GameStatic.Mode.Impossible;
             SetMode1(false); SetMode2(false); SetMode3(true);
         }
     }

@@ -106,12 +106,12 @@ public class Dialog_List_View : MonoBehaviour {
             }
             else
             {
-                // Remove and re-add replaces the stored count with temp + 1.
-                int temp = 0;
-                checkReward.TryGetValue(card, out temp);
+                // Remove and re-add replaces the stored count with count + 1.
+                int count = 0;
+                checkReward.TryGetValue(card, out count);
                 checkReward.Remove(card);
 
-                checkReward.Add(card, temp + 1);
+                checkReward.Add(card, count + 1);
             }
         }
 
@@ -121,11 +121,11 @@ public class Dialog_List_View : MonoBehaviour {
             if(check.Key.gameObject != null)
             {
                 string _text = "x" + check.Key.num * check.Value;
-                var temp = Instantiate(check.Key.gameObject);
-                temp.transform.SetParent(parentGroup, false);
-                temp.transform.localPosition = temp.transform.localPosition + new Vector3(0, 0.25f, 0);
-                temp.SetActive(true);
-                CreateTextView(_text, temp.transform);
+                var cardIcon = Instantiate(check.Key.gameObject);
+                cardIcon.transform.SetParent(parentGroup, false);
+                cardIcon.transform.localPosition = cardIcon.transform.localPosition + new Vector3(0, 0.25f, 0);
+                cardIcon.SetActive(true);
+                CreateTextView(_text, cardIcon.transform);
             }
         }
     }

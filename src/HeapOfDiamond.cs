@@ -18,9 +18,9 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 
 	private Vector3 _diamondPosition;
 
-	private Tweener _tweener1;
+	private Tweener _bobTweener;
 
-	private Tweener _tweener2;
+	private Tweener _shadowTweener;
 
 	private void Awake()
 	{
@@ -43,8 +43,8 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 	{
 		shadow.gameObject.SetActive(value: true);
 		diamond.localPosition = _diamondPosition;
-		_tweener1 = diamond.DOLocalMoveY(diamond.localPosition.y + 8f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-		_tweener2 = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+		_bobTweener = diamond.DOLocalMoveY(diamond.localPosition.y + 8f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+		_shadowTweener = shadow.DOScale(0.7f, 1.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 	}
 
 	public void SetGoldToText(ObscuredInt value)
@@ -61,8 +61,8 @@ public class HeapOfDiamond : MonoBehaviour, IReusable
 			return;
 		}
 		SoundManager.Play("DiamondDropSFX");
-		_tweener1.Kill();
-		_tweener2.Kill();
+		_bobTweener.Kill();
+		_shadowTweener.Kill();
 		GameStatic.Diamond = (int)GameStatic.Diamond + (int)_value;
 		shadow.gameObject.SetActive(value: false);
 		txtGold.gameObject.SetActive(value: true);

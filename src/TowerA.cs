@@ -86,20 +86,20 @@ public class TowerA : SoldierBase, IHealth
 		}
 		// Rounded damage is subtracted; Mathf.RoundToInt rounds halves to even, so 12.5 becomes
 		// 12.
-		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
+		this._curHP -= Mathf.RoundToInt(damage);
 		if (this._curHP > 0)
 		{
 			if (!GameManager.Instance.GetMissionStatus(2))
 			{
 				Debug.Log("vao");
-				GameStatic.SetWinOrLose(0, true);
+				GameStatic.SetWinOrLose((int)WIN_LOSE_TYPE.lose, true);
 			}
 
 			if (!GameManager.Instance.GetMissionStatus(5))
 			{
-				GameStatic.SetWinOrLose(0, true);
+				GameStatic.SetWinOrLose((int)WIN_LOSE_TYPE.lose, true);
 			}
-			this.imgFill.fillAmount = (float)this._curHP / (float)this._hp;
+			this.imgFill.fillAmount = (float)this._curHP / this._hp;
 			// The bar and obstacle are shown only if currently hidden, and they hide 0.5 s after
 			// that hit. Hits while the bar is visible do not extend the delay.
 			if (!this.canvasHealth.activeSelf)
@@ -134,7 +134,7 @@ public class TowerA : SoldierBase, IHealth
 	{
 		// HP and damage grow 4% per stage. At stage 10 the factor is 1.04^10 ≈ 1.48, giving 800 →
 		// 1184 HP and 150 → 222 damage.
-		this._hp = (this._curHP = Mathf.RoundToInt(800f * Mathf.Pow(1.04f, (float)((int)GameStatic.curStageNum))));
+		this._hp = (this._curHP = Mathf.RoundToInt(800f * Mathf.Pow(1.04f, (int)GameStatic.curStageNum)));
 		this._damage = Mathf.RoundToInt(150f * Mathf.Pow(1.04f, (int)GameStatic.curStageNum));
 		// Starting at the threshold makes the first shot fire on the first frame a target is seen.
 		this._timeInterval = 1f;
@@ -178,12 +178,12 @@ public class TowerA : SoldierBase, IHealth
 			this._monsterBase = this._target.GetComponent<MonsterBase>();
 			if (this._monsterBase && !this._monsterBase.isTower)
 			{
-				GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.atp1.position, Quaternion.identity);
-				BulletBase component = gameObject.GetComponent<BulletBase>();
-				component.id = 7003;
-				component.damage = this._damage;
-				component.radiusAoe = 0.01f;
-				component.LinearLaunch(this.atp1.position, this._monsterBase.centerPoint, 8f);
+				GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.atp1.position, Quaternion.identity);
+				BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
+				bulletBase.id = 7003;
+				bulletBase.damage = this._damage;
+				bulletBase.radiusAoe = 0.01f;
+				bulletBase.LinearLaunch(this.atp1.position, this._monsterBase.centerPoint, 8f);
 			}
 		}
 	}

@@ -81,10 +81,10 @@ public class TowerB : MonsterBase, IHealth
 			return;
 		}
 		// Rounded damage is subtracted; a hit of 0.4 rounds to 0 and changes nothing.
-		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
+		this._curHP -= Mathf.RoundToInt(damage);
 		if (this._curHP > 0)
 		{
-			this.imgFill.fillAmount = (float)this._curHP / (float)this._hp;
+			this.imgFill.fillAmount = (float)this._curHP / this._hp;
 			// The bar is shown only if hidden and hides 0.5 s after that hit. Further hits while
 			// it is visible do not extend it.
 			if (!this.canvasHealth.activeSelf)
@@ -119,7 +119,7 @@ public class TowerB : MonsterBase, IHealth
 	{
 		// Growth is 3% per stage. At stage 10 (1.03^10 ≈ 1.344) that gives 500 → 672 HP and 100 →
 		// 134 damage.
-		this._hp = (this._curHP = Mathf.RoundToInt(500f * Mathf.Pow(1.03f, (float)((int)GameStatic.curStageNum))));
+		this._hp = (this._curHP = Mathf.RoundToInt(500f * Mathf.Pow(1.03f, (int)GameStatic.curStageNum)));
 		this._damage = Mathf.RoundToInt(100f * Mathf.Pow(1.03f, (int)GameStatic.curStageNum));
 		// Starting at the threshold makes the first shot fire as soon as a target appears.
 		this._timeInterval = 2f;
@@ -160,10 +160,10 @@ public class TowerB : MonsterBase, IHealth
 			// Soldier-side towers are skipped, so only units are shot.
 			if (this._soldierBase && !this._soldierBase.isTower)
 			{
-				GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
-				BulletBase component = gameObject.GetComponent<BulletBase>();
-				component.damage = this._damage;
-				component.LinearLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 10f);
+				GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
+				BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
+				bulletBase.damage = this._damage;
+				bulletBase.LinearLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 10f);
 			}
 		}
 	}

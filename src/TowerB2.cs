@@ -71,10 +71,10 @@ public class TowerB2 : MonsterBase, IHealth
 		{
 			return;
 		}
-		this._curHP = (this._curHP -= Mathf.RoundToInt(damage));
+		this._curHP -= Mathf.RoundToInt(damage);
 		if (this._curHP > 0)
 		{
-			this.imgFill.fillAmount = (float)this._curHP / (float)this._hp;
+			this.imgFill.fillAmount = (float)this._curHP / this._hp;
 			if (!this.canvasHealth.activeSelf)
 			{
 				this.Active();
@@ -106,7 +106,7 @@ public class TowerB2 : MonsterBase, IHealth
 	private void Awake()
 	{
 		// At stage 10 (1.04^10 ≈ 1.48) this gives 400 → 592 HP and 500 → 740 damage.
-		this._hp = (this._curHP = Mathf.RoundToInt(400f * Mathf.Pow(1.04f, (float)((int)GameStatic.curStageNum))));
+		this._hp = (this._curHP = Mathf.RoundToInt(400f * Mathf.Pow(1.04f, (int)GameStatic.curStageNum)));
 		this._damage = Mathf.RoundToInt(500f * Mathf.Pow(1.04f, (int)GameStatic.curStageNum));
 		this._timeInterval = 2f;
 		this.iHealth = base.GetComponent<IHealth>();
@@ -127,9 +127,9 @@ public class TowerB2 : MonsterBase, IHealth
 		}
 		// Scans 7.5 units. The first collider more than 1 unit left of the tower becomes the
 		// target; if none qualifies, the target is null.
-		Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, 7.5f, this.layerMask);
+		Collider2D[] colliders = Physics2D.OverlapCircleAll(base.transform.position, 7.5f, this.layerMask);
 		this._target = null;
-		foreach (Collider2D collider2D in array)
+		foreach (Collider2D collider2D in colliders)
 		{
 			if (collider2D != null)
 			{
@@ -163,10 +163,10 @@ public class TowerB2 : MonsterBase, IHealth
 
 	public void TriggerAttack()
 	{
-		GameObject gameObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
-		BulletBase component = gameObject.GetComponent<BulletBase>();
-		component.damage = this._damage;
-		component.CurveLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 0.5f, 5f, null);
+		GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
+		BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
+		bulletBase.damage = this._damage;
+		bulletBase.CurveLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 0.5f, 5f, null);
 	}
 
 	private void Dead()

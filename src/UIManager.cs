@@ -98,7 +98,7 @@ public class UIManager : MonoBehaviour {
 		GameStatic.Gold = Mathf.RoundToInt (Formula.CalcMaxGoldInGame ((int)GameStatic.levelCampA));
 		GameStatic.CurrentGold = 0;
 
-		GameStatic.CurrentGold = (int)GameStatic.CurrentGold;
+		GameStatic.CurrentGold = GameStatic.CurrentGold;
 	}
 
 	void Start () {
@@ -126,7 +126,7 @@ public class UIManager : MonoBehaviour {
 		EventManager.RegisterListener (EventID.Player.HP_CHANGED, OnHpPlayerChanged);
 		EventManager.RegisterListener (EventID.CampA.HP_CHANGED, OnHpCampAChanged);
 		EventManager.RegisterListener (EventID.CampA.CURRENT_HP_CHANGED, OnCurrentHpCampAChanged);
-		EventManager.RegisterListener (EventID.GameState.END, OnGameWined);
+		EventManager.RegisterListener (EventID.GameState.END, OnGameEnded);
 	}
 
 	void OnDisable () {
@@ -137,7 +137,7 @@ public class UIManager : MonoBehaviour {
 		EventManager.RemoveListener (EventID.Player.HP_CHANGED, OnHpPlayerChanged);
 		EventManager.RemoveListener (EventID.CampA.HP_CHANGED, OnHpCampAChanged);
 		EventManager.RemoveListener (EventID.CampA.CURRENT_HP_CHANGED, OnCurrentHpCampAChanged);
-		EventManager.RemoveListener (EventID.GameState.END, OnGameWined);
+		EventManager.RemoveListener (EventID.GameState.END, OnGameEnded);
 	}
 
 	void OnGameStart (EventParam param) {
@@ -165,10 +165,10 @@ public class UIManager : MonoBehaviour {
 	}
 
 	public void ShowMission () {
-		if(GameStatic.curStageMode == 2) {
+		if(GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			dialogMission.SetActive(true);
 			dialogMission.GetComponent<Dialog_Mission>().ShowBegin1();
-		} else if(GameStatic.curStageMode == 3) {
+		} else if(GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			dialogMission.SetActive(true);
 			dialogMission.GetComponent<Dialog_Mission>().ShowBegin2();
 		}
@@ -176,9 +176,9 @@ public class UIManager : MonoBehaviour {
 
 	public void ShowMissionResult() {
 		dialogMission.SetActive (true);
-		if(GameStatic.curStageMode == 2) {
+		if(GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			dialogMission.GetComponent<Dialog_Mission>().ShowEnd1();
-		} else if(GameStatic.curStageMode == 3) {
+		} else if(GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			dialogMission.GetComponent<Dialog_Mission>().ShowEnd2();
 		}
 	}
@@ -191,13 +191,13 @@ public class UIManager : MonoBehaviour {
 	/// data 1 means the battle was won; any other value is a loss. The revive countdown is stopped
 	/// first so its completion cannot respawn the hero after the battle is over.
 	/// </summary>
-	void OnGameWined (EventParam param) {
+	void OnGameEnded (EventParam param) {
 		if (ctReborn != null) {
 			StopCoroutine (ctReborn);
 			ctReborn = null;
 		}
 
-		if ((int)param.data == 1) {
+		if ((int)param.data == (int)WIN_LOSE_TYPE.win) {
 
 			// From stage index 9, a stage whose StagePrefs level is above zero counts as won only
 			// if its mission package is complete; otherwise it is recorded and shown as a loss.
@@ -205,10 +205,10 @@ public class UIManager : MonoBehaviour {
 			if (GameStatic.curStageNum >= 9) {
 				if (GameStatic.StagePrefs [(int)GameStatic.curStageNum].level > 0) {
 					if (HasCompletedPackage()) {
-						GameStatic.SetWinOrLose (1, false);
+						GameStatic.SetWinOrLose ((int)WIN_LOSE_TYPE.win, false);
 						dialogGameWined.SetActive (true);
 					} else {
-						GameStatic.SetWinOrLose (0, false);
+						GameStatic.SetWinOrLose ((int)WIN_LOSE_TYPE.lose, false);
 						dialogGameEnded.SetActive (true);
 					}
 
@@ -262,10 +262,10 @@ public class UIManager : MonoBehaviour {
 	private bool HasCompletedPackage() {
 		BaseMission mission = GameManager.Instance.GetMissionType ((int)GameStatic.curStageNum);
 
-		if (GameStatic.curStageMode == 2) {
+		if (GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			gameManager.UpdateMissionPack1 ();
 			return HasCompletedPackage1 (mission.Package1);
-		} else if (GameStatic.curStageMode == 3) {
+		} else if (GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			gameManager.UpdateMissionPack2 ();
 			return HasCompletedPackage2 (mission.Package2);
 		}
@@ -361,9 +361,9 @@ public class UIManager : MonoBehaviour {
 		if (param.data != null) {
 			// The payload must be { float hp, int maxHp }. Unboxing needs these exact types, or
 			// the cast throws.
-			object[] param1 = (object[])param.data;
-			float hp = (float)param1 [0];
-			int maxHp = (int)param1 [1];
+			object[] hpData = (object[])param.data;
+			float hp = (float)hpData [0];
+			int maxHp = (int)hpData [1];
 			imgFillHealthPlayer.fillAmount = hp / maxHp;
 
 			// On death the avatar greys out and a 30-second mask drains by 1/900 per tick. On
@@ -401,10 +401,9 @@ public class UIManager : MonoBehaviour {
 		if (GameStatic.CurrentHpCampA <= 0) {
 			imgFillHpCampA.fillAmount = 0;
 			txtHpCampA.text = 0.ToString () + " / " + GameStatic.HpCampA.ToString ();
-			GameStatic.SetWinOrLose (0, true);
+			GameStatic.SetWinOrLose ((int)WIN_LOSE_TYPE.lose, true);
 		} else {
-			// Both casts keep the ratio fractional.
-			imgFillHpCampA.fillAmount = (float)GameStatic.CurrentHpCampA / (float)GameStatic.HpCampA;
+			imgFillHpCampA.fillAmount = GameStatic.CurrentHpCampA / GameStatic.HpCampA;
 			txtHpCampA.text = GameStatic.CurrentHpCampA.ToString () + " / " + GameStatic.HpCampA.ToString ();
 		}
 	}
@@ -516,9 +515,9 @@ public class UIManager : MonoBehaviour {
 	bool CheckStatusPackage () {
 		BaseMission mission = GameManager.Instance.GetMissionType ((int)GameStatic.curStageNum);
 
-		if (GameStatic.curStageMode == 2) {
+		if (GameStatic.curStageMode == GameStatic.Mode.Hard) {
 			return CheckStatusPackage1 (mission.Package1);
-		} else if (GameStatic.curStageMode == 3) {
+		} else if (GameStatic.curStageMode == GameStatic.Mode.Impossible) {
 			return CheckStatusPackage2 (mission.Package2);
 		}
 
