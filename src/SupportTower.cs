@@ -81,17 +81,17 @@ public class SupportTower : MonoBehaviour, IReusable
 			{
 				// Fire from atp1 when the target is to the left and from atp2 otherwise.
 				if (base.transform.position.x > _target.transform.position.x) {
-					GameObject gameObject = PoolManager.instance.ReuseObject(bullet, atp1.position, Quaternion.identity);
-					BulletBase component = gameObject.GetComponent<BulletBase>();
-					component.id = 7003;
-					component.damage = _damage;
-					component.LinearLaunch(atp1.position, _target.transform.position, 8f);
+					GameObject go = PoolManager.instance.ReuseObject(bullet, atp1.position, Quaternion.identity);
+					BulletBase bull = go.GetComponent<BulletBase>();
+					bull.id = 7003;
+					bull.damage = _damage;
+					bull.LinearLaunch(atp1.position, _target.transform.position, 8f);
 				} else {
-					GameObject gameObject2 = PoolManager.instance.ReuseObject(bullet, atp2.position, Quaternion.identity);
-					BulletBase component2 = gameObject2.GetComponent<BulletBase>();
-					component2.id = 7003;
-					component2.damage = _damage;
-					component2.LinearLaunch(atp2.position, _target.transform.position, 8f);
+					GameObject go = PoolManager.instance.ReuseObject(bullet, atp2.position, Quaternion.identity);
+					BulletBase bull = go.GetComponent<BulletBase>();
+					bull.id = 7003;
+					bull.damage = _damage;
+					bull.LinearLaunch(atp2.position, _target.transform.position, 8f);
 				}
 			}
 		}
