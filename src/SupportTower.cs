@@ -77,7 +77,7 @@ public class SupportTower : MonoBehaviour, IReusable
 		if (_timeInterval > 0.2f) {
 			_timeInterval = 0f;
 			_monsterBase = _target.GetComponent<MonsterBase>();
-			if ((bool)_monsterBase && !_monsterBase.isTower)
+			if (_monsterBase && !_monsterBase.isTower)
 			{
 				// Fire from atp1 when the target is to the left and from atp2 otherwise.
 				if (base.transform.position.x > _target.transform.position.x) {
