@@ -27,7 +27,7 @@ public class Attack62007 : SoldierAttackBase {
 	/// The spawn comes first so the position is read while the unit is still alive.
 	/// </summary>
 	public override void Skill1() {
-		GameObject _62003 = GameManager.Instance.PoolSpawnSoldier (prefab62003, soldier.selfTransform.position, Quaternion.identity,soldier);
+		GameManager.Instance.PoolSpawnSoldier (prefab62003, soldier.selfTransform.position, Quaternion.identity,soldier);
 		soldier.Dead ();
 	}
 	#endregion

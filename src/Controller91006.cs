@@ -161,7 +161,7 @@ public class Controller91006 : MonoBehaviour, IReusable
         if (target && (GameStatic.isPVPMode ? _soldierBase != null : monsterBase != null))
         {
             SoundManager.Play("90006AttackSFXChild");
-            var _bullet = PoolManager.instance.ReuseObject(bullet, target.transform.position, Quaternion.identity);
+            PoolManager.instance.ReuseObject(bullet, target.transform.position, Quaternion.identity);
             if (GameStatic.isPVPMode)
             {
                 _soldierBase.iHealth.ApplyDamage(atk);
