@@ -53,10 +53,10 @@ public class Skill1__90001 : ReusableBase
                 // MonsterBase.
                 if (GameStatic.isPVPMode)
                 {
-                    SoldierBase scevenger = c.gameObject.GetComponent<SoldierBase>();
+                    SoldierBase soldierBase = c.gameObject.GetComponent<SoldierBase>();
                     IHealth health = c.gameObject.GetComponent<IHealth>();
                     IEffect effect = c.gameObject.GetComponent<IEffect>();
-                    if (health != null && effect != null && scevenger != null && !scevenger.isTower)
+                    if (health != null && effect != null && soldierBase != null && !soldierBase.isTower)
                     {
                         effect.Stun(timeStun);
                         health.ApplyDamage(id, damage);
@@ -64,10 +64,10 @@ public class Skill1__90001 : ReusableBase
                 }
                 else
                 {
-                    MonsterBase scevenger = c.gameObject.GetComponent<MonsterBase>();
+                    MonsterBase monsterBase = c.gameObject.GetComponent<MonsterBase>();
                     IHealth health = c.gameObject.GetComponent<IHealth>();
                     IEffect effect = c.gameObject.GetComponent<IEffect>();
-                    if (health != null && effect != null && (scevenger == null || !scevenger.isTower))
+                    if (health != null && effect != null && (monsterBase == null || !monsterBase.isTower))
                     {
                         effect.Stun(timeStun);
                         health.ApplyDamage(id, damage);

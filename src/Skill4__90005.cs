@@ -46,7 +46,7 @@ public class Skill4__90005: MonoBehaviour, IReusable
                     // enemy and "Monster").
                     if (player.isEnemy && c.gameObject.CompareTag("Soldier") || !player.isEnemy && c.gameObject.CompareTag("Monster"))
                     {
-                        SoldierBase scevenger = c.gameObject.GetComponent<SoldierBase>();
+                        SoldierBase soldierBase = c.gameObject.GetComponent<SoldierBase>();
                         IHealth health = c.gameObject.GetComponent<IHealth>();
                         IEffect effect = c.gameObject.GetComponent<IEffect>();
                         // In PVP, towers are not excluded here, unlike the campaign branch.
@@ -61,10 +61,10 @@ public class Skill4__90005: MonoBehaviour, IReusable
                 {
                     if (c.gameObject.CompareTag("Monster"))
                     {
-                        MonsterBase scevenger = c.gameObject.GetComponent<MonsterBase>();
+                        MonsterBase monsterBase = c.gameObject.GetComponent<MonsterBase>();
                         IHealth health = c.gameObject.GetComponent<IHealth>();
                         IEffect effect = c.gameObject.GetComponent<IEffect>();
-                        if (health != null && effect != null && !scevenger.isTower)
+                        if (health != null && effect != null && !monsterBase.isTower)
                         {
                             effect.Stun(timeStun);
                             health.ApplyDamage(id, damage);
