@@ -46,7 +46,6 @@ public class Skill4__90005: MonoBehaviour, IReusable
                     // enemy and "Monster").
                     if (player.isEnemy && c.gameObject.CompareTag("Soldier") || !player.isEnemy && c.gameObject.CompareTag("Monster"))
                     {
-                        SoldierBase soldierBase = c.gameObject.GetComponent<SoldierBase>();
                         IHealth health = c.gameObject.GetComponent<IHealth>();
                         IEffect effect = c.gameObject.GetComponent<IEffect>();
                         // In PVP, towers are not excluded here, unlike the campaign branch.
