@@ -43,9 +43,9 @@ public class Skill1__90001 : ReusableBase
 
     public void AttackTrigger()
     {
-        Collider2D[] hitColiders = Physics2D.OverlapBoxAll(selfTransform.position, size, 0f, targetLayerMask);
+        Collider2D[] hitColliders = Physics2D.OverlapBoxAll(selfTransform.position, size, 0f, targetLayerMask);
 
-        foreach (var c in hitColiders)
+        foreach (var c in hitColliders)
         {
             if (c.gameObject.CompareTag("Monster"))
             {

@@ -24,10 +24,10 @@ public class Skill3__90001 : MonoBehaviour, IReusable
 
     public void AttackTrigger()
     {
-        Collider2D[] hitColiders = Physics2D.OverlapBoxAll(selfTransform.position, size, 0f, targetLayerMask);
+        Collider2D[] hitColliders = Physics2D.OverlapBoxAll(selfTransform.position, size, 0f, targetLayerMask);
 
 
-        foreach (var c in hitColiders)
+        foreach (var c in hitColliders)
         {
             // There is no mode branch. Only non-tower MonsterController targets tagged "Monster"
             // are damaged, in PVP as well.

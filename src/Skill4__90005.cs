@@ -36,9 +36,9 @@ public class Skill4__90005: MonoBehaviour, IReusable
         },
         ()=> 
         {
-            Collider2D[] hitColiders = Physics2D.OverlapBoxAll(transform.position, new Vector2(1.5f, 0.8f), 0f, targetLayerMask);
+            Collider2D[] hitColliders = Physics2D.OverlapBoxAll(transform.position, new Vector2(1.5f, 0.8f), 0f, targetLayerMask);
 
-            foreach (var c in hitColiders)
+            foreach (var c in hitColliders)
             {
                 if (GameStatic.isPVPMode)
                 {
