@@ -19,14 +19,14 @@ public class Attack61001 : SoldierAttackBase
         // for the current mode, the attack does nothing.
         if (soldier.monsterBase != null && !GameStatic.isPVPMode)
         {
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-            soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+            soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
         }
         else if (soldier._soldierBase != null && GameStatic.isPVPMode)
         {
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
 
-            soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+            soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
         }
     }
 
@@ -36,14 +36,14 @@ public class Attack61001 : SoldierAttackBase
 
         if (soldier.monsterBase != null && !GameStatic.isPVPMode)
         {
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
             // Splash of radius 0.15 centred on the target, not on this soldier.
-            soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.15f);
+            soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.15f);
         }
         else if (soldier._soldierBase != null && GameStatic.isPVPMode)
         {
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-            soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.15f);
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+            soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.15f);
         }
     }
     public override void Skill1()

@@ -10,16 +10,16 @@ public class Attack61002 : SoldierAttackBase
     public override void Attack1()
     {
            
-        var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+        var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
         if (soldier.monsterBase != null && !GameStatic.isPVPMode)
         {
             // Splash of radius 0.2 centred on the target.
-            soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.2f);
+            soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.2f);
         }
         else if (soldier._soldierBase != null && GameStatic.isPVPMode)
         {
 
-            soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.2f);
+            soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.2f);
         }
 
         
@@ -29,13 +29,13 @@ public class Attack61002 : SoldierAttackBase
     {
         if (soldier.monsterBase != null && !GameStatic.isPVPMode)
         {
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-            soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+            soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
         }
         else if (soldier._soldierBase != null && GameStatic.isPVPMode)
         {
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-            soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+            soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
 
         }
     }

@@ -46,15 +46,15 @@ public class Attack61003 : SoldierAttackBase
         if (soldier.monsterBase != null && !GameStatic.isPVPMode || soldier._soldierBase != null && GameStatic.isPVPMode)
         {
 
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
             if (!GameStatic.isPVPMode)
             {
                 // making dmg all
-                soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.1f);
+                soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.1f);
             }
             else
             {
-                soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.1f);
+                soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.1f);
             }
 
         }
@@ -68,7 +68,7 @@ public class Attack61003 : SoldierAttackBase
         // Outside PVP, towers can't be hit by this skill. In PVP any _soldierBase can.
         if (soldier.monsterBase != null && !GameStatic.isPVPMode && !soldier.monsterBase.isTower || soldier._soldierBase != null && GameStatic.isPVPMode)
         {
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax)) * 3;
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax)) * 3;
             if (!GameStatic.isPVPMode)
             {
                 if (soldier.monsterBase != null)
@@ -77,11 +77,11 @@ public class Attack61003 : SoldierAttackBase
                     // 15 percent dmg crit
                     if (Random.Range(0, 100) >= 15 || soldier.monsterBase.isBoss)
                     {
-                        soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.30f);
+                        soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.30f);
                     }
                     else
                     {
-                        soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.20f);
+                        soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.20f);
                         if (soldier.monsterBase != null && soldier.monsterBase.iHealth!= null)
                         {
                             // 1,000,000 is applied before armour. Even with 100 armour, 500,000
@@ -103,12 +103,12 @@ public class Attack61003 : SoldierAttackBase
                     // 15 percent dmg crit
                     if (Random.Range(0, 100) >= 15)
                     {
-                        soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.30f);
+                        soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.30f);
                     }
                     else
                     {
                        
-                        soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.20f);
+                        soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.20f);
                         if (soldier._soldierBase != null && soldier._soldierBase.iHealth != null)
                         {
                             soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, 1000000f);

@@ -10,20 +10,20 @@ public class Attack61004 : SoldierAttackBase
     public override void Attack1()
     {
         
-        var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+        var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
         // making dmg all
         if (GameStatic.isPVPMode)
         {
             if (soldier.target != null && soldier._soldierBase != null)
             {
-                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
             }
         }
         else
         {
             if (soldier.target != null && soldier.monsterBase != null)
             {
-                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
             }
         }
 
@@ -33,21 +33,21 @@ public class Attack61004 : SoldierAttackBase
     public override void Attack2()
     {
         
-        var dame = (Random.Range(soldier.atkMin, soldier.atkMax)) ;
+        var damage = (Random.Range(soldier.atkMin, soldier.atkMax)) ;
         // making dmg all
         if (GameStatic.isPVPMode)
         {
             if (soldier.target != null && soldier._soldierBase != null)
             {
                 // Splash of radius 0.1 centred on the target.
-                soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.1f);
+                soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.1f);
             }
         }
         else
         {
             if (soldier.target != null && soldier.monsterBase != null)
             {
-                soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.1f);
+                soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.1f);
             }
         }
     }
@@ -77,20 +77,20 @@ public class Attack61004 : SoldierAttackBase
     /// </summary>
     void MakeDamageSkill()
     {
-        var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+        var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
         // making dmg all
         if (GameStatic.isPVPMode)
         {
             if (soldier._soldierBase != null)
             {
-                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, dame * 3.0f);
+                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, damage * 3.0f);
             }
         }
         else
         {
             if (soldier.monsterBase != null)
             {
-                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, dame * 3.0f);
+                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, damage * 3.0f);
             }
         }
     }

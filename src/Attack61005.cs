@@ -14,16 +14,16 @@ public class Attack61005 : SoldierAttackBase
         {
             if (soldier.target != null && soldier._soldierBase != null)
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
             }
         }
         else
         {
             if (soldier.target != null && soldier.monsterBase != null)
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
             }
         }
     }
@@ -34,16 +34,16 @@ public class Attack61005 : SoldierAttackBase
         {
             if (soldier.target != null && soldier._soldierBase != null)
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
             }
         }
         else
         {
             if (soldier.target != null && soldier.monsterBase != null)
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
             }
         }
     }
@@ -57,20 +57,20 @@ public class Attack61005 : SoldierAttackBase
             // exists.
             var effectSkill3 = PoolManager.instance.ReuseObject(Effect3, soldier.target.transform.position, Quaternion.identity);
             // making dmg all
-            var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+            var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
             if (GameStatic.isPVPMode)
             {
                 if (soldier._soldierBase != null && soldier._soldierBase.iHealth != null)
                 {
                     // Double damage in a 0.3 radius around the target.
-                    soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame*2.00f, 0.3f);
+                    soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage*2.00f, 0.3f);
                 }
             }
             else
             {
                 if (soldier.monsterBase != null)
                 {
-                    soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame * 2.00f, 0.3f);
+                    soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage * 2.00f, 0.3f);
                 }
             }
 

@@ -18,17 +18,17 @@ public class Attack61016 : SoldierAttackBase
         {
             if (soldier.target != null && soldier._soldierBase != null)
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
                 // Uses the ApplyDamage overload without an id.
-                soldier._soldierBase.iHealth.ApplyDamage(dame);
+                soldier._soldierBase.iHealth.ApplyDamage(damage);
             }
         }
         else
         {
             if (soldier.target != null && soldier.monsterBase != null)
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-                soldier.monsterBase.iHealth.ApplyDamage(dame);
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                soldier.monsterBase.iHealth.ApplyDamage(damage);
             }
         }
     }

@@ -22,16 +22,16 @@ public class Attack62002 : SoldierAttackBase
         {
             if (soldier.target != null && soldier._soldierBase != null )
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                soldier._soldierBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
             }
         }
         else
         {
             if (soldier.target != null && soldier.monsterBase != null)
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
-                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, dame);
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                soldier.monsterBase.iHealth.ApplyDamage((int)soldier.selfID, damage);
             }
         }
     }

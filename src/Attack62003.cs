@@ -13,16 +13,16 @@ public class Attack62003 : SoldierAttackBase
         {
             if (soldier.monsterBase != null && !GameStatic.isPVPMode || soldier._soldierBase != null && GameStatic.isPVPMode)
             {
-                var dame = (Random.Range(soldier.atkMin, soldier.atkMax));
+                var damage = (Random.Range(soldier.atkMin, soldier.atkMax));
                 if (!GameStatic.isPVPMode)
                 {
 
                     // Splash of radius 0.1 centred on the target.
-                    soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.1f);
+                    soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.1f);
                 }
                 else
                 {
-                    soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, dame, 0.1f);
+                    soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject((int)soldier.selfID, damage, 0.1f);
                 }
 
             }
