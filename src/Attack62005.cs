@@ -8,13 +8,13 @@ public class Attack62005 : SoldierAttackBase {
 	public override void Attack1() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		}
 	}
@@ -26,13 +26,13 @@ public class Attack62005 : SoldierAttackBase {
 	public override void Attack2() {				
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, atk, 0.1f);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, damage, 0.1f);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-			float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, atk, 0.1f);
+			float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, damage, 0.1f);
 			} 
 		}
 	}

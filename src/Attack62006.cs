@@ -7,13 +7,13 @@ public class Attack62006 : SoldierAttackBase {
 	public override void Attack1() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamage (atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamage (damage);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamage (atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamage (damage);
 			}
 		}
 	}

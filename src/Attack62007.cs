@@ -10,13 +10,13 @@ public class Attack62007 : SoldierAttackBase {
 	public override void Attack1() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		}
 	}

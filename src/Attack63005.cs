@@ -6,8 +6,8 @@ public class Attack63005 : SoldierAttackBase {
 	/// </summary>
 	public override void Attack1() {
 		if (soldier.target != null && soldier.monsterBase != null) {
-			float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-			soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+			float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+			soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 		}
 	}
 	#endregion
