@@ -36,15 +36,15 @@ public class Attack90001 : PlayerAttackBase {
         // Otherwise it goes through monsterBase.
         if(GameStatic.isPVPMode || GameStatic.isArenaMode){
             if((player.target != null) && player._soldierBase != null && player.RaycastChecking()){
-                float realDamage = Random.Range (player.atkMin, player.atkMax);
+                float damage = Random.Range (player.atkMin, player.atkMax);
                 if(player._soldierBase.iHealth != null)
-                    player._soldierBase.iHealth.ApplyDamage ((int)player.selfID, realDamage);
+                    player._soldierBase.iHealth.ApplyDamage ((int)player.selfID, damage);
             }
         }
         else{
             if(player.target != null && player.monsterBase != null && player.RaycastChecking()){
-                float realDamage = Random.Range (player.atkMin, player.atkMax);
-                player.monsterBase.iHealth.ApplyDamage ((int)player.selfID, realDamage);
+                float damage = Random.Range (player.atkMin, player.atkMax);
+                player.monsterBase.iHealth.ApplyDamage ((int)player.selfID, damage);
             }
         }
     }
@@ -52,15 +52,15 @@ public class Attack90001 : PlayerAttackBase {
     public override void Attack2 () {
         if(GameStatic.isPVPMode || GameStatic.isArenaMode){
             if((player.target != null) && player._soldierBase != null && player.RaycastChecking()){
-                float realDamage = Random.Range (player.atkMin, player.atkMax);
+                float damage = Random.Range (player.atkMin, player.atkMax);
                 if(player._soldierBase.iHealth != null)
-                    player._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, realDamage, 0.25f);
+                    player._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, damage, 0.25f);
             }
         }
         else{
             if(player.target != null && player.monsterBase != null && player.RaycastChecking()){
-                float realDamage = Random.Range (player.atkMin, player.atkMax);
-                player.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, realDamage, 0.25f);
+                float damage = Random.Range (player.atkMin, player.atkMax);
+                player.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, damage, 0.25f);
             }
         }
     }

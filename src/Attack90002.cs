@@ -45,14 +45,14 @@ public class Attack90002 : PlayerAttackBase {
     public override void Attack2(){
         if(GameStatic.isPVPMode){
             if((player.target != null) && player._soldierBase != null && player.RaycastChecking()){
-                float realDamage = Random.Range (player.atkMin, player.atkMax);
-                player._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, realDamage, 0.1f);
+                float damage = Random.Range (player.atkMin, player.atkMax);
+                player._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, damage, 0.1f);
             }
         }
         else{
             if(player.target != null && player.monsterBase != null && player.RaycastChecking()){
-                float realDamage = Random.Range (player.atkMin, player.atkMax);
-                player.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, realDamage, 0.1f);
+                float damage = Random.Range (player.atkMin, player.atkMax);
+                player.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)player.selfID, damage, 0.1f);
             }
         }
     }
