@@ -32,16 +32,16 @@ public class Attack90007 : PlayerAttackBase
             {
                 // Damage is a random float between atkMin and atkMax, so atkMin of 10 and atkMax
                 // of 20 gives something like 14.3.
-                float heroDamage = Random.Range(player.atkMin, player.atkMax);
-                player._soldierBase.iHealth.ApplyDamageToNeighbourOject(heroDamage, 0.15f);
+                float damage = Random.Range(player.atkMin, player.atkMax);
+                player._soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.15f);
             }
         }
         else
         {
             if (player.target && player.monsterBase && player.RaycastChecking())
             {
-                float heroDamage = Random.Range(player.atkMin, player.atkMax);
-                player.monsterBase.iHealth.ApplyDamageToNeighbourOject(heroDamage, 0.15f);
+                float damage = Random.Range(player.atkMin, player.atkMax);
+                player.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.15f);
             }
             
         }
@@ -54,16 +54,16 @@ public class Attack90007 : PlayerAttackBase
         {
             if (player.target && player._soldierBase && player.RaycastChecking())
             {
-                float heroDamage = Random.Range(player.atkMin, player.atkMax);
-                player._soldierBase.iHealth.ApplyDamage(heroDamage);
+                float damage = Random.Range(player.atkMin, player.atkMax);
+                player._soldierBase.iHealth.ApplyDamage(damage);
             }
         }
         else
         {
             if (player.target && player.monsterBase && player.RaycastChecking())
             {
-                float heroDamage = Random.Range(player.atkMin, player.atkMax);
-                player.monsterBase.iHealth.ApplyDamage(heroDamage);
+                float damage = Random.Range(player.atkMin, player.atkMax);
+                player.monsterBase.iHealth.ApplyDamage(damage);
             }
         }
     }
