@@ -22,23 +22,23 @@ public class Attack63002 : SoldierAttackBase {
 	public override void Attack2() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				GameObject bull = PoolManager.instance.ReuseObject (bulletPrefab, bullPosition.position, Quaternion.identity);
-				BulletBase llBase = bull.GetComponent<BulletBase> ();
+				GameObject go = PoolManager.instance.ReuseObject (bulletPrefab, bullPosition.position, Quaternion.identity);
+				BulletBase bull = go.GetComponent<BulletBase> ();
 				// Only the PVP branch hands this soldier to the bullet's LightBullet.
-				llBase.GetComponent<LightBullet> ()._soldier = soldier;
+				bull.GetComponent<LightBullet> ()._soldier = soldier;
 				// Damage and radiusAoe are set before LinearLaunch so the launched bullet carries
 				// them. The bullet starts from bullPosition.
-				llBase.damage = Random.Range (soldier.atkMin, soldier.atkMax);
-				llBase.radiusAoe = 0.05f;
-				llBase.LinearLaunch (bullPosition.position, soldier._soldierBase.centerPoint, 7);
+				bull.damage = Random.Range (soldier.atkMin, soldier.atkMax);
+				bull.radiusAoe = 0.05f;
+				bull.LinearLaunch (bullPosition.position, soldier._soldierBase.centerPoint, 7);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				GameObject bull = PoolManager.instance.ReuseObject (bulletPrefab, bullPosition.position, Quaternion.identity);
-				BulletBase llBase = bull.GetComponent<BulletBase> ();
-				llBase.damage = Random.Range (soldier.atkMin, soldier.atkMax);
-				llBase.radiusAoe = 0.05f;
-				llBase.LinearLaunch (bullPosition.position, soldier.monsterBase.centerPoint, 7);
+				GameObject go = PoolManager.instance.ReuseObject (bulletPrefab, bullPosition.position, Quaternion.identity);
+				BulletBase bull = go.GetComponent<BulletBase> ();
+				bull.damage = Random.Range (soldier.atkMin, soldier.atkMax);
+				bull.radiusAoe = 0.05f;
+				bull.LinearLaunch (bullPosition.position, soldier.monsterBase.centerPoint, 7);
 			} 
 		}
 	}
