@@ -29,17 +29,17 @@ public class Attack63004 : SoldierAttackBase {
 	public override void Attack2() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
-				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
-				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier._soldierBase.centerPoint);
-				bull.GetComponent<BulletLauncher>().targetTag = soldier._soldierBase.tag;
+				GameObject go = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
+				go.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
+				go.GetComponent<BulletLauncher> ().LinearLaunch (soldier._soldierBase.centerPoint);
+				go.GetComponent<BulletLauncher>().targetTag = soldier._soldierBase.tag;
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
-				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
-				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
-				bull.GetComponent<BulletLauncher> ().targetTag = soldier.monsterBase.tag;
+				GameObject go = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
+				go.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
+				go.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
+				go.GetComponent<BulletLauncher> ().targetTag = soldier.monsterBase.tag;
 			} 
 		}
 	}
