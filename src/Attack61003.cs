@@ -19,22 +19,22 @@ public class Attack61003 : SoldierAttackBase
         if (soldier.monsterBase != null && !GameStatic.isPVPMode || soldier._soldierBase != null && GameStatic.isPVPMode)
         {
             // reuse object
-            var bullObj = PoolManager.instance.ReuseObject(shurikenBullet, bullStartPos.position, Quaternion.identity);
-            var bullComp = bullObj.GetComponent<BulletBase>();
+            var go = PoolManager.instance.ReuseObject(shurikenBullet, bullStartPos.position, Quaternion.identity);
+            var bull = go.GetComponent<BulletBase>();
             // The bullet is told its owning soldier before launch.
-            bullComp.GetComponent<SoldierBullet>()._soldier = soldier;
+            bull.GetComponent<SoldierBullet>()._soldier = soldier;
             // selt setting
-            bullComp.id = (int)soldier.selfID;
-            bullComp.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+            bull.id = (int)soldier.selfID;
+            bull.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
             // The near-zero splash radius keeps the hit on about one target.
-            bullComp.radiusAoe = 0.01f;
+            bull.radiusAoe = 0.01f;
             if (!GameStatic.isPVPMode)
             {
-                bullComp.LinearLaunch(bullStartPos.position, soldier.monsterBase.centerPoint, 7f);
+                bull.LinearLaunch(bullStartPos.position, soldier.monsterBase.centerPoint, 7f);
             }
             else
             {
-                bullComp.LinearLaunch(bullStartPos.position, soldier._soldierBase.centerPoint, 7f);
+                bull.LinearLaunch(bullStartPos.position, soldier._soldierBase.centerPoint, 7f);
             }
         }
     }

@@ -20,30 +20,30 @@ public class Attack62001 : SoldierAttackBase
         {
             if (soldier.target != null && soldier._soldierBase != null)
             {
-                var bullObj = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
-                var bullComp = bullObj.GetComponent<BulletBase>();
+                var go = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
                 // The bullet is told its owning soldier before launch.
-                bullComp.GetComponent<SoldierBullet>()._soldier = soldier;
-                bullComp.id = (int)soldier.selfID;
-                bullComp.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                bull.GetComponent<SoldierBullet>()._soldier = soldier;
+                bull.id = (int)soldier.selfID;
+                bull.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
                 // Small splash radius of 0.05 where the bullet lands.
-                bullComp.radiusAoe = 0.05f;
+                bull.radiusAoe = 0.05f;
 
-                bullComp.CurveLaunch(posAtk1.position, soldier._soldierBase.centerPoint, 2.5f, 5.0f);
+                bull.CurveLaunch(posAtk1.position, soldier._soldierBase.centerPoint, 2.5f, 5.0f);
             }
         }
         else
         {
             if (soldier.target != null && soldier.monsterBase != null)
             {
-                var bullObj = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
-                var bullComp = bullObj.GetComponent<BulletBase>();
-                bullComp.GetComponent<SoldierBullet>()._soldier = soldier;
-                bullComp.id = (int)soldier.selfID;
-                bullComp.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
-                bullComp.radiusAoe = 0.05f;
+                var go = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.GetComponent<SoldierBullet>()._soldier = soldier;
+                bull.id = (int)soldier.selfID;
+                bull.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                bull.radiusAoe = 0.05f;
 
-                bullComp.CurveLaunch(posAtk1.position, soldier.monsterBase.centerPoint, 2.5f, 5.0f);
+                bull.CurveLaunch(posAtk1.position, soldier.monsterBase.centerPoint, 2.5f, 5.0f);
             }
         }
 

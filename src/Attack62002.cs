@@ -43,16 +43,16 @@ public class Attack62002 : SoldierAttackBase
             if (soldier.target != null && soldier._soldierBase != null)
             {
                // reuse object
-                var bullObj = PoolManager.instance.ReuseObject(spearBullet, bulletStartPos.position, Quaternion.identity);
-                var bullComp = bullObj.GetComponent<BulletBase>();
+                var go = PoolManager.instance.ReuseObject(spearBullet, bulletStartPos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
                 // In PVP the spear is told its owning soldier. Outside PVP this step is not done.
-                bullComp.GetComponent<SoldierBullet>()._soldier = soldier;
+                bull.GetComponent<SoldierBullet>()._soldier = soldier;
                 // set special
-                bullComp.id = (int)soldier.selfID;
-                bullComp.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                bull.id = (int)soldier.selfID;
+                bull.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
                 // Near-zero splash radius, about one target.
-                bullComp.radiusAoe = 0.01f;
-                bullComp.CurveLaunch(bulletStartPos.position, soldier._soldierBase.centerPoint, 2.5f, 5.0f);
+                bull.radiusAoe = 0.01f;
+                bull.CurveLaunch(bulletStartPos.position, soldier._soldierBase.centerPoint, 2.5f, 5.0f);
             }
         }
         else
@@ -60,14 +60,14 @@ public class Attack62002 : SoldierAttackBase
             if (soldier.target != null && soldier.monsterBase != null)
             {
                     // reuse object
-                var bullObj = PoolManager.instance.ReuseObject(spearBullet, bulletStartPos.position, Quaternion.identity);
-                var bullComp = bullObj.GetComponent<BulletBase>();
+                var go = PoolManager.instance.ReuseObject(spearBullet, bulletStartPos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
                 // set special
-                bullComp.id = (int)soldier.selfID;
-                bullComp.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
-                bullComp.radiusAoe = 0.01f;
+                bull.id = (int)soldier.selfID;
+                bull.damage = (Random.Range(soldier.atkMin, soldier.atkMax));
+                bull.radiusAoe = 0.01f;
 
-                bullComp.CurveLaunch(bulletStartPos.position, soldier.monsterBase.centerPoint, 2.5f, 5.0f);
+                bull.CurveLaunch(bulletStartPos.position, soldier.monsterBase.centerPoint, 2.5f, 5.0f);
             }
         }
 
