@@ -31,13 +31,13 @@ public class Attack90002 : PlayerAttackBase {
     public override void Attack1 () {
         if (player.target != null && player.RaycastChecking()) {
             GameObject go = PoolManager.instance.ReuseObject (arrowAtk1, posAtk1.position, Quaternion.identity);
-            BulletBase _bullet = go.GetComponent<BulletBase> ();
+            BulletBase bull = go.GetComponent<BulletBase> ();
             // An enemy-side hero's arrows look for "Soldier" and the player's look for "Monster".
-            _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
-            _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
-            _bullet.id = (int) player.selfID;
-            _bullet.damage = Random.Range(player.atkMin, player.atkMax);
-            _bullet.CurveLaunchObject (posAtk1.position, player.target, 2.5f);
+            bull.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
+            bull.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
+            bull.id = (int) player.selfID;
+            bull.damage = Random.Range(player.atkMin, player.atkMax);
+            bull.CurveLaunchObject (posAtk1.position, player.target, 2.5f);
             SoundManager.Play("ArrowAttackSFX");
         }
     }
@@ -65,14 +65,14 @@ public class Attack90002 : PlayerAttackBase {
         for (int i = 0; i < ts.Length; ++i) {
             if (i < 7) {
                 GameObject go = PoolManager.instance.ReuseObject (arrowSkill1, posSkill1.position, Quaternion.identity);
-                BulletBase _bullet = go.GetComponent<BulletBase> ();
-                _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
-                _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
-                _bullet.id = (int) player.selfID;
-                _bullet.damage = player.atk;
+                BulletBase bull = go.GetComponent<BulletBase> ();
+                bull.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
+                bull.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
+                bull.id = (int) player.selfID;
+                bull.damage = player.atk;
                 // Each arrow gets a random value between 1 and 2, so a volley does not land as
                 // one.
-                _bullet.CurveLaunchObject (posSkill1.position, ts[i].gameObject, Random.Range (1.0f, 2.0f));
+                bull.CurveLaunchObject (posSkill1.position, ts[i].gameObject, Random.Range (1.0f, 2.0f));
             }
         }
     }
@@ -81,11 +81,11 @@ public class Attack90002 : PlayerAttackBase {
         yield return new WaitForSeconds (Random.Range (0.0f, 0.25f));
         Vector3 pos = target.transform.position + (Vector3) Random.insideUnitCircle * 0.15f;
         GameObject go = PoolManager.instance.ReuseObject (arrowSkill1, posSkill1.position, Quaternion.identity);
-        BulletBase _bullet = go.GetComponent<BulletBase> ();
-        _bullet.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
-            _bullet.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
-        _bullet.damage = Random.Range(player.atkMin, player.atkMin) * 2.5f;
-        _bullet.CurveLaunch (posSkill1.position, pos, Random.Range (1.0f, 2.0f), Random.Range (9.81f, 9.81f * 2));
+        BulletBase bull = go.GetComponent<BulletBase> ();
+        bull.GetComponent<Arrow__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
+            bull.GetComponent<Arrow__90002>()._layerMask = player.layerMask;
+        bull.damage = Random.Range(player.atkMin, player.atkMin) * 2.5f;
+        bull.CurveLaunch (posSkill1.position, pos, Random.Range (1.0f, 2.0f), Random.Range (9.81f, 9.81f * 2));
 
     }
 
@@ -111,23 +111,23 @@ public class Attack90002 : PlayerAttackBase {
         if (player.target != null) {
             SoundManager.Play ("90002Skill3SFX");
             GameObject go = PoolManager.instance.ReuseObject (skill3Prefab, player.target.transform.position, Quaternion.identity);
-            BulletBaseClass _bullet = go.GetComponent<BulletBaseClass> ();
+            BulletBaseClass bull = go.GetComponent<BulletBaseClass> ();
             // In PVP the blast's layer mask and tag point at the other side. Outside PVP the
             // prefab's own settings are kept.
             if (GameStatic.isPVPMode){
                 if(player.isEnemy){
-                    _bullet.GetComponent<Skill3__90002>().targetLayerMask = 1 << LayerMask.NameToLayer("Soldier_Layer");
+                    bull.GetComponent<Skill3__90002>().targetLayerMask = 1 << LayerMask.NameToLayer("Soldier_Layer");
                     
                 }
                 else{
-                    _bullet.GetComponent<Skill3__90002>().targetLayerMask = 1 << LayerMask.NameToLayer("Monster_Layer");
+                    bull.GetComponent<Skill3__90002>().targetLayerMask = 1 << LayerMask.NameToLayer("Monster_Layer");
                 }
-                _bullet.GetComponent<Skill3__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
+                bull.GetComponent<Skill3__90002>().targetTag = player.isEnemy ? "Soldier" : "Monster";
             } 
             // Mirrors the effect on x to match the hero's facing.
             go.transform.localScale = new Vector3 ((player.isFacing ? -1 : 1), 1, 1);
-            _bullet.id = (int) player.selfID;
-            _bullet.damage = player.atk * 2;
+            bull.id = (int) player.selfID;
+            bull.damage = player.atk * 2;
         }
     }
 
