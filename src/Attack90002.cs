@@ -61,8 +61,8 @@ public class Attack90002 : PlayerAttackBase {
         SoundManager.Play ("90002Skill1SFX");
         // Fires at most 7 arrows, one per collider found within atkRange, in the order the overlap
         // returns them. Colliders past the seventh get none, and an empty area fires nothing.
-        Collider2D[] ts = Physics2D.OverlapCircleAll (player.centerPivot.position, player.atkRange, player.targetLayerMask);
-        for (int i = 0; i < ts.Length; ++i) {
+        Collider2D[] hitColliders = Physics2D.OverlapCircleAll (player.centerPivot.position, player.atkRange, player.targetLayerMask);
+        for (int i = 0; i < hitColliders.Length; ++i) {
             if (i < 7) {
                 GameObject go = PoolManager.instance.ReuseObject (arrowSkill1, posSkill1.position, Quaternion.identity);
                 BulletBase bull = go.GetComponent<BulletBase> ();
@@ -72,7 +72,7 @@ public class Attack90002 : PlayerAttackBase {
                 bull.damage = player.atk;
                 // Each arrow gets a random value between 1 and 2, so a volley does not land as
                 // one.
-                bull.CurveLaunchObject (posSkill1.position, ts[i].gameObject, Random.Range (1.0f, 2.0f));
+                bull.CurveLaunchObject (posSkill1.position, hitColliders[i].gameObject, Random.Range (1.0f, 2.0f));
             }
         }
     }

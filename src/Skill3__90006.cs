@@ -34,10 +34,10 @@ public class Skill3__90006 : MonoBehaviour, IReusable {
                 if(collision.CompareTag("Soldier")){
                     SoundManager.Play("90006BoomSFX");
                     animator.Play("skill_2b");
-                    Collider2D[] ts = Physics2D.OverlapCircleAll(transform.position, 0.5f, targetLayerMask);
-                    for(int i = 0; i< ts.Length; i++){
-                        if(ts[i].gameObject.GetComponent<IHealth>() != null){
-                            ts[i].gameObject.GetComponent<IHealth>().ApplyDamageToNeighbourOject(damage, 0.1f);
+                    Collider2D[] hitColliders = Physics2D.OverlapCircleAll(transform.position, 0.5f, targetLayerMask);
+                    for(int i = 0; i< hitColliders.Length; i++){
+                        if(hitColliders[i].gameObject.GetComponent<IHealth>() != null){
+                            hitColliders[i].gameObject.GetComponent<IHealth>().ApplyDamageToNeighbourOject(damage, 0.1f);
                         }
                     }
                     // Turning the box off stops further triggers, so one placement explodes at
@@ -49,10 +49,10 @@ public class Skill3__90006 : MonoBehaviour, IReusable {
                 if(collision.CompareTag("Monster")){
                     SoundManager.Play("90006BoomSFX");
                     animator.Play("skill_2b");
-                    Collider2D[] ts = Physics2D.OverlapCircleAll(transform.position, 0.5f, targetLayerMask);
-                    for(int i = 0; i< ts.Length; i++){
-                        if(ts[i].gameObject.GetComponent<IHealth>() != null){
-                            ts[i].gameObject.GetComponent<IHealth>().ApplyDamageToNeighbourOject(damage, 0.1f);
+                    Collider2D[] hitColliders = Physics2D.OverlapCircleAll(transform.position, 0.5f, targetLayerMask);
+                    for(int i = 0; i< hitColliders.Length; i++){
+                        if(hitColliders[i].gameObject.GetComponent<IHealth>() != null){
+                            hitColliders[i].gameObject.GetComponent<IHealth>().ApplyDamageToNeighbourOject(damage, 0.1f);
                         }
                     }
                     _box.enabled = false;
@@ -66,11 +66,11 @@ public class Skill3__90006 : MonoBehaviour, IReusable {
                 if((collision.gameObject.GetComponent<MonsterBase>() != null) && !collision.gameObject.GetComponent<MonsterBase>().isTower){
                     SoundManager.Play("90006BoomSFX");
                     animator.Play("skill_2b");
-                    Collider2D[] ts = Physics2D.OverlapCircleAll(transform.position, 0.5f, targetLayerMask);
-                    for(int i = 0; i< ts.Length; i++){
-                        if(ts[i].gameObject.GetComponent<IHealth>() != null){
-                            if(!ts[i].CompareTag("CampB"))
-                                ts[i].gameObject.GetComponent<IHealth>().ApplyDamage(id, damage);
+                    Collider2D[] hitColliders = Physics2D.OverlapCircleAll(transform.position, 0.5f, targetLayerMask);
+                    for(int i = 0; i< hitColliders.Length; i++){
+                        if(hitColliders[i].gameObject.GetComponent<IHealth>() != null){
+                            if(!hitColliders[i].CompareTag("CampB"))
+                                hitColliders[i].gameObject.GetComponent<IHealth>().ApplyDamage(id, damage);
                         }
                     }
                     _box.enabled = false;
