@@ -186,13 +186,13 @@ public class BtnSkill : MonoBehaviour
                 {
                     frame.sprite = normalFrame;
 
-                    // Each Blink step removes binkRate / cooldown, which is 1/100 of the mask;
-                    // e.g. cooldown 5 gives binkRate 0.05 and steps of 0.01.
-                    float binkRate = cooldown / 100f;
+                    // Each Blink step removes blinkRate / cooldown, which is 1/100 of the mask;
+                    // e.g. cooldown 5 gives blinkRate 0.05 and steps of 0.01.
+                    float blinkRate = cooldown / 100f;
                     mask.fillAmount = 1;
 
                     EventManager.TriggerEvent(EventID.Player.SKILL_BLOCK, gameObject);
-                    ctCooldown = StartCoroutine(CoroutineUtils.Blink(cooldown, binkRate, (resultBool) => mask.fillAmount -= binkRate / cooldown, () =>
+                    ctCooldown = StartCoroutine(CoroutineUtils.Blink(cooldown, blinkRate, (resultBool) => mask.fillAmount -= blinkRate / cooldown, () =>
                     {
                         EventManager.TriggerEvent(EventID.Player.SKILL_UNBLOCK, gameObject);
                         isPicked = false;

@@ -78,12 +78,12 @@ public class BtnSkillMap : MonoBehaviour
                 {
                     frame.sprite = normalFrame;
 
-                    // Steps of binkRate / cooldown empty the mask in 100 steps.
-                    float binkRate = cooldown / 100f;
+                    // Steps of blinkRate / cooldown empty the mask in 100 steps.
+                    float blinkRate = cooldown / 100f;
                     mask.fillAmount = 1;
 
                     EventManager.TriggerEvent(EventID.Support.SKILL_BLOCK, gameObject);
-                    StartCoroutine(CoroutineUtils.Blink(cooldown, binkRate, (resultBool) => mask.fillAmount -= binkRate / cooldown, () =>
+                    StartCoroutine(CoroutineUtils.Blink(cooldown, blinkRate, (resultBool) => mask.fillAmount -= blinkRate / cooldown, () =>
                     {
                         EventManager.TriggerEvent(EventID.Support.SKILL_UNBLOCK, gameObject);
                         isPicked = false;
