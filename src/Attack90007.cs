@@ -101,14 +101,14 @@ public class Attack90007 : PlayerAttackBase
     {
         base.Skill1();
         GameObject skill1 = PoolManager.instance.ReuseObject(skill1Prefab, player.selfTransform.position, Quaternion.identity);
-        var myComponent = skill1.GetComponent<Skill1__90007>();
+        var skill1Controller = skill1.GetComponent<Skill1__90007>();
         if (GameStatic.isPVPMode)
         {
             // Outside PVP the prefab keeps its own serialized layer mask.
-            myComponent.targetLayerMask = player.targetLayerMask;
+            skill1Controller.targetLayerMask = player.targetLayerMask;
         }
         // Skill1 damage is 1.5 times atkMax, for example 30 when atkMax is 20.
-        myComponent.damage = player.atkMax * 1.5f;
+        skill1Controller.damage = player.atkMax * 1.5f;
     }
 
     public override void Skill2()
