@@ -40,7 +40,7 @@ public class Attack63001 : SoldierAttackBase {
 		if (soldier.target != null) {
 			// soldier is assigned right after Instantiate and before the strike's damage method
 			// reads it.
-			GameObject skill = Instantiate (_skill1, soldier.target.transform.position, Quaternion.identity) as GameObject;
+			GameObject skill = Instantiate (_skill1, soldier.target.transform.position, Quaternion.identity);
 			skill.GetComponent<Skill1__63001> ().soldier = soldier;
 		}
 	}

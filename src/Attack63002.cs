@@ -48,7 +48,7 @@ public class Attack63002 : SoldierAttackBase {
 		if (soldier.target != null) {
 			// Spawns an unpooled parent at the target, using this unit's rotation, which then
 			// spawns the repeated strikes.
-			GameObject skill = Instantiate (skill1Parent, soldier.target.transform.position, transform.rotation) as GameObject;
+			GameObject skill = Instantiate (skill1Parent, soldier.target.transform.position, transform.rotation);
 			skill.GetComponent<Skill1__63002_Parent> ().soldier = soldier;
 		}
 	}

@@ -36,7 +36,7 @@ public class Attack63003 : SoldierAttackBase {
 		if (soldier.target != null) {
 			// Spawns at this unit's own position, not at the target's, even though a target is
 			// still required.
-			GameObject skill = Instantiate (_skill1, transform.position, transform.rotation) as GameObject;
+			GameObject skill = Instantiate (_skill1, transform.position, transform.rotation);
 			skill.GetComponent<Skill1__63003> ().soldier = soldier;
 		}
 	}

@@ -12,7 +12,7 @@ public class Skill1__63002_Parent : MonoBehaviour {
 	void SkillInstantiate () {
 		// Offsets stay within 0.5 of the centre. z gets the same offset as y.
 		Vector2 rand = (Random.insideUnitCircle / 2);
-		GameObject skill = Instantiate (skill63002, transform.position + new Vector3 (rand.x, rand.y, rand.y), transform.rotation) as GameObject;
+		GameObject skill = Instantiate (skill63002, transform.position + new Vector3 (rand.x, rand.y, rand.y), transform.rotation);
 		skill.GetComponent<Skill1__63002> ().soldier = soldier;
 	}
 }
