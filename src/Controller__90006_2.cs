@@ -30,9 +30,9 @@ public class Controller__90006_2 : MonoBehaviour
     /// Each call handles one hop; recursion from OnComplete starts the next hop with the same
     /// damage.
     /// </summary>
-    public void Initialize(GameObject self, GameObject t, float dmg)
+    public void Initialize(GameObject self, GameObject nextTarget, float dmg)
     {
-        target = t;
+        target = nextTarget;
         if (target)
         {
             if (self.activeSelf)
