@@ -30,7 +30,7 @@ public class Controller__90006_2 : MonoBehaviour
     /// Each call handles one hop; recursion from OnComplete starts the next hop with the same
     /// damage.
     /// </summary>
-    public void Initialize(GameObject self, GameObject nextTarget, float dmg)
+    public void Initialize(GameObject self, GameObject nextTarget, float damage)
     {
         target = nextTarget;
         if (target)
@@ -59,11 +59,11 @@ public class Controller__90006_2 : MonoBehaviour
                 if (GameStatic.isPVPMode)
                 {
                     // Relies on the components fetched above for the current PVP mode.
-                    _soldierBase.iHealth.ApplyDamage(dmg);
+                    _soldierBase.iHealth.ApplyDamage(damage);
                 }
                 else
                 {
-                    monsterBase.iHealth.ApplyDamage(dmg);
+                    monsterBase.iHealth.ApplyDamage(damage);
                 }
                 count++;
                 // The first collider in range other than the target just hit.
@@ -74,7 +74,7 @@ public class Controller__90006_2 : MonoBehaviour
                     // returning.
                     if (count < 8)
                     {
-                        Initialize(self, overlap2D.gameObject, dmg);
+                        Initialize(self, overlap2D.gameObject, damage);
                     }
                     else
                     {
