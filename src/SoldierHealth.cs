@@ -115,8 +115,8 @@ public class SoldierHealth : HealthBase
         base.AdditionHealth(hp);
         GameManager.Instance.CreateTextHP(soldier.centerPoint, hp);
 
-        // set actual dam
-        float actualDam = soldier.currentHp + hp >= soldier.hp ? soldier.hp - soldier.currentHp : hp;
+        // set actual heal
+        float actualHeal = soldier.currentHp + hp >= soldier.hp ? soldier.hp - soldier.currentHp : hp;
 
         // apply hp
         if (soldier.currentHp + hp >= soldier.hp)
@@ -132,11 +132,11 @@ public class SoldierHealth : HealthBase
         {
             if (soldier.isEnemy)
             {
-                soldier._pvpController.MakeDamageEnemy(-actualDam);
+                soldier._pvpController.MakeDamageEnemy(-actualHeal);
             }
             else
             {
-                soldier._pvpController.MakeDamagePlayer(-actualDam);
+                soldier._pvpController.MakeDamagePlayer(-actualHeal);
 
             }
         }
