@@ -28,8 +28,8 @@ public class PlayerAttacking : MonoBehaviour, IPlayerAttack
         {
             // Five copies are scattered within 0.75 units of the attacker. The Vector2 cast drops
             // z to 0.
-            Vector3 temp = (Vector2)transform.position + Random.insideUnitCircle * 0.75f;
-            Instantiate(skill2Prefab, temp, Quaternion.identity);
+            Vector3 pos = (Vector2)transform.position + Random.insideUnitCircle * 0.75f;
+            Instantiate(skill2Prefab, pos, Quaternion.identity);
         }
 
     }
