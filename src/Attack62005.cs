@@ -42,7 +42,7 @@ public class Attack62005 : SoldierAttackBase {
 		for (int i = 0; i < 2; i++) {
 			// Each ghost lands within one unit of this unit. The Vector2 cast drops z, so the
 			// spawn z is always 0.
-			Vector3 pos = (Vector3)((Vector2)transform.position + Random.insideUnitCircle);
+			Vector3 pos = (Vector2)transform.position + Random.insideUnitCircle;
 			GameManager.Instance.PoolSpawnSoldier (ghostPrefab, pos, Quaternion.identity, soldier);
 		}
 	}
