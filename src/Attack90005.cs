@@ -29,28 +29,28 @@ public class Attack90005 : PlayerAttackBase
         {
             if (player.target && player._soldierBase && player.RaycastChecking())
             {
-                var bullet = PoolManager.instance.ReuseObject(firePrefab, atk1Pos.position, Quaternion.identity);
-                var bulletController = bullet.GetComponent<BulletBase>();
-                bulletController.id = (int)player.selfID;
-                bulletController.GetComponent<Fire__90005>()._player = player;
+                var go = PoolManager.instance.ReuseObject(firePrefab, atk1Pos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.id = (int)player.selfID;
+                bull.GetComponent<Fire__90005>()._player = player;
                 // The damage roll is stored on the bullet and the hit is left to the bullet's own
                 // logic.
-                bulletController.damage = Random.Range(player.atkMin, player.atkMax);
+                bull.damage = Random.Range(player.atkMin, player.atkMax);
                 // The bullet is aimed at the target object from the spawn point, with 7 passed as
                 // its speed.
-                bulletController.LinearLaunchObject(atk1Pos.position, player._soldierBase.gameObject, 7f);
+                bull.LinearLaunchObject(atk1Pos.position, player._soldierBase.gameObject, 7f);
             }
         }
         else
         {
             if(player.target && player.monsterBase && player.RaycastChecking())
             {
-                var bullet = PoolManager.instance.ReuseObject(firePrefab, atk1Pos.position, Quaternion.identity);
-                var bulletController = bullet.GetComponent<BulletBase>();
-                bulletController.id = (int)player.selfID;
-                bulletController.GetComponent<Fire__90005>()._player = player;
-                bulletController.damage = Random.Range(player.atkMin, player.atkMax);
-                bulletController.LinearLaunchObject(atk1Pos.position, player.monsterBase.gameObject, 7f);
+                var go = PoolManager.instance.ReuseObject(firePrefab, atk1Pos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.id = (int)player.selfID;
+                bull.GetComponent<Fire__90005>()._player = player;
+                bull.damage = Random.Range(player.atkMin, player.atkMax);
+                bull.LinearLaunchObject(atk1Pos.position, player.monsterBase.gameObject, 7f);
             }
         }
     }
@@ -60,24 +60,24 @@ public class Attack90005 : PlayerAttackBase
         {
             if (player.target && player._soldierBase && player.RaycastChecking())
             {
-                var bullet = PoolManager.instance.ReuseObject(firePrefab, atk2Pos.position, Quaternion.identity);
-                var bulletController = bullet.GetComponent<BulletBase>();
-                bulletController.id = (int)player.selfID;
-                bulletController.GetComponent<Fire__90005>()._player = player;
-                bulletController.damage = Random.Range(player.atkMin, player.atkMax);
-                bulletController.LinearLaunchObject(atk2Pos.position, player._soldierBase.gameObject, 7f);
+                var go = PoolManager.instance.ReuseObject(firePrefab, atk2Pos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.id = (int)player.selfID;
+                bull.GetComponent<Fire__90005>()._player = player;
+                bull.damage = Random.Range(player.atkMin, player.atkMax);
+                bull.LinearLaunchObject(atk2Pos.position, player._soldierBase.gameObject, 7f);
             }
         }
         else
         {
             if (player.target && player.monsterBase && player.RaycastChecking())
             {
-                var bullet = PoolManager.instance.ReuseObject(firePrefab, atk2Pos.position, Quaternion.identity);
-                var bulletController = bullet.GetComponent<BulletBase>();
-                bulletController.id = (int)player.selfID;
-                bulletController.GetComponent<Fire__90005>()._player = player;
-                bulletController.damage = Random.Range(player.atkMin, player.atkMax);
-                bulletController.LinearLaunchObject(atk2Pos.position, player.monsterBase.gameObject, 7f);
+                var go = PoolManager.instance.ReuseObject(firePrefab, atk2Pos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.id = (int)player.selfID;
+                bull.GetComponent<Fire__90005>()._player = player;
+                bull.damage = Random.Range(player.atkMin, player.atkMax);
+                bull.LinearLaunchObject(atk2Pos.position, player.monsterBase.gameObject, 7f);
             }
         }
     }
