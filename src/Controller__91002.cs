@@ -152,8 +152,8 @@ public class Controller__91002 : MonoBehaviour, IReusable
         {
             if (GameStatic.isPVPMode)
             {
-                var _bullet = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
-                var arrow = _bullet.GetComponent<BulletBase>();
+                var go = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
+                var arrow = go.GetComponent<BulletBase>();
                 // In PvP the arrow's target tag depends on side: the enemy player's arrows seek
                 // "Soldier" and the other side's seek "Monster".
                 arrow.GetComponent<Arrow__91002>().targetTag = _player.isEnemy ? "Soldier" : "Monster";
@@ -168,8 +168,8 @@ public class Controller__91002 : MonoBehaviour, IReusable
                 // In the campaign an arrow is fired only at a live target that has a MonsterBase.
                 if (target && monsterBase != null)
                 {
-                    var _bullet = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
-                    var arrow = _bullet.GetComponent<BulletBase>();
+                    var go = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
+                    var arrow = go.GetComponent<BulletBase>();
                     arrow.damage = atk;
                     arrow.CurveLaunchObject(posAtk1.position, target.gameObject, 2f);
                     arrow.GetComponent<Arrow__91002>()._layerMask = _player.layerMask;
