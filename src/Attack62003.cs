@@ -33,10 +33,10 @@ public class Attack62003 : SoldierAttackBase
     public override void Skill1()
     {
         // Transformation: the bear spawns on the same side (isEnemy) at this soldier's position.
-        var beardObj = GameManager.Instance.SpawnSoldier(bearPrefab, soldier.selfTransform.position , Quaternion.identity , soldier.isEnemy);
+        var bear = GameManager.Instance.SpawnSoldier(bearPrefab, soldier.selfTransform.position , Quaternion.identity , soldier.isEnemy);
         Instantiate(effectTranform, soldier.selfTransform.position, transform.rotation);
         // The reuse setup is run by hand on the newly spawned bear.
-        beardObj.GetComponent<IReusable>().OnObjectReuse();
+        bear.GetComponent<IReusable>().OnObjectReuse();
         // This soldier dies only after the bear and the effect exist.
         soldier.Dead();
     }
