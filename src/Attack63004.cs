@@ -47,7 +47,7 @@ public class Attack63004 : SoldierAttackBase {
 	#region Skill1
 	public override void Skill1() {
 		// One fire effect within one unit of this unit. The z value is 0 after the Vector2 cast.
-		Vector3 pos = (Vector3)((Vector2)transform.position + Random.insideUnitCircle);
+		Vector3 pos = (Vector2)transform.position + Random.insideUnitCircle;
 		GameManager.Instance.PoolSpawnSoldier (fireObject, pos, Quaternion.identity, soldier);
 	}
 	#endregion
