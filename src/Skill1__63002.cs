@@ -16,8 +16,8 @@ public class Skill1__63002 : MonoBehaviour {
 			if (GameStatic.isPVPMode) {
 				// In PVP the collider must also have a SoldierBase component and IEffect before
 				// its tag is checked.
-				SoldierBase sol = col.gameObject.GetComponent<SoldierBase> ();
-				if (sol != null && col.gameObject.GetComponent<IEffect>() != null) {
+				SoldierBase soldierBase = col.gameObject.GetComponent<SoldierBase> ();
+				if (soldierBase != null && col.gameObject.GetComponent<IEffect>() != null) {
 					if (soldier.isEnemy == true) {
 						if (col.gameObject.CompareTag ("Soldier")) {
 							col.gameObject.GetComponent<IHealth> ().ApplyDamage ((int)soldier.selfID, (Random.Range (soldier.atkMin, soldier.atkMax)/5));
