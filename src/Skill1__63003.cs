@@ -14,15 +14,15 @@ public class Skill1__63003 : MonoBehaviour {
 		if (GameStatic.isPVPMode) {
 			if (soldier.isEnemy == true) {
 				if (collision.gameObject.CompareTag("Soldier") && collision.gameObject.GetComponent<IEffect> () != null) {
-					SoldierBase _soldier = collision.gameObject.GetComponent<SoldierBase> ();
-					if (_soldier != null) {
+					SoldierBase soldierBase = collision.gameObject.GetComponent<SoldierBase> ();
+					if (soldierBase != null) {
 						collision.gameObject.GetComponent<IHealth> ().ApplyDamage ((int)soldier.selfID, (Random.Range (soldier.atkMin, soldier.atkMax)*3f));
 					}
 				}
 			} else {
 				if (collision.gameObject.CompareTag ("Monster") && collision.gameObject.GetComponent<IEffect> () != null)	{
-					SoldierBase _soldier = collision.gameObject.GetComponent<SoldierBase> ();
-					if (_soldier != null){					
+					SoldierBase soldierBase = collision.gameObject.GetComponent<SoldierBase> ();
+					if (soldierBase != null){					
 						collision.gameObject.GetComponent<IHealth> ().ApplyDamage ((int)soldier.selfID, (Random.Range (soldier.atkMin, soldier.atkMax)*3f));
 					}
 				}
