@@ -30,8 +30,8 @@ public class Skill1__63002 : MonoBehaviour {
 				}
 			} else {
 				// In campaign mode towers are skipped.
-				MonsterBase mon = col.gameObject.GetComponent<MonsterBase> ();
-				if (col.gameObject.CompareTag ("Monster") && col.gameObject.GetComponent<IEffect>() != null && mon != null && !mon.isTower) {
+				MonsterBase monsterBase = col.gameObject.GetComponent<MonsterBase> ();
+				if (col.gameObject.CompareTag ("Monster") && col.gameObject.GetComponent<IEffect>() != null && monsterBase != null && !monsterBase.isTower) {
 					col.gameObject.GetComponent<IHealth> ().ApplyDamage ((int)soldier.selfID, (Random.Range (soldier.atkMin, soldier.atkMax)/5));
 				}
 			}

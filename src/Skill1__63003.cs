@@ -29,8 +29,8 @@ public class Skill1__63003 : MonoBehaviour {
 			}
 		} else {
 			if (collision.gameObject.CompareTag ("Monster") && collision.gameObject.GetComponent<IEffect> () != null)	{
-				MonsterBase mon = collision.gameObject.GetComponent<MonsterBase> ();
-				if (mon != null && !mon.isTower) {
+				MonsterBase monsterBase = collision.gameObject.GetComponent<MonsterBase> ();
+				if (monsterBase != null && !monsterBase.isTower) {
 					collision.gameObject.GetComponent<IHealth> ().ApplyDamage ((int)soldier.selfID, (Random.Range (soldier.atkMin, soldier.atkMax)));
 				}
 			}
