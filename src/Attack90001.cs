@@ -69,10 +69,10 @@ public class Attack90001 : PlayerAttackBase {
         if (player.target != null) {
             SoundManager.Play ("90001Skill1SFX");
             GameObject go = PoolManager.instance.ReuseObject (skill1Prefab, player.target.transform.position, Quaternion.identity);
-            Skill1__90001 _skill = go.GetComponent<Skill1__90001> ();
-            _skill.id = (int) player.selfID;
-            _skill.damage = player.atk;
-            _skill.timeStun = timeStun;
+            Skill1__90001 skill1Controller = go.GetComponent<Skill1__90001> ();
+            skill1Controller.id = (int) player.selfID;
+            skill1Controller.damage = player.atk;
+            skill1Controller.timeStun = timeStun;
         }
     }
 
