@@ -61,7 +61,7 @@ public class Attack62004 : SoldierAttackBase {
 		for (int i = -1; i < 2; i++) {
 			// With isFacing true the trees appear 0.5 to the left, otherwise 0.5 to the right.
 			var bornPosX = transform.position.x + ((soldier.isFacing) ? -0.5f : 0.5f);
-			var bornPosY = transform.position.y + ((float)i) * 0.25f;
+			var bornPosY = transform.position.y + i * 0.25f;
 			Vector3 bornPos = new Vector3 (bornPosX, bornPosY, soldier.selfTransform.position.y);
 			GameManager.Instance.PoolSpawnSoldier (treeObject, bornPos, Quaternion.identity, soldier);
 		}

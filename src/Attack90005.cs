@@ -142,7 +142,7 @@ public class Attack90005 : PlayerAttackBase
         // meteors if the map rejects the rest.
         for (int i = 0, tries = 0; i < 3 && tries < 30; tries++)
         {
-            Vector3 pos = (Vector3)Random.insideUnitCircle;
+            Vector3 pos = Random.insideUnitCircle;
             // Abs on x keeps every point in front of the hero up to 2 units, and the sign flip
             // mirrors the whole offset, y included, when facing left.
             Vector3 target = player.selfTransform.position + new Vector3(Mathf.Abs(pos.x) * 2, pos.y, pos.z) * (player.isFacing ? -1 : 1);
