@@ -645,11 +645,11 @@ public class PlayerController : SoldierBase
     public override void ArmorBreaking(float time)
     {
         if (isDead || ctArmorBreaking != null || def <= 0) return;
-        int _def = def;
-        def = _def / 2;
+        int savedDef = def;
+        def = savedDef / 2;
         ctArmorBreaking = StartCoroutine(CoroutineUtils.WaitSeconds(time, () =>
         {
-            def = _def;
+            def = savedDef;
             ctArmorBreaking = null;
         }));
     }
