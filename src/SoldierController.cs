@@ -753,11 +753,11 @@ public class SoldierController : SoldierBase
         if (isDead || ctArmorBreaking != null) return;
         if (armor <= 0) return;
 
-        int _armor = armor;
-        armor = _armor / 2;
+        int savedArmor = armor;
+        armor = savedArmor / 2;
         ctArmorBreaking = StartCoroutine(CoroutineUtils.WaitSeconds(time, () =>
         {
-            armor = _armor;
+            armor = savedArmor;
             ctArmorBreaking = null;
         }));
     }
