@@ -584,10 +584,10 @@ public class PlayerController : SoldierBase
     private void Push(bool isDir, Action onComplete)
     {
         if (ctPush != null || isDead) return;
-        Vector3 _tempSelfPos = transform.position;
+        Vector3 startPos = transform.position;
         ctPush = StartCoroutine(CoroutineUtils.Lerp(0.5f, 0f, 1f, (value) =>
         {
-            transform.position = _tempSelfPos + new Vector3(isDir ? -value : value, 0f, 0f);
+            transform.position = startPos + new Vector3(isDir ? -value : value, 0f, 0f);
         }, () =>
         {
             ctPush = null;

@@ -684,10 +684,10 @@ public class SoldierController : SoldierBase
     private void Push(bool isDir, System.Action onComplete)
     {
         if (ctPush != null || isDead) return;
-        Vector3 _tempSelfPos = transform.position;
+        Vector3 startPos = transform.position;
         ctPush = StartCoroutine(CoroutineUtils.Lerp(0.5f, 0f, 1f, (value) =>
         {
-            transform.position = _tempSelfPos + new Vector3(isDir ? -value : value, 0f, 0f);
+            transform.position = startPos + new Vector3(isDir ? -value : value, 0f, 0f);
         }, () =>
         {
             ctPush = null;
