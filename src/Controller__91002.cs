@@ -153,15 +153,15 @@ public class Controller__91002 : MonoBehaviour, IReusable
             if (GameStatic.isPVPMode)
             {
                 var go = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
-                var arrow = go.GetComponent<BulletBase>();
+                var bull = go.GetComponent<BulletBase>();
                 // In PvP the arrow's target tag depends on side: the enemy player's arrows seek
                 // "Soldier" and the other side's seek "Monster".
-                arrow.GetComponent<Arrow__91002>().targetTag = _player.isEnemy ? "Soldier" : "Monster";
-                arrow.damage = atk;
-                arrow.CurveLaunchObject(posAtk1.position, target.gameObject, 2f);
+                bull.GetComponent<Arrow__91002>().targetTag = _player.isEnemy ? "Soldier" : "Monster";
+                bull.damage = atk;
+                bull.CurveLaunchObject(posAtk1.position, target.gameObject, 2f);
                 // The layer mask comes from _player in both modes, so _player must be set before
                 // any attack event.
-                arrow.GetComponent<Arrow__91002>()._layerMask = _player.layerMask;
+                bull.GetComponent<Arrow__91002>()._layerMask = _player.layerMask;
             }
             else
             {
@@ -169,10 +169,10 @@ public class Controller__91002 : MonoBehaviour, IReusable
                 if (target && monsterBase != null)
                 {
                     var go = PoolManager.instance.ReuseObject(bullet, posAtk1.position, Quaternion.identity);
-                    var arrow = go.GetComponent<BulletBase>();
-                    arrow.damage = atk;
-                    arrow.CurveLaunchObject(posAtk1.position, target.gameObject, 2f);
-                    arrow.GetComponent<Arrow__91002>()._layerMask = _player.layerMask;
+                    var bull = go.GetComponent<BulletBase>();
+                    bull.damage = atk;
+                    bull.CurveLaunchObject(posAtk1.position, target.gameObject, 2f);
+                    bull.GetComponent<Arrow__91002>()._layerMask = _player.layerMask;
                 }
             }
         }
