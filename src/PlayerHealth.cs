@@ -76,8 +76,8 @@ public class PlayerHealth : HealthBase
     /// </summary>
     public override void ApplyDamageToNeighbourOject(float damage, float radius)
     {
-        var hitCollider = Physics2D.OverlapCircleAll(player.centerPoint, radius, 1 << gameObject.layer);
-        foreach (var col in hitCollider)
+        var hitColliders = Physics2D.OverlapCircleAll(player.centerPoint, radius, 1 << gameObject.layer);
+        foreach (var col in hitColliders)
         {
             if (col.gameObject.CompareTag(gameObject.tag) && col.gameObject.GetComponent<IHealth>() != null)
             {

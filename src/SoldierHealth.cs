@@ -97,8 +97,8 @@ public class SoldierHealth : HealthBase
         // Called on the target's health, so the circle is centred on the target. It hits every
         // collider with the target's own tag, the target included. Each one applies its own
         // armour.
-        var hitCollider = Physics2D.OverlapCircleAll(soldier.centerPoint, radius, soldier.selfLayerMask);
-        foreach (var col in hitCollider)
+        var hitColliders = Physics2D.OverlapCircleAll(soldier.centerPoint, radius, soldier.selfLayerMask);
+        foreach (var col in hitColliders)
         {
             if (col.gameObject.CompareTag(soldier.selfTag))
             {
@@ -190,8 +190,8 @@ public class SoldierHealth : HealthBase
     }
     public override void ApplyDamageToNeighbourOject(int id , float damage, float radius)
     {
-        var hitCollider = Physics2D.OverlapCircleAll(soldier.centerPoint, radius, soldier.selfLayerMask);
-        foreach (var col in hitCollider)
+        var hitColliders = Physics2D.OverlapCircleAll(soldier.centerPoint, radius, soldier.selfLayerMask);
+        foreach (var col in hitColliders)
         {
             if (col.gameObject.CompareTag(soldier.selfTag))
             {
