@@ -142,14 +142,14 @@ public class Attack90003 : PlayerAttackBase
     {
         SoundManager.Play("90003Skill3SFX");
         Vector2 size = new Vector2(2.5f, 3.2f);
-        Collider2D[] colls = null;
+        Collider2D[] hitColliders = null;
         // Each blink tick re-reads the pivot, so the damage box follows the hero for the whole 3.5
         // s.
         StartCoroutine(CoroutineUtils.Blink(3.5f, 0.2f, bValue =>
         {
             Vector3 targetPos = new Vector3(player.centerPivot.position.x, player.centerPivot.position.y + 0.2f, player.centerPivot.position.z);
-            colls = Physics2D.OverlapBoxAll(targetPos, size, 0, player.targetLayerMask);
-            foreach (var hit in colls)
+            hitColliders = Physics2D.OverlapBoxAll(targetPos, size, 0, player.targetLayerMask);
+            foreach (var hit in hitColliders)
             {
                 if (hit)
                 {
