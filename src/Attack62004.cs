@@ -21,13 +21,13 @@ public class Attack62004 : SoldierAttackBase {
 		// the base matching the current mode, otherwise it does nothing.
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		}
 	}
@@ -38,17 +38,17 @@ public class Attack62004 : SoldierAttackBase {
 			if (soldier.target != null && soldier._soldierBase != null) {
 				// The bullet is taken from the pool at bullPosition and gets a fresh damage roll
 				// before it is launched.
-				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
-				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
-				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier._soldierBase.centerPoint);
-				bull.GetComponent<BulletLauncher> ().targetTag = soldier._soldierBase.tag;
+				GameObject go = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
+				go.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
+				go.GetComponent<BulletLauncher> ().LinearLaunch (soldier._soldierBase.centerPoint);
+				go.GetComponent<BulletLauncher> ().targetTag = soldier._soldierBase.tag;
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
-				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
-				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
-				bull.GetComponent<BulletLauncher> ().targetTag = soldier.monsterBase.tag;
+				GameObject go = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
+				go.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
+				go.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
+				go.GetComponent<BulletLauncher> ().targetTag = soldier.monsterBase.tag;
 			} 
 		}
 	}
@@ -61,7 +61,7 @@ public class Attack62004 : SoldierAttackBase {
 		for (int i = -1; i < 2; i++) {
 			// With isFacing true the trees appear 0.5 to the left, otherwise 0.5 to the right.
 			var bornPosX = transform.position.x + ((soldier.isFacing) ? -0.5f : 0.5f);
-			var bornPosY = transform.position.y + ((float)i) * 0.25f;
+			var bornPosY = transform.position.y + i * 0.25f;
 			Vector3 bornPos = new Vector3 (bornPosX, bornPosY, soldier.selfTransform.position.y);
 			GameManager.Instance.PoolSpawnSoldier (treeObject, bornPos, Quaternion.identity, soldier);
 		}

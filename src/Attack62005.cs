@@ -8,13 +8,13 @@ public class Attack62005 : SoldierAttackBase {
 	public override void Attack1() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		}
 	}
@@ -26,13 +26,13 @@ public class Attack62005 : SoldierAttackBase {
 	public override void Attack2() {				
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, atk, 0.1f);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, damage, 0.1f);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-			float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, atk, 0.1f);
+			float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, damage, 0.1f);
 			} 
 		}
 	}
@@ -42,8 +42,8 @@ public class Attack62005 : SoldierAttackBase {
 		for (int i = 0; i < 2; i++) {
 			// Each ghost lands within one unit of this unit. The Vector2 cast drops z, so the
 			// spawn z is always 0.
-			Vector3 random = (Vector3)((Vector2)transform.position + Random.insideUnitCircle);
-			GameManager.Instance.PoolSpawnSoldier (ghostPrefab, random, Quaternion.identity, soldier);
+			Vector3 pos = (Vector2)transform.position + Random.insideUnitCircle;
+			GameManager.Instance.PoolSpawnSoldier (ghostPrefab, pos, Quaternion.identity, soldier);
 		}
 	}
 	#endregion

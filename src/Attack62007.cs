@@ -10,13 +10,13 @@ public class Attack62007 : SoldierAttackBase {
 	public override void Attack1() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, atk);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamage ((int)soldier.selfID, damage);
 			}
 		}
 	}
@@ -27,7 +27,7 @@ public class Attack62007 : SoldierAttackBase {
 	/// The spawn comes first so the position is read while the unit is still alive.
 	/// </summary>
 	public override void Skill1() {
-		GameObject _62003 = GameManager.Instance.PoolSpawnSoldier (prefab62003, soldier.selfTransform.position, Quaternion.identity,soldier);
+		GameManager.Instance.PoolSpawnSoldier (prefab62003, soldier.selfTransform.position, Quaternion.identity,soldier);
 		soldier.Dead ();
 	}
 	#endregion

@@ -14,13 +14,13 @@ public class Attack63004 : SoldierAttackBase {
 	public override void Attack1() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, atk, 0.1f);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier._soldierBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, damage, 0.1f);
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				float atk = (Random.Range (soldier.atkMin, soldier.atkMax));
-				soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, atk, 0.1f);
+				float damage = (Random.Range (soldier.atkMin, soldier.atkMax));
+				soldier.monsterBase.iHealth.ApplyDamageToNeighbourOject ((int)soldier.selfID, damage, 0.1f);
 			} 
 		}
 	}
@@ -29,17 +29,17 @@ public class Attack63004 : SoldierAttackBase {
 	public override void Attack2() {
 		if (GameStatic.isPVPMode) {
 			if (soldier.target != null && soldier._soldierBase != null) {
-				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
-				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
-				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier._soldierBase.centerPoint);
-				bull.GetComponent<BulletLauncher>().targetTag = soldier._soldierBase.tag;
+				GameObject go = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
+				go.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
+				go.GetComponent<BulletLauncher> ().LinearLaunch (soldier._soldierBase.centerPoint);
+				go.GetComponent<BulletLauncher>().targetTag = soldier._soldierBase.tag;
 			}
 		} else {
 			if (soldier.target != null && soldier.monsterBase != null) {
-				GameObject bull = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
-				bull.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
-				bull.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
-				bull.GetComponent<BulletLauncher> ().targetTag = soldier.monsterBase.tag;
+				GameObject go = PoolManager.instance.ReuseObject (bullPrefab, bullPosition.position, Quaternion.identity);
+				go.GetComponent<BulletLauncher> ().atkDamage = Random.Range (soldier.atkMin, soldier.atkMax);
+				go.GetComponent<BulletLauncher> ().LinearLaunch (soldier.monsterBase.centerPoint);
+				go.GetComponent<BulletLauncher> ().targetTag = soldier.monsterBase.tag;
 			} 
 		}
 	}
@@ -47,8 +47,8 @@ public class Attack63004 : SoldierAttackBase {
 	#region Skill1
 	public override void Skill1() {
 		// One fire effect within one unit of this unit. The z value is 0 after the Vector2 cast.
-		Vector3 random = (Vector3)((Vector2)transform.position + Random.insideUnitCircle);
-		GameManager.Instance.PoolSpawnSoldier (fireObject, random, Quaternion.identity, soldier);
+		Vector3 pos = (Vector2)transform.position + Random.insideUnitCircle;
+		GameManager.Instance.PoolSpawnSoldier (fireObject, pos, Quaternion.identity, soldier);
 	}
 	#endregion
 }

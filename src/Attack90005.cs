@@ -29,28 +29,28 @@ public class Attack90005 : PlayerAttackBase
         {
             if (player.target && player._soldierBase && player.RaycastChecking())
             {
-                var bullet = PoolManager.instance.ReuseObject(firePrefab, atk1Pos.position, Quaternion.identity);
-                var bulletController = bullet.GetComponent<BulletBase>();
-                bulletController.id = (int)player.selfID;
-                bulletController.GetComponent<Fire__90005>()._player = player;
+                var go = PoolManager.instance.ReuseObject(firePrefab, atk1Pos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.id = (int)player.selfID;
+                bull.GetComponent<Fire__90005>()._player = player;
                 // The damage roll is stored on the bullet and the hit is left to the bullet's own
                 // logic.
-                bulletController.damage = Random.Range(player.atkMin, player.atkMax);
+                bull.damage = Random.Range(player.atkMin, player.atkMax);
                 // The bullet is aimed at the target object from the spawn point, with 7 passed as
                 // its speed.
-                bulletController.LinearLaunchObject(atk1Pos.position, player._soldierBase.gameObject, 7f);
+                bull.LinearLaunchObject(atk1Pos.position, player._soldierBase.gameObject, 7f);
             }
         }
         else
         {
             if(player.target && player.monsterBase && player.RaycastChecking())
             {
-                var bullet = PoolManager.instance.ReuseObject(firePrefab, atk1Pos.position, Quaternion.identity);
-                var bulletController = bullet.GetComponent<BulletBase>();
-                bulletController.id = (int)player.selfID;
-                bulletController.GetComponent<Fire__90005>()._player = player;
-                bulletController.damage = Random.Range(player.atkMin, player.atkMax);
-                bulletController.LinearLaunchObject(atk1Pos.position, player.monsterBase.gameObject, 7f);
+                var go = PoolManager.instance.ReuseObject(firePrefab, atk1Pos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.id = (int)player.selfID;
+                bull.GetComponent<Fire__90005>()._player = player;
+                bull.damage = Random.Range(player.atkMin, player.atkMax);
+                bull.LinearLaunchObject(atk1Pos.position, player.monsterBase.gameObject, 7f);
             }
         }
     }
@@ -60,24 +60,24 @@ public class Attack90005 : PlayerAttackBase
         {
             if (player.target && player._soldierBase && player.RaycastChecking())
             {
-                var bullet = PoolManager.instance.ReuseObject(firePrefab, atk2Pos.position, Quaternion.identity);
-                var bulletController = bullet.GetComponent<BulletBase>();
-                bulletController.id = (int)player.selfID;
-                bulletController.GetComponent<Fire__90005>()._player = player;
-                bulletController.damage = Random.Range(player.atkMin, player.atkMax);
-                bulletController.LinearLaunchObject(atk2Pos.position, player._soldierBase.gameObject, 7f);
+                var go = PoolManager.instance.ReuseObject(firePrefab, atk2Pos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.id = (int)player.selfID;
+                bull.GetComponent<Fire__90005>()._player = player;
+                bull.damage = Random.Range(player.atkMin, player.atkMax);
+                bull.LinearLaunchObject(atk2Pos.position, player._soldierBase.gameObject, 7f);
             }
         }
         else
         {
             if (player.target && player.monsterBase && player.RaycastChecking())
             {
-                var bullet = PoolManager.instance.ReuseObject(firePrefab, atk2Pos.position, Quaternion.identity);
-                var bulletController = bullet.GetComponent<BulletBase>();
-                bulletController.id = (int)player.selfID;
-                bulletController.GetComponent<Fire__90005>()._player = player;
-                bulletController.damage = Random.Range(player.atkMin, player.atkMax);
-                bulletController.LinearLaunchObject(atk2Pos.position, player.monsterBase.gameObject, 7f);
+                var go = PoolManager.instance.ReuseObject(firePrefab, atk2Pos.position, Quaternion.identity);
+                var bull = go.GetComponent<BulletBase>();
+                bull.id = (int)player.selfID;
+                bull.GetComponent<Fire__90005>()._player = player;
+                bull.damage = Random.Range(player.atkMin, player.atkMax);
+                bull.LinearLaunchObject(atk2Pos.position, player.monsterBase.gameObject, 7f);
             }
         }
     }
@@ -142,7 +142,7 @@ public class Attack90005 : PlayerAttackBase
         // meteors if the map rejects the rest.
         for (int i = 0, tries = 0; i < 3 && tries < 30; tries++)
         {
-            Vector3 pos = (Vector3)Random.insideUnitCircle;
+            Vector3 pos = Random.insideUnitCircle;
             // Abs on x keeps every point in front of the hero up to 2 units, and the sign flip
             // mirrors the whole offset, y included, when facing left.
             Vector3 target = player.selfTransform.position + new Vector3(Mathf.Abs(pos.x) * 2, pos.y, pos.z) * (player.isFacing ? -1 : 1);

@@ -32,16 +32,16 @@ public class Attack90007 : PlayerAttackBase
             {
                 // Damage is a random float between atkMin and atkMax, so atkMin of 10 and atkMax
                 // of 20 gives something like 14.3.
-                float heroDamage = Random.Range(player.atkMin, player.atkMax);
-                player._soldierBase.iHealth.ApplyDamageToNeighbourOject(heroDamage, 0.15f);
+                float damage = Random.Range(player.atkMin, player.atkMax);
+                player._soldierBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.15f);
             }
         }
         else
         {
             if (player.target && player.monsterBase && player.RaycastChecking())
             {
-                float heroDamage = Random.Range(player.atkMin, player.atkMax);
-                player.monsterBase.iHealth.ApplyDamageToNeighbourOject(heroDamage, 0.15f);
+                float damage = Random.Range(player.atkMin, player.atkMax);
+                player.monsterBase.iHealth.ApplyDamageToNeighbourOject(damage, 0.15f);
             }
             
         }
@@ -54,16 +54,16 @@ public class Attack90007 : PlayerAttackBase
         {
             if (player.target && player._soldierBase && player.RaycastChecking())
             {
-                float heroDamage = Random.Range(player.atkMin, player.atkMax);
-                player._soldierBase.iHealth.ApplyDamage(heroDamage);
+                float damage = Random.Range(player.atkMin, player.atkMax);
+                player._soldierBase.iHealth.ApplyDamage(damage);
             }
         }
         else
         {
             if (player.target && player.monsterBase && player.RaycastChecking())
             {
-                float heroDamage = Random.Range(player.atkMin, player.atkMax);
-                player.monsterBase.iHealth.ApplyDamage(heroDamage);
+                float damage = Random.Range(player.atkMin, player.atkMax);
+                player.monsterBase.iHealth.ApplyDamage(damage);
             }
         }
     }
@@ -101,14 +101,14 @@ public class Attack90007 : PlayerAttackBase
     {
         base.Skill1();
         GameObject skill1 = PoolManager.instance.ReuseObject(skill1Prefab, player.selfTransform.position, Quaternion.identity);
-        var myComponent = skill1.GetComponent<Skill1__90007>();
+        var skill1Controller = skill1.GetComponent<Skill1__90007>();
         if (GameStatic.isPVPMode)
         {
             // Outside PVP the prefab keeps its own serialized layer mask.
-            myComponent.targetLayerMask = player.targetLayerMask;
+            skill1Controller.targetLayerMask = player.targetLayerMask;
         }
         // Skill1 damage is 1.5 times atkMax, for example 30 when atkMax is 20.
-        myComponent.damage = player.atkMax * 1.5f;
+        skill1Controller.damage = player.atkMax * 1.5f;
     }
 
     public override void Skill2()

@@ -584,10 +584,10 @@ public class PlayerController : SoldierBase
     private void Push(bool isDir, Action onComplete)
     {
         if (ctPush != null || isDead) return;
-        Vector3 _tempSelfPos = transform.position;
+        Vector3 startPos = transform.position;
         ctPush = StartCoroutine(CoroutineUtils.Lerp(0.5f, 0f, 1f, (value) =>
         {
-            transform.position = _tempSelfPos + new Vector3(isDir ? -value : value, 0f, 0f);
+            transform.position = startPos + new Vector3(isDir ? -value : value, 0f, 0f);
         }, () =>
         {
             ctPush = null;
@@ -645,11 +645,11 @@ public class PlayerController : SoldierBase
     public override void ArmorBreaking(float time)
     {
         if (isDead || ctArmorBreaking != null || def <= 0) return;
-        int _def = def;
-        def = _def / 2;
+        int savedDef = def;
+        def = savedDef / 2;
         ctArmorBreaking = StartCoroutine(CoroutineUtils.WaitSeconds(time, () =>
         {
-            def = _def;
+            def = savedDef;
             ctArmorBreaking = null;
         }));
     }

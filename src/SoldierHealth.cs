@@ -97,8 +97,8 @@ public class SoldierHealth : HealthBase
         // Called on the target's health, so the circle is centred on the target. It hits every
         // collider with the target's own tag, the target included. Each one applies its own
         // armour.
-        var hitCollider = Physics2D.OverlapCircleAll(soldier.centerPoint, radius, (int)soldier.selfLayerMask);
-        foreach (var col in hitCollider)
+        var hitColliders = Physics2D.OverlapCircleAll(soldier.centerPoint, radius, soldier.selfLayerMask);
+        foreach (var col in hitColliders)
         {
             if (col.gameObject.CompareTag(soldier.selfTag))
             {
@@ -115,8 +115,8 @@ public class SoldierHealth : HealthBase
         base.AdditionHealth(hp);
         GameManager.Instance.CreateTextHP(soldier.centerPoint, hp);
 
-        // set actual dam
-        float actualDam = soldier.currentHp + hp >= soldier.hp ? soldier.hp - soldier.currentHp : hp;
+        // set actual heal
+        float actualHeal = soldier.currentHp + hp >= soldier.hp ? soldier.hp - soldier.currentHp : hp;
 
         // apply hp
         if (soldier.currentHp + hp >= soldier.hp)
@@ -132,11 +132,11 @@ public class SoldierHealth : HealthBase
         {
             if (soldier.isEnemy)
             {
-                soldier._pvpController.MakeDamageEnemy(-actualDam);
+                soldier._pvpController.MakeDamageEnemy(-actualHeal);
             }
             else
             {
-                soldier._pvpController.MakeDamagePlayer(-actualDam);
+                soldier._pvpController.MakeDamagePlayer(-actualHeal);
 
             }
         }
@@ -190,8 +190,8 @@ public class SoldierHealth : HealthBase
     }
     public override void ApplyDamageToNeighbourOject(int id , float damage, float radius)
     {
-        var hitCollider = Physics2D.OverlapCircleAll(soldier.centerPoint, radius, (int)soldier.selfLayerMask);
-        foreach (var col in hitCollider)
+        var hitColliders = Physics2D.OverlapCircleAll(soldier.centerPoint, radius, soldier.selfLayerMask);
+        foreach (var col in hitColliders)
         {
             if (col.gameObject.CompareTag(soldier.selfTag))
             {
