@@ -279,9 +279,9 @@ public class PlayerController : SoldierBase
     private void Flip()
     {
         isFacing = !isFacing;
-        Vector3 tempScale = rootMotion.localScale;
-        tempScale.x *= -1;
-        rootMotion.localScale = tempScale;
+        Vector3 scale = rootMotion.localScale;
+        scale.x *= -1;
+        rootMotion.localScale = scale;
     }
 
     private void LookAt(float x)
@@ -352,11 +352,11 @@ public class PlayerController : SoldierBase
     /// </summary>
     public bool RaycastChecking()
     {
-        Vector2 facing = !isFacing ? Vector2.right : -Vector2.right;
+        Vector2 direction = !isFacing ? Vector2.right : -Vector2.right;
         for (int i = 0; i < totalVerticalRays; i++)
         {
-            Vector2 singleRayOrigin = new Vector2(selfTransform.position.x, selfTransform.position.y + (i * verticalDistanceBetweenRays));
-            if (Physics2D.Raycast(singleRayOrigin, facing, atkRange, targetLayerMask))
+            Vector2 rayOriginPoint = new Vector2(selfTransform.position.x, selfTransform.position.y + (i * verticalDistanceBetweenRays));
+            if (Physics2D.Raycast(rayOriginPoint, direction, atkRange, targetLayerMask))
             {
                 return true;
             }
@@ -524,10 +524,10 @@ public class PlayerController : SoldierBase
 
     private void calculateDistanceBetweenRays()
     {
-        float collider2DHeight = boxCollider.size.y * Mathf.Abs(transform.localScale.y);
-        useableHeight = collider2DHeight * 2f;
+        float colliderUsableHeight = boxCollider.size.y * Mathf.Abs(transform.localScale.y);
+        useableHeight = colliderUsableHeight * 2f;
         useableWidth = boxCollider.size.x * Mathf.Abs(transform.localScale.x) * 2f;
-        verticalDistanceBetweenRays = collider2DHeight / (totalVerticalRays - 1);
+        verticalDistanceBetweenRays = colliderUsableHeight / (totalVerticalRays - 1);
     }
 
     public override Vector2 centerPoint
@@ -584,10 +584,10 @@ public class PlayerController : SoldierBase
     private void Push(bool isDir, Action onComplete)
     {
         if (ctPush != null || isDead) return;
-        Vector3 startPos = transform.position;
+        Vector3 originPos = transform.position;
         ctPush = StartCoroutine(CoroutineUtils.Lerp(0.5f, 0f, 1f, (value) =>
         {
-            transform.position = startPos + new Vector3(isDir ? -value : value, 0f, 0f);
+            transform.position = originPos + new Vector3(isDir ? -value : value, 0f, 0f);
         }, () =>
         {
             ctPush = null;

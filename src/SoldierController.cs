@@ -270,9 +270,9 @@ public class SoldierController : SoldierBase
     private void Flip()
     {
         isFacing = !isFacing;
-        Vector3 tempScale = rootMotion.localScale;
-        tempScale.x *= -1;
-        rootMotion.localScale = tempScale;
+        Vector3 scale = rootMotion.localScale;
+        scale.x *= -1;
+        rootMotion.localScale = scale;
     }
 
     /// <summary>
@@ -305,19 +305,19 @@ public class SoldierController : SoldierBase
     /// </summary>
     private bool RaycastChecking()
     {
-        bool result = false;
-        Vector2 facing = !isFacing ? Vector2.right : -Vector2.right;
+        bool isHit = false;
+        Vector2 direction = !isFacing ? Vector2.right : -Vector2.right;
         for (int i = 0; i < totalVerticalRays; i++)
         {
-            Vector2 singleRayOrigin = new Vector2(selfTransform.position.x, selfTransform.position.y + (i * verticalDistanceBetweenRays));
-            raycastHit = Physics2D.Raycast(singleRayOrigin, facing, atkRange, 1 << LayerMask.NameToLayer(_nameLayerMask));
+            Vector2 rayOriginPoint = new Vector2(selfTransform.position.x, selfTransform.position.y + (i * verticalDistanceBetweenRays));
+            raycastHit = Physics2D.Raycast(rayOriginPoint, direction, atkRange, 1 << LayerMask.NameToLayer(_nameLayerMask));
             if (raycastHit)
             {
-                result = true;
+                isHit = true;
                 break;
             }
         }
-        return result;
+        return isHit;
     }
 
     /// <summary>
@@ -641,12 +641,12 @@ public class SoldierController : SoldierBase
 
     private void calculateDistanceBetweenRays()
     {
-        float collider2DHeight = boxCollider.size.y * Mathf.Abs(transform.localScale.y);
-        float collider2DWidth = boxCollider.size.x * Mathf.Abs(transform.localScale.x);
+        float colliderUsableHeight = boxCollider.size.y * Mathf.Abs(transform.localScale.y);
+        float colliderUsableWidth = boxCollider.size.x * Mathf.Abs(transform.localScale.x);
 
-        useableHeight = collider2DHeight * 2f;
-        useableWidth = collider2DWidth * 2f;
-        verticalDistanceBetweenRays = collider2DHeight / (totalVerticalRays - 1);
+        useableHeight = colliderUsableHeight * 2f;
+        useableWidth = colliderUsableWidth * 2f;
+        verticalDistanceBetweenRays = colliderUsableHeight / (totalVerticalRays - 1);
     }
 
     public override Vector2 centerPoint
@@ -684,10 +684,10 @@ public class SoldierController : SoldierBase
     private void Push(bool isDir, System.Action onComplete)
     {
         if (ctPush != null || isDead) return;
-        Vector3 startPos = transform.position;
+        Vector3 originPos = transform.position;
         ctPush = StartCoroutine(CoroutineUtils.Lerp(0.5f, 0f, 1f, (value) =>
         {
-            transform.position = startPos + new Vector3(isDir ? -value : value, 0f, 0f);
+            transform.position = originPos + new Vector3(isDir ? -value : value, 0f, 0f);
         }, () =>
         {
             ctPush = null;
