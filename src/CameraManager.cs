@@ -39,7 +39,7 @@ public class CameraManager : MonoBehaviour
     private RaycastHit2D hit2D;
     private bool isMove = false;
     private Vector3 origin;
-    private Vector3 difference;
+    private Vector3 dragOffset;
 
     private float minX;
     private Vector3 startPos;
@@ -182,7 +182,7 @@ public class CameraManager : MonoBehaviour
                 if (hasItemBag || hasItemSupport)
                     return;
 
-                difference = pos - Camera.main.transform.position;
+                dragOffset = pos - Camera.main.transform.position;
                 if (isMove == false)
                 {
                     isMove = true;
@@ -204,9 +204,9 @@ public class CameraManager : MonoBehaviour
 
         if (isMove)
         {
-            // origin stays fixed while difference follows the finger, so the world point first
+            // origin stays fixed while dragOffset follows the finger, so the world point first
             // touched stays under the finger. The clamp keeps the screen edges inside the map.
-            Camera.main.transform.position = new Vector3(Mathf.Clamp((origin.x - difference.x), minX, maxX), 0, -10);
+            Camera.main.transform.position = new Vector3(Mathf.Clamp((origin.x - dragOffset.x), minX, maxX), 0, -10);
             offset = transform.position - startPos;
             Vector3 pos = viewportCamera.WorldToViewportPoint(transform.position);
             // Viewport x in the 0..1 range maps across the minimap's width. With miniWidth 4 and
