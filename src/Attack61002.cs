@@ -44,8 +44,8 @@ public class Attack61002 : SoldierAttackBase
         // The effect is parented to the soldier, so it follows the soldier while the skill lasts.
         var effectSkill1 = PoolManager.instance.ReuseObject(Effect1, soldier.selfTransform.position, Quaternion.identity);
         effectSkill1.transform.parent = soldier.selfTransform;
-        // Five seconds of Importal. While soldier.isImportal is set, SoldierHealth ignores all
+        // Five seconds of Immortal. While soldier.isImmortal is set, SoldierHealth ignores all
         // damage.
-        soldier.iEffect.Importal(5.00f);
+        soldier.iEffect.Immortal(5.00f);
     }
 }

@@ -11,7 +11,7 @@ public interface IEffect
     void BuffDragon(float time);
     void Freeze();
     void Hypnotize();
-    void Importal(float time);
+    void Immortal(float time);
     void IncreaseDamage(float percent, float time);
     void IncreaseDef(float percent, float time);
     void LifeSteal();

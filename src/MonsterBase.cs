@@ -37,7 +37,7 @@ public class MonsterBase : MonoBehaviour, IReusable, IDeath, IEffect
     public bool isReflect { get; set; }
     public bool isLifeSteal { get; set; }
     public bool isRecoverHp { get; set; }
-    public bool isImportal { get; set; }
+    public bool isImmortal { get; set; }
 
     public virtual event System.Action OnKilled;
 
@@ -146,7 +146,7 @@ public class MonsterBase : MonoBehaviour, IReusable, IDeath, IEffect
     {
     }
 
-    public virtual void Importal(float time)
+    public virtual void Immortal(float time)
     {
 
     }

@@ -194,7 +194,7 @@ public class PlayerBase : MonoBehaviour,IDeath, IEffect
     {
         
     }
-    public virtual void Importal(float time)
+    public virtual void Immortal(float time)
     {
         
     }

@@ -124,7 +124,7 @@ public class PlayerController : SoldierBase
         isSilent = false;
         isMoveOrder = false;
         isAnimationRunning = false;
-        isImportal = false;
+        isImmortal = false;
         isLifeSteal = false;
         isReflect = false;
         boxCollider.enabled = true;
@@ -712,13 +712,13 @@ public class PlayerController : SoldierBase
         }));
     }
 
-    public override void Importal(float time)
+    public override void Immortal(float time)
     {
         if (ctImportal != null || isDead) return;
-        isImportal = true;
+        isImmortal = true;
         ctImportal = StartCoroutine(CoroutineUtils.WaitSeconds(time, () =>
         {
-            isImportal = false;
+            isImmortal = false;
             ctImportal = null;
         }));
     }

@@ -33,7 +33,7 @@ public class PlayerHealth : HealthBase
     /// </summary>
     public override void ApplyDamage(float damage)
     {
-        if (player.isDead || player.isImportal)
+        if (player.isDead || player.isImmortal)
         {
             return;
         }

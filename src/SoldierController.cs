@@ -142,7 +142,7 @@ public class SoldierController : SoldierBase
         isGodFire = false;
         hasTarget = false;
         isAnimationRunning = false;
-        isImportal = false;
+        isImmortal = false;
         isLifeSteal = false;
         boxCollider.enabled = true;
         rootMotion.localScale = Vector3.one;
@@ -853,15 +853,15 @@ public class SoldierController : SoldierBase
     }
 
     /// <summary>
-    /// SoldierHealth ignores every hit while isImportal is set.
+    /// SoldierHealth ignores every hit while isImmortal is set.
     /// </summary>
-    public override void Importal(float time)
+    public override void Immortal(float time)
     {
         if (ctImportal != null || isDead) return;
-        isImportal = true;
+        isImmortal = true;
         ctImportal = StartCoroutine(CoroutineUtils.WaitSeconds(time, () =>
         {
-            isImportal = false;
+            isImmortal = false;
             ctImportal = null;
         }));
     }

@@ -44,7 +44,7 @@ public class SoldierHealth : HealthBase
     {
         // A dead or invulnerable soldier takes no damage, shows no blood and adds nothing to the
         // PVP score.
-        if (soldier.isDead || soldier.isImportal)
+        if (soldier.isDead || soldier.isImmortal)
         {
 
             return;
@@ -147,7 +147,7 @@ public class SoldierHealth : HealthBase
 
     public override void ApplyDamage(int id, float damage)
     {
-        if (soldier.isDead || soldier.isImportal)
+        if (soldier.isDead || soldier.isImmortal)
         {
 
             return;
