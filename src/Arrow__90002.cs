@@ -21,7 +21,7 @@ public class Arrow__90002 : BulletBase, IReusable
         StartCoroutine(ProjectileUtils.CurveObject(from, to, 
         (Vector2 value) => 
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value; 
         }, 
         () =>

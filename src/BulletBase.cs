@@ -43,7 +43,7 @@ public class BulletBase : BulletBaseClass
         return Vector2.Angle(Vector2.right, difference) * sign;
     }
 
-    public float AngelRotate(Vector2 a, Vector2 b)
+    public float AngleRotate(Vector2 a, Vector2 b)
     {
         Vector2 c = b - a;
         // 57.29578 converts radians to degrees.

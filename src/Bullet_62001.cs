@@ -37,7 +37,7 @@ public class Bullet_62001 : BulletBase, IReusable
         {
             // The angle is taken before moving, from the old position to the new one, so the
             // sprite faces along its path.
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value;
         }, () =>
         {
@@ -52,7 +52,7 @@ public class Bullet_62001 : BulletBase, IReusable
         base.CurveLaunch(from, to, speed, gravity, onFinish);
         StartCoroutine(ProjectileUtils.Curve(from, to, (value) =>
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value;
         }, () =>
         {

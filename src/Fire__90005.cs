@@ -27,7 +27,7 @@ public class Fire__90005 : BulletBase, IReusable
             {
                 // The angle uses the target's current position, so the rotation follows a moving
                 // target at every step.
-                transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, to.transform.position), Vector3.forward);
+                transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, to.transform.position), Vector3.forward);
                 transform.position = value;
             },
             () =>

@@ -58,7 +58,7 @@ public class LightBullet : BulletBase, IReusable
 
         ctLaunch = StartCoroutine(MotionUtils.Linear(from, to, value =>
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value;
         }, () =>
         {

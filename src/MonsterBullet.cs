@@ -55,7 +55,7 @@ public class MonsterBullet : BulletBase, IReusable
         boxCollider.enabled = false;
 		ctLaunch = StartCoroutine(ProjectileUtils.Curve(from, to, value =>
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             // z copies y, so depth follows height on screen.
             transform.position = new Vector3(value.x, value.y, value.y);
         }, () =>

@@ -27,7 +27,7 @@ public class Skill2_13006 : MonoBehaviour, IReusable
     {
         // Points the sprite toward the target on every reuse, since the pooled object keeps its
         // previous rotation.
-        this.transform.rotation = Quaternion.Euler(0, 0, MathUtils.AngelRotate(transform.position, toPosition));
+        this.transform.rotation = Quaternion.Euler(0, 0, MathUtils.AngleRotate(transform.position, toPosition));
     }
 
     public void DoMove()

@@ -24,7 +24,7 @@ public class Skill4__90005: MonoBehaviour, IReusable
     {
         // Aims along the path toward toPosition, so toPosition must already be set when reuse
         // runs.
-        transform.rotation = Quaternion.Euler(0f, 0f, MathUtils.AngelRotate(transform.position, toPosition));
+        transform.rotation = Quaternion.Euler(0f, 0f, MathUtils.AngleRotate(transform.position, toPosition));
     }
     public void  DoMove()
     {

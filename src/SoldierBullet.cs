@@ -47,7 +47,7 @@ public class SoldierBullet : BulletBase, IReusable
 
         ctLaunch = StartCoroutine(ProjectileUtils.Curve(this.from, this.to, value =>
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value;
         }, () =>
         {
@@ -79,7 +79,7 @@ public class SoldierBullet : BulletBase, IReusable
 
         StartCoroutine(MotionUtils.Linear(from, to, value =>
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value;
         }, () =>
         {

@@ -43,7 +43,7 @@ public class TowerB2Bullet : BulletBase, IReusable
         }
         ctLaunch = StartCoroutine(ProjectileUtils.Curve(from, to, value =>
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value;
             // The shadow trails half a unit below the shell, at z 0.
             shadow.position = new Vector3(transform.position.x, transform.position.y - 0.5f, 0);

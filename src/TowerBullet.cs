@@ -46,7 +46,7 @@ public class TowerBullet : BulletBase, IReusable
 
         ctLaunch = StartCoroutine(ProjectileUtils.Curve(this.from, this.to, value =>
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value;
         }, () =>
         {
@@ -76,7 +76,7 @@ public class TowerBullet : BulletBase, IReusable
 
         StartCoroutine(MotionUtils.Linear(from, to, value =>
         {
-            transform.rotation = Quaternion.AngleAxis(AngelRotate(transform.position, value), Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(AngleRotate(transform.position, value), Vector3.forward);
             transform.position = value;
         }, () =>
         {
