@@ -909,7 +909,7 @@ public class BossController : MonsterBase
         // Retargeting waits until no target is held and no attack animation is playing.
         if (!hasTarget && !isAnimationRunning)
         {
-            TargetableObject(gameManager.FindClosesSoldier(this.gameObject)); 
+            TargetableObject(gameManager.FindClosestSoldier(this.gameObject)); 
             if (target != null)
             {
                 // typeTarget 1 makes chasing and range checks use goal instead of the base's live

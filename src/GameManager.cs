@@ -368,7 +368,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public GameObject FindClosesSoldier(GameObject self)
+    public GameObject FindClosestSoldier(GameObject self)
     {
         return FindClosest(self, listCampA, float.MaxValue);
     }
@@ -378,7 +378,7 @@ public class GameManager : MonoBehaviour
     /// player's side and the player's units, not camp A or tower A, for the opponent's; null when
     /// none is.
     /// </summary>
-    public GameObject FindClosesEnemyWithRange(GameObject self, float range, bool isEnemy)
+    public GameObject FindClosestEnemyWithRange(GameObject self, float range, bool isEnemy)
     {
         return FindClosest(self, isEnemy ? listCampA.FindAll(g => !GameStatic.isPVPMode || !g.GetComponent<SoldierBase>().isTower)
             : GameStatic.isPVPMode ? listPVPEnemy : listCampB, range);

@@ -324,7 +324,7 @@ public class PlayerController : SoldierBase
     {
         if (!isAnimationRunning)
         {
-            target = gameManager.FindClosesEnemyWithRange(gameObject, lookRange, isEnemy);
+            target = gameManager.FindClosestEnemyWithRange(gameObject, lookRange, isEnemy);
             if (target != null)
             {
                 TargetableObject(target);

@@ -16,7 +16,7 @@ public class PlayerControllerArena : PlayerController, IPunObservable
     {
         if (!isAnimationRunning)
         {
-            target = gameManager.FindClosesEnemyWithRange(gameObject, lookRange, isEnemy);
+            target = gameManager.FindClosestEnemyWithRange(gameObject, lookRange, isEnemy);
             if (target != null)
             {
                 TargetableObject(target);
