@@ -178,12 +178,12 @@ public class TowerA : SoldierBase, IHealth
 			this._monsterBase = this._target.GetComponent<MonsterBase>();
 			if (this._monsterBase && !this._monsterBase.isTower)
 			{
-				GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.atp1.position, Quaternion.identity);
-				BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
-				bulletBase.id = 7003;
-				bulletBase.damage = this._damage;
-				bulletBase.radiusAoe = 0.01f;
-				bulletBase.LinearLaunch(this.atp1.position, this._monsterBase.centerPoint, 8f);
+				GameObject go = PoolManager.instance.ReuseObject(this.bullet, this.atp1.position, Quaternion.identity);
+				BulletBase bull = go.GetComponent<BulletBase>();
+				bull.id = 7003;
+				bull.damage = this._damage;
+				bull.radiusAoe = 0.01f;
+				bull.LinearLaunch(this.atp1.position, this._monsterBase.centerPoint, 8f);
 			}
 		}
 	}

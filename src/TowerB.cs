@@ -160,10 +160,10 @@ public class TowerB : MonsterBase, IHealth
 			// Soldier-side towers are skipped, so only units are shot.
 			if (this._soldierBase && !this._soldierBase.isTower)
 			{
-				GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
-				BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
-				bulletBase.damage = this._damage;
-				bulletBase.LinearLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 10f);
+				GameObject go = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
+				BulletBase bull = go.GetComponent<BulletBase>();
+				bull.damage = this._damage;
+				bull.LinearLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 10f);
 			}
 		}
 	}

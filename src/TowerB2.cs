@@ -163,10 +163,10 @@ public class TowerB2 : MonsterBase, IHealth
 
 	public void TriggerAttack()
 	{
-		GameObject bulletObject = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
-		BulletBase bulletBase = bulletObject.GetComponent<BulletBase>();
-		bulletBase.damage = this._damage;
-		bulletBase.CurveLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 0.5f, 5f, null);
+		GameObject go = PoolManager.instance.ReuseObject(this.bullet, this.attackPoint.position, Quaternion.identity);
+		BulletBase bull = go.GetComponent<BulletBase>();
+		bull.damage = this._damage;
+		bull.CurveLaunch(this.attackPoint.position, this._soldierBase.centerPoint, 0.5f, 5f, null);
 	}
 
 	private void Dead()
