@@ -53,7 +53,7 @@ public class Dialog_Items : MonoBehaviour
         root.DOMove(end, 0.5f).SetEase(Ease.InBack).SetUpdate(true).OnComplete(() =>
         {
             root.gameObject.SetActive(false);
-            // Reset so the next OpenDialog starts from a known position before OpenDialog overrides
+            // Reset so the next OpenDialog starts from a known position before it overrides
             // x.
             root.position = Vector2.zero;
             panel.DOFade(0f, 0.5f).SetUpdate(true).OnComplete(() =>
