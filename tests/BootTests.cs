@@ -115,6 +115,20 @@ public class BootTests : GameTest
         Engine.Run(0.1f);
         Assert.Same(data, DataManager.Instance);
         Assert.Equal(400, (int)GameStatic.Diamond);
+
+        string prefs = System.Environment.GetEnvironmentVariable("PLAYERPREFS_PATH");
+        for (int run = 0; run < 2; run++)
+        {
+            NewProcess();
+            File.SetLastWriteTimeUtc(prefs, File.GetLastWriteTimeUtc(prefs).AddSeconds(1));
+            FirstScene.RegisterScenes();
+            SceneManager.LoadScene("loadingFirst");
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "menu", 5f));
+            Program.Do("SceneMenu.OnClickStart");
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "map", 5f));
+            Assert.Equal(345, (int)GameStatic.Diamond);
+            Assert.Equal(7, GameStatic.HeroPrefs[0].Level);
+        }
     }
 
     [Fact]

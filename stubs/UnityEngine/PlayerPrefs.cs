@@ -28,7 +28,7 @@ namespace UnityEngine
                     values = new Dictionary<string, object>();
                     if (File.Exists(path))
                     {
-                        var stored = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, object>>>(File.ReadAllText(path));
+                        var stored = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, object>>>(File.ReadAllText(path), new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
                         foreach (var entry in stored)
                         {
                             foreach (var typed in entry.Value)
